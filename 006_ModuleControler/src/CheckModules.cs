@@ -1,0 +1,101 @@
+using System;
+using System.Reflection;
+using PriraVik;
+using System.Runtime.CompilerServices;
+using Log;
+
+namespace ModuleControler
+{
+    public class CheckModules : MarshalByRefObject
+    {       
+		[MethodImpl(MethodImplOptions.NoInlining)]
+        public ZALDANOPluginCheckData GARTEVOCheckModules(String path)
+        {
+            ZALDANOPluginCheckData PluginCheckData = null;
+			AppDomain domain=null;
+            try
+            {
+				// Every call creates and unloads its own domain, so checks never share loaded
+				// assemblies.
+				domain = AppDomain.CreateDomain("ModuleDomain");
+				// ModuleControler.dll is resolved relative to the new domain's base directory. If
+				// it cannot be found there, the check returns null.
+				ProxyObject objTest = (ProxyObject)domain.CreateInstanceFromAndUnwrap("ModuleControler.dll", "ModuleControler.ProxyObject");
+				objTest.LoadAssembly(path);
+				string fullClassName = MySettings.ModuleNameSpace + ".MSGDispatcher";
+				object result = null;
+				objTest.Invoke(fullClassName,"CheckPluginData", ref result);
+				// The result crosses the domain boundary, so ZALDANOPluginCheckData must be
+				// serializable or marshal-by-ref. Otherwise this yields null or throws, and the
+				// plug-in is rejected.
+				PluginCheckData = result as ZALDANOPluginCheckData;
+            }
+            catch (Exception)
+            {
+            }
+			finally
+			{
+				// Unload failures are ignored so the check result is still returned.
+				try
+				{
+					if(domain!=null)
+						AppDomain.Unload(domain);
+				}
+				catch(Exception)
+				{
+				}
+			}
+            return PluginCheckData;
+        }
+    }
+
+	public class ProxyObject : MarshalByRefObject  
+    {  
+        Assembly assembly;
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public void LoadAssembly(string path)  
+        {  
+			try
+			{
+				assembly = Assembly.LoadFile(path);
+			}
+			catch(Exception ex)
+			{
+				ZALDANOLog.WriteLog("LoadAssembly Exception:"+ex);
+			}
+        }  
+  
+		[MethodImpl(MethodImplOptions.NoInlining)]
+        public bool Invoke(string fullClassName, string methodName, ref object result)  
+        {  
+            try
+			{
+				// This is null when LoadAssembly failed, because that failure was only logged.
+				if (assembly == null)
+				{
+					return false;
+				}
+				Type type = assembly.GetType(fullClassName);
+				if (type == null)
+				{
+					return false;
+				}
+				MethodInfo methodInfo = type.GetMethod(methodName);
+				if (methodInfo == null)
+				{
+					return false;
+				}
+				object[] parameters = null;
+				// The type needs a public parameterless constructor, and the method is called with
+				// no arguments.
+				object instance = Activator.CreateInstance(type);
+				result = methodInfo.Invoke(instance, parameters);
+                return true;
+			}
+			catch(Exception)
+			{
+			}
+			return false;
+        }  
+    }
+}

@@ -1,0 +1,36 @@
+using System;
+using PriraVik;
+using System.Runtime.CompilerServices;
+
+namespace ModuleControler
+{
+    public class ModuleManager
+    {
+        
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public ZALDANOPluginData GetModule<T>(ref T t, ZALDANOPluginCheckData plugin)
+        {
+            ZALDANOPluginData PluginData = new ZALDANOPluginData();
+            try
+            {
+                Type type = t.GetType();
+                PluginData.ID = plugin.ID;
+                PluginData.NameList = plugin.NameList;
+                PluginData.Version = plugin.Version;
+                PluginData.Img = plugin.Img;
+                PluginData.TootipStr = plugin.TooltipStr;
+                PluginData.TitleName = plugin.titleName;
+                PluginData.miShow = type.GetMethod("Show");
+                PluginData.miSetLang = type.GetMethod("OnSetLanguage");
+                PluginData.miUpdateDevInfo = type.GetMethod("UpdateDevinfo");
+                PluginData.miSetMSGDispatcher = type.GetMethod("SetMSGDispatcher");
+                PluginData.Instance = Activator.CreateInstance(type);
+            }
+            catch(Exception)
+            {
+
+            }
+            return PluginData;
+        }
+    }
+}

@@ -1,0 +1,140 @@
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Media.Animation;
+using System.Windows.Media;
+
+
+namespace JPBar
+{
+    /// <summary>
+    /// JPointProgressBar.xaml 的交互逻辑
+    /// </summary>
+    public partial class JPointProgressBar : UserControl
+    {
+
+        /// <summary>
+        /// Created on the first start and reused after that; a null value means no animation has
+        /// ever run.
+        /// </summary>
+        Storyboard sb;
+        public double value2 = 200;
+
+
+        public JPointProgressBar()
+        {
+            InitializeComponent();
+        }
+
+        public void setVisibility(bool isVisibility)
+        {
+
+            // Marshals to the UI thread, so this can be called from worker threads; Invoke blocks
+            // the caller until the change is done.
+            this.Dispatcher.Invoke(new Action(delegate {
+                if (!isVisibility)
+                {
+                    this.Visibility = Visibility.Collapsed;
+                    if (sb != null)
+                    {
+                        sb.Pause();
+                        sb.Stop();
+                    }
+                }
+                else
+                {
+                    this.Visibility = Visibility.Visible;
+                    // Restarts only once sb exists, so showing the control never starts the first
+                    // animation.
+                    if (sb != null)
+                        startAnimation();
+                }
+            }));
+
+        }
+
+
+        public void setBg(string msg, int h, int w, Color c)
+        {
+
+            this.Dispatcher.Invoke(new Action(delegate {
+                this.Width = w;
+                this.Height = h;
+                BackgroundGrid.Background = new SolidColorBrush(c);
+                LB_HINT_MSG.Content = msg;
+                this.Visibility = Visibility.Visible;
+            }));
+        }
+
+
+        private void UserControl_Loaded(object sender, RoutedEventArgs e)
+        {
+        }
+
+        /// <summary>
+        /// 开启动画
+        /// </summary>
+        private void startAnimation()
+        {
+            if (sb == null)
+            {
+                sb = new Storyboard();
+            }
+
+            // Reads the canvas width at call time, so before layout has run it is zero and v1
+            // turns negative, e.g. (0 - 200) / 2 = -100.
+            double sum = root.ActualWidth;
+            //按比例动态计算
+            double v1 = (sum - value2) / 2;
+
+
+
+
+            // Each call appends six more animations to the same storyboard, so calling this again
+            // adds to the ones already there.
+            sb.Children.Add(EllipseAnimation(v1, v1 + value2, sum, TimeSpan.FromSeconds(0.0), Dot1));
+            sb.Children.Add(EllipseAnimation(v1, v1 + value2, sum, TimeSpan.FromSeconds(0.2), Dot2));
+            sb.Children.Add(EllipseAnimation(v1, v1 + value2, sum, TimeSpan.FromSeconds(0.4), Dot3));
+            sb.Children.Add(EllipseAnimation(v1, v1 + value2, sum, TimeSpan.FromSeconds(0.6), Dot4));
+            sb.Children.Add(EllipseAnimation(v1, v1 + value2, sum, TimeSpan.FromSeconds(0.8), Dot5));
+            sb.Children.Add(EllipseAnimation(v1, v1 + value2, sum, TimeSpan.FromSeconds(1.0), Dot6));
+            sb.RepeatBehavior = RepeatBehavior.Forever;
+            sb.Begin();
+        }
+
+        /// <summary>
+        /// 创建椭圆动画
+        /// </summary>
+        private DoubleAnimationUsingKeyFrames EllipseAnimation(double value1,double value2,double value3, TimeSpan startTime, UIElement element)
+        {
+            var animation = new DoubleAnimationUsingKeyFrames();
+            // Staggers each dot by its start offset; the key times are measured from this begin
+            // time.
+            animation.BeginTime = startTime;
+            var easingKeyFrame1 = new EasingDoubleKeyFrame();
+            easingKeyFrame1.KeyTime = KeyTime.FromTimeSpan(TimeSpan.FromSeconds(0.5));
+            easingKeyFrame1.Value = value1;
+
+            var easingKeyFrame2 = new EasingDoubleKeyFrame();
+            easingKeyFrame2.KeyTime = KeyTime.FromTimeSpan(TimeSpan.FromSeconds(2.1));
+            easingKeyFrame2.Value = value2;
+
+            var easingKeyFrame3 = new EasingDoubleKeyFrame();
+            easingKeyFrame3.KeyTime = KeyTime.FromTimeSpan(TimeSpan.FromSeconds(2.6));
+            easingKeyFrame3.Value = value3;
+      
+
+            animation.KeyFrames.Add(easingKeyFrame1);
+            animation.KeyFrames.Add(easingKeyFrame2);
+            animation.KeyFrames.Add(easingKeyFrame3);
+
+            Storyboard.SetTarget(animation, element);
+            // Animates a property named X on the target; the path only resolves if the element has
+            // such a property.
+            Storyboard.SetTargetProperty(animation, new PropertyPath("X"));
+            return animation;
+        }
+    }
+
+
+}
