@@ -3,7 +3,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Threading;
 using NorviVo;
-using MyStrings;
 namespace Other
 {
     /// <summary>

@@ -5,7 +5,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Navigation;
 using System.Windows.Threading;
-using MyStrings;
 using DataType;
 using System.Reflection;
 using System.Security.Permissions;

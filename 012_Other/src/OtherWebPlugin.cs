@@ -1,0 +1,108 @@
+using System;
+using System.Collections.Generic;
+using System.Configuration;
+using System.Windows;
+using DataType;
+using Log;
+using PriraVik;
+
+namespace Other
+{
+    /// <summary>
+    /// Host entry point for the web page module: Show opens GuardInfoWindow on the page, and
+    /// setWebHide hides it while the host shows a dialog.
+    /// </summary>
+    public class OtherWebPlugin : MarshalByRefObject
+    {
+        private String PlugID = "OtherWeb";
+
+        private List<LangType> LangList = new List<LangType>();
+
+        private LangType mCurrentLang = null;
+
+        private DevInfo mDevInfo = null;
+
+        private MSGDispatchType mMSGDispatchType = null;
+
+        private GuardInfoWindow mWebWindow = null;
+
+        public OtherWebPlugin()
+        {
+            LangTypeMoudules langModules = new LangTypeMoudules();
+            langModules = langModules.InitLangType<LangTypeMoudules>(langModules);
+            Dictionary<String, String> dic = new Dictionary<String, String>();
+            Dictionary<String, String> tooltipdic = new Dictionary<String, String>();
+            try
+            {
+                dic = ZALDANOJsonManager.ParseJSON<Dictionary<String, String>>(ZALDANOJsonManager.SwitchToJSON(langModules.modulesInfo.otherWebModule.titleName), dic);
+                tooltipdic = ZALDANOJsonManager.ParseJSON<Dictionary<String, String>>(ZALDANOJsonManager.SwitchToJSON(langModules.modulesInfo.otherWebModule.tooltipStr), tooltipdic);
+            }
+            catch (Exception e)
+            {
+                ZALDANOLog.WriteLog(e);
+            }
+            foreach (string tempStr in dic.Keys)
+            {
+                LangList.Add(new LangType(tempStr, dic[tempStr], tooltipdic[tempStr]));
+            }
+        }
+
+        public ZALDANOPluginCheckData GetInfo()
+        {
+            return new ZALDANOPluginCheckData()
+            {
+                NameList = LangList,
+                ID = PlugID
+            };
+        }
+
+        public void Show(String id, object ParentForm, ShowType show, LangType lang, DevInfo devInfo)
+        {
+            if (id != PlugID)
+                return;
+            mCurrentLang = lang;
+            mDevInfo = devInfo;
+            // The page lives on the service that the ServiceUrl setting names.
+            mWebWindow = new GuardInfoWindow();
+            mWebWindow.webUrl = ConfigurationManager.AppSettings["ServiceUrl"] + PriraVik.Net.OtherWebPage;
+            mWebWindow.Owner = Window.GetWindow(ParentForm as DependencyObject);
+            mWebWindow.Show();
+        }
+
+        /// <summary>
+        /// isShow false hides the open page window (a dialog is up), true shows it again.
+        /// </summary>
+        public void setWebHide(bool isShow)
+        {
+            GuardInfoWindow window = mWebWindow;
+            if (window == null)
+                return;
+            window.Dispatcher.Invoke(new Action(() =>
+            {
+                if (window.IsLoaded)
+                    window.Visibility = isShow ? Visibility.Visible : Visibility.Hidden;
+            }));
+        }
+
+        public void SetLang(String id, LangType lang)
+        {
+            if (id != PlugID)
+                return;
+            mCurrentLang = lang;
+        }
+
+        public void UpdateDevInfo(String id, DevInfo devInfo)
+        {
+            if (id != PlugID)
+                return;
+            mDevInfo = devInfo;
+        }
+
+        public void SetMSGDispather(String id, MSGDispatchType MSGDispatch)
+        {
+            if (id != PlugID)
+                return;
+            mMSGDispatchType = MSGDispatch;
+        }
+    }
+}
