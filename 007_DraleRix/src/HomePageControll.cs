@@ -307,7 +307,7 @@ namespace DraleRix
 					zaldaNoBaseEntity = (ZALDANOBaseEntity)DataType.ZALDANOJsonManager.ParseJSON<ZALDANOBaseEntity>(error_msg, zaldaNoBaseEntity);
 					if (zaldaNoBaseEntity.error_code == ZALDANOErrorCode.upgradeversionstatus)
 					{
-						MessageDialogManager.Instance.ShowDialogMore(langString.handyNewVersion, langString.goUpdate, langString.waitTime, MSGType.WARNING);
+						MessageDialogManager.Instance.ShowDialogMore(langString.handyNewVersion, langString.goUpdate, langString.waitTime, MSGType.ShowMSGDevUpdate);
 					}
 				}
 				catch (Exception)
@@ -455,7 +455,7 @@ namespace DraleRix
 					{
 						break;
 					}
-					mMetroWindow.mSerialManage.SendData(buff, noResponse: false);
+					mMetroWindow.mSerialManage.SendData(buff, false);
 					Thread.Sleep(350);
 				}
 			}
@@ -499,7 +499,7 @@ namespace DraleRix
 				{
 					mMetroWindow.Dispatcher.Invoke((Action)delegate
 					{
-						if (handySerialManage.isUsbConnect)
+						if (mMetroWindow.mSerialManage.IsConnectUSB())
 						{
 							mMetroWindow.BTN_DEV_REGISTER.Visibility = Visibility.Hidden;
 						}
@@ -528,7 +528,7 @@ namespace DraleRix
 			}
 			// DataWipeOut may replace data with the unwrapped payload; everything after this works
 			// on that replaced array.
-			if (HBIICommentCollecting.DataWipeOut(data, out data) == DataErrorCode.USBDataErrorCode.USB_MAINTHREAD)
+			if (HBIICommentCollecting.DataWipeOut(data, out data) == DataErrorCode.USBDataErrorCode.ProgramError)
 			{
 				if (handyIIactivity != null)
 				{
@@ -1028,6 +1028,7 @@ namespace DraleRix
 					handyIIactivity = new HandyIIActivationEn();
 					handyIIactivity.serialManager = mMetroWindow.mSerialManage;
 					handyIIactivity.mMetroWindow = mMetroWindow;
+					handyIIactivity.setHandleFunc(dataHandle);
 					handyIIactivity.WindowStartupLocation = WindowStartupLocation.CenterOwner;
 					HwndSource hwndSource = PresentationSource.FromDependencyObject(mMetroWindow) as HwndSource;
 					if (hwndSource != null)
@@ -1193,23 +1194,23 @@ namespace DraleRix
 							break;
 						}
 						case ZALDANOErrorCode.tokenerror:
-							MessageDialogManager.Instance.ShowDialogSingle(langString.loginError, langString.Iknown, MSGType.ERROR);
+							MessageDialogManager.Instance.ShowDialogSingle(langString.loginError, langString.Iknown, MSGType.ShowMessageDialog);
 							break;
 						default:
-							MessageDialogManager.Instance.ShowDialogSingle(langString.activationError + userBaseInfoEntity.error_code, langString.Iknown, MSGType.ERROR);
+							MessageDialogManager.Instance.ShowDialogSingle(langString.activationError + userBaseInfoEntity.error_code, langString.Iknown, MSGType.ShowMessageDialog);
 							break;
 						}
 					}
 					else
 					{
-						MessageDialogManager.Instance.ShowDialogSingle(langString.activationError, langString.Iknown, MSGType.ERROR);
+						MessageDialogManager.Instance.ShowDialogSingle(langString.activationError, langString.Iknown, MSGType.ShowMessageDialog);
 					}
 					break;
 				}
 				case ZALDANONetWorkManager.UpdateStatus.ERROR_REQUEST:
 				case ZALDANONetWorkManager.UpdateStatus.ERROR_SEND:
 				case ZALDANONetWorkManager.UpdateStatus.ERROR_SERVER:
-					MessageDialogManager.Instance.ShowDialogSingle(langString.serverError, langString.Iknown, MSGType.ERROR);
+					MessageDialogManager.Instance.ShowDialogSingle(langString.serverError, langString.Iknown, MSGType.ShowMessageDialog);
 					break;
 				}
 			}

@@ -1,6 +1,4 @@
-using AllLostCalc;
 using DataType;
-using JMDBase;
 using PriraVik;
 using IxleMex;
 using BranoVik;
@@ -84,7 +82,7 @@ namespace DraleRix
             new System.Threading.Thread(BannerShow).Start();
             CB_CH.Content = langString.ad_cb_lable;
 
-            string showStr = JMDConfigurationManager.GetSettingString(JMDConfigurationManager.jmdAdShowSetting);
+            string showStr = ZALDANOConfigurationManager.GetSettingString(ZALDANOConfigurationManager.zaldanoAdShowSetting);
             // "YES" means the user ticked "don't show again", so the box opens already checked.
             if (showStr.Equals("YES"))
             {
@@ -239,14 +237,14 @@ namespace DraleRix
         {
             CheckBox chck = (CheckBox)sender;
             // IsChecked is a nullable bool, so only an explicit true stores "YES". Unchecked or
-            // indeterminate stores "NO".
+            // indeterminate stores "1", the value MainWindow shows the ads for at start.
             if (chck.IsChecked == true)
             {
-                JMDConfigurationManager.UpdateSettingString(JMDConfigurationManager.jmdAdShowSetting, "YES");//广告无需再显示
+                ZALDANOConfigurationManager.UpdateSettingString(ZALDANOConfigurationManager.zaldanoAdShowSetting, "YES");//广告无需再显示
             }
             else
             {
-                JMDConfigurationManager.UpdateSettingString(JMDConfigurationManager.jmdAdShowSetting, "NO");
+                ZALDANOConfigurationManager.UpdateSettingString(ZALDANOConfigurationManager.zaldanoAdShowSetting, "1");
 
             }
         }
@@ -348,7 +346,7 @@ namespace DraleRix
         /// <summary>
         /// 返回的错误码
         /// </summary>
-        public JMDErrorCode error_code
+        public ZALDANOErrorCode error_code
         {
             get; set;
         }

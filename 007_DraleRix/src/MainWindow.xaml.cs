@@ -35,7 +35,7 @@ namespace DraleRix
 
         string adUrl = PriraVik.Net.AdInfo;
 
-        HandyIIRegister handyIIRegister = null;
+        HandyIIRegisterEn handyIIRegister = null;
 
         /// <summary>
         /// 所有的插件
@@ -168,8 +168,6 @@ namespace DraleRix
 
             try
             {
-                // This handler is already running for Loaded, and it subscribes itself again.
-                this.Loaded += Window_Loaded;
                 //初始化自定义Dialog
                 MessageDialogManager.Instance.mDispatcher = Dispatcher;
                 MessageDialogManager.Instance.mMetroWindow = this;
@@ -336,10 +334,10 @@ namespace DraleRix
                 switch (updateStatus)
                 {
                     case ZALDANONetWorkManager.UpdateStatus.SUCCESS:
-                        List<ZaldanoAdContent> bannerList = new List<ZaldanoAdContent>();
+                        List<JmdAdContent> bannerList = new List<JmdAdContent>();
                         List<Byte> byteList = new List<Byte>();
-                        ZaldanoAdEntity entity = new ZaldanoAdEntity();
-                        entity = ZALDANOJsonManager.ParseJSON<ZaldanoAdEntity>(returnCode, entity);
+                        JmdAdEntity entity = new JmdAdEntity();
+                        entity = ZALDANOJsonManager.ParseJSON<JmdAdEntity>(returnCode, entity);
                         if (entity != null && entity.contentData != null && entity.contentData.Count > 0)
                         {
                             bannerList = entity.contentData;
@@ -398,12 +396,12 @@ namespace DraleRix
         /// 
         /// </summary>
         /// <param name="bannerList"></param>
-        private void showAdWindows(List<ZaldanoAdContent> bannerList)
+        private void showAdWindows(List<JmdAdContent> bannerList)
         {
             // Runs on a worker thread, so the window has to be created on the UI thread.
             this.Dispatcher.Invoke(new Action(() =>
             {
-                ZaldanoAdView zaldanoAdView = new ZaldanoAdView();
+                JmdAdView zaldanoAdView = new JmdAdView();
                 zaldanoAdView.bannerList = bannerList;
                 zaldanoAdView.langString = langString;
                 zaldanoAdView.WindowStartupLocation = WindowStartupLocation.CenterOwner;
@@ -556,7 +554,7 @@ namespace DraleRix
         /// </summary>
         private void OpenRegisterWindow()
         {
-            handyIIRegister = new HandyIIRegister();
+            handyIIRegister = new HandyIIRegisterEn();
             handyIIRegister.setHandleFunc(getUserInfo, canCellFunc);
             handyIIRegister.WindowStartupLocation = WindowStartupLocation.CenterOwner;
             var myOwnerHandleSourceHandle = PresentationSource.FromDependencyObject(this) as HwndSource;
@@ -571,7 +569,7 @@ namespace DraleRix
         {
             try
             {
-                FortetPassword gorgetPass = new FortetPassword();
+                FortetPasswordEn gorgetPass = new FortetPasswordEn();
                 gorgetPass.setHandleFunc(getUserInfo, canCellFunc);
                 gorgetPass.WindowStartupLocation = WindowStartupLocation.CenterOwner;
                 var myOwnerHandleSourceHandle = PresentationSource.FromDependencyObject(this) as HwndSource;
@@ -645,7 +643,7 @@ namespace DraleRix
                 byte[] bytes = null;
                 // The response is unwrapped into bytes, and all the routing below tests
                 // bytes[0..3] of that unwrapped payload, not of the raw data.
-                DataErrorCode.USBDataErrorCode response = HBIICommentCollecting.DataWipeOutResponse(data, ref bytes);
+                DataErrorCode.USBDataErrorCode response = HBIICommentCollecting.DataWipeOutResponse(data, out bytes);
                 try
                 {
                     List<byte> sn = new List<byte>();
@@ -673,63 +671,39 @@ namespace DraleRix
                 // Header 0x20 0xFF 0x7E gets an immediate acknowledgement and no further routing,
                 // except while ZS, TC or JMDX is active, when the packet falls through to the
                 // checks below.
-                if (bytes.Length >= 2 && bytes[0] == 0x20 && bytes[1] == 0xff && bytes[2] == 0x7E && mSerialManage.currentFunctionModule != SerialManage.CurrentFunctionModule.MODULE_ZS
+                if (bytes.Length >= 3 && bytes[0] == 0x20 && bytes[1] == 0xff && bytes[2] == 0x7E && mSerialManage.currentFunctionModule != SerialManage.CurrentFunctionModule.MODULE_ZS
                     && mSerialManage.currentFunctionModule != SerialManage.CurrentFunctionModule.MODULE_TC && mSerialManage.currentFunctionModule != SerialManage.CurrentFunctionModule.MODULE_JMDX)
                 {
                     mSerialManage.SendDataUsbResponse(new byte[] { 0xff, 0x7E }, null);
                     return;
                 }
 
-                // These command codes (second byte 3, third byte in the listed set) belong to the
-                // GJM module. The raw packet is stored on the module before switching to it, so
-                // the module can start on it as soon as it is shown.
-                if (bytes.Length >= 2 && bytes[1] == 3 && (bytes[2] == 0 || bytes[2] == 2 || bytes[2] == 4 || bytes[2] == 16 || bytes[2]==0x12) && mSerialManage.currentFunctionModule != SerialManage.CurrentFunctionModule.MODULE_TC && mSerialManage.currentFunctionModule != SerialManage.CurrentFunctionModule.MODULE_ZS)
+                //拦截
+                if (bytes.Length >= 4 && bytes[1] == 0xff && bytes[2] == 0x22 && isIntercept)
                 {
-                    GJM.ZALDANOPlugin.Instance.data = data;
-                    GJM.ZALDANOPlugin.Instance.isStart = true;
-                    ToPlugsForID(GJM.ZALDANOPlugin.PlugID);
-                }
-                else if (bytes.Length >= 2 && bytes[1] == 5 && bytes[2] == 0 && (mSerialManage.currentFunctionModule != SerialManage.CurrentFunctionModule.MODULE_TC && mSerialManage.currentFunctionModule != SerialManage.CurrentFunctionModule.MODULE_ZS))
-                {
-                    GJM.ZALDANOPlugin.Instance.data = data;
-                    GJM.ZALDANOPlugin.Instance.isStart = true;
-                    ToPlugsForID(GJM.ZALDANOPlugin.PlugID);
-                }
-                else if (bytes.Length >= 2 && bytes[0] == 0x20 && bytes[1] == 3 && (bytes[2] == 6 || bytes[2] == 7) && mSerialManage.currentFunctionModule != SerialManage.CurrentFunctionModule.MODULE_TC && mSerialManage.currentFunctionModule != SerialManage.CurrentFunctionModule.MODULE_ZS)
-                {
-                    PELTEFEN.ZALDANOPlugin.Instance.data = data;
-                    PELTEFEN.ZALDANOPlugin.Instance.isStart = true;
-                    ToPlugsForID(PELTEFEN.ZALDANOPlugin.PlugID);
-                }
-                else
-                {
-                    //拦截
-                    if (bytes.Length >= 2 && bytes[1] == 0xff && bytes[2] == 0x22 && isIntercept)
+                    switch (bytes[3])
                     {
-                        switch (bytes[3])
-                        {
-                            case 0:
-                                break;
-                            case 1:
-                                mSerialManage.SendDataUsb(new byte[] { 0xff, 0x21 }, null);
-                                break;
-                        }
+                        case 0:
+                            break;
+                        case 1:
+                            mSerialManage.SendDataUsb(new byte[] { 0xff, 0x21 }, null);
+                            break;
                     }
+                }
 
-                    // A 0x21 reply with status 1 ends the exchange. isIntercept is cleared first,
-                    // so repeated replies do not resend 0x0C or show the prohibition dialog twice.
-                    if (bytes.Length >= 2 && bytes[1] == 0xff && bytes[2] == 0x21 && isIntercept)
+                // A 0x21 reply with status 1 ends the exchange. isIntercept is cleared first,
+                // so repeated replies do not resend 0x0C or show the prohibition dialog twice.
+                if (bytes.Length >= 4 && bytes[1] == 0xff && bytes[2] == 0x21 && isIntercept)
+                {
+                    switch (bytes[3])
                     {
-                        switch (bytes[3])
-                        {
-                            case 0:
-                                break;
-                            case 1:
-                                isIntercept = false;
-                                mSerialManage.SendDataUsb(new byte[] { 0xff, 0x0c }, null);
-                                ShowDialogMessage(langString.prohibitionOfUse);
-                                break;
-                        }
+                        case 0:
+                            break;
+                        case 1:
+                            isIntercept = false;
+                            mSerialManage.SendDataUsb(new byte[] { 0xff, 0x0c }, null);
+                            ShowDialogMessage(langString.prohibitionOfUse);
+                            break;
                     }
                 }
             }
@@ -822,10 +796,10 @@ namespace DraleRix
             
 
             // Continuation chunks are appended only while a frame is in progress (1 to 19 bytes
-            // held) and the chunk does not itself begin with 0xE7.
+            // held) and the chunk holds no 0xE7 (a chunk with one was handled above).
             if (mData.Count > 0 && mData.Count < 20)
             {
-                if (!(buf[0] == 0xE7))
+                if (!buf.Contains((byte)0xE7))
                 {
                     mData.AddRange(buf);
                 }
@@ -1142,6 +1116,8 @@ namespace DraleRix
                         jmc.SetMSGDispatcher(PluginData, mMSGDispatchType);
                         ImgButton bt = new ImgButton(PluginData, Plugin_Click, mCurrentLang);
                         column.Width = new GridLength(90);
+                        ZALDANOImgButton.Add(bt);
+                        Grid_Plugs.Children.Add(bt);
                         bt.SetValue(Grid.ColumnProperty, Grid_Plugs.ColumnDefinitions.Count - 1);
                     }));
                 }
@@ -1183,12 +1159,6 @@ namespace DraleRix
                 // PluginList, so it is not found by the PluginList lookups in SetModules.
                 SetModules(plugindata);
                 } catch (Exception ex){}
-                try
-                {
-                DataProcessing.ZALDANOPlugin modulePlugin = new DataProcessing.ZALDANOPlugin();
-                ZALDANOPluginData plugindata = manager.GetModule<DataProcessing.ZALDANOPlugin>(ref modulePlugin, modulePlugin.GetInfo());
-                PluginList.Add(plugindata);
-                } catch (Exception ex){}//数据分析
                  try
                 {
                 CALSATIX.CALSATIXPlugin modulePlugin = CALSATIX.CALSATIXPlugin.Instance;
@@ -1198,65 +1168,6 @@ namespace DraleRix
                 ZALDANOPluginData plugindata = manager.GetModule<CALSATIX.CALSATIXPlugin>(ref modulePlugin, modulePlugin.GetInfo());
                 PluginList.Add(plugindata);
                 } catch (Exception ex){}//固件烧录
-                try
-                {
-                GJM.ZALDANOPlugin modulePlugin = GJM.ZALDANOPlugin.Instance;
-                ZALDANOPluginData plugindata = manager.GetModule<GJM.ZALDANOPlugin>(ref modulePlugin, modulePlugin.GetInfo());
-                PluginList.Add(plugindata);
-                } catch (Exception ex){}//诊断通信
-                try
-                {
-                PELTEFEN.ZALDANOPlugin modulePlugin = PELTEFEN.ZALDANOPlugin.Instance;
-                ZALDANOPluginData plugindata = manager.GetModule<PELTEFEN.ZALDANOPlugin>(ref modulePlugin, modulePlugin.GetInfo());
-                PluginList.Add(plugindata);
-                } catch (Exception ex){}//改码
-                 try
-                {
-                DALDEZA.ZALDANOPlugin modulePlugin = new DALDEZA.ZALDANOPlugin();
-                ZALDANOPluginData plugindata = manager.GetModule<DALDEZA.ZALDANOPlugin>(ref modulePlugin, modulePlugin.GetInfo());
-                PluginList.Add(plugindata);
-                } catch (Exception ex){}
-
-                 try
-                {
-                AllLostCalc.ZALDANOPlugin modulePlugin = new AllLostCalc.ZALDANOPlugin();
-                ZALDANOPluginData plugindata = manager.GetModule<AllLostCalc.ZALDANOPlugin>(ref modulePlugin, modulePlugin.GetInfo());
-                PluginList.Add(plugindata);
-                } catch (Exception ex)
-                {
-                    ZALDANOLog.WriteLog(ex);
-                }//锁生成工具
-
-                try
-                {
-                Redemption.ZALDANOPlugin modulePlugin = new Redemption.ZALDANOPlugin();
-                ZALDANOPluginData plugindata = manager.GetModule<Redemption.ZALDANOPlugin>(ref modulePlugin, modulePlugin.GetInfo());
-                PluginList.Add(plugindata);
-                } catch (Exception ex)
-                {
-                    ZALDANOLog.WriteLog(ex);
-                }//数据脱码
-
-                try
-                {
-                DataProcessing.RCPlugin modulePlugin = new DataProcessing.RCPlugin();
-                ZALDANOPluginData plugindata = manager.GetModule<DataProcessing.RCPlugin>(ref modulePlugin, modulePlugin.GetInfo());
-                PluginList.Add(plugindata);
-                } catch (Exception ex)
-                {
-                    ZALDANOLog.WriteLog(ex);
-                }
-
-                try
-                {
-                Redemption.JMDOBDPlugin modulePlugin = new Redemption.JMDOBDPlugin();
-                ZALDANOPluginData plugindata = manager.GetModule<Redemption.JMDOBDPlugin>(ref modulePlugin, modulePlugin.GetInfo());
-                PluginList.Add(plugindata);
-                } catch (Exception ex)
-                {
-                    ZALDANOLog.WriteLog(ex);
-                }//自定义OBD脱码
-
                 try
                 {
 
@@ -1299,6 +1210,11 @@ namespace DraleRix
                     }
 
                 }
+
+                // Modules found as DLLs in the Module folder get their buttons through InitModules.
+                jmc.setModulesFunc(InitModules);
+                jmc.SearchModules(1);
+                jmc.SearchModules(2);
             }
             catch (Exception ex)
             {
@@ -1458,10 +1374,10 @@ namespace DraleRix
             {
                 switch (type)
                 {
-                    case LockHostType.LOCK_VIEW:
+                    case LockHostType.Lock:
                         IsLockPlugin = true;
                         break;
-                    case LockHostType.UNLOCK_VIEW:
+                    case LockHostType.Unlock:
                         IsLockPlugin = false;
                         break;
                 }
@@ -1484,13 +1400,13 @@ namespace DraleRix
             {
                 switch (type)
                 {
-                    case MSGType.USER_LOCK_MESSAGE:
+                    case MSGType.LockHost:
                         LockPluginButton((LockHostType)msg);
                         break;
-                    case MSGType.WARM_MESSAGE:
+                    case MSGType.ShowMessageDialog:
                         ShowDialogMessage(msg);
                         break;
-                    case MSGType.PROGRESS:
+                    case MSGType.TaskBarValue:
                         {
                             this.Dispatcher.Invoke(new Action(() =>
                             {
@@ -1510,7 +1426,7 @@ namespace DraleRix
                             }));
                             break;
                         }
-                    case MSGType.ACTIVATE_WINDOW:
+                    case MSGType.ActivateApplication:
                         {
                             this.Dispatcher.Invoke(new Action(() =>
                             {
@@ -1518,31 +1434,12 @@ namespace DraleRix
                             }));
                             break;
                         }
-                    case MSGType.DIAGROOT://设置选中诊断模块
-                    case MSGType.DATARROOT://
-                    case MSGType.VCIROOT://
-                    case MSGType.SETROOT://
-                    case MSGType.DATAROOT://
-                    case MSGType.JM_SEND_COMMAND_END:
-                    case MSGType.DIAG_MESSAGE:
-                        {
-                            msgType = type;
-                            break;
-                        }
-                    case MSGType.SEND_LOCK_MESSAGE://
+                    case MSGType.ShowMSGLockMessage://
                         {
                             LockMessage();
                             break;
                         }
-                    case MSGType.OBD_ID://
-                        {
-                            if (msg != null)
-                            {
-                                jmDevId = (string)msg;
-                            }
-                            break;
-                        }
-                    case MSGType.OPEN_FILE_INFO://
+                    case MSGType.ShowMSGDevUpdate://
                         {
                             if (msg != null)
                             {
@@ -1550,12 +1447,12 @@ namespace DraleRix
                             }
                             break;
                         }
-                    case MSGType.OPEN_STATUS://
+                    case MSGType.ShowMSGVersion://
                         {
                             isShowUpdateDialog = true;
                             break;
                         }
-                    case MSGType.OPEN_TIP_VALUE://
+                    case MSGType.ShowMSGOpenFile://
                         {
                             if (msg != null)
                             {
@@ -1570,13 +1467,13 @@ namespace DraleRix
                             }
                             break;
                         }
-                    case MSGType.CALLBACK_REGIST://客户端数据发生改变需要刷新
+                    case MSGType.ShowMSGToRegister48://客户端数据发生改变需要刷新
                         // After a registration change, the home module is reopened and the
                         // register flow restarts on the home page.
-                        ToPlugsForID("ZALDANO.SystemHome");
+                        ToPlugsForID(ZALDANOCarModulesTypeID.HOME);
                         mHomePage?.BTN_DEV_REGISTER_Click(null, null);
                         break;
-                    case MSGType.CALLBACK_INTERNET://客户端数据发生改变需要刷新
+                    case MSGType.RefreshIntegral://客户端数据发生改变需要刷新
                         if(mHomePage!=null)
                         new Thread(mHomePage.checkUserIntergral).Start();
                         break;
@@ -1600,33 +1497,29 @@ namespace DraleRix
                 case MessageDialogResult.Affirmative:
                     switch (type)
                     {
-                        case MSGType.DIAGROOT:
-                            break;
-                        case MSGType.DATARROOT:
-                            break;
-                        case MSGType.CLOSE_APP_MESSAGE:
+                        case MSGType.ShowMSGCloseWindow:
                             this.Dispatcher.Invoke(new Action(() =>
                             {
                                 Close();
                             }));
                             break;
-                        case MSGType.REGISTER_MESSAGE:
+                        case MSGType.ShowMSGToRegister48:
                             this.Dispatcher.Invoke(new Action(() =>
                             {
                                 ToPlugsForID(CALSATIX.CALSATIXPlugin.PlugID);
                             }));
                             break;
-                        case MSGType.OPEN_FILE_INFO://
+                        case MSGType.ShowMSGDevUpdate://
                             {
                                 RegisterDialogResult();
                                 break;
                             }
-                        case MSGType.OPEN_TIP_VALUE://
+                        case MSGType.ShowMSGOpenFile://
                             {
                                 OpenFile(filePath);
                                 break;
                             }
-                        case MSGType.OPEN_STATUS://
+                        case MSGType.ShowMSGVersion://
                             {
                                 break;
                             }
@@ -1635,11 +1528,7 @@ namespace DraleRix
                 case MessageDialogResult.Negative:
                     switch (type)
                     {
-                        case MSGType.DIAGROOT:
-                            break;
-                        case MSGType.DATARROOT:
-                            break;
-                        case MSGType.CLOSE_APP_MESSAGE:
+                        case MSGType.ShowMSGCloseWindow:
                             break;
                     }
                     break;
@@ -1740,7 +1629,7 @@ namespace DraleRix
 
                 try
                 {
-                    jmc.ShowModule(PluginData, MainContent, ShowType.NORMAL_VIEW, mCurrentLang, mDevInfo);
+                    jmc.ShowModule(PluginData, MainContent, ShowType.Normal, mCurrentLang, mDevInfo);
                     UpdatePluginButtonSelectState(sender);
                     // Device info is pushed to the module only once an identity has been decoded
                     // and devData holds a 20-byte frame.
@@ -2013,7 +1902,7 @@ namespace DraleRix
         /// <param name="e"></param>
         private void BTN_Close_Click(object sender, RoutedEventArgs e)
         {
-            MessageDialogManager.Instance.ShowDialogMore(langString.CloseMessage, langString.BtnTileYes, langString.BtnTitleCancel, MSGType.CLOSE_APP_MESSAGE);
+            MessageDialogManager.Instance.ShowDialogMore(langString.CloseMessage, langString.BtnTileYes, langString.BtnTitleCancel, MSGType.ShowMSGCloseWindow);
         }
 
         /// <summary>
@@ -2203,7 +2092,7 @@ namespace DraleRix
                 if (cb.SelectedIndex >= 0 && cb.SelectedIndex < portNames.Length && !comConnetState)
                 {
                     // The port is opened at 115200 baud with 8 data bits.
-                    if (mSerialManage.OpenSerial(portNames[cb.SelectedIndex], 115200, 8, false))
+                    if (mSerialManage.OpenSerial(cb.SelectedItem.ToString(), 115200, 8, false))
                     {
                         isShowUpdateDialog = true;
                         info.devType = DevType.NT630;
@@ -2288,11 +2177,11 @@ namespace DraleRix
                             isShowUpdateDialog = true;
                             this.Dispatcher.Invoke(new Action(() =>
                             {
-                                // i indexes allSerlialName, not the combo, which holds only this
-                                // one item at that point.
-                                CB_Serial.SelectedIndex = i;
-                                CB_Serial.Text = curentSerlialName;
+                                // The combo holds only this one item; the state is set first so
+                                // the selection handler does not open a port again.
                                 comConnetState = true;
+                                CB_Serial.SelectedIndex = 0;
+                                CB_Serial.Text = curentSerlialName;
                             }));
                         }
                         // Stops at the first matching device, even if opening it failed.
@@ -2504,7 +2393,7 @@ namespace DraleRix
         /// <param name="msg"></param>
         private void ShowDialogMessage(object msg)
         {
-            MessageDialogManager.Instance.ShowDialogSingle((string)msg, langString.Iknown, MSGType.WARM_MESSAGE);
+            MessageDialogManager.Instance.ShowDialogSingle((string)msg, langString.Iknown, MSGType.ShowMessageDialog);
         }
 
         /// <summary>

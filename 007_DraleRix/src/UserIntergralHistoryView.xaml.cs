@@ -1,6 +1,5 @@
 using DataType;
 using MahApps.Metro.Controls;
-using MyStrings;
 using System;
 using System.Collections.Generic;
 using System.Threading;
@@ -11,7 +10,6 @@ using System.Windows.Media.Animation;
 using System.Windows.Media.TextFormatting;
 using BranoVik;
 using Log;
-using ModuleData;
 
 namespace DraleRix
 {
@@ -46,7 +44,7 @@ namespace DraleRix
         {
             string responseString = "";
             Dictionary<string, string> jieba = new Dictionary<string, string>();
-            jieba.Add("id", ZALDANOConfigurationManager.GetSettingString("id"));
+            jieba.Add("id", ZALDANOConfigurationManager.GetSettingString("UUID"));
             jieba.Add("device", "SHARE");
             jieba.Add("token", "YOUR_API_TOKEN");
             jieba.Add("language_id", langString?.getLangType());
@@ -70,7 +68,7 @@ namespace DraleRix
         }
         public void checkUserIntergral()
         {
-            string Token = ZALDANOConfigurationManager.GetSettingString("Token");
+            string Token = ZALDANOConfigurationManager.GetSettingString(ZALDANOConfigurationManager.zaldanoToken);
             // A token that is missing or one character long counts as signed out. The label is
             // then cleared and no request is sent.
             if (Token == null || Token.Length <= 1)
