@@ -70,7 +70,7 @@ namespace DraleRix
             {
                 foreach (LangType t in data.NameList)
                 {
-                    if (t.key == lang.key)
+                    if (t.code == lang.code)
                         return t;
                 }
             }

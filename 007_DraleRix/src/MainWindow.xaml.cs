@@ -904,7 +904,7 @@ namespace DraleRix
                         // badge additionally needs isassistant set to 1.
                         if (entity.status == 1)
                         {
-                            switch (entity.error_code)
+                            switch ((int)entity.error_code)
                             {
                                 case (int)PriraVik.ZALDANOErrorCode.SearchDevSuccess://服务器有该设备数据
                                     {
