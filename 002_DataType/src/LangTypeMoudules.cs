@@ -55,11 +55,11 @@ namespace DataType
 
         /**
         * @param t 解析失败时返回的默认对象
-        * @return object
+        * @return T
         * @description : 读取资源中的语言类型模块Json并解析为相应的实体类
         **/
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public object InitLangType<T>(T t)
+        public T InitLangType<T>(T t)
         {
             T temp_obj = t;
             try

@@ -2,6 +2,7 @@ using Log;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 
 namespace DataType
@@ -12,7 +13,7 @@ namespace DataType
         /// Returns t when the input is null or cannot be parsed. On success it returns a new T, so
         /// t itself is not filled in.
         /// </summary>
-        public static Object ParseJSON<T>(String json_string, T t)
+        public static T ParseJSON<T>(String json_string, T t)
         {
             try
             {
@@ -33,11 +34,10 @@ namespace DataType
                             try
                             {
                                 Dictionary<string, object> mData = new Dictionary<string, object>();
-                                // This calls itself with a dictionary type. If that parse fails
-                                // too, t (the empty dictionary) comes back and the converted
-                                // result is T's defaults; an exception here is swallowed and t is
-                                // returned.
-                                mData = (Dictionary<string, object>)ZALDANOJsonManager.ParseJSON(json_string, mData);//json_string为json
+                                // Only the first JSON value is read into the dictionary, so the
+                                // trailing text is left out; an exception here is swallowed and t
+                                // is returned.
+                                mData = JsonSerializer.CreateDefault().Deserialize<Dictionary<string, object>>(new JsonTextReader(new StringReader(json_string)));//json_string为json
                                 mData.Remove("Additional text encountered after finished reading JSON content:");
                                 return JsonConvert.DeserializeObject<T>(SwitchToJSON(mData));
                             }
@@ -71,5 +71,12 @@ namespace DataType
 
             return JsonConvert.SerializeObject(value);
         }
+    }
+
+    /// <summary>
+    /// The same manager under its other name.
+    /// </summary>
+    public class JMDJsonManager : ZALDANOJsonManager
+    {
     }
 }
