@@ -1,6 +1,4 @@
 using DataType;
-using BranoVik;
-using LogS;
 using System.Data.SQLite;
 using System.Media;
 

@@ -148,4 +148,23 @@ namespace NorviVo
             return true;
         }
     }
+
+    /// <summary>
+    /// The account part of a registration or device reply.
+    /// </summary>
+    public class ContentData
+    {
+        public int dState;
+        public int isassistant;
+        public string devid;
+
+        public int isRegistration { get; set; }
+        public string nickName { get; set; }
+        public string uuid { get; set; }
+        public string jmdtoken { get; set; }
+        public ContentData()
+        {
+            this.devid = "";
+        }
+    }
 }
