@@ -12,6 +12,9 @@ namespace DataType
         public ModuleLangInfo repairMoudlue { get; set; }
         public ModuleLangInfo wgMoudlue { get; set; }
         public ModuleLangInfo dnaRepairMoudlue { get; set; }
+        public ModuleLangInfo homeModule { get; set; }
+        public ModuleLangInfo otherModule { get; set; }
+        public ModuleLangInfo otherWebModule { get; set; }
     }
 
     public class ModuleLangInfo
