@@ -32,13 +32,13 @@ namespace DraleRix
 
 		public delegate bool dl_Click(HomeButton sender, ZALDANOPluginData data);
 
-		private static string getBasicUrl;
+		private static string getBasicUrl = PriraVik.Net.GetDevCommentInfo;
 
 		public HandyIIActivationEn handyIIactivity = null;
 
-		private static string addDeviceActivity;
+		private static string addDeviceActivity = "/api/device/activity";
 
-		private static string bannerUrl;
+		private static string bannerUrl = "/api/banner/list";
 
 		public string UpdateInfoUrl = "https://api.example/api/check/softwareversion";
 
@@ -327,11 +327,11 @@ namespace DraleRix
 				{
 					switch (devInfo.currentDev)
 					{
-					case DevType.handyi:
+					case DevType.Serial:
 						mMetroWindow.LB_DEV_VERSION.Content = langString.handyI;
 						MyStrings.devName = "handyI";
 						break;
-					case DevType.handyii:
+					case DevType.USB:
 						// A headData of 170 shows the product name from the language strings; any
 						// other value shows the literal "HandyBaby".
 						if (UsbCommandData.headData == 170)
@@ -528,7 +528,7 @@ namespace DraleRix
 			}
 			// DataWipeOut may replace data with the unwrapped payload; everything after this works
 			// on that replaced array.
-			if (HBIICommentCollecting.DataWipeOut(data, out data) == DataErrorCode.USBDataErrorCode.ProgramError)
+			if (HBIICommentCollecting.DataWipeOut(data, ref data) == DataErrorCode.USBDataErrorCode.USB_DATA_SUCCESS)
 			{
 				if (handyIIactivity != null)
 				{
@@ -613,7 +613,7 @@ namespace DraleRix
 						mMetroWindow.mSerialManage.SendDataUsb(new byte[2] { 255, 40 });
 						// No update check is run while chip programming is finishing or an ECU
 						// flash is in progress, so no dialog interrupts those steps.
-						if (mMetroWindow.mSerialManage.currentFunctionModule != SerialManage.CurrentFunctionModule.onChip_finish && mMetroWindow.mSerialManage.currentFunctionModule != SerialManage.CurrentFunctionModule.ecu_flash)
+						if (mMetroWindow.mSerialManage.currentFunctionModule != SerialManage.CurrentFunctionModule.HandyBabyModule && mMetroWindow.mSerialManage.currentFunctionModule != SerialManage.CurrentFunctionModule.OBDModule)
 						{
 							new SendDataThread(data, versionCheckForHandyII).Run();
 						}
@@ -721,21 +721,21 @@ namespace DraleRix
 			}
 			byte[] array = (byte[])obj;
 			DevInfo devInfo = new DevInfo();
-			devInfo.connetType = DevStatusType.USB_FIND;
+			devInfo.connetType = DevStatusType.ConnectNormal;
 			isShowDevType = true;
 			if (array[0] == 165)
 			{
-				devInfo.currentDev = DevType.handyBbabyI;
+				devInfo.currentDev = DevType.OBD;
 				MyStrings.devName = "HandyBabyI";
 			}
 			else if (array[0] == 170)
 			{
-				devInfo.currentDev = DevType.handyBbabyII;
+				devInfo.currentDev = DevType.HBII;
 				MyStrings.devName = "HandyBaby";
 			}
 			else
 			{
-				devInfo.currentDev = DevType.simpleiii;
+				devInfo.currentDev = DevType.Ebaby;
 				MyStrings.devName = "handyII";
 			}
 			UpdateUI(devInfo);
@@ -759,12 +759,12 @@ namespace DraleRix
 			this.devInfo = devInfo;
 			switch (devInfo.connetType)
 			{
-			case DevStatusType.USB_FIND:
+			case DevStatusType.ConnectNormal:
 				switch (devInfo.currentDev)
 				{
 				default:
 					return;
-				case DevType.handyi:
+				case DevType.Serial:
 					new Thread(getVersionForHandybaby).Start();
 					mMetroWindow.Dispatcher.Invoke((Action)delegate
 					{
@@ -779,10 +779,10 @@ namespace DraleRix
 						mMetroWindow.DEV_HARE.Visibility = Visibility.Visible;
 					});
 					break;
-				case DevType.handyii:
-				case DevType.handyBbabyI:
-				case DevType.simpleiii:
-				case DevType.handyBbabyII:
+				case DevType.USB:
+				case DevType.OBD:
+				case DevType.Ebaby:
+				case DevType.HBII:
 					// The serial request, the OBD frame and the USB serial query all go out at
 					// once; their replies come back through the data-received handlers.
 					new Thread(mMetroWindow.mSerialManage.GetHBSNCode).Start();
@@ -802,7 +802,7 @@ namespace DraleRix
 						mMetroWindow.LB_DEV_INFO.Visibility = Visibility.Visible;
 						DoubleAnimation animation2 = new DoubleAnimation(0.0, 1.0, new Duration(TimeSpan.FromSeconds(1.0)));
 						string uriString = "";
-						if (devInfo.currentDev == DevType.handyBbabyI)
+						if (devInfo.currentDev == DevType.OBD)
 						{
 							uriString = "Image/Devs/handyii.png";
 						}
@@ -824,7 +824,7 @@ namespace DraleRix
 					break;
 				}
 				return;
-			case DevStatusType.LOOSE:
+			case DevStatusType.ConnectLost:
 				break;
 			default:
 				return;
@@ -870,7 +870,7 @@ namespace DraleRix
 				});
 				try
 				{
-					if (PublicDevInfo.mDevInfo.connetType == DevStatusType.USB_FIND)
+					if (PublicDevInfo.mDevInfo.connetType == DevStatusType.ConnectNormal)
 					{
 						PublicDevInfo.mDevInfo.devCode = sn;
 						PublicDevInfo.mDevInfo.devLang = "";
@@ -1095,7 +1095,7 @@ namespace DraleRix
 				Dictionary<string, string> dictionary = new Dictionary<string, string>();
 				// The device frame is sent as hex text encrypted with AES, so the server receives
 				// the same 20-byte layout from both serial and USB.
-				dictionary.Add("DevMsg", AESUtil.AesEncrypt(DataConversionUtils.byteToHexStr(devData), "<AES_KEY>"));
+				dictionary.Add("DevMsg", AESUtil.AesEncrypt(DataConversionUtils.byteToHexStr(devData), "YOUR_DEVICE_INFO_AES_KEY"));
 				switch (mMetroWindow.jnm.httpPostForApi(getBasicUrl, DataType.ZALDANOJsonManager.SwitchToJSON(dictionary), ref error_msg))
 				{
 				case ZALDANONetWorkManager.UpdateStatus.SUCCESS:
@@ -1109,7 +1109,7 @@ namespace DraleRix
 					{
 						switch (registerEntity2.error_code)
 						{
-						case ZALDANOErrorCode.userInfoStatus:
+						case ZALDANOErrorCode.SearchDevSuccess:
 							addVipIcon("VIP0", 0);
 							if (registerEntity2.contentData != null)
 							{
@@ -1123,7 +1123,7 @@ namespace DraleRix
 								}
 							}
 							break;
-						case ZALDANOErrorCode.newuserStatus:
+						case ZALDANOErrorCode.SearchNoDevError:
 							break;
 						}
 					}
@@ -1162,7 +1162,7 @@ namespace DraleRix
 						byte[] array = null;
 						switch (userBaseInfoEntity.error_code)
 						{
-						case ZALDANOErrorCode.ActivateOk:
+						case ZALDANOErrorCode.DEV_ACTIVITY_SUCCEED:
 							// When contentData is missing, ActivateOk sends nothing to the device,
 							// whereas isactivation always sends a date.
 							if (userBaseInfoEntity.contentData != null)
@@ -1179,7 +1179,7 @@ namespace DraleRix
 								mMetroWindow.mSerialManage.SendDataUsb(new byte[3] { 255, 8, 1 }, array);
 							}
 							break;
-						case ZALDANOErrorCode.isactivation:
+						case ZALDANOErrorCode.DEV_ACTIVITY_EXIST:
 						{
 							try
 							{
@@ -1193,7 +1193,7 @@ namespace DraleRix
 							mMetroWindow.mSerialManage.SendDataUsb(new byte[3] { 255, 8, 1 }, array);
 							break;
 						}
-						case ZALDANOErrorCode.tokenerror:
+						case ZALDANOErrorCode.USER_LOGIN_TOKEN_ERROR:
 							MessageDialogManager.Instance.ShowDialogSingle(langString.loginError, langString.Iknown, MSGType.ShowMessageDialog);
 							break;
 						default:

@@ -124,7 +124,7 @@ namespace DraleRix
         /// </summary>
         bool isIntercept = false;
 
-        DevStatusType tempStates = DevStatusType.EVEN_CONNECT;
+        DevStatusType tempStates = DevStatusType.NotConnect;
         /// <summary>
         /// 构造函数
         /// </summary>
@@ -441,7 +441,7 @@ namespace DraleRix
                 case ZALDANOErrorCode.DevDisableErrorCode:
                     // The disable request is not sent while the PELTEFEN module has the port, so
                     // that module's traffic is not interleaved with it.
-                    if (mSerialManage.currentFunctionModule == SerialManage.CurrentFunctionModule.MODULE_JM)
+                    if (mSerialManage.currentFunctionModule == SerialManage.CurrentFunctionModule.JMModule)
                         return;
                     // Set before sending, so the replies handled in
                     // MSerialManage_MainDataHandleUsb are recognised as part of this exchange.
@@ -489,7 +489,7 @@ namespace DraleRix
                     }
                 }));
                 // Code 1201 is treated like success here.
-                if ((ZALDANOErrorCode)code == ZALDANOErrorCode.NoErrorCode || (int)(ZALDANOErrorCode)code == 1201)
+                if ((ZALDANOErrorCode)code == ZALDANOErrorCode.NORMAL_VERSION_NOVIP || (int)(ZALDANOErrorCode)code == 1201)
                 {
                     //更新积分
                      new Thread(mHomePage.checkUserIntergral).Start();
@@ -636,14 +636,11 @@ namespace DraleRix
                 ZALDANOLog.WriteLog(ex);
             }
 
-            // Everything below is skipped while the ZS module owns the port; in that mode only the
-            // home page sees the USB data.
-            if (mSerialManage.currentFunctionModule != SerialManage.CurrentFunctionModule.MODULE_ZS)
             {
                 byte[] bytes = null;
                 // The response is unwrapped into bytes, and all the routing below tests
                 // bytes[0..3] of that unwrapped payload, not of the raw data.
-                DataErrorCode.USBDataErrorCode response = HBIICommentCollecting.DataWipeOutResponse(data, out bytes);
+                DataErrorCode.USBDataErrorCode response = HBIICommentCollecting.DataWipeOutResponse(data, ref bytes);
                 try
                 {
                     List<byte> sn = new List<byte>();
@@ -668,11 +665,8 @@ namespace DraleRix
                     ZALDANOLog.WriteLog(ex);
                 }
 
-                // Header 0x20 0xFF 0x7E gets an immediate acknowledgement and no further routing,
-                // except while ZS, TC or JMDX is active, when the packet falls through to the
-                // checks below.
-                if (bytes.Length >= 3 && bytes[0] == 0x20 && bytes[1] == 0xff && bytes[2] == 0x7E && mSerialManage.currentFunctionModule != SerialManage.CurrentFunctionModule.MODULE_ZS
-                    && mSerialManage.currentFunctionModule != SerialManage.CurrentFunctionModule.MODULE_TC && mSerialManage.currentFunctionModule != SerialManage.CurrentFunctionModule.MODULE_JMDX)
+                // Header 0x20 0xFF 0x7E gets an immediate acknowledgement and no further routing.
+                if (bytes.Length >= 3 && bytes[0] == 0x20 && bytes[1] == 0xff && bytes[2] == 0x7E)
                 {
                     mSerialManage.SendDataUsbResponse(new byte[] { 0xff, 0x7E }, null);
                     return;
@@ -1624,7 +1618,7 @@ namespace DraleRix
                 {
                     MainContent.Children.Clear();
                     MainContent.Children.Add(GD_HOME);
-                    mSerialManage.currentFunctionModule = SerialManage.CurrentFunctionModule.Default;
+                    mSerialManage.currentFunctionModule = SerialManage.CurrentFunctionModule.HomeModule;
                 }
 
                 try
@@ -1788,7 +1782,7 @@ namespace DraleRix
                 tempStates = mStatus;
                 PublicDevInfo.mDevInfo.devType = mDevType;
                 PublicDevInfo.mDevInfo.connetType = mStatus;
-                if (status == DevStatusType.CONNECT_OK)
+                if (status == DevStatusType.ConnectNormal)
                 {
                     PublicDevInfo.mDevInfo.msgStr = langString.DevConnetOk;
                 }
@@ -1800,30 +1794,26 @@ namespace DraleRix
                 UpdateDevInfo(type, "", "", status);
                 switch (status)
                 {
-                    case DevStatusType.CONNECT_OK:
+                    case DevStatusType.ConnectNormal:
                         comConnetState = true;
                         mDevInfo.currentDev = type;
                         // currentDev has just been set to type, so these branches leave it
                         // unchanged.
-                        if (mDevInfo.currentDev == DevType.Default)
+                        if (mDevInfo.currentDev == DevType.NONO)
                         {
                             mDevInfo.currentDev = type;
                         }
-                        else if (mDevInfo.currentDev == DevType.NT630)
+                        else if (mDevInfo.currentDev == DevType.Serial)
                         {
-                            mDevInfo.currentDev = DevType.NT630;
-                        }
-                        else if (mDevInfo.currentDev == DevType.HANDIIERROR)
-                        {
-                            mDevInfo.currentDev = DevType.HANDIIERROR;
+                            mDevInfo.currentDev = DevType.Serial;
                         }
                         break;
-                    case DevStatusType.CONNECT_ERROR:
+                    case DevStatusType.ConnectLost:
                         comConnetState = false;
                         // A dropped connection also ends any pending disable exchange.
                         isIntercept = false;
                         break;
-                    case DevStatusType.CONNECT_NO_RESPONSE:
+                    case DevStatusType.OpenFail:
                         this.Invoke(() =>
                         {
                             CB_Serial.IsDropDownOpen = true;
@@ -1998,7 +1988,7 @@ namespace DraleRix
             if (langString != null && mHomePage != null)
                 mHomePage.refreshUI(this.langString, mCurrentLang);
             // Refreshes the login button text for the new language.
-            new SendDataThread(ZALDANOErrorCode.NoErrorCode, LoginCheck).Run();
+            new SendDataThread(ZALDANOErrorCode.NORMAL_VERSION_NOVIP, LoginCheck).Run();
 
             try
             {
@@ -2095,8 +2085,8 @@ namespace DraleRix
                     if (mSerialManage.OpenSerial(cb.SelectedItem.ToString(), 115200, 8, false))
                     {
                         isShowUpdateDialog = true;
-                        info.devType = DevType.NT630;
-                        info.currentDev = DevType.NT630;
+                        info.devType = DevType.Serial;
+                        info.currentDev = DevType.Serial;
                     }
                 }
 
