@@ -57,7 +57,7 @@ namespace DraleRix
     public class UserIntergralHistoryItem
     {
         public string score { get; set; }
-        public string detail { get; set; }
+        public string remark { get; set; }
         public string time { get; set; }
     }
 

@@ -48,7 +48,7 @@ namespace DraleRix
             jieba.Add("device", "SHARE");
             jieba.Add("token", "YOUR_API_TOKEN");
             jieba.Add("language_id", langString?.getLangType());
-            var jerry = (new BranoVik.ZALDANONetWorkManager()).httpPostForApi(getUrl, ZALDANOJsonManager.SwitchToJSON(jieba), ref responseString);
+            var jerry = (new ZALDANONetWorkManager()).httpPostForApi(getUrl, ZALDANOJsonManager.SwitchToJSON(jieba), ref responseString);
             if (jerry == ZALDANONetWorkManager.UpdateStatus.SUCCESS)
             {
                 UserIntergralHistoryEntity entity = new UserIntergralHistoryEntity();
@@ -86,7 +86,7 @@ namespace DraleRix
             try
             {
                 string responseString = "";
-                var jerry = (new BranoVik.ZALDANONetWorkManager()).httpPostForToken(userIntergralUrl, "SyncControl", Token, ref responseString);
+                var jerry = (new ZALDANONetWorkManager()).httpPostForToken(userIntergralUrl, "SyncControl", Token, ref responseString);
                 if (jerry == ZALDANONetWorkManager.UpdateStatus.SUCCESS)
                 {
                     //解析

@@ -4,7 +4,6 @@ using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Imaging;
-using BranoVik;
 using DataType;
 using DraleRix;
 using Log;
