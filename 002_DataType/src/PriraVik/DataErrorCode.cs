@@ -117,7 +117,21 @@ namespace PriraVik
         ALLLOST_CALC_MESSAGE_OK,
         ALLLOST_CALC_MESSAGE_WAIT,
         ALLLOST_CALC_NO_REALNAME = 8531,
-        ALLLOST_CALC_DOWNLOADED
+        ALLLOST_CALC_DOWNLOADED,
+        /// <summary>
+        /// Service replies: device found (8533) or not (8534), newer software (8535), points (9099).
+        /// </summary>
+        SearchDevSuccess,
+        SearchNoDevError,
+        upgradeversionstatus,
+        VictoryGet = 9099,
+        /// <summary>
+        /// Relogin results raised through ZALDANONetWorkManager.mZALDANONetWorkOperationFeedback:
+        /// logged in without membership, refused (with the server's message), no answer.
+        /// </summary>
+        NORMAL_VERSION_NOVIP = 8536,
+        InternetErrorCode,
+        NoResultErrorCode
     }
     public enum ZALDANOMainMSGType
     {
