@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Configuration;
 using System.IO;
 using System.Net;
 using System.Text;
@@ -74,7 +73,7 @@ namespace DraleRix
         /// </summary>
         public static string GetRequestUrl(string url)
         {
-            string serviceUrl = ConfigurationManager.AppSettings["ServiceUrl"];
+            string serviceUrl = ZALDANOConfigurationManager.GetSettingString("ServiceUrl");
             if (string.IsNullOrEmpty(serviceUrl))
                 return url;
             Uri uri;
