@@ -12,7 +12,7 @@ using BranoVik;
 
 using Log;
 
-using JMDNetWork;
+using ZALDANONetWork;
 
 using DataType;
 
@@ -36,7 +36,7 @@ namespace CALSATIX
 
         private LangString langString = new LangString();
 
-        public JMDNetWorkManager jnm = new JMDNetWorkManager();
+        public ZALDANONetWorkManager jnm = new ZALDANONetWorkManager();
 
         private Dictionary<String, String> dic;
 
@@ -201,8 +201,8 @@ namespace CALSATIX
                 string dataStr = "";
                 Dictionary<string, string> dicNotify = new Dictionary<string, string>();
                 dicNotify.Add("device", "dna");
-                JMDNetWorkManager.UpdateStatus res = jnm.httpPostForApi(notifyUrl + "?language=" + langString.getLangType(), JMDJsonManager.SwitchToJSON(dicNotify), ref dataStr);
-                if (res == JMDNetWorkManager.UpdateStatus.UpdataStatus_Success)
+                ZALDANONetWorkManager.UpdateStatus res = jnm.httpPostForApi(notifyUrl + "?language=" + langString.getLangType(), JMDJsonManager.SwitchToJSON(dicNotify), ref dataStr);
+                if (res == ZALDANONetWorkManager.UpdateStatus.UpdataStatus_Success)
                 {
 
                     NotityInfoEntity entity = new NotityInfoEntity();
@@ -335,17 +335,17 @@ namespace CALSATIX
 
             showTextView(langString.promptForAction?.devIsReadyToUP);
 
-            JMDNetWorkManager.UpdateStatus res = jnm.httpPostForApi(DNAUrl, JMDJsonManager.SwitchToJSON(dicNotify), ref dataStr);
+            ZALDANONetWorkManager.UpdateStatus res = jnm.httpPostForApi(DNAUrl, JMDJsonManager.SwitchToJSON(dicNotify), ref dataStr);
             switch (res)
             {
-                case JMDNetWorkManager.UpdateStatus.UpdataStatus_Success:
+                case ZALDANONetWorkManager.UpdateStatus.UpdataStatus_Success:
                     {
                         DNAEntity entity = new DNAEntity();
                         entity = (DNAEntity)JMDJsonManager.ParseJSON<DNAEntity>(dataStr, entity);
                         if (entity != null && entity.error_code == 6120 && entity.contentData != null)
                         {
                             showTextView(langString.downloading);
-                            JMDNetWorkManager.WebClientDownLoadForData(entity.contentData.contentData, DownloadProgressChanged, DownloadFileCompleted, DownloadError);
+                            ZALDANONetWorkManager.WebClientDownLoadForData(entity.contentData.contentData, DownloadProgressChanged, DownloadFileCompleted, DownloadError);
                         }
                         else if (entity != null && entity.error_code == 6118)
                         {
@@ -357,13 +357,13 @@ namespace CALSATIX
                         }
                         break;
                     }
-                case JMDNetWorkManager.UpdateStatus.UpdataStatus_Timeout:
+                case ZALDANONetWorkManager.UpdateStatus.UpdataStatus_Timeout:
                     showTextView(langString.promptForAction?.netWorkError);
                     break;
-                case JMDNetWorkManager.UpdateStatus.UpdataStatus_ProtocolError:
+                case ZALDANONetWorkManager.UpdateStatus.UpdataStatus_ProtocolError:
                     showTextView(langString.promptForAction?.netWorkError);
                     break;
-                case JMDNetWorkManager.UpdateStatus.UpdataStatus_RequestError:
+                case ZALDANONetWorkManager.UpdateStatus.UpdataStatus_RequestError:
                     showTextView(langString.promptForAction?.netWorkError);
 
                     break;

@@ -12,7 +12,7 @@ namespace CALSATIX
     using DataType;
     using DraleRix;
     using PriraVik;
-    using JMDNetWork;
+    using ZALDANONetWork;
     using IxleMex;
     using BranoVik;
     using System.Net;
@@ -46,7 +46,7 @@ namespace CALSATIX
         public bool isWgFinish;
         public UpdateContent curentUpdateEntity;
 
-        public JMDNetWorkManager jnm;
+        public ZALDANONetWorkManager jnm;
         public ProgressBar updateProgressBar;
         public SerialManage serialManager;
         public TextBox operation_tb;
@@ -515,7 +515,7 @@ namespace CALSATIX
             uEntity.devid = MyStrings.devSNToken+"_"+ MyStrings.userName;
             switch (jnm.httpPostForApi(UpdateInfoUrl, JMDJsonManager.SwitchToJSON(uEntity), ref result))
             {
-                case JMDNetWorkManager.UpdateStatus.COMPLETE:
+                case ZALDANONetWorkManager.UpdateStatus.COMPLETE:
                     uEntity = JMDJsonManager.ParseJSON<UpdateEntity>(result, uEntity);
                     if (uEntity != null && uEntity.contentData != null)
                     {
@@ -620,9 +620,9 @@ namespace CALSATIX
                         }
                     }
                     break;
-                case JMDNetWorkManager.UpdateStatus.TIMEOUT:
-                case JMDNetWorkManager.UpdateStatus.ERROR:
-                case JMDNetWorkManager.UpdateStatus.QUIT:
+                case ZALDANONetWorkManager.UpdateStatus.TIMEOUT:
+                case ZALDANONetWorkManager.UpdateStatus.ERROR:
+                case ZALDANONetWorkManager.UpdateStatus.QUIT:
                     UpdateTextbox(langString.promptForAction?.netWorkError);
                     return;
             }
@@ -861,7 +861,7 @@ namespace CALSATIX
             UpdateTextbox(langString.downloading + (!isSelectStandbyUrl ? langString.line1 : langString.line2));
             if (!isSelectStandbyUrl)
             {
-                JMDNetWorkManager.DownFileData(url, new EventHandler(DownloadChange), new EventHandler(DownCompeleted), new EventHandler(DownloadEx), ref request, ref response);
+                ZALDANONetWorkManager.DownFileData(url, new EventHandler(DownloadChange), new EventHandler(DownCompeleted), new EventHandler(DownloadEx), ref request, ref response);
                 return;
             }
             if (isSelectStandbyUrl)
@@ -870,7 +870,7 @@ namespace CALSATIX
                 {
                     Uri url1 = new Uri(url);
                     url = standbyURL + url1.AbsolutePath;
-                    JMDNetWorkManager.DownFileData(url, new EventHandler(DownloadChange), new EventHandler(DownCompeleted), new EventHandler(DownloadEx), ref request, ref response);
+                    ZALDANONetWorkManager.DownFileData(url, new EventHandler(DownloadChange), new EventHandler(DownCompeleted), new EventHandler(DownloadEx), ref request, ref response);
                 }
                 catch (Exception)
                 {

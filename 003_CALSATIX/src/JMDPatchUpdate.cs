@@ -48,13 +48,13 @@ namespace CALSATIX
         /// </summary>
         public void dataFromFile()
         {
-            JMDNetWork.DownloadEntity demoEntity = new JMDNetWork.DownloadEntity();
+            ZALDANONetWork.DownloadEntity demoEntity = new ZALDANONetWork.DownloadEntity();
             helperEntity.fileType = StrConfing.StrConfing.currentUpDateDeviceType; ;//文件升级包类型0: 固件; 1: 芯片; 2:CPLD; 3: FPGA; 4: micro; 5: dsp
             helperEntity.devLangType = StrConfing.StrConfing.ScanQCode.Split('-')[0]; ;//设备语言类型
             helperEntity.binLang = StrConfing.StrConfing.ScanQCode.Split('-')[0]; ;//升级包语言类型
             helperEntity.zsDescribe = "";//升级包特性中文 
             helperEntity.zzbDescribe = "";//升级包特性中文 
-            if (JMDNetWorkManager.httpDownload(StrConfing.StrConfing.HBUpdatePackageDownload, JMDJsonManager.SwitchToJSON(helperEntity), out demoEntity) == JMDNetWorkManager.UpdateStatus.Success)
+            if (ZALDANONetWorkManager.httpDownload(StrConfing.StrConfing.HBUpdatePackageDownload, JMDJsonManager.SwitchToJSON(helperEntity), ref demoEntity) == ZALDANONetWorkManager.UpdateStatus.Success)
             {
                 try {
                     if (demoEntity.fileData != null && demoEntity.fileLeng == demoEntity.fileData.Length)
@@ -94,12 +94,12 @@ namespace CALSATIX
         DevUpdateInfo helperEntity = new DevUpdateInfo();
         public void getUpdateInfo()
         {
-            string jsonStr;
+            string jsonStr = "";
 
             try {
-                var status = this.mHandyBabyUpdate.jnm.httpPost(StrConfing.StrConfing.HBUpdatePackageIP + $"ThirdUpgradePackageService/getFileUpgradePackageInfo?languageType={this.mHandyBabyUpdate.langString.getLangType()}", "",out jsonStr);
+                var status = this.mHandyBabyUpdate.jnm.httpPost(StrConfing.StrConfing.HBUpdatePackageIP + $"ThirdUpgradePackageService/getFileUpgradePackageInfo?languageType={this.mHandyBabyUpdate.langString.getLangType()}", "", ref jsonStr);
                 helperEntity = (DevUpdateInfo)JMDJsonManager.ParseJSON<DevUpdateInfo>(jsonStr, helperEntity);
-                if (status == JMDNetWorkManager.UpdateStatus.Success)
+                if (status == ZALDANONetWorkManager.UpdateStatus.Success)
                 {
                     if (helperEntity.status == 1)
                     {

@@ -1,6 +1,6 @@
 using DataType;
 using PriraVik;
-using JMDNetWork;
+using ZALDANONetWork;
 using IxleMex;
 using Log;
 using System;

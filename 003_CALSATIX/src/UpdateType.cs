@@ -4,7 +4,7 @@ using System.Windows.Controls;
 using System.Windows.Automation;
 using System.Windows.Media.Animation;
 using System.Runtime;
-using JMDNetWork;
+using ZALDANONetWork;
 using Log;
 using MyStrings;
 using ModuleControler;

@@ -43,7 +43,7 @@ namespace CALSATIX
         //我们所维护的字符串
         private LangString langString = new LangString();
 
-        public JMDNetWorkManager jnm = new JMDNetWorkManager();
+        public ZALDANONetWorkManager jnm = new ZALDANONetWorkManager();
 
         Dictionary<string, string> dic;
 
@@ -242,8 +242,8 @@ namespace CALSATIX
                 Dictionary<String, String> par = (Dictionary<String, String>)obj;
                 String res = "";
                 //高级接口接到的路径
-                JMDNetWorkManager.UpdateStatus postResStatus = jnm.httpPostForApi(UpdateInfoUrlForWG, JMDJsonManager.SwitchToJSON(par), ref res);
-                if (postResStatus == JMDNetWorkManager.UpdateStatus.DataRight)
+                ZALDANONetWorkManager.UpdateStatus postResStatus = jnm.httpPostForApi(UpdateInfoUrlForWG, JMDJsonManager.SwitchToJSON(par), ref res);
+                if (postResStatus == ZALDANONetWorkManager.UpdateStatus.DataRight)
                 {
                     BradeVikUpgradeEntity bradeVik = new BradeVikUpgradeEntity();
                     bradeVik = (BradeVikUpgradeEntity)JMDJsonManager.ParseJSON(res, bradeVik);
@@ -359,12 +359,12 @@ namespace CALSATIX
                 dic.Add("DevNo", "");
                 dic.Add("lantype", langString.getLangType());
                 //高级接口
-                JMDNetWorkManager.UpdateStatus postResStatus = jnm.httpPostForApi(notifyUrl, JMDJsonManager.SwitchToJSON(dic), ref res);
+                ZALDANONetWorkManager.UpdateStatus postResStatus = jnm.httpPostForApi(notifyUrl, JMDJsonManager.SwitchToJSON(dic), ref res);
 
-                if (postResStatus == JMDNetWorkManager.UpdateStatus.DataRight)
+                if (postResStatus == ZALDANONetWorkManager.UpdateStatus.DataRight)
                 {
-                    JMDSettingClass<Object> entity = new JMDSettingClass<Object>();
-                    entity = (JMDSettingClass<Object>)JMDJsonManager.ParseJSON(res, entity);
+                    ZALDANOSettingClass<Object> entity = new ZALDANOSettingClass<Object>();
+                    entity = (ZALDANOSettingClass<Object>)JMDJsonManager.ParseJSON(res, entity);
                     this.Dispatcher.Invoke(new Action(delegate
                     {
                         try
@@ -384,7 +384,7 @@ namespace CALSATIX
         {
             updateTextbox(operation_tb, langString.downloading);
 
-            JMDNetWorkManager.WebClientDownLoadForData(url, new System.Net.DownloadProgressChangedEventHandler(DownloadProgressChanged), new System.Net.DownloadDataCompletedEventHandler(DownloadFileCompleted), new EventHandler(DownloadError));
+            ZALDANONetWorkManager.WebClientDownLoadForData(url, new System.Net.DownloadProgressChangedEventHandler(DownloadProgressChanged), new System.Net.DownloadDataCompletedEventHandler(DownloadFileCompleted), new EventHandler(DownloadError));
         }
 
         void DownloadError(object sender,EventArgs e)

@@ -10,7 +10,7 @@ using System.Security.Cryptography;
 using DataType;
 using PriraVik;
 using DraleRix;
-using JMDNetWork;
+using ZALDANONetWork;
 using Log;
 
 namespace CALSATIX {
@@ -30,7 +30,7 @@ namespace CALSATIX {
         private static string updateResultUrl = @"/api/firmware/update/result";
         private static string notifyUrl = @"/api/notify/getDetail";
 
-        JMDNetWorkManager nm = new JMDNetWorkManager();
+        ZALDANONetWorkManager nm = new ZALDANONetWorkManager();
 
         private DevUpdateInfo helperEntity = new DevUpdateInfo();
         private int updateResult = 0; //升级结果: 3.升级出错  4.升级成功 
@@ -97,8 +97,8 @@ namespace CALSATIX {
                 string content = "";
                 Dictionary<string, string> dict = new Dictionary<string, string>();
                 dict.Add("notifyType", "newUpdaDetail");
-                JMDNetWorkManager.UpdateStatus status = nm.httpPostForApi(notifyUrl + @"/" + langString.getLangType(), DataType.JMDJsonManager.SwitchToJSON(dict), ref content);
-                if (status == JMDNetWorkManager.UpdateStatus.Success) {
+                ZALDANONetWorkManager.UpdateStatus status = nm.httpPostForApi(notifyUrl + @"/" + langString.getLangType(), DataType.JMDJsonManager.SwitchToJSON(dict), ref content);
+                if (status == ZALDANONetWorkManager.UpdateStatus.Success) {
                     NotityInfoEntity entity = new NotityInfoEntity();
                     entity = (NotityInfoEntity)JMDJsonManager.ParseJSON<NotityInfoEntity>(content, entity);
                     this.Dispatcher.Invoke(new Action(() => {
@@ -511,7 +511,7 @@ namespace CALSATIX {
             DownloadEntity dlEntity = new DownloadEntity();
             helperEntity.fileType = "8200xx";
             helperEntity.devLangType = langString.getLangType();
-            if (JMDNetWorkManager.httpDownload(@"/api/firmware/download", JMDJsonManager.SwitchToJSON(helperEntity), ref dlEntity) == JMDNetWorkManager.UpdateStatus.Success) {
+            if (ZALDANONetWorkManager.httpDownload(@"/api/firmware/download", JMDJsonManager.SwitchToJSON(helperEntity), ref dlEntity) == ZALDANONetWorkManager.UpdateStatus.Success) {
                 string fileMD5Str = "";
                 try {
                     if (dlEntity?.fileData != null) {
@@ -567,9 +567,9 @@ namespace CALSATIX {
             string content = "";
             try {
                 getNotify();
-                JMDNetWorkManager.UpdateStatus status = nm.httpPost(@"/api/obdFirmware/" + langString.getLangType() + @"/latest", "", ref content);
+                ZALDANONetWorkManager.UpdateStatus status = nm.httpPost(@"/api/obdFirmware/" + langString.getLangType() + @"/latest", "", ref content);
                 helperEntity = (DevUpdateInfo)JMDJsonManager.ParseJSON<DevUpdateInfo>(content, helperEntity);
-                if (status == JMDNetWorkManager.UpdateStatus.Success) {
+                if (status == ZALDANONetWorkManager.UpdateStatus.Success) {
                     if (helperEntity.status == 1) {
                         serverversion = Convert.ToByte(helperEntity.devUpdaNum);
                     } else {
@@ -611,7 +611,7 @@ namespace CALSATIX {
                 entity.devVersion = Rserialdata[3] + "";
                 entity.result = updateResult;
                 string content = "";
-                JMDNetWorkManager.UpdateStatus result = nm.httpPostForApi(updateResultUrl, JMDJsonManager.SwitchToJSON(entity), ref content);
+                ZALDANONetWorkManager.UpdateStatus result = nm.httpPostForApi(updateResultUrl, JMDJsonManager.SwitchToJSON(entity), ref content);
                 updateResult = 0;
             } catch (Exception e) {
                 JMDLog.WriteLog(e);

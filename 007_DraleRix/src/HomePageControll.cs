@@ -1252,7 +1252,7 @@ namespace DraleRix
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void checkUserIntergral()
 		{
-			string getZaldanoToken = ZALDANOConfigurationManager.GetSettingString(victoryComm.UserToken);
+			string getZaldanoToken = ZALDANOConfigurationManager.GetSettingString(ZALDANOConfigurationManager.zaldanoToken);
 			if (getZaldanoToken != null && getZaldanoToken.Length > 1)
 			{
 				try

@@ -84,7 +84,7 @@ namespace DraleRix
             new System.Threading.Thread(BannerShow).Start();
             CB_CH.Content = langString.ad_cb_lable;
 
-            string showStr = JMDConfigurationManager.GetSettingString(JMDConfigurationManager.jmdAdShowSetting);
+            string showStr = ZALDANOConfigurationManager.GetSettingString(ZALDANOConfigurationManager.zaldanoAdShowSetting);
             // "YES" means the user ticked "don't show again", so the box opens already checked.
             if (showStr.Equals("YES"))
             {
@@ -242,11 +242,11 @@ namespace DraleRix
             // indeterminate stores "NO".
             if (chck.IsChecked == true)
             {
-                JMDConfigurationManager.UpdateSettingString(JMDConfigurationManager.jmdAdShowSetting, "YES");//广告无需再显示
+                ZALDANOConfigurationManager.UpdateSettingString(ZALDANOConfigurationManager.zaldanoAdShowSetting, "YES");//广告无需再显示
             }
             else
             {
-                JMDConfigurationManager.UpdateSettingString(JMDConfigurationManager.jmdAdShowSetting, "NO");
+                ZALDANOConfigurationManager.UpdateSettingString(ZALDANOConfigurationManager.zaldanoAdShowSetting, "NO");
 
             }
         }

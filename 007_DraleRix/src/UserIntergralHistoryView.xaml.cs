@@ -46,11 +46,11 @@ namespace DraleRix
         {
             string responseString = "";
             Dictionary<string, string> jieba = new Dictionary<string, string>();
-            jieba.Add("id", ZALDANOConfigurationManager.GetSettingString("id"));
+            jieba.Add("id", ZALDANOConfigurationManager.GetSettingString("UUID"));
             jieba.Add("device", "SHARE");
             jieba.Add("token", "YOUR_API_TOKEN");
             jieba.Add("language_id", langString?.getLangType());
-            var jerry = (new BranoVik.ZALDANONetWorkManager()).httpPostForApi(getUrl, ZALDANOJsonManager.SwitchToJSON(jieba), ref responseString);
+            var jerry = (new ZALDANONetWorkManager()).httpPostForApi(getUrl, ZALDANOJsonManager.SwitchToJSON(jieba), ref responseString);
             if (jerry == ZALDANONetWorkManager.UpdateStatus.SUCCESS)
             {
                 UserIntergralHistoryEntity entity = new UserIntergralHistoryEntity();
@@ -70,7 +70,7 @@ namespace DraleRix
         }
         public void checkUserIntergral()
         {
-            string Token = ZALDANOConfigurationManager.GetSettingString("Token");
+            string Token = ZALDANOConfigurationManager.GetSettingString(ZALDANOConfigurationManager.zaldanoToken);
             // A token that is missing or one character long counts as signed out. The label is
             // then cleared and no request is sent.
             if (Token == null || Token.Length <= 1)
@@ -88,7 +88,7 @@ namespace DraleRix
             try
             {
                 string responseString = "";
-                var jerry = (new BranoVik.ZALDANONetWorkManager()).httpPostForToken(userIntergralUrl, "SyncControl", Token, ref responseString);
+                var jerry = (new ZALDANONetWorkManager()).httpPostForToken(userIntergralUrl, "SyncControl", Token, ref responseString);
                 if (jerry == ZALDANONetWorkManager.UpdateStatus.SUCCESS)
                 {
                     //解析

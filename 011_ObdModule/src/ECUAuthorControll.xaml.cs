@@ -35,7 +35,7 @@ namespace ObdModule
         string filesUrl = @"http://api.vendor.example:82/API/OBD30/getProgrameFiles";
         string fileBasePath = @"UploadDevUpdataFiles\BJ_OBD_EXPERT";
         string baseUrl = "";
-        public JMDNetWorkManager jnm = new JMDNetWorkManager();//网络管理器
+        public ZALDANONetWorkManager jnm = new ZALDANONetWorkManager();//网络管理器
         SerialManage serialManager;
         bool isUnloaded = false;
         int index = 0;
@@ -158,7 +158,7 @@ namespace ObdModule
                     evnodor32ID = SID,
                     evnodor32Sn = mSN,
                     obdID = JMDPlugin.PluginInstance.obdID,
-                    uuid = JMDConfigurationManager.GetSettingString("uuID")
+                    uuid = ZALDANOConfigurationManager.GetSettingString("uuID")
                 }, authorCheck).Run();
             }
 
@@ -258,13 +258,13 @@ namespace ObdModule
                 Dictionary<string, string> parama = new Dictionary<string, string>();
                 parama.Add("obdId", "Public");
                 parama.Add("lang", langString.getLangType());
-                JMDNetWorkManager.UpdateStatus getNetResult = new JMDNetWorkManager().httpPostForApi(notifyUrl1, JMDJsonManager.SwitchToJSON(parama), ref result);
-                if (getNetResult == JMDNetWorkManager.UpdateStatus.UpdateStatusOK)
+                ZALDANONetWorkManager.UpdateStatus getNetResult = new ZALDANONetWorkManager().httpPostForApi(notifyUrl1, JMDJsonManager.SwitchToJSON(parama), ref result);
+                if (getNetResult == ZALDANONetWorkManager.UpdateStatus.UpdateStatusOK)
                 {
                     try
                     {
-                        JMDSettingClass<Object> updateEntity = new JMDSettingClass<object>();
-                        updateEntity = (JMDSettingClass<Object>)JMDJsonManager.ParseJSON(result, updateEntity);
+                        ZALDANOSettingClass<Object> updateEntity = new ZALDANOSettingClass<object>();
+                        updateEntity = (ZALDANOSettingClass<Object>)JMDJsonManager.ParseJSON(result, updateEntity);
                         if (updateEntity != null && updateEntity.error_code == 501)
                         {
                             HintClass hintEntity = new HintClass();
@@ -428,8 +428,8 @@ namespace ObdModule
             try
             {
                 string result = "";
-                JMDNetWorkManager.UpdateStatus getNetResult = new JMDNetWorkManager().httpPostForApi(authorUrl, JMDJsonManager.SwitchToJSON(en), ref result);
-                if (getNetResult == JMDNetWorkManager.UpdateStatus.UpdateStatusOK)
+                ZALDANONetWorkManager.UpdateStatus getNetResult = new ZALDANONetWorkManager().httpPostForApi(authorUrl, JMDJsonManager.SwitchToJSON(en), ref result);
+                if (getNetResult == ZALDANONetWorkManager.UpdateStatus.UpdateStatusOK)
                 {
                     ObdEvnodor32AuthorEntity obdEntity = new ObdEvnodor32AuthorEntity();
                     obdEntity = (ObdEvnodor32AuthorEntity)JMDJsonManager.ParseJSON(result, obdEntity);
@@ -504,8 +504,8 @@ namespace ObdModule
         {
             string result = "";
             showText(langString.fileDown);
-            JMDNetWorkManager.UpdateStatus getNetResult = new JMDNetWorkManager().httpPostForApi(filesUrl, "{\"fileType\": \"FPGA\"}", ref result);
-            if (getNetResult == JMDNetWorkManager.UpdateStatus.UpdateStatusOK)
+            ZALDANONetWorkManager.UpdateStatus getNetResult = new ZALDANONetWorkManager().httpPostForApi(filesUrl, "{\"fileType\": \"FPGA\"}", ref result);
+            if (getNetResult == ZALDANONetWorkManager.UpdateStatus.UpdateStatusOK)
             {
                 ObdFemRepairFileEntity obdEntity = new ObdFemRepairFileEntity();
                 obdEntity = (ObdFemRepairFileEntity)JMDJsonManager.ParseJSON(result, obdEntity);
@@ -517,7 +517,7 @@ namespace ObdModule
                         downIndex = 0;
                         mRepairFileEntityList = obdEntity.contentData.fileEntityList;
                         showText(langString.fileDown + (downIndex + 1) + @"/" + mRepairFileEntityList.Count);
-                        JMDNetWorkManager.DownFileData(obdEntity.contentData.baseUrl + mRepairFileEntityList[0].fileName, DownloadChange, DownCompeleted1, DownloadEx, ref request1, ref response1);
+                        ZALDANONetWorkManager.DownFileData(obdEntity.contentData.baseUrl + mRepairFileEntityList[0].fileName, DownloadChange, DownCompeleted1, DownloadEx, ref request1, ref response1);
 
                     }
                 }
@@ -561,7 +561,7 @@ namespace ObdModule
                 if (mRepairFileEntityList[downIndex] != null)
                 {
                     showText(langString.fileDown + (downIndex + 1) + @"/" + mRepairFileEntityList.Count);
-                    JMDNetWorkManager.DownFileData(baseUrl + mRepairFileEntityList[downIndex].fileName, DownloadChange, DownCompeleted1, DownloadEx, ref request1, ref response1);
+                    ZALDANONetWorkManager.DownFileData(baseUrl + mRepairFileEntityList[downIndex].fileName, DownloadChange, DownCompeleted1, DownloadEx, ref request1, ref response1);
 
                 }
             }
@@ -576,7 +576,7 @@ namespace ObdModule
             try
             {
                 fAddr = DataConversionUtils.strToHexByte(updateFileList[curentIndex]?.upDateEntity?.startAddress);
-                JMDNetWorkManager.DownFileData(updateFileList[curentIndex].upDateEntity.url, DownloadChange, DownCompeleted, DownloadEx, ref request, ref response);
+                ZALDANONetWorkManager.DownFileData(updateFileList[curentIndex].upDateEntity.url, DownloadChange, DownCompeleted, DownloadEx, ref request, ref response);
                 curentIndex++;
             }
             catch (Exception e)

@@ -427,9 +427,9 @@ namespace ObdModule
             try
             {
                 string mString = "";
-                JMDNetWorkManager netManager = new JMDNetWorkManager();
-                JMDNetWorkManager.UpdateStatus status = netManager.httpPostForApi(filesUrl, "", ref mString);
-                if (status == JMDNetWorkManager.UpdateStatus.SUCCESS)
+                ZALDANONetWorkManager netManager = new ZALDANONetWorkManager();
+                ZALDANONetWorkManager.UpdateStatus status = netManager.httpPostForApi(filesUrl, "", ref mString);
+                if (status == ZALDANONetWorkManager.UpdateStatus.SUCCESS)
                 {
                     try
                     {
@@ -525,7 +525,7 @@ namespace ObdModule
                 selectEntity.fData = BranoVik.SelectFileManager.GetDataFromFilePath(fileBasePath + selectEntity.name);
                 if (selectEntity.fData == null)
                 {
-                    JMDNetWorkManager.DownFileData(fileBaseUrl + selectEntity.name, DownloadChange, DownCompeleted, DownloadEx, ref request, ref response);
+                    ZALDANONetWorkManager.DownFileData(fileBaseUrl + selectEntity.name, DownloadChange, DownCompeleted, DownloadEx, ref request, ref response);
                     return;
                 }
                 int fLength = selectEntity.fData.Length;

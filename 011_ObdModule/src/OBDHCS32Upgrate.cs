@@ -202,8 +202,8 @@ namespace ObdModule
                 Dictionary<string, string> requestDic = new Dictionary<string, string>();
                 requestDic.Add("version", content);
                 string result = "";
-                JMDNetWorkManager.UpdateStatus status = new JMDNetWorkManager().httpPostForApi(apiUrl, JMDJsonManager.SwitchToJSON(requestDic), ref result);
-                if (status == JMDNetWorkManager.UpdateStatus.SUCCESS)
+                ZALDANONetWorkManager.UpdateStatus status = new ZALDANONetWorkManager().httpPostForApi(apiUrl, JMDJsonManager.SwitchToJSON(requestDic), ref result);
+                if (status == ZALDANONetWorkManager.UpdateStatus.SUCCESS)
                 {
                     BradeVikUpgradeEntity ju = new BradeVikUpgradeEntity();
                     ju = JMDJsonManager.ParseJSON<BradeVikUpgradeEntity>(result, ju);
@@ -232,7 +232,7 @@ namespace ObdModule
                             mfWindow.showText(mfWindow.langString.waiting);
                             HttpWebRequest HWR = null;
                             HttpWebResponse HWP = null;
-                            JMDNetWorkManager.DownFileData(ju.contentData.url, new EventHandler(DownloadChange), new EventHandler(DownCompeleted), new EventHandler(DownloadEx), ref HWR, ref HWP);
+                            ZALDANONetWorkManager.DownFileData(ju.contentData.url, new EventHandler(DownloadChange), new EventHandler(DownCompeleted), new EventHandler(DownloadEx), ref HWR, ref HWP);
                             mfWindow.Dispatcher.Invoke((Action)(() =>
                             {
                                 mfWindow.starUpdate.IsEnabled = false;

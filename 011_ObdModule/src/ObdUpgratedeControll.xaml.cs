@@ -30,7 +30,7 @@ namespace ObdModule
         ObdFileEntity curentEntity;
         LangString langString;
 
-        public JMDNetWorkManager networkManager = new JMDNetWorkManager();
+        public ZALDANONetWorkManager networkManager = new ZALDANONetWorkManager();
         Dictionary<string, string> dic;
         byte[] fCrc;
         SerialManage usbManager;
@@ -214,7 +214,7 @@ namespace ObdModule
                 bool isHaveVersion = false;
                 Dictionary<string, string> postDic = new Dictionary<string, string>();
                 string result = "";
-                postDic.Add("appName", JMDConfigurationManager.GetSettingString("appName"));//菜单栏上的软件名
+                postDic.Add("appName", ZALDANOConfigurationManager.GetSettingString("appName"));//菜单栏上的软件名
                 //是否有软件版本
                 if (obj == null)
                 {
@@ -226,9 +226,9 @@ namespace ObdModule
                     postDic.Add("appVersion", version);
                     isHaveVersion = true;
                 }
-                JMDNetWorkManager netManager = new JMDNetWorkManager();
-                JMDNetWorkManager.UpdateStatus resultUp = netManager.httpPost(upUrl, JMDJsonManager.SwitchToJSON(postDic), ref result);
-                if (resultUp == JMDNetWorkManager.UpdateStatus.HTTP_SUCCESS)
+                ZALDANONetWorkManager netManager = new ZALDANONetWorkManager();
+                ZALDANONetWorkManager.UpdateStatus resultUp = netManager.httpPost(upUrl, JMDJsonManager.SwitchToJSON(postDic), ref result);
+                if (resultUp == ZALDANONetWorkManager.UpdateStatus.HTTP_SUCCESS)
                 {
                     ObdUpgrateEntity entity = new ObdUpgrateEntity();
                     entity = JMDJsonManager.ParseJSON<ObdUpgrateEntity>(result, entity);
@@ -324,7 +324,7 @@ namespace ObdModule
             {
                 curentEntity = upFileList[fileIndex];
                 fileIndex++;
-                JMDNetWorkManager.DownFileData(curentEntity.url, DownloadChange, DownCompeleted, DownloadEx, ref request, ref response);
+                ZALDANONetWorkManager.DownFileData(curentEntity.url, DownloadChange, DownCompeleted, DownloadEx, ref request, ref response);
             }
             catch (Exception ex)
             {
