@@ -127,11 +127,12 @@ namespace PriraVik
         VictoryGet = 9099,
         /// <summary>
         /// Relogin results raised through ZALDANONetWorkManager.mZALDANONetWorkOperationFeedback:
-        /// logged in without membership, refused (with the server's message), no answer.
+        /// refused (with the server's message), no answer, and logged in without membership, which
+        /// is the login reply's own success code.
         /// </summary>
-        NORMAL_VERSION_NOVIP = 8536,
-        InternetErrorCode,
-        NoResultErrorCode
+        InternetErrorCode = 8536,
+        NoResultErrorCode,
+        NORMAL_VERSION_NOVIP = USER_LOGIN_REAL
     }
     public enum ZALDANOMainMSGType
     {
