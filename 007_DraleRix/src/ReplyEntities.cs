@@ -1,21 +1,16 @@
 using System.Collections.Generic;
-using BranoVik;
-using PriraVik;
+using DataType;
 
 namespace DraleRix
 {
     /// <summary>
-    /// The banner list the home page asks for.
+    /// Banner list reply of the home page.
     /// </summary>
-    public class BannerEntity
+    public class BannerEntity : ZALDANOBaseEntity
     {
-        public ZALDANOErrorCode error_code { get; set; }
         public List<BannerContent> contentData { get; set; }
     }
 
-    /// <summary>
-    /// One banner: its image, the page it links to and that page's window size.
-    /// </summary>
     public class BannerContent
     {
         public string url { get; set; }
@@ -27,25 +22,18 @@ namespace DraleRix
     }
 
     /// <summary>
-    /// The device activation reply; contentData.contentData is the activation date.
+    /// Device activation reply; contentData.contentData is the activation date.
     /// </summary>
-    public class UserBaseInfoEntity
+    public class UserBaseInfoEntity : ZALDANOBaseEntity
     {
-        public ZALDANOErrorCode error_code { get; set; }
-        public UserBaseInfoContent contentData { get; set; }
-    }
-
-    public class UserBaseInfoContent
-    {
-        public string contentData { get; set; }
+        public SettingcontentData contentData { get; set; }
     }
 
     /// <summary>
-    /// The points history reply; contentData.data holds one row per change of points.
+    /// Points history reply: one row per change of the points.
     /// </summary>
-    public class UserIntergralHistoryEntity
+    public class UserIntergralHistoryEntity : ZALDANOBaseEntity
     {
-        public ZALDANOErrorCode error_code { get; set; }
         public UserIntergralHistoryContent contentData { get; set; }
     }
 
@@ -59,13 +47,5 @@ namespace DraleRix
         public string score { get; set; }
         public string remark { get; set; }
         public string time { get; set; }
-    }
-
-    /// <summary>
-    /// Setting keys of the points job.
-    /// </summary>
-    public static class victoryComm
-    {
-        public const string UserToken = ZALDANOConfigurationManager.zaldanoToken;
     }
 }
