@@ -132,6 +132,14 @@ namespace PriraVik
         /// </summary>
         InternetErrorCode = 8536,
         NoResultErrorCode,
+        /// <summary>
+        /// The host's own codes (8538 to 8541): logged in as a member, the device is to be disabled
+        /// or is disabled (both start the disable exchange), the banner list was found.
+        /// </summary>
+        NORMAL_VERSION_VIP,
+        DevNeedDisableErrorCode,
+        DevDisableErrorCode,
+        successstatus,
         NORMAL_VERSION_NOVIP = USER_LOGIN_REAL
     }
     public enum ZALDANOMainMSGType
