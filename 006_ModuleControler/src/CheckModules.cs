@@ -24,7 +24,7 @@ namespace ModuleControler
 				objTest.LoadAssembly(path);
 				string fullClassName = MySettings.ModuleNameSpace + ".MSGDispatcher";
 				object result = null;
-				objTest.Invoke(fullClassName,"CheckPluginData", ref result);
+				objTest.Invoke(fullClassName,"GetInfo", ref result);
 				// The result crosses the domain boundary, so ZALDANOPluginCheckData must be
 				// serializable or marshal-by-ref. Otherwise this yields null or throws, and the
 				// plug-in is rejected.

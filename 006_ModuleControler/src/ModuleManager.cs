@@ -21,10 +21,10 @@ namespace ModuleControler
                 PluginData.TootipStr = plugin.TooltipStr;
                 PluginData.TitleName = plugin.titleName;
                 PluginData.miShow = type.GetMethod("Show");
-                PluginData.miSetLang = type.GetMethod("OnSetLanguage");
-                PluginData.miUpdateDevInfo = type.GetMethod("UpdateDevinfo");
-                PluginData.miSetMSGDispatcher = type.GetMethod("SetMSGDispatcher");
-                PluginData.Instance = Activator.CreateInstance(type);
+                PluginData.miSetLang = type.GetMethod("SetLang");
+                PluginData.miUpdateDevInfo = type.GetMethod("UpdateDevInfo");
+                PluginData.miSetMSGDispatcher = type.GetMethod("SetMSGDispather");
+                PluginData.Instance = t;
             }
             catch(Exception)
             {

@@ -139,9 +139,9 @@ namespace ModuleControler
                 }
 
                 PluginData.miShow = objType.GetMethod("Show");
-                PluginData.miSetLang = objType.GetMethod("OnSetLanguage");
-                PluginData.miUpdateDevInfo = objType.GetMethod("UpdateDevinfo");
-                PluginData.miSetMSGDispatcher = objType.GetMethod("SetMSGDispatcher");
+                PluginData.miSetLang = objType.GetMethod("SetLang");
+                PluginData.miUpdateDevInfo = objType.GetMethod("UpdateDevInfo");
+                PluginData.miSetMSGDispatcher = objType.GetMethod("SetMSGDispather");
                 PluginData.Instance = Activator.CreateInstance(objType);
                 return true;
             }
