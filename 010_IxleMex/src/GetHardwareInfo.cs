@@ -71,7 +71,7 @@ namespace IxleMex
 			
 			 // Returns null rather than an empty array when the WMI query fails, so callers must
 			 // check for null before using the list of port names.
-			 return MulGetHardwareInfo(HardwareEnum.Win32_SerialPort, "DeviceID");
+			 return MulGetHardwareInfo(HardwareEnum.Win32_PnPEntity, "Name");
 		}
 
 
@@ -85,14 +85,14 @@ namespace IxleMex
 			List<string> strs = new List<string>();
 			try
 			{
-				ManagementObjectSearcher searcher = new ManagementObjectSearcher("WMI_SCOPE", "WMI_QUERY");
+				ManagementObjectSearcher searcher = new ManagementObjectSearcher("root\\CIMV2", "SELECT " + propKey + " FROM " + hardType);
 				foreach (ManagementObject mo in searcher.Get())
 				{
-					// Null objects from the result set are skipped so that the array holds only
+					// Objects with no value for the property are skipped so that the array holds only
 					// real entries.
-					if (mo != null)
+					if (mo?[propKey] != null)
 					{
-						strs.Add((string)mo["DeviceID"]);
+						strs.Add(mo[propKey].ToString());
 					}
 				}
 				return strs.ToArray();

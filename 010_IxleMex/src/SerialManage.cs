@@ -197,22 +197,23 @@ namespace IxleMex
                 // event for this port object.
                 MySerialPort.DataReceived += new SerialDataReceivedEventHandler(MySerialPort_DataReceived);
 
-                // Reports Connecting on success; failures to open are reported as ConnectError
+                // Reports ConnectNormal on success; failures to open are reported as ConnectLost
                 // with the exception message.
-                SendCurrentStatus(DevType.DevTypeSerial, DevStatusType.DevStatusTypeConnecting, "");
+                SendCurrentStatus(DevType.Serial, DevStatusType.ConnectNormal, "");
+                mDevStatusMsgHandle?.Invoke(true);
 
                 return true;
             }
             catch (Exception ex)
             {
-                SendCurrentStatus(DevType.DevTypeSerial, DevStatusType.DevStatusTypeConnectError,ex.Message);
+                SendCurrentStatus(DevType.Serial, DevStatusType.ConnectLost,ex.Message);
                 return false;
             }
         }
 
         bool isReminder = true;//用来控制是不是多次回调了的提醒
         public DevInfo curentConnectInfo = new DevInfo();
-        public DevType curentDevModel=DevType.Dev_HB;
+        public DevType curentDevModel=DevType.HBII;
         public enum CurentSendDataFunction { SendDataFunction_NONO, SendDataFunction_XB, SendDataFunction_AS }
         
         public CurentSendDataFunction mCurentSendDataFunction= CurentSendDataFunction.SendDataFunction_NONO;
@@ -229,12 +230,13 @@ namespace IxleMex
                     // once per open-to-closed change, not on every poll.
                     if (!isReminder)
                     {//提醒只能有一次
-                        SendCurrentStatus(DevType.DevTypeSerial, DevStatusType.DevStatusTypeConnectError, "");
+                        SendCurrentStatus(DevType.Serial, DevStatusType.ConnectLost, "");
+                        mDevStatusMsgHandle?.Invoke(false);
                         // When the serial port drops but USB is still attached, the status is
                         // switched back to USB so the screen shows the live link.
                         if (isConnectUSB)
                         {
-                            SendCurrentStatus(DevType.DevTypeUSB, DevStatusType.DevStatusTypeConnecting, "");
+                            SendCurrentStatus(DevType.USB, DevStatusType.ConnectNormal, "");
                         }
                     }
                     // Unlike the status message, this event fires on every poll while the port is
@@ -273,10 +275,10 @@ namespace IxleMex
                 // ModuleDataHandleUsb is invoked without a null check here, so a module handler
                 // must be registered before OBD mode receives data.
                 if (buf != null && buf[0] == 0xa5)//这个的解析参考AS，和OBD数据处理
-                    ModuleDataHandleUsb(buf, DataErrorCode.USBDataErrorCode.Success);
+                    ModuleDataHandleUsb(buf, DataErrorCode.USBDataErrorCode.USB_DATA_SUCCESS);
                 else
                     ModuleDataHandleUsb(buf, DataErrorCode.USBDataErrorCode.USB_SetCAN_Incorrect_Format);
-                MainDataHandleUsb?.Invoke(buf, DataErrorCode.USBDataErrorCode.Success);
+                MainDataHandleUsb?.Invoke(buf, DataErrorCode.USBDataErrorCode.USB_DATA_SUCCESS);
             }
             else
             {
@@ -331,11 +333,11 @@ namespace IxleMex
             // new GetSN reply arrives.
             HBII_SN_DATA = null;
             isConnectUSB = false;
-            SendCurrentStatus(DevType.DevTypeUSB, DevStatusType.DevStatusTypeConnectError, "");
+            SendCurrentStatus(DevType.USB, DevStatusType.ConnectLost, "");
             // If the serial port is still open, the status falls back to the serial link.
             if (IsOpen())
             {
-                SendCurrentStatus(DevType.DevTypeSerial, DevStatusType.DevStatusTypeConnecting, "");
+                SendCurrentStatus(DevType.Serial, DevStatusType.ConnectNormal, "");
             }
         }
         void DeviceOnConnected()
@@ -346,7 +348,7 @@ namespace IxleMex
         private void DeviceOnConnectedThread()
         {
             isConnectUSB = true;
-            SendCurrentStatus(DevType.DevTypeUSB, DevStatusType.DevStatusTypeConnecting, "");
+            SendCurrentStatus(DevType.USB, DevStatusType.ConnectNormal, "");
         }
 
         /// <summary>
@@ -441,14 +443,14 @@ namespace IxleMex
             catch (Exception ex)
             {
                 ZALDANOLog.WriteLog("发送数据异常：" + ex.Message + "\n异常栈：\n" + ex.StackTrace);
-                SendCurrentStatus(DevType.DevTypeSerial, DevStatusType.DevStatusTypeSendDataError,ex.Message);
+                SendCurrentStatus(DevType.Serial, DevStatusType.SendDataFail,ex.Message);
             }
         }
 
         public void SendDataUsb(byte[] commentData)
         {//新的对应的APP函数
-            // Sends only while the model is Dev_HB; in OBD mode this call does nothing.
-            if (curentDevModel == DevType.Dev_HB)
+            // Sends only while the model is HBII; in OBD mode this call does nothing.
+            if (curentDevModel == DevType.HBII)
                 SendDataUsb(commentData, null);
         }
         public void SendObdData(byte[] commentData)
@@ -624,7 +626,7 @@ namespace IxleMex
                 HBII_SN_DATA = data.Skip(7).Take(16).ToArray();
             }
         }
-        public void SendData(byte[] data, bool returnD)
+        public void SendData(byte[] data, bool noResponse)
         {
             if (data == null) return;
             try
@@ -638,7 +640,7 @@ namespace IxleMex
             catch (Exception ex)
             {
                 ZALDANOLog.WriteLog("发送数据异常：" + ex.Message + "\n异常栈：\n" + ex.StackTrace);
-                SendCurrentStatus(DevType.DevTypeSerial, DevStatusType.DevStatusTypeSendDataError, ex.Message);
+                SendCurrentStatus(DevType.Serial, DevStatusType.SendDataFail, ex.Message);
             }
         }
         //向串口发送数据
@@ -656,7 +658,7 @@ namespace IxleMex
             catch (Exception ex)
             {
                 ZALDANOLog.WriteLog("发送数据异常：" + ex.Message + "\n异常栈：\n" + ex.StackTrace);
-                SendCurrentStatus(DevType.DevTypeSerial, DevStatusType.DevStatusTypeSendDataError, ex.Message);
+                SendCurrentStatus(DevType.Serial, DevStatusType.SendDataFail, ex.Message);
             }
         }
         public void SendDataForXB(byte[] data, int offset, int count)
@@ -675,7 +677,7 @@ namespace IxleMex
             catch (Exception ex)
             {
                 ZALDANOLog.WriteLog("发送数据异常：" + ex.Message + "\n异常栈：\n" + ex.StackTrace);
-                SendCurrentStatus(DevType.DevTypeSerial, DevStatusType.DevStatusTypeSendDataError, ex.Message);
+                SendCurrentStatus(DevType.Serial, DevStatusType.SendDataFail, ex.Message);
             }
         }
         //向串口发送数据给携保
@@ -693,7 +695,7 @@ namespace IxleMex
             catch (Exception ex)
             {
                 ZALDANOLog.WriteLog("发送数据异常：" + ex.Message + "\n异常栈：\n" + ex.StackTrace);
-                SendCurrentStatus(DevType.DevTypeSerial, DevStatusType.DevStatusTypeSendDataError, ex.Message);
+                SendCurrentStatus(DevType.Serial, DevStatusType.SendDataFail, ex.Message);
             }
         }
         public void SendDataForAS(byte[] data, int offset, int count)
@@ -711,7 +713,7 @@ namespace IxleMex
             catch (Exception ex)
             {
                 ZALDANOLog.WriteLog("发送数据异常：" + ex.Message + "\n异常栈：\n" + ex.StackTrace);
-                SendCurrentStatus(DevType.DevTypeSerial, DevStatusType.DevStatusTypeSendDataError, ex.Message);
+                SendCurrentStatus(DevType.Serial, DevStatusType.SendDataFail, ex.Message);
             }
         }
         //向串口发送数据给AS
@@ -729,7 +731,7 @@ namespace IxleMex
             catch (Exception ex)
             {
                 ZALDANOLog.WriteLog("发送数据异常：" + ex.Message + "\n异常栈：\n" + ex.StackTrace);
-                SendCurrentStatus(DevType.DevTypeSerial, DevStatusType.DevStatusTypeSendDataError, ex.Message);
+                SendCurrentStatus(DevType.Serial, DevStatusType.SendDataFail, ex.Message);
             }
         }
         //关闭串口
@@ -748,7 +750,8 @@ namespace IxleMex
                     MySerialPort = null;
 
                 }
-                SendCurrentStatus(DevType.DevTypeSerial, DevStatusType.DevStatusTypeClose, "");
+                SendCurrentStatus(DevType.Serial, DevStatusType.CloseSuccess, "");
+                mDevStatusMsgHandle?.Invoke(false);
             }
             catch (Exception ex)
             {
@@ -815,7 +818,7 @@ namespace IxleMex
         }
         public void reHbModel()
         {
-            curentDevModel=DevType.Dev_HB;
+            curentDevModel=DevType.HBII;
         }
         public void SendGetSNCMDForHBII()
         {

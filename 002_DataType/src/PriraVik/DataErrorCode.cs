@@ -26,7 +26,8 @@ namespace PriraVik
             /// results still match.
             /// </summary>
             USB_DATA_DEV_II = 139810,
-            USB_DATA_DEV_OBD = 209715
+            USB_DATA_DEV_OBD = 209715,
+            USB_SetCAN_Incorrect_Format
         }
     }
     /// <summary>
