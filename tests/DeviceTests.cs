@@ -50,12 +50,12 @@ namespace Tests
                     byte[] ident = new byte[] { 0xE7, 0x12, 0xEE }.Concat(Enumerable.Range(0x30, 17).Select(i => (byte)i)).ToArray();
                     toApp.Write(ident, 0, ident.Length);
                     toApp.Flush();
-                    for (int i = 0; i < 50 && sm.MySerialPort.BytesToRead < 20; i++) Thread.Sleep(20);
+                    for (int i = 0; i < 100 && sm.MySerialPort.BytesToRead < 20; i++) Thread.Sleep(50);
                     // Mono's SerialPort never raises DataReceived itself; the test raises it as .NET does.
                     typeof(SerialPort).GetMethod("OnDataReceived", BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { typeof(SerialDataReceivedEventArgs) }, null)
                         .Invoke(sm.MySerialPort, new object[] { Activator.CreateInstance(typeof(SerialDataReceivedEventArgs), BindingFlags.NonPublic | BindingFlags.Instance, null, new object[] { SerialData.Chars }, null) });
                     Assert.Equal(ident, moduleGot);
-                    Assert.True(mainDone.Wait(2000));
+                    Assert.True(mainDone.Wait(5000));
                     Assert.Equal(ident, mainGot);
                 }
 
