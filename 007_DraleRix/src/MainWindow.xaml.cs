@@ -35,7 +35,7 @@ namespace DraleRix
 
         string adUrl = PriraVik.Net.AdInfo;
 
-        HandyIIRegister handyIIRegister = null;
+        HandyIIRegisterEn handyIIRegister = null;
 
         /// <summary>
         /// 所有的插件
@@ -556,7 +556,7 @@ namespace DraleRix
         /// </summary>
         private void OpenRegisterWindow()
         {
-            handyIIRegister = new HandyIIRegister();
+            handyIIRegister = new HandyIIRegisterEn();
             handyIIRegister.setHandleFunc(getUserInfo, canCellFunc);
             handyIIRegister.WindowStartupLocation = WindowStartupLocation.CenterOwner;
             var myOwnerHandleSourceHandle = PresentationSource.FromDependencyObject(this) as HwndSource;
@@ -571,7 +571,7 @@ namespace DraleRix
         {
             try
             {
-                FortetPassword gorgetPass = new FortetPassword();
+                FortetPasswordEn gorgetPass = new FortetPasswordEn();
                 gorgetPass.setHandleFunc(getUserInfo, canCellFunc);
                 gorgetPass.WindowStartupLocation = WindowStartupLocation.CenterOwner;
                 var myOwnerHandleSourceHandle = PresentationSource.FromDependencyObject(this) as HwndSource;

@@ -4,9 +4,7 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using NorviVo;
 using IxleMex;
-using AlertMessage;
 using BranoVik;
-using MircomIo;
 
 namespace CalveLia
 {

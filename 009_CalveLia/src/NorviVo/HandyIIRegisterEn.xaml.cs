@@ -196,6 +196,7 @@ namespace NorviVo
 
 			new System.Threading.Thread(loadAreaCode).Start();
 			CB_areaCode.Text = myAreaCode;
+			TB_area.Text = myAreaCode;
 
 			this.DataContext = infoEntity;
 
@@ -336,7 +337,7 @@ namespace NorviVo
 					RegisterEntity registerEntity = new RegisterEntity();
 					registerEntity = (RegisterEntity)ZALDANOJsonManager.ParseJSON<RegisterEntity>(resultMsg, registerEntity);
 
-					if (registerEntity.error_code == 4420)
+					if ((int)registerEntity.error_code == 4420)
 					{
 						this.Dispatcher.Invoke(new Action(delegate
 						{
@@ -345,7 +346,7 @@ namespace NorviVo
 						}));
 
 					}
-					else if (registerEntity.error_code == 4424)
+					else if ((int)registerEntity.error_code == 4424)
 					{
 						this.Dispatcher.Invoke(new Action(delegate
 						{
@@ -353,7 +354,7 @@ namespace NorviVo
 							BTN_GET_CODE.IsEnabled = false;
 						}));
 					}
-					else if (registerEntity.error_code == 1113)
+					else if ((int)registerEntity.error_code == 1113)
 					{
 						this.Dispatcher.Invoke(new Action(delegate
 						{
@@ -408,7 +409,7 @@ namespace NorviVo
 					register = (RegisterEntity)ZALDANOJsonManager.ParseJSON<RegisterEntity>(resultMsg, register);
 					if (register.status == 1)
 					{
-						if (register.error_code == 1101)
+						if ((int)register.error_code == 1101)
 						{
 							BranoVik.MessageDialogManager.Instance.ShowDialogSingle(langString.registerSuccese);
 							if (mHandleFunc != null)
@@ -430,7 +431,7 @@ namespace NorviVo
 
 							}));
 						}
-						else if (register.error_code == 1102)
+						else if ((int)register.error_code == 1102)
 						{
 							this.Dispatcher.Invoke(new Action(delegate
 							{
@@ -439,7 +440,7 @@ namespace NorviVo
 								button.IsEnabled = true;
 							}));
 						}
-						else if (register.error_code == 1110)
+						else if ((int)register.error_code == 1110)
 						{
 							this.Dispatcher.Invoke(new Action(delegate
 							{
@@ -448,7 +449,7 @@ namespace NorviVo
 								button.IsEnabled = true;
 							}));
 						}
-						else if (register.error_code == 1219)
+						else if ((int)register.error_code == 1219)
 						{
 							this.Dispatcher.Invoke(new Action(delegate
 							{
@@ -457,7 +458,7 @@ namespace NorviVo
 								button.IsEnabled = true;
 							}));
 						}
-						else if (register.error_code == 1220)
+						else if ((int)register.error_code == 1220)
 						{
 							this.Dispatcher.Invoke(new Action(delegate
 							{

@@ -134,7 +134,7 @@ namespace NorviVo {
 				button.Content = langString.btnLogin;
 				checkBox.Content = langString.remenberPwd;
 
-				if(langString.getLangType().Equals("cn")) {
+				if(langString.getLangType().Equals("zh_CN")) {
 					button_forget.Visibility = Visibility.Visible;
 					this.RBTN_MOBLIE.Visibility = Visibility.Visible;
 					RBTN_EMAIL.Visibility = Visibility.Visible;
@@ -151,7 +151,7 @@ namespace NorviVo {
 				RBTN_EMAIL.Content = langString.lbEmail;
 				RBTN_MOBLIE.Content = langString.phoneNume;
 
-				if(langString.getLangType().Contains("cn")) {
+				if(langString.getLangType().Contains("zh_CN")) {
 					isEmailView(false);
 				}
 				else {
@@ -166,6 +166,7 @@ namespace NorviVo {
 			myThread.Start();
 			//***获取区号列表***
 			this.CB_areaCode.Text = myAreaCode;
+			this.TB_area.Text = myAreaCode;
 		}
 
 		private void loadAreaCode() {
@@ -251,8 +252,8 @@ namespace NorviVo {
 					mZALDANOUserEntity = (ZALDANOUserEntity)ZALDANOJsonManager.ParseJSON<ZALDANOUserEntity>(loginResponse, mZALDANOUserEntity);
 					if(mZALDANOUserEntity == null) return;
 					if(mZALDANOUserEntity.status == 1) {
-						if(mZALDANOUserEntity.error_code == 1201) {
-							mZALDANOUserEntity.username = AESUtil.AesEncrypt(phone, "AES_KEY_PLACEHOLDER");
+						if((int)mZALDANOUserEntity.error_code == 1201) {
+							mZALDANOUserEntity.username = AESUtil.AesEncrypt(username, "AES_KEY_PLACEHOLDER");
 							mZALDANOUserEntity.password = AESUtil.AesEncrypt(pwd, "AES_KEY_PLACEHOLDER");
 							//输入正确的密码
 							if(this.isShowDialog)
@@ -311,14 +312,14 @@ namespace NorviVo {
 								this.Close();
 							}));
 						}
-						else if(mZALDANOUserEntity.error_code == 1212 || mZALDANOUserEntity.error_code == 1200) {
+						else if((int)mZALDANOUserEntity.error_code == 1212 || (int)mZALDANOUserEntity.error_code == 1200) {
 							this.Dispatcher.Invoke((Action)(() => {
 								LB_error.Content = this.langString.pwdError;
 								button.IsEnabled = true;
 							}));
 
 						}
-						else if(mZALDANOUserEntity.error_code == 1211) {
+						else if((int)mZALDANOUserEntity.error_code == 1211) {
 							this.Dispatcher.Invoke((Action)(() => {
 								LB_error.Content = this.langString.accountError;
 								button.IsEnabled = true;
@@ -359,8 +360,8 @@ namespace NorviVo {
 		/// 打开注册窗口
 		/// </summary>
 		void OpenRegisterWindow() {
-			if(langString.getLangType().Contains("cn")) {
-				HandyIIRegister registerView = new HandyIIRegister();
+			if(langString.getLangType().Contains("zh_CN")) {
+				HandyIIRegisterEn registerView = new HandyIIRegisterEn();
 				registerView.WindowStartupLocation = WindowStartupLocation.CenterOwner;
 				HwndSource hs = PresentationSource.FromDependencyObject(this) as HwndSource;
 				if(hs != null) {
@@ -384,7 +385,7 @@ namespace NorviVo {
 
 		void OpenGorgetPasswordWindow() {
 			try {
-				FortetPassword forgetView = new FortetPassword();
+				FortetPasswordEn forgetView = new FortetPasswordEn();
 				forgetView.WindowStartupLocation = WindowStartupLocation.CenterOwner;
 				HwndSource hs = PresentationSource.FromDependencyObject(this) as HwndSource;
 				if(hs != null) {

@@ -7,9 +7,7 @@ using System.Windows.Input;
 using System.Windows.Media.Animation;
 
 using System.Threading;
-using ZALDANOSetting;
 using DataType;
-using ZALDANOEncrypt;
 using System.Windows.Threading;
 using System.Text.RegularExpressions;
 
