@@ -10,7 +10,7 @@ using System.Threading;
 using System.Text.RegularExpressions;
 using DataType.QDO.Auth;
 using BranoVik;
-using static DraleRix.JMDNetWorkManager;
+using static DraleRix.ZALDANONetWorkManager;
 
 
 namespace NorviVo
@@ -24,7 +24,7 @@ namespace NorviVo
 
         private string ResetpwdUrl = RandomPwd.sharec.GetBaseurl(148);
 
-        private DraleRix.JMDNetWorkManager nm = null;
+        private DraleRix.ZALDANONetWorkManager nm = null;
         public RegisterEntity infoEntity = new RegisterEntity();
 
         private SubimtHandleFunc mHandleFunc = null;
@@ -117,7 +117,7 @@ namespace NorviVo
         {
             try
             {
-                nm = new DraleRix.JMDNetWorkManager();
+                nm = new DraleRix.ZALDANONetWorkManager();
 
                 LB_phone.Content = langString.phoneNume;
 
@@ -244,13 +244,13 @@ namespace NorviVo
             this.Dispatcher.Invoke(new Action(() =>
             {
                 dic.Add("userCode", infoEntity.phonenum);
-                dic.Add("newPassword", JMDNetWork.AESUtil.GetMd5Hash(infoEntity.nPassword).ToUpper());
-                dic.Add("oldPassword", JMDNetWork.AESUtil.GetMd5Hash(infoEntity.oPassword).ToUpper());
+                dic.Add("newPassword", ZALDANONetWork.AESUtil.GetMd5Hash(infoEntity.nPassword).ToUpper());
+                dic.Add("oldPassword", ZALDANONetWork.AESUtil.GetMd5Hash(infoEntity.oPassword).ToUpper());
             }));
 
             string outmsg = "";
 
-            UpdateStatus status = JMDNetWorkManager.httpPostForApp(ResetpwdUrl, JMDJsonManager.SwitchToJSON(dic), ref outmsg);
+            UpdateStatus status = ZALDANONetWorkManager.httpPostForApp(ResetpwdUrl, ZALDANOJsonManager.SwitchToJSON(dic), ref outmsg);
 
             switch (status)
             {
@@ -258,7 +258,7 @@ namespace NorviVo
 
                     RegisterEntity register = new RegisterEntity();
 
-                    register = JMDJsonManager.ParseJSON(outmsg, register);
+                    register = ZALDANOJsonManager.ParseJSON(outmsg, register);
                     if (register == null) return;
 
                     if (register.status == 1)
