@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
-using System.Configuration;
 using System.Windows;
 using DataType;
+using DraleRix;
 using Log;
 using PriraVik;
 
@@ -25,6 +25,11 @@ namespace Other
         private MSGDispatchType mMSGDispatchType = null;
 
         private GuardInfoWindow mWebWindow = null;
+
+        /// <summary>
+        /// The page's path on the service.
+        /// </summary>
+        private const string webPath = "/other/web";
 
         public OtherWebPlugin()
         {
@@ -64,7 +69,7 @@ namespace Other
             mDevInfo = devInfo;
             // The page lives on the service that the ServiceUrl setting names.
             mWebWindow = new GuardInfoWindow();
-            mWebWindow.webUrl = ConfigurationManager.AppSettings["ServiceUrl"] + PriraVik.Net.OtherWebPage;
+            mWebWindow.webUrl = ZALDANONetWorkManager.GetRequestUrl(webPath);
             mWebWindow.Owner = Window.GetWindow(ParentForm as DependencyObject);
             mWebWindow.Show();
         }
