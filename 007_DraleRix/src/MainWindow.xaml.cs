@@ -85,7 +85,6 @@ namespace DraleRix
         string[] allSerlialName;
         string curentSerlialName = "";
         public LangString langString = new LangString();
-        LangTypeItem langType = new LangTypeItem();
         List<string> list = new List<string>();
         bool comConnetState = false;
 
