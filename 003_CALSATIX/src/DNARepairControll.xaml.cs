@@ -12,7 +12,7 @@ using BranoVik;
 
 using Log;
 
-using JMDNetWork;
+using ZALDANONetWork;
 
 using DataType;
 
@@ -36,7 +36,7 @@ namespace CALSATIX
 
         private LangString langString = new LangString();
 
-        public JMDNetWorkManager jnm = new JMDNetWorkManager();
+        public ZALDANONetWorkManager jnm = new ZALDANONetWorkManager();
 
         private Dictionary<String, String> dic;
 
@@ -67,8 +67,8 @@ namespace CALSATIX
             InitializeComponent();
 
             usbManager = SerialManage.GetSerialManageInstanceUsb(MyUSB_DataReceived);
-            usbManager.currentFunctionModule = SerialManage.CurrentFunctionModule.function_dna;
-            HBUPlugin.PluginInstance.SetMSG(MSGType.IS_HID_CONNETED, PromptForAction.connect_module_device_then_do);
+            usbManager.currentFunctionModule = SerialManage.CurrentFunctionModule.DNARepairRedemptionModule;
+            CALSATIXPlugin.PluginInstance.SetMSG(MSGType.IS_HID_CONNETED, PromptForAction.connect_module_device_then_do);
         }
 
         private void MyUSB_DataReceived(byte[] data, DataErrorCode.USBDataErrorCode code)
@@ -78,7 +78,7 @@ namespace CALSATIX
                 return;
             }
 
-            HBIICommentCollecting.DataWipeOut(data, ref data);
+            HBIICommentCollecting.DataWipeOut(data, out data);
 
             if (data.Length >= 50 && data[1] == 0xFF && data[2] == 0x01)
             {
@@ -93,7 +93,7 @@ namespace CALSATIX
                 }
                 catch (Exception e)
                 {
-                    JMDLog.WriteLog(e);
+                    ZALDANOLog.WriteLog(e);
                 }
 
                 if (isToRepair == true)
@@ -143,7 +143,7 @@ namespace CALSATIX
                 {
                     sendPageNum = 0;
                     showTextView(langString.promptForAction?.pleaseRestartDev);
-                    CALSATIXPlugin.PluginInstance.SetMSG(MSGType.UPDATE_RESULT, langString.promptForAction?.pleaseRestartDev);
+                    CALSATIXPlugin.PluginInstance.SetMSG(MSGType.ShowMessageDialog, langString.promptForAction?.pleaseRestartDev);
                 }
             }
         }
@@ -201,12 +201,12 @@ namespace CALSATIX
                 string dataStr = "";
                 Dictionary<string, string> dicNotify = new Dictionary<string, string>();
                 dicNotify.Add("device", "dna");
-                JMDNetWorkManager.UpdateStatus res = jnm.httpPostForApi(notifyUrl + "?language=" + langString.getLangType(), JMDJsonManager.SwitchToJSON(dicNotify), ref dataStr);
-                if (res == JMDNetWorkManager.UpdateStatus.UpdataStatus_Success)
+                ZALDANONetWorkManager.UpdateStatus res = jnm.httpPostForApi(notifyUrl + "?language=" + langString.getLangType(), ZALDANOJsonManager.SwitchToJSON(dicNotify), ref dataStr);
+                if (res == ZALDANONetWorkManager.UpdateStatus.UpdataStatus_Success)
                 {
 
                     NotityInfoEntity entity = new NotityInfoEntity();
-                    entity = (NotityInfoEntity)JMDJsonManager.ParseJSON<NotityInfoEntity>(dataStr, entity);
+                    entity = (NotityInfoEntity)ZALDANOJsonManager.ParseJSON<NotityInfoEntity>(dataStr, entity);
 
                     this.Dispatcher.Invoke(new Action(() =>
                         {
@@ -301,7 +301,7 @@ namespace CALSATIX
             }));
 
             isToRepair = false;
-            HBUPlugin.PluginInstance.SetMSG(MSGType.IS_LOCK_HOST, LockHostType.other);
+            CALSATIXPlugin.PluginInstance.SetMSG(MSGType.LockHost, LockHostType.Unlock);
 
         }
 
@@ -335,19 +335,19 @@ namespace CALSATIX
 
             showTextView(langString.promptForAction?.devIsReadyToUP);
 
-            JMDNetWorkManager.UpdateStatus res = jnm.httpPostForApi(DNAUrl, JMDJsonManager.SwitchToJSON(dicNotify), ref dataStr);
+            ZALDANONetWorkManager.UpdateStatus res = jnm.httpPostForApi(DNAUrl, ZALDANOJsonManager.SwitchToJSON(dicNotify), ref dataStr);
             switch (res)
             {
-                case JMDNetWorkManager.UpdateStatus.UpdataStatus_Success:
+                case ZALDANONetWorkManager.UpdateStatus.UpdataStatus_Success:
                     {
                         DNAEntity entity = new DNAEntity();
-                        entity = (DNAEntity)JMDJsonManager.ParseJSON<DNAEntity>(dataStr, entity);
-                        if (entity != null && entity.error_code == 6120 && entity.contentData != null)
+                        entity = (DNAEntity)ZALDANOJsonManager.ParseJSON<DNAEntity>(dataStr, entity);
+                        if (entity != null && (int)entity.error_code == 6120 && entity.contentData != null)
                         {
                             showTextView(langString.downloading);
-                            JMDNetWorkManager.WebClientDownLoadForData(entity.contentData.contentData, DownloadProgressChanged, DownloadFileCompleted, DownloadError);
+                            ZALDANONetWorkManager.WebClientDownLoadForData(entity.contentData.contentData, DownloadProgressChanged, DownloadFileCompleted, DownloadError);
                         }
-                        else if (entity != null && entity.error_code == 6118)
+                        else if (entity != null && (int)entity.error_code == 6118)
                         {
                             showTextView(langString.Unauthority + "：" + 6118);
                         }
@@ -357,13 +357,13 @@ namespace CALSATIX
                         }
                         break;
                     }
-                case JMDNetWorkManager.UpdateStatus.UpdataStatus_Timeout:
+                case ZALDANONetWorkManager.UpdateStatus.UpdataStatus_Timeout:
                     showTextView(langString.promptForAction?.netWorkError);
                     break;
-                case JMDNetWorkManager.UpdateStatus.UpdataStatus_ProtocolError:
+                case ZALDANONetWorkManager.UpdateStatus.UpdataStatus_ProtocolError:
                     showTextView(langString.promptForAction?.netWorkError);
                     break;
-                case JMDNetWorkManager.UpdateStatus.UpdataStatus_RequestError:
+                case ZALDANONetWorkManager.UpdateStatus.UpdataStatus_RequestError:
                     showTextView(langString.promptForAction?.netWorkError);
 
                     break;
@@ -382,7 +382,7 @@ namespace CALSATIX
                 DownloadDataCompletedEventArgs downloadDataCompletedEventArgs = (DownloadDataCompletedEventArgs)e;
                 dnaFileData = downloadDataCompletedEventArgs.Result;
                 sendPageNum = 0;
-                JMDLog.WriteLog("新文件：" + DataConversionUtils.byteToHexStrWithBlank(dnaFileData));
+                ZALDANOLog.WriteLog("新文件：" + DataConversionUtils.byteToHexStrWithBlank(dnaFileData));
                 if (dnaFileData != null)
                 {
                     StartSerializeFile();
@@ -422,7 +422,7 @@ namespace CALSATIX
             item.address = "00010000";
 
             HB_IIDataMore = JMDSerializeFileManager.StartSerializeFile(item);
-            if (HB_IIDataMore == null && (HB_IIDataMore.Length - 48) % 1024 == 0)
+            if (HB_IIDataMore == null || (HB_IIDataMore.Length - 48) % 1024 != 0)
             {
                 return;
             }
@@ -450,7 +450,7 @@ namespace CALSATIX
             }
             catch (Exception e)
             {
-                JMDLog.WriteLog(e);
+                ZALDANOLog.WriteLog(e);
             }
             usbManager.SendDataUsb(new byte[] { 0xFF, 0x23, flashType }, data.ToArray());
         }
@@ -498,7 +498,7 @@ namespace CALSATIX
     }
 
 
-    public class DNAEntity : JMDBaseEntity
+    public class DNAEntity : ZALDANOBaseEntity
     {
         public DNAEntityContent contentData { get; set; }
     }

@@ -1,4 +1,3 @@
-using MyStrings;
 
 namespace CALSATIX
 {

@@ -12,7 +12,7 @@ namespace CALSATIX
     using DataType;
     using DraleRix;
     using PriraVik;
-    using JMDNetWork;
+    using ZALDANONetWork;
     using IxleMex;
     using BranoVik;
     using System.Net;
@@ -46,7 +46,7 @@ namespace CALSATIX
         public bool isWgFinish;
         public UpdateContent curentUpdateEntity;
 
-        public JMDNetWorkManager jnm;
+        public ZALDANONetWorkManager jnm;
         public ProgressBar updateProgressBar;
         public SerialManage serialManager;
         public TextBox operation_tb;
@@ -75,7 +75,7 @@ namespace CALSATIX
         /// <param name="data">usb返回的值</param>
         public void MyUSB_DataReceived(byte[] data, PriraVik.DataErrorCode.USBDataErrorCode code)
         {
-            HBIICommentCollecting.DataWipeOut(data, ref data);
+            HBIICommentCollecting.DataWipeOut(data, out data);
             if (data == null&&isIntercept)
             {
                 UpdateTextbox(langString.prohibitUpgrade);
@@ -103,7 +103,7 @@ namespace CALSATIX
                 }
                 catch (Exception e)
                 {
-                    JMDLog.WriteLog(e);
+                    ZALDANOLog.WriteLog(e);
                 }
 
                 string strVersion = DataConversionUtils.TurnToDouble(devDataInfo, 36, 4);
@@ -200,7 +200,7 @@ namespace CALSATIX
             {
                 isIntoBigView = false;
                 OpenBigDataCMD();
-                HBUPlugin.PluginInstance.SetMSG(PriraVik.MSGType.NETWORK_JIANGDU, Convert.ToDouble(Convert.ToDouble(curentUpdataNum) / Convert.ToDouble(updateFileList.Count)));
+                CALSATIXPlugin.PluginInstance.SetMSG(PriraVik.MSGType.TaskBarValue, Convert.ToDouble(Convert.ToDouble(curentUpdataNum) / Convert.ToDouble(updateFileList.Count)));
                 return;
             }
             //写数据成功，并发送下一包数据
@@ -242,7 +242,7 @@ namespace CALSATIX
                         }), (System.Object[])null);
                         Thread thread1 = new Thread(updateSuccese);
                         thread1.Start();
-                        HBUPlugin.PluginInstance.SetMSG(PriraVik.MSGType.NETWORK_OVER, LockHostType.LOCK_LATER);
+                        CALSATIXPlugin.PluginInstance.SetMSG(PriraVik.MSGType.LockHost, LockHostType.Unlock);
 
                     }
                   
@@ -352,7 +352,7 @@ namespace CALSATIX
                         checkErrorNum++;
                         if (checkErrorNum > MAX_CHECK_ERROR_NUM)
                         {
-                            HBUPlugin.PluginInstance.SetMSG(MSGType.NETWORK_ERROR, langString.promptForAction?.updateError);
+                            CALSATIXPlugin.PluginInstance.SetMSG(MSGType.ShowMessageDialog, langString.promptForAction?.updateError);
                             UpdateTextbox(langString.promptForAction?.updateError);
                             return;
                         }
@@ -379,7 +379,7 @@ namespace CALSATIX
                         checkErrorNum++;
                         if (checkErrorNum > MAX_CHECK_ERROR_NUM)
                         {
-                            HBUPlugin.PluginInstance.SetMSG(MSGType.NETWORK_ERROR, langString.promptForAction?.updateError);
+                            CALSATIXPlugin.PluginInstance.SetMSG(MSGType.ShowMessageDialog, langString.promptForAction?.updateError);
                             return;
                         }
                         else
@@ -472,7 +472,7 @@ namespace CALSATIX
                         }), (System.Object[])null);
                         Thread thread1 = new Thread(updateSuccese);
                         thread1.Start();
-                        HBUPlugin.PluginInstance.SetMSG(PriraVik.MSGType.NETWORK_OVER, LockHostType.LOCK_LATER);
+                        CALSATIXPlugin.PluginInstance.SetMSG(PriraVik.MSGType.LockHost, LockHostType.Unlock);
                         CheckFileForHBII();
                     }
                     return;
@@ -513,10 +513,10 @@ namespace CALSATIX
             uEntity.checkCode = checkCode;
             uEntity.hardVersion = hardVersion;
             uEntity.devid = MyStrings.devSNToken+"_"+ MyStrings.userName;
-            switch (jnm.httpPostForApi(UpdateInfoUrl, JMDJsonManager.SwitchToJSON(uEntity), ref result))
+            switch (jnm.httpPostForApi(UpdateInfoUrl, ZALDANOJsonManager.SwitchToJSON(uEntity), ref result))
             {
-                case JMDNetWorkManager.UpdateStatus.COMPLETE:
-                    uEntity = JMDJsonManager.ParseJSON<UpdateEntity>(result, uEntity);
+                case ZALDANONetWorkManager.UpdateStatus.COMPLETE:
+                    uEntity = (UpdateEntity)ZALDANOJsonManager.ParseJSON<UpdateEntity>(result, uEntity);
                     if (uEntity != null && uEntity.contentData != null)
                     {
                         if (uEntity.error_code == PriraVik.JMDErrorCode.LANG_ERROR)
@@ -620,9 +620,9 @@ namespace CALSATIX
                         }
                     }
                     break;
-                case JMDNetWorkManager.UpdateStatus.TIMEOUT:
-                case JMDNetWorkManager.UpdateStatus.ERROR:
-                case JMDNetWorkManager.UpdateStatus.QUIT:
+                case ZALDANONetWorkManager.UpdateStatus.TIMEOUT:
+                case ZALDANONetWorkManager.UpdateStatus.ERROR:
+                case ZALDANONetWorkManager.UpdateStatus.QUIT:
                     UpdateTextbox(langString.promptForAction?.netWorkError);
                     return;
             }
@@ -632,7 +632,7 @@ namespace CALSATIX
                 {
                     starUpdate.IsEnabled = false;
                 }), null);
-                HBUPlugin.PluginInstance.SetMSG(PriraVik.MSGType.NETWORK_OVER, LockHostType.LOCK_ERROR);
+                CALSATIXPlugin.PluginInstance.SetMSG(PriraVik.MSGType.LockHost, LockHostType.Lock);
                 if (curentUpdateEntity?.type == UpdateType.UpdateType_SD)
                 {
                     OpenSDspeedMode();
@@ -670,8 +670,8 @@ namespace CALSATIX
                 }
                 else
                 {
-                    HBUPlugin.PluginInstance.SetMSG(MSGType.NETWORK_ERROR, langString.promptForAction?.updateError);
-                    HBUPlugin.PluginInstance.SetMSG(MSGType.NETWORK_OVER, LockHostType.LOCK_LATER);
+                    CALSATIXPlugin.PluginInstance.SetMSG(MSGType.ShowMessageDialog, langString.promptForAction?.updateError);
+                    CALSATIXPlugin.PluginInstance.SetMSG(MSGType.LockHost, LockHostType.Unlock);
                 }
             }
         }
@@ -780,7 +780,7 @@ namespace CALSATIX
             }
             catch (Exception e)
             {
-                JMDLog.WriteLog(e);
+                ZALDANOLog.WriteLog(e);
             }
         }
 
@@ -804,7 +804,7 @@ namespace CALSATIX
         {
             try
             {
-                HBUPlugin.PluginInstance.SetMSG(PriraVik.MSGType.NETWORK_OVER, LockHostType.LOCK_ERROR);
+                CALSATIXPlugin.PluginInstance.SetMSG(PriraVik.MSGType.LockHost, LockHostType.Lock);
                 if (updateFileList.Count > curentUpdataNum)
                 {
                     ReWriteNumber = 0;
@@ -828,7 +828,7 @@ namespace CALSATIX
                                     starUpdate.IsEnabled = true;
                                 }
                             }), null);
-                            HBUPlugin.PluginInstance.SetMSG(PriraVik.MSGType.NETWORK_OVER, LockHostType.LOCK_LATER);
+                            CALSATIXPlugin.PluginInstance.SetMSG(PriraVik.MSGType.LockHost, LockHostType.Unlock);
                         }
                     }
                 }
@@ -842,7 +842,7 @@ namespace CALSATIX
             }
             catch (Exception e)
             {
-                JMDLog.WriteLog(e);
+                ZALDANOLog.WriteLog(e);
             }
         }
             #region 获取下发数据并开始校验
@@ -861,7 +861,7 @@ namespace CALSATIX
             UpdateTextbox(langString.downloading + (!isSelectStandbyUrl ? langString.line1 : langString.line2));
             if (!isSelectStandbyUrl)
             {
-                JMDNetWorkManager.DownFileData(url, new EventHandler(DownloadChange), new EventHandler(DownCompeleted), new EventHandler(DownloadEx), ref request, ref response);
+                ZALDANONetWorkManager.DownFileData(url, new EventHandler(DownloadChange), new EventHandler(DownCompeleted), new EventHandler(DownloadEx), ref request, ref response);
                 return;
             }
             if (isSelectStandbyUrl)
@@ -870,7 +870,7 @@ namespace CALSATIX
                 {
                     Uri url1 = new Uri(url);
                     url = standbyURL + url1.AbsolutePath;
-                    JMDNetWorkManager.DownFileData(url, new EventHandler(DownloadChange), new EventHandler(DownCompeleted), new EventHandler(DownloadEx), ref request, ref response);
+                    ZALDANONetWorkManager.DownFileData(url, new EventHandler(DownloadChange), new EventHandler(DownCompeleted), new EventHandler(DownloadEx), ref request, ref response);
                 }
                 catch (Exception)
                 {
@@ -882,7 +882,7 @@ namespace CALSATIX
                             starUpdate.IsEnabled = true;
                         }
                     }), null);
-                    HBUPlugin.PluginInstance.SetMSG(PriraVik.MSGType.NETWORK_OVER, LockHostType.LOCK_LATER);
+                    CALSATIXPlugin.PluginInstance.SetMSG(PriraVik.MSGType.LockHost, LockHostType.Unlock);
                 }
             }
         }
@@ -939,7 +939,7 @@ namespace CALSATIX
             }
             catch (Exception e)
             {
-                JMDLog.WriteLog(e);
+                ZALDANOLog.WriteLog(e);
             }
 
         }
@@ -959,7 +959,7 @@ namespace CALSATIX
                     starUpdate.IsEnabled = true;
                 }
             }), null);
-            HBUPlugin.PluginInstance.SetMSG(PriraVik.MSGType.NETWORK_OVER, LockHostType.LOCK_LATER);
+            CALSATIXPlugin.PluginInstance.SetMSG(PriraVik.MSGType.LockHost, LockHostType.Unlock);
         }
 
         /// <summary>
@@ -981,7 +981,7 @@ namespace CALSATIX
                 DEV_Info = hte.fileData.Skip(hte.fileData.Length - 48).ToArray();
                 if (HB_IIData == null || HB_IIData.Length == 0 || HB_IIData.Length % 1024 != 0)
                 {
-                    HBUPlugin.PluginInstance.SetMSG(MSGType.NETWORK_ERROR, langString.downloadFileError);
+                    CALSATIXPlugin.PluginInstance.SetMSG(MSGType.ShowMessageDialog, langString.downloadFileError);
                     UpdateTextbox(langString.downloadFileError);
                     return;
                 }
@@ -991,14 +991,14 @@ namespace CALSATIX
                     if (crckk.Length != 2 || crckk[0] != DEV_Info[46]
                         || crckk[1] != DEV_Info[47])
                     {
-                        HBUPlugin.PluginInstance.SetMSG(MSGType.NETWORK_ERROR, langString.downloadFileError);
+                        CALSATIXPlugin.PluginInstance.SetMSG(MSGType.ShowMessageDialog, langString.downloadFileError);
                         UpdateTextbox(langString.downloadFileError);
                         return;
                     }
                 }
                 else
                 {
-                    HBUPlugin.PluginInstance.SetMSG(MSGType.NETWORK_ERROR, langString.downloadFileError);
+                    CALSATIXPlugin.PluginInstance.SetMSG(MSGType.ShowMessageDialog, langString.downloadFileError);
                     UpdateTextbox(langString.downloadFileError);
                     return;
                 }
@@ -1007,7 +1007,7 @@ namespace CALSATIX
                     byte[] crc = UsbHid.UsbCommandData.CRC16_calc(HB_IIData);
                     if (crc[0] != DEV_Info[34] || crc[1] != DEV_Info[35])
                     {
-                        HBUPlugin.PluginInstance.SetMSG(MSGType.NETWORK_ERROR, langString.downloadFileError);
+                        CALSATIXPlugin.PluginInstance.SetMSG(MSGType.ShowMessageDialog, langString.downloadFileError);
                         UpdateTextbox(langString.downloadFileError);
                         return;
                     }
@@ -1051,7 +1051,7 @@ namespace CALSATIX
                     mHandyBabyUpdate.selectLine2();
                 }
                 UpdateTextbox("下载进行中网络中断:");
-                JMDLog.WriteLog(e1);
+                ZALDANOLog.WriteLog(e1);
             }
 
         }
@@ -1094,7 +1094,7 @@ namespace CALSATIX
         {
             if (curentUpdataNum == updateFileList.Count && !isHintUpdated)
             {
-                HBUPlugin.PluginInstance.SetMSG(MSGType.NETWORK_SET, "_");
+                CALSATIXPlugin.PluginInstance.SetMSG(MSGType.NETWORK_SET, "_");
                 updateFileList.Clear();
                 curentUpdataNum = 0;
                 isHintUpdated = true;
@@ -1128,7 +1128,7 @@ namespace CALSATIX
             }
             catch (Exception e1)
             {
-                JMDLog.WriteLog(e1);
+                ZALDANOLog.WriteLog(e1);
             }
 
         }
@@ -1146,7 +1146,7 @@ namespace CALSATIX
             }
             catch (Exception e)
             {
-                JMDLog.WriteLog(e);
+                ZALDANOLog.WriteLog(e);
             }
         }
 
@@ -1182,7 +1182,7 @@ namespace CALSATIX
             }
             catch (Exception e)
             {
-                JMDLog.WriteLog(e);
+                ZALDANOLog.WriteLog(e);
             }
             if (curentUpdateEntity?.type == UpdateType.UpdateType_WG)
             {
@@ -1202,7 +1202,7 @@ namespace CALSATIX
             }
             catch (Exception e)
             {
-                JMDLog.WriteLog(e);
+                ZALDANOLog.WriteLog(e);
                 return new byte[4];
             }
         }
@@ -1228,7 +1228,7 @@ namespace CALSATIX
             }
             catch (Exception e)
             {
-                JMDLog.WriteLog(e);
+                ZALDANOLog.WriteLog(e);
             }          
         }
 
@@ -1250,7 +1250,7 @@ namespace CALSATIX
             }
             catch (Exception e)
             {
-                JMDLog.WriteLog(e);
+                ZALDANOLog.WriteLog(e);
             }
         }
 

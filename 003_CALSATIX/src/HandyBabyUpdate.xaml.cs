@@ -12,18 +12,13 @@ using System.IO;
 using System.IO.Ports;
 using ZALDANONetWork;
 
-using JMDHID;
 using System.Timers;
 using NorviVo;
-using PublicInfomation;
 using UsbHid;
-using DraleRix.Language;
 using CalveLia;
 using IxleMex;
 
 using BranoVik;
-using ZALDANOClientModuleControler;
-using ZALDANOClientModuleControler.Plugin;
 using PriraVik;
 using DataType;
 using Log;
@@ -224,8 +219,8 @@ namespace CALSATIX
             InitializeComponent();
             serialManager = (IxleMex.SerialManage) IxleMex.SerialManage.GetSerialManageInstance(MySerialPort_DataReceived);
             usbManager = IxleMex.SerialManage.GetSerialManageInstanceUsb(MyUSB_DataReceived);
-            serialManager.currentFunctionModule = SerialManage.CurrentFunctionModule.HANDYII_UPDATA;
-            HBUPlugin.PluginInstance.SetMSG(MSGType.HBU_REGISTER_ADAPTERINFO, "handBabyII-Img");
+            serialManager.currentFunctionModule = SerialManage.CurrentFunctionModule.HandyBabyModule;
+            CALSATIXPlugin.PluginInstance.SetMSG(MSGType.HBU_REGISTER_ADAPTERINFO, "handBabyII-Img");
         }
 
         /// <summary>
@@ -248,7 +243,7 @@ namespace CALSATIX
         /// </summary>
         private void UserControl_Loaded(object sender, RoutedEventArgs e)
         {
-            serialManager.mCurentSendDataFunction = SerialManage.CurentSendDataFunction.UPDATE_FUNCTION;
+            serialManager.mCurentSendDataFunction = SerialManage.CurentSendDataFunction.SendDataFunction_XB;
 
             Thread th = new Thread(new ThreadStart(getUpdateInfo));
             th.Start();
@@ -355,7 +350,7 @@ namespace CALSATIX
         private void loginCancell()
         { 
             if(serialManager.isDevConnect()||serialManager.IsOpen())
-                updateTextbox(operation_tb, getDicString("READY_TO_UPDATE"));
+                updateTextbox(operation_tb, getDicString("devIsReadyToUP"));
         }
 
         private void loginAction(DataType.ZALDANOUserEntity entity)
@@ -458,7 +453,7 @@ namespace CALSATIX
                             ZALDANOLog.WriteLog(ee);
                         }
                     }));
-                    updateTextbox(operation_tb, getDicString("READY_TO_UPDATE"));
+                    updateTextbox(operation_tb, getDicString("devIsReadyToUP"));
                     handyII.UpdateComplete();
                     return;
                 }
@@ -467,7 +462,7 @@ namespace CALSATIX
                     this.Dispatcher.Invoke(new Action(delegate
                     {
                         starUpdate.IsEnabled = false;
-                        updateTextbox(operation_tb, getDicString("NO_DETECTED_EQUIPMENT"));
+                        updateTextbox(operation_tb, getDicString("devNoOpen"));
                     }));
                 }
             }
@@ -478,7 +473,7 @@ namespace CALSATIX
         /// </summary>
         public void DevOffConnet()
         {
-            updateTextbox(operation_tb, getDicString("NO_DETECTED_EQUIPMENT"));
+            updateTextbox(operation_tb, getDicString("devNoOpen"));
 
             this.Dispatcher.Invoke(new Action(delegate
             {
@@ -496,7 +491,7 @@ namespace CALSATIX
                 handyII.isGetSNCode = false;
                 handyII.updateFileList.Clear();
             } 
-            HBUPlugin.PluginInstance.SetMSG(MSGType.HBU_UNLOCK_HOST_UI, PriraVik.LockHostType.LOCK_ALL);
+            CALSATIXPlugin.PluginInstance.SetMSG(MSGType.LockHost, PriraVik.LockHostType.Unlock);
             send_data = false;
             send_begin = false;
             isStart = false;
@@ -535,21 +530,21 @@ namespace CALSATIX
                             updateInfo = (DevUpdateInfo)ZALDANOJsonManager.ParseJSON<DevUpdateInfo>(out_info, updateInfo);
                             if (updateInfo != null && updateInfo.error_code == 400)
                             {
-                                updateTextbox(operation_tb, getDicString("NO_PERMISSION_TOUPDATE"));
+                                updateTextbox(operation_tb, getDicString("noPermissionToUpdate"));
                             }
                             else if (updateInfo != null)
                             {
-                                updateTextbox(operation_tb, getDicString("GET_UPDATA_FAIL") + updateInfo.error_code);
+                                updateTextbox(operation_tb, getDicString("updateError") + updateInfo.error_code);
                             }
                             else
                             {
-                                updateTextbox(operation_tb, getDicString("GET_UPDATA_FAIL"));
+                                updateTextbox(operation_tb, getDicString("updateError"));
                             }
                             return;
                         }
                         catch
                         {
-                            updateTextbox(operation_tb, getDicString("GET_UPDATA_FAIL"));
+                            updateTextbox(operation_tb, getDicString("updateError"));
                             this.Dispatcher.Invoke(new Action(delegate()
                             {
                                 operation_tb.Text = out_info;
@@ -558,7 +553,7 @@ namespace CALSATIX
                     }
                     else {//操作异常
 
-                        updateTextbox(operation_tb, getDicString("GET_UPDATA_FAIL"));
+                        updateTextbox(operation_tb, getDicString("updateError"));
                         this.Dispatcher.Invoke(new Action(delegate()
                         {
                             operation_tb.Text = out_info;
@@ -632,11 +627,11 @@ namespace CALSATIX
             {
                 if (langString.getLangType().Contains("zh"))
                 {
-                    HBUPlugin.PluginInstance.SetMSG(MSGType.HBU_SHOW_MSG_MODULE, "请通过设置菜单退出产测软件！");
+                    CALSATIXPlugin.PluginInstance.SetMSG(MSGType.ShowMessageDialog, "请通过设置菜单退出产测软件！");
                 }
                 else
                 {
-                    HBUPlugin.PluginInstance.SetMSG(MSGType.HBU_SHOW_MSG_MODULE, "Please Exit the QUATERIX Software  through the Settings Menu!");
+                    CALSATIXPlugin.PluginInstance.SetMSG(MSGType.ShowMessageDialog, "Please Exit the QUATERIX Software  through the Settings Menu!");
                 }
             }
             isForceFileUpdate = false;
@@ -700,7 +695,7 @@ namespace CALSATIX
                     break;
                 
                 default:
-                    updateTextbox(operation_tb, getDicString("NO_DETECTED_EQUIPMENT"));
+                    updateTextbox(operation_tb, getDicString("devNoOpen"));
                     break;
             }
         }
@@ -748,7 +743,7 @@ namespace CALSATIX
                         case 110:
                         case 401:
                         case 402:
-                            updateTextbox(operation_tb, getDicString("GET_UPDATA_FAIL") + "\n" + cde.errorCode);
+                            updateTextbox(operation_tb, getDicString("updateError") + "\n" + cde.errorCode);
                             this.Dispatcher.Invoke(new Action(delegate()
                             {
                                 starUpdate.IsEnabled = true;
@@ -777,7 +772,7 @@ namespace CALSATIX
                             }
                             else
                             {
-                                updateTextbox(operation_tb, getDicString("GET_UPDATA_FAIL")+"\n"+"数据为空");
+                                updateTextbox(operation_tb, getDicString("updateError")+"\n"+"数据为空");
                                  this.Dispatcher.Invoke(new Action(delegate()
                                 {
                                     starUpdate.IsEnabled = true;
@@ -811,14 +806,14 @@ namespace CALSATIX
                         break;
                     case ZALDANONetWorkManager.UpdateStatus.NO_VERSION:
                         isStart = false;
-                        updateTextbox(operation_tb, getDicString("GET_UPDATA_FAIL"));
+                        updateTextbox(operation_tb, getDicString("updateError"));
                         this.Dispatcher.Invoke(new Action(delegate()
                                {
                                    starUpdate.IsEnabled = true;
                                }));
                         break;
                     case ZALDANONetWorkManager.UpdateStatus.AccessFailure:
-                        updateTextbox(operation_tb, getDicString("GET_UPDATA_FAIL"));
+                        updateTextbox(operation_tb, getDicString("updateError"));
                         isStart = false;
                         this.Dispatcher.Invoke(new Action(delegate()
                         {
@@ -827,14 +822,14 @@ namespace CALSATIX
 
                         break;
                     case ZALDANONetWorkManager.UpdateStatus.ERRORCODE:
-                        updateTextbox(operation_tb, getDicString("GET_UPDATA_FAIL"));
+                        updateTextbox(operation_tb, getDicString("updateError"));
                         this.Dispatcher.Invoke(new Action(delegate()
                         {
                             starUpdate.IsEnabled = true;
                         }));
                         break;
                     default:
-                        updateTextbox(operation_tb, getDicString("GET_UPDATA_FAIL") + "\nGET_UPDATAFILE_FAIL");
+                        updateTextbox(operation_tb, getDicString("updateError") + "\nGET_UPDATAFILE_FAIL");
                         this.Dispatcher.Invoke(new Action(delegate()
                         {
                             starUpdate.IsEnabled = true;
@@ -1073,7 +1068,7 @@ namespace CALSATIX
                 if (moduleType == 1)
                 {
                     isGetlangCode = true;
-                    updateTextbox(operation_tb, getDicString("CHECKING_DEVICE"));
+                    updateTextbox(operation_tb, getDicString("checkDevIsConnect"));
 
                 }
                 else
@@ -1086,14 +1081,14 @@ namespace CALSATIX
             catch (Exception ex)
             {
                 ZALDANOLog.WriteLog(ex);
-                updateTextbox(operation_tb, getDicString("GET_UPDATA_FAIL"));
+                updateTextbox(operation_tb, getDicString("updateError"));
             }
         }
 
         //重启设备，进入Boot
         private void ReBootDev()
         {
-                updateTextbox(operation_tb, getDicString("READY_TO_UPDATE"));
+                updateTextbox(operation_tb, getDicString("devIsReadyToUP"));
                 byte[] resetData = new byte[] { 0xe7, 0x02, (byte)0xfd, (byte)0xff };
                 serialManager.SendDataForXB(resetData);
                 Thread.Sleep(500);
@@ -1102,7 +1097,7 @@ namespace CALSATIX
         private void ReBootDevSleep()
         {
             Thread.Sleep(2000);
-            updateTextbox(operation_tb, getDicString("READY_TO_UPDATE"));
+            updateTextbox(operation_tb, getDicString("devIsReadyToUP"));
             byte[] resetData = new byte[] { 0xe7, 0x02, (byte)0xfd, (byte)0xff };
             serialManager.SendDataForXB(resetData);
             Thread.Sleep(200);
@@ -1341,7 +1336,7 @@ namespace CALSATIX
             if (sendDataCompelet) {
                 return;
             }
-            HBUPlugin.PluginInstance.SetMSG(MSGType.HBU_UNLOCK_HOST_UI, PriraVik.LockHostType.LOCK_FORMER);
+            CALSATIXPlugin.PluginInstance.SetMSG(MSGType.LockHost, PriraVik.LockHostType.Lock);
             Thread.Sleep(500);
             this.isUnloaded = false;
 
@@ -1426,14 +1421,14 @@ namespace CALSATIX
                                 break;
                             }
                         }
-                        // Sends block_num - 1 full 256-byte blocks with 100 ms between them. When
-                        // the length is not a multiple of 256, a final block holding last_num
-                        // bytes is zero-padded to 256 and sent as well.
+                        // Sends the full 256-byte blocks with 100 ms between them. When the length
+                        // is not a multiple of 256, a final block holding last_num bytes is
+                        // zero-padded to 256 and sent as well.
                         if (b1_ok)
                         {
                             if ((temp.Length - 1) % 256 == 0)
                             {
-                                for (int i = 0; i < block_num - 1; i++)
+                                for (int i = 0; i < block_num; i++)
                                 {
                                     for (uint j = 0; j < 256; j++)
                                     {
@@ -1467,8 +1462,8 @@ namespace CALSATIX
                                 }
                                 else if (flag_t == 0)
                                 {
-                                    updateTextbox(operation_tb, getDicString("GET_UPDATA_FAIL"));
-                                    HBUPlugin.PluginInstance.SetMSG(MSGType.HBU_SHOW_MSG_MODULE, langString.promptForAction?.pleaseRestartDev);
+                                    updateTextbox(operation_tb, getDicString("updateError"));
+                                    CALSATIXPlugin.PluginInstance.SetMSG(MSGType.ShowMessageDialog, langString.promptForAction?.pleaseRestartDev);
                                     isStart = true;
                                     send_begin = false;
                                     send_data = false;
@@ -1522,8 +1517,8 @@ namespace CALSATIX
                                 }
                                 else if (flag_t == 0)
                                 {
-                                    updateTextbox(operation_tb, getDicString("GET_UPDATA_FAIL"));
-                                    HBUPlugin.PluginInstance.SetMSG(MSGType.HBU_SHOW_MSG_MODULE, langString.promptForAction?.pleaseRestartDev);
+                                    updateTextbox(operation_tb, getDicString("updateError"));
+                                    CALSATIXPlugin.PluginInstance.SetMSG(MSGType.ShowMessageDialog, langString.promptForAction?.pleaseRestartDev);
                                     isStart = true;
                                     send_begin = false;
                                     send_data = false;
@@ -1543,7 +1538,7 @@ namespace CALSATIX
 
                             if ((temp.Length - 1) % 256 == 0)
                             {
-                                for (int i = 0; i < block_num - 1; i++)
+                                for (int i = 0; i < block_num; i++)
                                 {
                                     for (uint j = 0; j < 256; j++)
                                     {
@@ -1572,8 +1567,8 @@ namespace CALSATIX
                                 }
                                 else if (flag_t == 0)
                                 {
-                                    updateTextbox(operation_tb, getDicString("GET_UPDATA_FAIL"));
-                                    HBUPlugin.PluginInstance.SetMSG(MSGType.HBU_SHOW_MSG_MODULE, langString.promptForAction?.pleaseRestartDev);
+                                    updateTextbox(operation_tb, getDicString("updateError"));
+                                    CALSATIXPlugin.PluginInstance.SetMSG(MSGType.ShowMessageDialog, langString.promptForAction?.pleaseRestartDev);
                                     isStart = true;
                                     send_begin = false;
                                     send_data = false;
@@ -1623,8 +1618,8 @@ namespace CALSATIX
                                 }
                                 else if (flag_t == 0)
                                 {
-                                    updateTextbox(operation_tb, getDicString("GET_UPDATA_FAIL"));
-                                    HBUPlugin.PluginInstance.SetMSG(MSGType.HBU_SHOW_MSG_MODULE, langString.promptForAction?.pleaseRestartDev);
+                                    updateTextbox(operation_tb, getDicString("updateError"));
+                                    CALSATIXPlugin.PluginInstance.SetMSG(MSGType.ShowMessageDialog, langString.promptForAction?.pleaseRestartDev);
                                     isStart = true;
                                     send_begin = false;
                                     send_data = false;
@@ -1644,7 +1639,7 @@ namespace CALSATIX
 
                             if ((temp.Length - 1) % 256 == 0)
                             {
-                                for (int i = 0; i < block_num - 1; i++)
+                                for (int i = 0; i < block_num; i++)
                                 {
                                     for (uint j = 0; j < 256; j++)
                                     {
@@ -1668,8 +1663,8 @@ namespace CALSATIX
                                 }
                                 else if (flag_t == 0)
                                 {
-                                    updateTextbox(operation_tb, getDicString("GET_UPDATA_FAIL"));
-                                    HBUPlugin.PluginInstance.SetMSG(MSGType.HBU_SHOW_MSG_MODULE, langString.promptForAction?.pleaseRestartDev);
+                                    updateTextbox(operation_tb, getDicString("updateError"));
+                                    CALSATIXPlugin.PluginInstance.SetMSG(MSGType.ShowMessageDialog, langString.promptForAction?.pleaseRestartDev);
                                     isStart = true;
                                     send_begin = false;
                                     send_data = false;
@@ -1718,9 +1713,9 @@ namespace CALSATIX
                                 }
                                 else if (flag_t == 0)
                                 {
-                                    updateTextbox(operation_tb, getDicString("GET_UPDATA_FAIL"));
+                                    updateTextbox(operation_tb, getDicString("updateError"));
 
-                                    HBUPlugin.PluginInstance.SetMSG(MSGType.HBU_SHOW_MSG_MODULE, langString.promptForAction?.pleaseRestartDev);
+                                    CALSATIXPlugin.PluginInstance.SetMSG(MSGType.ShowMessageDialog, langString.promptForAction?.pleaseRestartDev);
                                     isStart = true;
                                     send_begin = false;
                                     send_data = false;
@@ -1740,7 +1735,7 @@ namespace CALSATIX
 
                             if ((temp.Length - 1) % 256 == 0)
                             {
-                                for (int i = 0; i < block_num - 1; i++)
+                                for (int i = 0; i < block_num; i++)
                                 {
                                     for (uint j = 0; j < 256; j++)
                                     {
@@ -1769,10 +1764,10 @@ namespace CALSATIX
                                 }
                                 else if (flag_t == 0)
                                 {
-                                    updateTextbox(operation_tb, getDicString("GET_UPDATA_FAIL"));
+                                    updateTextbox(operation_tb, getDicString("updateError"));
 
 
-                                    HBUPlugin.PluginInstance.SetMSG(MSGType.HBU_SHOW_MSG_MODULE, langString.promptForAction?.pleaseRestartDev);
+                                    CALSATIXPlugin.PluginInstance.SetMSG(MSGType.ShowMessageDialog, langString.promptForAction?.pleaseRestartDev);
                                     isStart = true;
                                     send_begin = false;
                                     send_data = false;
@@ -1826,8 +1821,8 @@ namespace CALSATIX
                                 }
                                 else if (flag_t == 0)
                                 {
-                                    updateTextbox(operation_tb, getDicString("GET_UPDATA_FAIL"));
-                                    HBUPlugin.PluginInstance.SetMSG(MSGType.HBU_SHOW_MSG_MODULE, langString.promptForAction?.pleaseRestartDev);
+                                    updateTextbox(operation_tb, getDicString("updateError"));
+                                    CALSATIXPlugin.PluginInstance.SetMSG(MSGType.ShowMessageDialog, langString.promptForAction?.pleaseRestartDev);
                                     isStart = true;
                                     send_begin = false;
                                     send_data = false;
@@ -1847,7 +1842,7 @@ namespace CALSATIX
 
                             if ((temp.Length - 1) % 256 == 0)
                             {
-                                for (int i = 0; i < block_num - 1; i++)
+                                for (int i = 0; i < block_num; i++)
                                 {
                                     for (uint j = 0; j < 256; j++)
                                     {
@@ -1876,10 +1871,10 @@ namespace CALSATIX
                                 }
                                 else if (flag_t == 0)
                                 {
-                                    updateTextbox(operation_tb, getDicString("GET_UPDATA_FAIL"));
+                                    updateTextbox(operation_tb, getDicString("updateError"));
 
 
-                                    HBUPlugin.PluginInstance.SetMSG(MSGType.HBU_SHOW_MSG_MODULE, langString.promptForAction?.pleaseRestartDev);
+                                    CALSATIXPlugin.PluginInstance.SetMSG(MSGType.ShowMessageDialog, langString.promptForAction?.pleaseRestartDev);
                                     isStart = true;
                                     send_begin = false;
                                     send_data = false;
@@ -1931,8 +1926,8 @@ namespace CALSATIX
                                 }
                                 else if (flag_t == 0)
                                 {
-                                    updateTextbox(operation_tb, getDicString("GET_UPDATA_FAIL"));
-                                    HBUPlugin.PluginInstance.SetMSG(MSGType.HBU_SHOW_MSG_MODULE, langString.promptForAction?.pleaseRestartDev);
+                                    updateTextbox(operation_tb, getDicString("updateError"));
+                                    CALSATIXPlugin.PluginInstance.SetMSG(MSGType.ShowMessageDialog, langString.promptForAction?.pleaseRestartDev);
                                     isStart = true;
                                     send_begin = false;
                                     send_data = false;
@@ -2104,9 +2099,9 @@ namespace CALSATIX
                                     }
                                     send_begin = false;
                                     
-                                    updateTextbox(operation_tb, getDicString("GET_UPDATA_FAIL"));
+                                    updateTextbox(operation_tb, getDicString("updateError"));
 
-                                    HBUPlugin.PluginInstance.SetMSG(MSGType.HBU_SHOW_MSG_MODULE, langString.promptForAction?.pleaseRestartDev);
+                                    CALSATIXPlugin.PluginInstance.SetMSG(MSGType.ShowMessageDialog, langString.promptForAction?.pleaseRestartDev);
                                     isStart = true;
                                     send_begin = false;
                                     send_data = false;
@@ -2125,9 +2120,9 @@ namespace CALSATIX
                             updateWait++;
                             if (updateWait >= 15)
                             {
-                                updateTextbox(operation_tb, getDicString("GET_UPDATA_FAIL"));
+                                updateTextbox(operation_tb, getDicString("updateError"));
 
-                                HBUPlugin.PluginInstance.SetMSG(MSGType.HBU_SHOW_MSG_MODULE, langString.promptForAction?.pleaseRestartDev);
+                                CALSATIXPlugin.PluginInstance.SetMSG(MSGType.ShowMessageDialog, langString.promptForAction?.pleaseRestartDev);
                                 isStart = true;
                                 send_begin = false;
                                 send_data = false;
@@ -2137,8 +2132,8 @@ namespace CALSATIX
                             }
                             System.Threading.Thread.Sleep(800);
                         }
-                        updateTextbox(operation_tb, getDicString("DATA_IN_TRANSMISSION"));
-                        HBUPlugin.PluginInstance.SetMSG(MSGType.HBU_UNLOCK_HOST_UI, PriraVik.LockHostType.LOCK_FORMER);
+                        updateTextbox(operation_tb, getDicString("devCanToUpdate"));
+                        CALSATIXPlugin.PluginInstance.SetMSG(MSGType.LockHost, PriraVik.LockHostType.Lock);
                         if (send_data == true && serialManager.IsOpen() && isStart)
                         {
                             uint k = 0;
@@ -2190,9 +2185,9 @@ namespace CALSATIX
                                         if (updateWait >= 35)
                                         {
 
-                                            updateTextbox(operation_tb, getDicString("GET_UPDATA_FAIL"));
+                                            updateTextbox(operation_tb, getDicString("updateError"));
 
-                                            HBUPlugin.PluginInstance.SetMSG(MSGType.HBU_SHOW_MSG_MODULE, langString.promptForAction?.pleaseRestartDev);
+                                            CALSATIXPlugin.PluginInstance.SetMSG(MSGType.ShowMessageDialog, langString.promptForAction?.pleaseRestartDev);
                                             isStart = true;
                                             send_begin = false;
                                             send_data = false;
@@ -2206,9 +2201,9 @@ namespace CALSATIX
                                 }
                                 else
                                 {
-                                    updateTextbox(operation_tb, getDicString("GET_UPDATA_FAIL"));
+                                    updateTextbox(operation_tb, getDicString("updateError"));
 
-                                    HBUPlugin.PluginInstance.SetMSG(MSGType.HBU_SHOW_MSG_MODULE, langString.promptForAction?.pleaseRestartDev);
+                                    CALSATIXPlugin.PluginInstance.SetMSG(MSGType.ShowMessageDialog, langString.promptForAction?.pleaseRestartDev);
                                     uploadErrorLog();
                                     isStart = true;
                                     send_begin = false;
@@ -2235,14 +2230,15 @@ namespace CALSATIX
                                 tx_data[1027] = (byte)(0x01 ^ xor_byte);
                                 tx_data[1028] = (byte)(0x5b ^ xor_byte);
                                 serialManager.DiscardInBuffer();
+                                send_data = false;
                                 serialManager.SendDataForXB(tx_data, 0, 1029);
                                 Thread.Sleep(800);
                             }
                             else
                             {
-                                updateTextbox(operation_tb, getDicString("GET_UPDATA_FAIL"));
+                                updateTextbox(operation_tb, getDicString("updateError"));
 
-                                HBUPlugin.PluginInstance.SetMSG(MSGType.HBU_SHOW_MSG_MODULE, langString.promptForAction?.pleaseRestartDev);
+                                CALSATIXPlugin.PluginInstance.SetMSG(MSGType.ShowMessageDialog, langString.promptForAction?.pleaseRestartDev);
                                 isStart = true;
                                 send_begin = false;
                                 send_data = false;
@@ -2272,8 +2268,8 @@ namespace CALSATIX
                             }
                             else
                             {
-                                updateTextbox(operation_tb, getDicString("GET_UPDATA_FAIL"));
-                                HBUPlugin.PluginInstance.SetMSG(MSGType.HBU_SHOW_MSG_MODULE, langString.promptForAction?.pleaseRestartDev);
+                                updateTextbox(operation_tb, getDicString("updateError"));
+                                CALSATIXPlugin.PluginInstance.SetMSG(MSGType.ShowMessageDialog, langString.promptForAction?.pleaseRestartDev);
                                 uploadErrorLog();
                                 isStart = true;
                                 send_begin = false;
@@ -2285,9 +2281,9 @@ namespace CALSATIX
                         }
                         else
                         {
-                            updateTextbox(operation_tb, getDicString("GET_UPDATA_FAIL"));
+                            updateTextbox(operation_tb, getDicString("updateError"));
 
-                            HBUPlugin.PluginInstance.SetMSG(MSGType.HBU_SHOW_MSG_MODULE, langString.promptForAction?.pleaseRestartDev);
+                            CALSATIXPlugin.PluginInstance.SetMSG(MSGType.ShowMessageDialog, langString.promptForAction?.pleaseRestartDev);
                             isStart = true;
                             send_begin = false;
                             send_data = false;
@@ -2373,9 +2369,9 @@ namespace CALSATIX
                                         UseForceFileUpdate();
                                         return;
                                     }
-                                    updateTextbox(operation_tb, getDicString("GET_UPDATA_FAIL"));
+                                    updateTextbox(operation_tb, getDicString("updateError"));
 
-                                    HBUPlugin.PluginInstance.SetMSG(MSGType.HBU_SHOW_MSG_MODULE, langString.promptForAction?.pleaseRestartDev);
+                                    CALSATIXPlugin.PluginInstance.SetMSG(MSGType.ShowMessageDialog, langString.promptForAction?.pleaseRestartDev);
                                     uploadErrorLog();
                                     isStart = true;
                                     send_begin = false;
@@ -2391,9 +2387,9 @@ namespace CALSATIX
                             updateWait++;
                             if (updateWait >= 15)
                             {
-                                updateTextbox(operation_tb, getDicString("GET_UPDATA_FAIL"));
+                                updateTextbox(operation_tb, getDicString("updateError"));
 
-                                HBUPlugin.PluginInstance.SetMSG(MSGType.HBU_SHOW_MSG_MODULE, langString.promptForAction?.pleaseRestartDev);
+                                CALSATIXPlugin.PluginInstance.SetMSG(MSGType.ShowMessageDialog, langString.promptForAction?.pleaseRestartDev);
                                 isStart = true;
                                 send_begin = false;
                                 send_data = false;
@@ -2403,8 +2399,8 @@ namespace CALSATIX
                             }
                             System.Threading.Thread.Sleep(800);
                         }
-                        updateTextbox(operation_tb, getDicString("DATA_IN_TRANSMISSION"));
-                        HBUPlugin.PluginInstance.SetMSG(MSGType.HBU_UNLOCK_HOST_UI, PriraVik.LockHostType.LOCK_FORMER);
+                        updateTextbox(operation_tb, getDicString("devCanToUpdate"));
+                        CALSATIXPlugin.PluginInstance.SetMSG(MSGType.LockHost, PriraVik.LockHostType.Lock);
                         if (send_data == true && serialManager.IsOpen() && isStart)
                         {
                             uint k = 0;
@@ -2446,9 +2442,9 @@ namespace CALSATIX
                                         updateWait++;
                                         if (updateWait >= 35)
                                         {
-                                            updateTextbox(operation_tb, getDicString("GET_UPDATA_FAIL"));
+                                            updateTextbox(operation_tb, getDicString("updateError"));
 
-                                            HBUPlugin.PluginInstance.SetMSG(MSGType.HBU_SHOW_MSG_MODULE, langString.promptForAction?.pleaseRestartDev);
+                                            CALSATIXPlugin.PluginInstance.SetMSG(MSGType.ShowMessageDialog, langString.promptForAction?.pleaseRestartDev);
                                             isStart = true;
                                             send_begin = false;
                                             send_data = false;
@@ -2461,8 +2457,8 @@ namespace CALSATIX
                                 }
                                 else
                                 {
-                                    updateTextbox(operation_tb, getDicString("GET_UPDATA_FAIL"));
-                                    HBUPlugin.PluginInstance.SetMSG(MSGType.HBU_SHOW_MSG_MODULE, langString.promptForAction?.pleaseRestartDev);
+                                    updateTextbox(operation_tb, getDicString("updateError"));
+                                    CALSATIXPlugin.PluginInstance.SetMSG(MSGType.ShowMessageDialog, langString.promptForAction?.pleaseRestartDev);
                                     isStart = true;
                                     send_begin = false;
                                     send_data = false;
@@ -2489,14 +2485,15 @@ namespace CALSATIX
                                 tx_data[1027] = 0x01;
                                 tx_data[1028] = 0x5b;
                                 serialManager.DiscardInBuffer();
+                                send_data = false;
                                 serialManager.SendDataForXB(tx_data, 0, 1029);
                                 Thread.Sleep(600);
                             }
                             else
                             {
-                                updateTextbox(operation_tb, getDicString("GET_UPDATA_FAIL"));
+                                updateTextbox(operation_tb, getDicString("updateError"));
 
-                                HBUPlugin.PluginInstance.SetMSG(MSGType.HBU_SHOW_MSG_MODULE, langString.promptForAction?.pleaseRestartDev);
+                                CALSATIXPlugin.PluginInstance.SetMSG(MSGType.ShowMessageDialog, langString.promptForAction?.pleaseRestartDev);
                                 isStart = true;
                                 send_begin = false;
                                 send_data = false;
@@ -2524,9 +2521,9 @@ namespace CALSATIX
                             }
                             else
                             {
-                                updateTextbox(operation_tb, getDicString("GET_UPDATA_FAIL"));
+                                updateTextbox(operation_tb, getDicString("updateError"));
 
-                                HBUPlugin.PluginInstance.SetMSG(MSGType.HBU_SHOW_MSG_MODULE, langString.promptForAction?.pleaseRestartDev);
+                                CALSATIXPlugin.PluginInstance.SetMSG(MSGType.ShowMessageDialog, langString.promptForAction?.pleaseRestartDev);
                                 uploadErrorLog();
                                 isStart = true;
                                 send_begin = false;
@@ -2538,9 +2535,9 @@ namespace CALSATIX
                         }
                         else
                         {
-                            updateTextbox(operation_tb, getDicString("GET_UPDATA_FAIL"));
+                            updateTextbox(operation_tb, getDicString("updateError"));
 
-                            HBUPlugin.PluginInstance.SetMSG(MSGType.HBU_SHOW_MSG_MODULE, langString.promptForAction?.pleaseRestartDev);
+                            CALSATIXPlugin.PluginInstance.SetMSG(MSGType.ShowMessageDialog, langString.promptForAction?.pleaseRestartDev);
                             uploadErrorLog();
                             isStart = true;
                             send_begin = false;
@@ -2598,8 +2595,8 @@ namespace CALSATIX
                     devVersionNum = devData[15].ToString("X2") + devData[16].ToString("X2") + devData[17].ToString("X2") + devData[18].ToString("X2");
                     if (devData[15] < 6)
                     {
-                        this.updateTextbox(this.operation_tb, getDicString("LOW_VERSION"));
-                        HBUPlugin.PluginInstance.SetMSG(MSGType.HBU_SHOW_MSG_MODULE, langString.promptForAction?.versionLowed);
+                        this.updateTextbox(this.operation_tb, getDicString("versionLowed"));
+                        CALSATIXPlugin.PluginInstance.SetMSG(MSGType.ShowMessageDialog, langString.promptForAction?.versionLowed);
                         return;
                     }
                     // The start result (99) is reported before the download begins.
@@ -2782,7 +2779,7 @@ namespace CALSATIX
             {
 
 
-                updateTextbox(operation_tb, getDicString("CHECKING_DEVICE"));
+                updateTextbox(operation_tb, getDicString("checkDevIsConnect"));
                 this.Dispatcher.Invoke(new Action(delegate()
                 {
                     starUpdate.IsEnabled = false;
@@ -2896,8 +2893,8 @@ namespace CALSATIX
         private void outTimeUnload()
         {
             Thread.Sleep(500);
-            updateTextbox(operation_tb, getDicString("FORCEFILE_UPDATE_FAIL"));
-            HBUPlugin.PluginInstance.SetMSG(MSGType.HBU_SHOW_MSG_MODULE, langString.promptForAction?.pleaseRestartDev3);
+            updateTextbox(operation_tb, getDicString("reBootDev"));
+            CALSATIXPlugin.PluginInstance.SetMSG(MSGType.ShowMessageDialog, langString.promptForAction?.pleaseRestartDev3);
         }
 
        
@@ -2911,8 +2908,8 @@ namespace CALSATIX
             handyII.unload();
             isUnloaded = true;
             isStart = false;
-            serialManager.mCurentSendDataFunction = SerialManage.CurentSendDataFunction.NULL;
-            HBUPlugin.PluginInstance.SetMSG(MSGType.HBU_UNREGISTER_ADAPTERINFO, 0);
+            serialManager.mCurentSendDataFunction = SerialManage.CurentSendDataFunction.SendDataFunction_NONO;
+            CALSATIXPlugin.PluginInstance.SetMSG(MSGType.HBU_UNREGISTER_ADAPTERINFO, 0);
         }
 
 
@@ -2934,17 +2931,17 @@ namespace CALSATIX
            
             isStart = false;
             isUnloaded = true;
-            updateTextbox(operation_tb, getDicString("UPDATE_COMPLETE"));
-            HBUPlugin.PluginInstance.SetMSG(MSGType.HBU_SHOW_MSG_MODULE, langString.promptForAction?.updateSucceed);
-            HBUPlugin.PluginInstance.SetMSG(MSGType.HBU_UNLOCK_HOST_UI, PriraVik.LockHostType.LOCK_ALL);
+            updateTextbox(operation_tb, getDicString("updateSucceed"));
+            CALSATIXPlugin.PluginInstance.SetMSG(MSGType.ShowMessageDialog, langString.promptForAction?.updateSucceed);
+            CALSATIXPlugin.PluginInstance.SetMSG(MSGType.LockHost, PriraVik.LockHostType.Unlock);
         }
 
 
         public void showUpdateError()
         {
             isPatch = false;
-            updateTextbox(operation_tb, getDicString("GET_UPDATA_FAIL"));
-            HBUPlugin.PluginInstance.SetMSG(MSGType.HBU_SHOW_MSG_MODULE, langString.patchUpdatError);
+            updateTextbox(operation_tb, getDicString("updateError"));
+            CALSATIXPlugin.PluginInstance.SetMSG(MSGType.ShowMessageDialog, langString.patchUpdatError);
         }
 
         /// <summary>
@@ -3028,7 +3025,7 @@ namespace CALSATIX
             if (i >= 0) {
                lCodeEntity = this.entity.contentData[i].langCode;
             }
-            updateTextbox(operation_tb, getDicString("READY_TO_UPDATE"));
+            updateTextbox(operation_tb, getDicString("devIsReadyToUP"));
             starUpdate.IsEnabled = true;
         }
 

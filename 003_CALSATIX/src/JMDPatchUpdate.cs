@@ -40,7 +40,7 @@ namespace CALSATIX
             }
             catch (Exception ex)
             {
-                Log.JMDLog.WriteLog(ex);
+                Log.ZALDANOLog.WriteLog(ex);
             }
         }
         /// <summary>
@@ -48,13 +48,13 @@ namespace CALSATIX
         /// </summary>
         public void dataFromFile()
         {
-            JMDNetWork.DownloadEntity demoEntity = new JMDNetWork.DownloadEntity();
+            ZALDANONetWork.DownloadEntity demoEntity = new ZALDANONetWork.DownloadEntity();
             helperEntity.fileType = StrConfing.StrConfing.currentUpDateDeviceType; ;//文件升级包类型0: 固件; 1: 芯片; 2:CPLD; 3: FPGA; 4: micro; 5: dsp
             helperEntity.devLangType = StrConfing.StrConfing.ScanQCode.Split('-')[0]; ;//设备语言类型
             helperEntity.binLang = StrConfing.StrConfing.ScanQCode.Split('-')[0]; ;//升级包语言类型
             helperEntity.zsDescribe = "";//升级包特性中文 
             helperEntity.zzbDescribe = "";//升级包特性中文 
-            if (JMDNetWorkManager.httpDownload(StrConfing.StrConfing.HBUpdatePackageDownload, JMDJsonManager.SwitchToJSON(helperEntity), out demoEntity) == JMDNetWorkManager.UpdateStatus.Success)
+            if (ZALDANONetWorkManager.httpDownload(StrConfing.StrConfing.HBUpdatePackageDownload, ZALDANOJsonManager.SwitchToJSON(helperEntity), ref demoEntity) == ZALDANONetWorkManager.UpdateStatus.Success)
             {
                 try {
                     if (demoEntity.fileData != null && demoEntity.fileLeng == demoEntity.fileData.Length)
@@ -94,12 +94,12 @@ namespace CALSATIX
         DevUpdateInfo helperEntity = new DevUpdateInfo();
         public void getUpdateInfo()
         {
-            string jsonStr;
+            string jsonStr = "";
 
             try {
-                var status = this.mHandyBabyUpdate.jnm.httpPost(StrConfing.StrConfing.HBUpdatePackageIP + $"ThirdUpgradePackageService/getFileUpgradePackageInfo?languageType={this.mHandyBabyUpdate.langString.getLangType()}", "",out jsonStr);
-                helperEntity = (DevUpdateInfo)JMDJsonManager.ParseJSON<DevUpdateInfo>(jsonStr, helperEntity);
-                if (status == JMDNetWorkManager.UpdateStatus.Success)
+                var status = this.mHandyBabyUpdate.jnm.httpPost(StrConfing.StrConfing.HBUpdatePackageIP + $"ThirdUpgradePackageService/getFileUpgradePackageInfo?languageType={this.mHandyBabyUpdate.langString.getLangType()}", "", ref jsonStr);
+                helperEntity = (DevUpdateInfo)ZALDANOJsonManager.ParseJSON<DevUpdateInfo>(jsonStr, helperEntity);
+                if (status == ZALDANONetWorkManager.UpdateStatus.Success)
                 {
                     if (helperEntity.status == 1)
                     {
@@ -116,7 +116,7 @@ namespace CALSATIX
                 }
             }catch(Exception ex)
             {
-                Log.JMDLog.WriteLog(ex);
+                Log.ZALDANOLog.WriteLog(ex);
             }
         }
         
@@ -150,7 +150,7 @@ namespace CALSATIX
                     }
                     catch (Exception ex)
                     {
-                        Log.JMDLog.WriteLog(ex);
+                        Log.ZALDANOLog.WriteLog(ex);
                     }
                     break;
                 case 0x91://第一次申请升级程序的响应
@@ -161,7 +161,7 @@ namespace CALSATIX
                     }
                     catch (Exception ex)
                     {
-                        Log.JMDLog.WriteLog(ex);
+                        Log.ZALDANOLog.WriteLog(ex);
                     }
                     break;
                 case 0xBB:  //升级进度
@@ -212,7 +212,7 @@ namespace CALSATIX
                 {
 
                     proBar(block_num);
-                    for (int m = 0; m < block_num - 1; m++)
+                    for (int m = 0; m < block_num; m++)
                     {
                         if (isUnload)
                         {
@@ -309,7 +309,7 @@ namespace CALSATIX
                 if ((temp.Length - 1) % 256 == 0)
                 {
                     proBar(block_num);
-                    for (int m = 0; m < block_num - 1; m++)
+                    for (int m = 0; m < block_num; m++)
                     {
                         if (isUnload)
                         {
@@ -402,7 +402,7 @@ namespace CALSATIX
                 if ((temp.Length - 1) % 256 == 0)
                 {
                     proBar(block_num);
-                    for (int m = 0; m < block_num - 1; m++)
+                    for (int m = 0; m < block_num; m++)
                     {
                         if (isUnload)
                         {
@@ -495,7 +495,7 @@ namespace CALSATIX
                 if ((temp.Length - 1) % 256 == 0)
                 {
                     proBar(block_num);
-                    for (int m = 0; m < block_num - 1; m++)
+                    for (int m = 0; m < block_num; m++)
                     {
                         if (isUnload)
                         {
@@ -588,7 +588,7 @@ namespace CALSATIX
                 if ((temp.Length - 1) % 256 == 0)
                 {
                     proBar(block_num);
-                    for (int m = 0; m < block_num - 1; m++)
+                    for (int m = 0; m < block_num; m++)
                     {
                         if (isUnload)
                         {
@@ -704,7 +704,7 @@ namespace CALSATIX
             }
             catch (Exception ex)
             {
-                Log.JMDLog.WriteLog(ex);
+                Log.ZALDANOLog.WriteLog(ex);
             }
         }
         

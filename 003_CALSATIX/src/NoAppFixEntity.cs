@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Collections.Concurrent;
-using JMDNetWork;
+using ZALDANONetWork;
 using PriraVik;
 
 namespace CALSATIX

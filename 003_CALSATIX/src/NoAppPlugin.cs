@@ -3,11 +3,9 @@ using System.Collections.Generic;
 using System.Text;
 using System.Windows;
 using System.Windows.Controls;
-using System.IO.Ports;
 using System.Windows.Shell;
 using DataType;
 using PriraVik;
-using BranoVik;
 
 namespace CALSATIX
 {
@@ -43,22 +41,22 @@ namespace CALSATIX
         public NoAppPlugin()
         {            
 
-            PlugID = ModuleID.HandyBabyKey;
+            PlugID = ZALDANOCarModulesTypeID.CALSATIX;
 
             LangList = new List<LangType>();
             langString = new LangString();
 
             //插件支持的语言列表
             LangTypeMoudules type = new LangTypeMoudules();
-            type = type.InitLangType(type);
+            type = (LangTypeMoudules)type.InitLangType(type);
             Dictionary<string, string> dic = new Dictionary<string, string>();
             Dictionary<string, string> dic_tooltip = new Dictionary<string, string>();
             try
             {
                 // If parsing throws, the empty dictionaries stay in place and the plug-in reports
                 // no languages.
-                dic = JMDJsonManager.ParseJSON<Dictionary<string, string>>(JMDJsonManager.SwitchToJSON(type.modulesInfo.noAppFixModule.titleName), dic);
-                dic_tooltip = JMDJsonManager.ParseJSON<Dictionary<string, string>>(JMDJsonManager.SwitchToJSON(type.modulesInfo.noAppFixModule.tooltipStr), dic_tooltip);
+                dic = (Dictionary<string, string>)ZALDANOJsonManager.ParseJSON<Dictionary<string, string>>(ZALDANOJsonManager.SwitchToJSON(type.modulesInfo.noAppFixModule.titleName), dic);
+                dic_tooltip = (Dictionary<string, string>)ZALDANOJsonManager.ParseJSON<Dictionary<string, string>>(ZALDANOJsonManager.SwitchToJSON(type.modulesInfo.noAppFixModule.tooltipStr), dic_tooltip);
             }
             catch (Exception)
             {
@@ -85,13 +83,13 @@ namespace CALSATIX
         /// <summary>
         /// 固件更新插件自身的基本数据
         /// </summary>
-        public JMDPluginCheckData GetInfo()
+        public ZALDANOPluginCheckData GetInfo()
         {
             // Reinitialises the shared language strings each time the host asks for plug-in
             // details.
             langString = langString.Init(); 
 
-            return new JMDPluginCheckData
+            return new ZALDANOPluginCheckData
             {
                 Features = Encoding.UTF8.GetBytes("重置Wi-Fi模块;"),
                 NameList = LangList,

@@ -48,6 +48,12 @@ namespace CALSATIX
         public string pleaseRestartDev3 { get; set; }//升级异常，请联系厂家。
         public string getHBCode { get; set; }//获取序列号成功。
         public string upCheckCodeError { get; set; }//序列号获取异常。无法使用该序列号，无法升级试剂。请检查网络。
+        public string noPermissionToUpdate { get; set; }
+
+        // Keys of the prompt table built from the properties above.
+        public const string connect_module_device = "devNoOpen";
+        public const string connect_module_device_then_do = "checkDevIsOpen";
+        public const string check_update = "devIsReadyToUP";
 
     }
 }

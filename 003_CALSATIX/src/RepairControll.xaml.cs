@@ -3,7 +3,6 @@ using DraleRix;
 using PriraVik;
 using CalveLia;
 using IxleMex;
-using ObdeRa;
 using BranoVik;
 using Log;
 using System;
@@ -56,7 +55,7 @@ namespace CALSATIX
             dic = langString.getProperties<PromptForAction>(langString.promptForAction);
             InitializeComponent();
             usbManager = SerialManage.GetSerialManageInstanceUsb(MyUSB_DataReceived);
-            usbManager.currentFunctionModule = SerialManage.CurrentFunctionModule.repair_module;
+            usbManager.currentFunctionModule = SerialManage.CurrentFunctionModule.RepairRedemptionModule;
             RepairPlugin.PluginInstance.SetMSG(MSGType.MSG_SPECIAL_MSG, Decode.getDNAString(0, ResourceString.SELECT_DEVICE));
         }
 
@@ -293,8 +292,8 @@ namespace CALSATIX
             }
 
 
-            // The lock message goes through HBUPlugin, while the constructor used RepairPlugin.
-            HBUPlugin.PluginInstance.SetMSG(MSGType.MSG_LOCK_HOST_SCREEN, LockHostType.LOCK_HOST_SCREEN_3);
+            // The lock message goes through CALSATIXPlugin, while the constructor used RepairPlugin.
+            CALSATIXPlugin.PluginInstance.SetMSG(MSGType.LockHost, LockHostType.Unlock);
         }
 
 

@@ -1,6 +1,6 @@
 using DataType;
 using PriraVik;
-using JMDNetWork;
+using ZALDANONetWork;
 using IxleMex;
 using Log;
 using System;
@@ -37,14 +37,14 @@ namespace CALSATIX
             langString = new LangString();
 
             LangTypeMoudules currentLangType = new LangTypeMoudules();
-            currentLangType = currentLangType.InitLangType<LangTypeMoudules>(currentLangType);
+            currentLangType = (LangTypeMoudules)currentLangType.InitLangType<LangTypeMoudules>(currentLangType);
             Dictionary<string, string> name = new Dictionary<string, string>();
             Dictionary<string, string> toolTip = new Dictionary<string, string>();
             // A parse failure is swallowed, leaving name empty so LangList gets no entries.
             try
             {
-                name = JMDJsonManager.ParseJSON<Dictionary<string, string>>(JMDJsonManager.SwitchToJSON(currentLangType.modulesInfo.repairMoudlue.titleName), name);
-                toolTip = JMDJsonManager.ParseJSON<Dictionary<string, string>>(JMDJsonManager.SwitchToJSON(currentLangType.modulesInfo.repairMoudlue.tooltipStr), toolTip);
+                name = (Dictionary<string, string>)ZALDANOJsonManager.ParseJSON<Dictionary<string, string>>(ZALDANOJsonManager.SwitchToJSON(currentLangType.modulesInfo.repairMoudlue.titleName), name);
+                toolTip = (Dictionary<string, string>)ZALDANOJsonManager.ParseJSON<Dictionary<string, string>>(ZALDANOJsonManager.SwitchToJSON(currentLangType.modulesInfo.repairMoudlue.tooltipStr), toolTip);
             }
             catch (Exception)
             {
@@ -63,10 +63,10 @@ namespace CALSATIX
         {
             return null;
         }
-        public JMDPluginCheckData GetInfo()
+        public ZALDANOPluginCheckData GetInfo()
         {
             this.langString = this.langString.Init();
-            return new PriraVik.JMDPluginCheckData()
+            return new PriraVik.ZALDANOPluginCheckData()
             {
                 Features = Encoding.UTF8.GetBytes("1.0.1"),
                 NameList = LangList,

@@ -13,11 +13,8 @@ using UsbHid;
 using System.Windows.Resources;
 using Log;
 
-using HOpenLock;
 using System.Collections.Generic;
 using BranoVik;
-using JMDMedicineManage;
-using MyStrings;
 using System.Media;
 
 namespace CALSATIX
@@ -43,7 +40,7 @@ namespace CALSATIX
         //我们所维护的字符串
         private LangString langString = new LangString();
 
-        public JMDNetWorkManager jnm = new JMDNetWorkManager();
+        public ZALDANONetWorkManager jnm = new ZALDANONetWorkManager();
 
         Dictionary<string, string> dic;
 
@@ -57,7 +54,7 @@ namespace CALSATIX
             dic = langString.getProperties<PromptForAction>(langString.promptForAction);
             InitializeComponent();
             usbManager = IxleMex.SerialManage.GetSerialManageInstanceUsb(new IxleMex.SerialManage.DataHandleFuncUsb(MyUSB_DataReceived));
-            usbManager.currentFunctionModule = SerialManage.CurrentFunctionModule.FcRightPanel1;
+            usbManager.currentFunctionModule = SerialManage.CurrentFunctionModule.HandyBabyModule;
             WGPlugin.PluginInstance.SetMSG(MSGType.H5Msg, "updateUI()");//设置显示界面
         }
 
@@ -66,7 +63,7 @@ namespace CALSATIX
             if (isUnloaded) return;
             handyII.MyUSB_DataReceived(data, code);
             //清除注释 
-            HBIICommentCollecting.DataWipeOut(data, ref data);
+            HBIICommentCollecting.DataWipeOut(data, out data);
 
             if (data == null) return;
             if (data.Length > 3 && data[1] == 07 && data[2] == 0x0c)
@@ -242,11 +239,11 @@ namespace CALSATIX
                 Dictionary<String, String> par = (Dictionary<String, String>)obj;
                 String res = "";
                 //高级接口接到的路径
-                JMDNetWorkManager.UpdateStatus postResStatus = jnm.httpPostForApi(UpdateInfoUrlForWG, JMDJsonManager.SwitchToJSON(par), ref res);
-                if (postResStatus == JMDNetWorkManager.UpdateStatus.DataRight)
+                ZALDANONetWorkManager.UpdateStatus postResStatus = jnm.httpPostForApi(UpdateInfoUrlForWG, ZALDANOJsonManager.SwitchToJSON(par), ref res);
+                if (postResStatus == ZALDANONetWorkManager.UpdateStatus.DataRight)
                 {
                     BradeVikUpgradeEntity bradeVik = new BradeVikUpgradeEntity();
-                    bradeVik = (BradeVikUpgradeEntity)JMDJsonManager.ParseJSON(res, bradeVik);
+                    bradeVik = (BradeVikUpgradeEntity)ZALDANOJsonManager.ParseJSON(res, bradeVik);
                     if (bradeVik != null && bradeVik.error_code == JMDLogic.ErrorType.UpdateWG610)
                     {
                         if (bradeVik.contentData != null && bradeVik.contentData.url != null)
@@ -359,12 +356,12 @@ namespace CALSATIX
                 dic.Add("DevNo", "");
                 dic.Add("lantype", langString.getLangType());
                 //高级接口
-                JMDNetWorkManager.UpdateStatus postResStatus = jnm.httpPostForApi(notifyUrl, JMDJsonManager.SwitchToJSON(dic), ref res);
+                ZALDANONetWorkManager.UpdateStatus postResStatus = jnm.httpPostForApi(notifyUrl, ZALDANOJsonManager.SwitchToJSON(dic), ref res);
 
-                if (postResStatus == JMDNetWorkManager.UpdateStatus.DataRight)
+                if (postResStatus == ZALDANONetWorkManager.UpdateStatus.DataRight)
                 {
-                    JMDSettingClass<Object> entity = new JMDSettingClass<Object>();
-                    entity = (JMDSettingClass<Object>)JMDJsonManager.ParseJSON(res, entity);
+                    ZALDANOSettingClass<Object> entity = new ZALDANOSettingClass<Object>();
+                    entity = (ZALDANOSettingClass<Object>)ZALDANOJsonManager.ParseJSON(res, entity);
                     this.Dispatcher.Invoke(new Action(delegate
                     {
                         try
@@ -384,7 +381,7 @@ namespace CALSATIX
         {
             updateTextbox(operation_tb, langString.downloading);
 
-            JMDNetWorkManager.WebClientDownLoadForData(url, new System.Net.DownloadProgressChangedEventHandler(DownloadProgressChanged), new System.Net.DownloadDataCompletedEventHandler(DownloadFileCompleted), new EventHandler(DownloadError));
+            ZALDANONetWorkManager.WebClientDownLoadForData(url, new System.Net.DownloadProgressChangedEventHandler(DownloadProgressChanged), new System.Net.DownloadDataCompletedEventHandler(DownloadFileCompleted), new EventHandler(DownloadError));
         }
 
         void DownloadError(object sender,EventArgs e)
@@ -402,7 +399,7 @@ namespace CALSATIX
 
                 if (HB_IIData == null || HB_IIData.Length == 0 || HB_IIData.Length % 1024 != 0)
                 {
-                    HBUPlugin.PluginInstance.SetMSG(MSGType.CusMSG, langString.downloadFileError);
+                    CALSATIXPlugin.PluginInstance.SetMSG(MSGType.ShowMessageDialog, langString.downloadFileError);
                     UpdateTextbox(langString.downloadFileError);
                     return;
                 }
@@ -412,14 +409,14 @@ namespace CALSATIX
                     byte[] Dev = UsbCommandData.CRC16_calc(DEV_InfoData.Take(46).Skip(0).ToArray());
                     if (Dev.Length != 2 || Dev[0] != DEV_InfoData[46] || Dev[1] != DEV_InfoData[47])
                     {
-                        HBUPlugin.PluginInstance.SetMSG(MSGType.CusMSG, langString.downloadFileError);
+                        CALSATIXPlugin.PluginInstance.SetMSG(MSGType.ShowMessageDialog, langString.downloadFileError);
                         UpdateTextbox(langString.downloadFileError);
                         return;
                     }
                 }
                 else
                 {
-                    HBUPlugin.PluginInstance.SetMSG(MSGType.CusMSG, langString.downloadFileError);
+                    CALSATIXPlugin.PluginInstance.SetMSG(MSGType.ShowMessageDialog, langString.downloadFileError);
                     UpdateTextbox(langString.downloadFileError);
                     return;
                 }
@@ -429,7 +426,7 @@ namespace CALSATIX
                     byte[] data = UsbCommandData.CRC16_calc(HB_IIData);
                     if (data[0] != DEV_InfoData[34] || data[1] != DEV_InfoData[35])
                     {
-                        HBUPlugin.PluginInstance.SetMSG(MSGType.CusMSG, langString.downloadFileError);
+                        CALSATIXPlugin.PluginInstance.SetMSG(MSGType.ShowMessageDialog, langString.downloadFileError);
                         UpdateTextbox(langString.downloadFileError);
                         return;
                     }
@@ -483,7 +480,7 @@ namespace CALSATIX
             }
             catch (Exception e)
             {
-                JMDLog.WriteLog(e);
+                ZALDANOLog.WriteLog(e);
             }
 
         }
@@ -545,7 +542,7 @@ namespace CALSATIX
             {
                 starUpdate.IsEnabled = false;
             }));
-            HBUPlugin.PluginInstance.SetMSG(MSGType.DevMsg, LockHostType.NOcontroller);
+            CALSATIXPlugin.PluginInstance.SetMSG(MSGType.LockHost, LockHostType.Unlock);
         }
 
         public void setLang()

@@ -10,7 +10,7 @@ using System.Security.Cryptography;
 using DataType;
 using PriraVik;
 using DraleRix;
-using JMDNetWork;
+using ZALDANONetWork;
 using Log;
 
 namespace CALSATIX {
@@ -30,7 +30,7 @@ namespace CALSATIX {
         private static string updateResultUrl = @"/api/firmware/update/result";
         private static string notifyUrl = @"/api/notify/getDetail";
 
-        JMDNetWorkManager nm = new JMDNetWorkManager();
+        ZALDANONetWorkManager nm = new ZALDANONetWorkManager();
 
         private DevUpdateInfo helperEntity = new DevUpdateInfo();
         private int updateResult = 0; //升级结果: 3.升级出错  4.升级成功 
@@ -72,7 +72,7 @@ namespace CALSATIX {
             InitializeComponent();
             currentDicKey = "";
             serialManager = SerialManage.GetSerialManageInstance(MySerialPort_DataReceived);
-            serialManager.currentFunctionModule = SerialManage.CurrentFunctionModule.ModuleOBD;
+            serialManager.currentFunctionModule = SerialManage.CurrentFunctionModule.ZALDANOAssistantModule;
             AssistantPlugin.PluginInstance.SetMSG(PriraVik.MSGType.XBUpdateViewSendMsg, "exit");
         }
         //Refresh UI
@@ -85,7 +85,7 @@ namespace CALSATIX {
                 starUpdate_h.Content = langString.startBtnTitle;
                 operation_method_h_tb.Text = langString.updateStep;
             } catch (Exception e) {
-                JMDLog.WriteLog(e);
+                ZALDANOLog.WriteLog(e);
             }
             t = new Thread(getUpdateInfo);
             t.Start();
@@ -97,10 +97,10 @@ namespace CALSATIX {
                 string content = "";
                 Dictionary<string, string> dict = new Dictionary<string, string>();
                 dict.Add("notifyType", "newUpdaDetail");
-                JMDNetWorkManager.UpdateStatus status = nm.httpPostForApi(notifyUrl + @"/" + langString.getLangType(), DataType.JMDJsonManager.SwitchToJSON(dict), ref content);
-                if (status == JMDNetWorkManager.UpdateStatus.Success) {
+                ZALDANONetWorkManager.UpdateStatus status = nm.httpPostForApi(notifyUrl + @"/" + langString.getLangType(), DataType.ZALDANOJsonManager.SwitchToJSON(dict), ref content);
+                if (status == ZALDANONetWorkManager.UpdateStatus.Success) {
                     NotityInfoEntity entity = new NotityInfoEntity();
-                    entity = (NotityInfoEntity)JMDJsonManager.ParseJSON<NotityInfoEntity>(content, entity);
+                    entity = (NotityInfoEntity)ZALDANOJsonManager.ParseJSON<NotityInfoEntity>(content, entity);
                     this.Dispatcher.Invoke(new Action(() => {
                         try {
                             updateMessage_h_tb_.Text = entity.contentData != null ? entity.contentData.PCNotice : "";
@@ -110,7 +110,7 @@ namespace CALSATIX {
                     }));
                 }
             } catch (Exception e) {
-                JMDLog.WriteLog(e);
+                ZALDANOLog.WriteLog(e);
             }
         }
         private void SerilaConnectStatus(bool status) {
@@ -156,7 +156,7 @@ namespace CALSATIX {
                             if (errornum == 4) {
                                 Continue = true;
                                 updatafailflag = true;
-                                AssistantPlugin.PluginInstance.SetMSG(PriraVik.MSGType.MsgBoxShow, langString.promptForAction?.updateError); //更新固件失败,请重试
+                                AssistantPlugin.PluginInstance.SetMSG(PriraVik.MSGType.ShowMessageDialog, langString.promptForAction?.updateError); //更新固件失败,请重试
                                 updateHintStr("updateError");
                                 updateResult = 3;
                                 new Thread(sendUpdateResult).Start();
@@ -269,7 +269,7 @@ namespace CALSATIX {
                             if (errornum == 4) {
                                 Continue = true;
                                 updatafailflag = true;
-                                AssistantPlugin.PluginInstance.SetMSG(PriraVik.MSGType.MsgBoxShow, langString.promptForAction?.updateError); //更新固件失败,请重试
+                                AssistantPlugin.PluginInstance.SetMSG(PriraVik.MSGType.ShowMessageDialog, langString.promptForAction?.updateError); //更新固件失败,请重试
                                 updateHintStr("updateError");
                                 updateResult = 3;
                                 new Thread(sendUpdateResult).Start();
@@ -352,7 +352,7 @@ namespace CALSATIX {
                 serialManager.SendDataForAS(SentData, 0, 260);
                 Thread.Sleep(120);
             } catch (Exception e) {
-                JMDLog.WriteLog(e);
+                ZALDANOLog.WriteLog(e);
             }
         }
 
@@ -365,7 +365,7 @@ namespace CALSATIX {
                 this.Dispatcher.Invoke(new Action(() => {
                     starUpdate_h.IsEnabled = false;
                 }));
-                AssistantPlugin.PluginInstance.SetMSG(PriraVik.MSGType.MsgHasPublicMassage, PriraVik.LockHostType.LockHost);
+                AssistantPlugin.PluginInstance.SetMSG(PriraVik.MSGType.LockHost, PriraVik.LockHostType.Lock);
 
                 for (j = 1; j <= package_num; j++) {
                     Continue = false;
@@ -449,17 +449,17 @@ namespace CALSATIX {
                     }
                     xorcalc();
                     serialManager.SendDataForAS(SentData, 0, 260);
-                    AssistantPlugin.PluginInstance.SetMSG(PriraVik.MSGType.MsgHasPublicMassage, PriraVik.LockHostType.UnLockHost);
-                    AssistantPlugin.PluginInstance.SetMSG(PriraVik.MSGType.MsgBoxShow, langString.promptForAction?.updateSucceed); //更新固件成功
+                    AssistantPlugin.PluginInstance.SetMSG(PriraVik.MSGType.LockHost, PriraVik.LockHostType.Unlock);
+                    AssistantPlugin.PluginInstance.SetMSG(PriraVik.MSGType.ShowMessageDialog, langString.promptForAction?.updateSucceed); //更新固件成功
                     updateHintStr("robotupdatamsg");
                     updateResult = 4;
                     isStart = false;
-                    AssistantPlugin.PluginInstance.SetMSG(PriraVik.MSGType.JMDLoadViewSendMsg, "exit");
+                    AssistantPlugin.PluginInstance.SetMSG(PriraVik.MSGType.XBUpdateViewSendMsg, "exit");
                     new Thread(sendUpdateResult).Start();
                     Thread.Sleep(500);
                 }
             } catch (Exception e) {
-                JMDLog.WriteLog(e);
+                ZALDANOLog.WriteLog(e);
             }
         }
 
@@ -468,13 +468,13 @@ namespace CALSATIX {
             try {
                 SentData[259] = (byte)((SentData[2] + SentData[3]) % 256);
             } catch (Exception e) {
-                JMDLog.WriteLog(e);
+                ZALDANOLog.WriteLog(e);
             }
             for (; i < 259; i++) {
                 try {
                     SentData[259] = (byte)((SentData[259] + SentData[i]) % 256);
                 } catch (Exception e) {
-                    JMDLog.WriteLog(e);
+                    ZALDANOLog.WriteLog(e);
                 }
             }
             i = 2;
@@ -482,7 +482,7 @@ namespace CALSATIX {
                 try {
                     SentData[i] = (byte)(SentData[1] ^ SentData[i]);
                 } catch (Exception e) {
-                    JMDLog.WriteLog(e);
+                    ZALDANOLog.WriteLog(e);
                 }
             }
         }
@@ -496,7 +496,7 @@ namespace CALSATIX {
                 try {
                     SentData[i] = (byte)rad.Next(0, 255);
                 } catch (Exception e) {
-                    JMDLog.WriteLog(e);
+                    ZALDANOLog.WriteLog(e);
                 }
             }
             xorcalc();
@@ -511,7 +511,7 @@ namespace CALSATIX {
             DownloadEntity dlEntity = new DownloadEntity();
             helperEntity.fileType = "8200xx";
             helperEntity.devLangType = langString.getLangType();
-            if (JMDNetWorkManager.httpDownload(@"/api/firmware/download", JMDJsonManager.SwitchToJSON(helperEntity), ref dlEntity) == JMDNetWorkManager.UpdateStatus.Success) {
+            if (ZALDANONetWorkManager.httpDownload(@"/api/firmware/download", ZALDANOJsonManager.SwitchToJSON(helperEntity), ref dlEntity) == ZALDANONetWorkManager.UpdateStatus.Success) {
                 string fileMD5Str = "";
                 try {
                     if (dlEntity?.fileData != null) {
@@ -546,7 +546,7 @@ namespace CALSATIX {
             try {
                 new SendDataThread(v / mavV * 100, ProgressThread).Run();
             } catch (Exception e) {
-                JMDLog.WriteLog(e);
+                ZALDANOLog.WriteLog(e);
             }
         }
         private void ProgressThread(object datas) {
@@ -554,7 +554,7 @@ namespace CALSATIX {
             double curverNum = double.Parse(datas + "");
             this.Dispatcher.Invoke(new Action(() => {
                 updateProgressBar_h_lb.Value = curverNum;
-                AssistantPlugin.PluginInstance.SetMSG(PriraVik.MSGType.BottomProcessBar, curverNum / 100);
+                AssistantPlugin.PluginInstance.SetMSG(PriraVik.MSGType.TaskBarValue, curverNum / 100);
             }));
         }
 
@@ -567,9 +567,9 @@ namespace CALSATIX {
             string content = "";
             try {
                 getNotify();
-                JMDNetWorkManager.UpdateStatus status = nm.httpPost(@"/api/obdFirmware/" + langString.getLangType() + @"/latest", "", ref content);
-                helperEntity = (DevUpdateInfo)JMDJsonManager.ParseJSON<DevUpdateInfo>(content, helperEntity);
-                if (status == JMDNetWorkManager.UpdateStatus.Success) {
+                ZALDANONetWorkManager.UpdateStatus status = nm.httpPost(@"/api/obdFirmware/" + langString.getLangType() + @"/latest", "", ref content);
+                helperEntity = (DevUpdateInfo)ZALDANOJsonManager.ParseJSON<DevUpdateInfo>(content, helperEntity);
+                if (status == ZALDANONetWorkManager.UpdateStatus.Success) {
                     if (helperEntity.status == 1) {
                         serverversion = Convert.ToByte(helperEntity.devUpdaNum);
                     } else {
@@ -579,7 +579,7 @@ namespace CALSATIX {
                     updateHintStr("currentlyLatest");
                 }
             } catch (Exception e) {
-                JMDLog.WriteLog(e);
+                ZALDANOLog.WriteLog(e);
             }
         }
         //SET Hint Content
@@ -611,10 +611,10 @@ namespace CALSATIX {
                 entity.devVersion = Rserialdata[3] + "";
                 entity.result = updateResult;
                 string content = "";
-                JMDNetWorkManager.UpdateStatus result = nm.httpPostForApi(updateResultUrl, JMDJsonManager.SwitchToJSON(entity), ref content);
+                ZALDANONetWorkManager.UpdateStatus result = nm.httpPostForApi(updateResultUrl, ZALDANOJsonManager.SwitchToJSON(entity), ref content);
                 updateResult = 0;
             } catch (Exception e) {
-                JMDLog.WriteLog(e);
+                ZALDANOLog.WriteLog(e);
             }
         }
 
@@ -625,7 +625,7 @@ namespace CALSATIX {
                     dev_detail.Text = PriraVik.PublicDevInfo.mDevInfo.msgStr + " " + PriraVik.PublicDevInfo.mDevInfo.devCode + " " + PriraVik.PublicDevInfo.mDevInfo.devVsersion;
                 }));
             } catch (Exception e) {
-                JMDLog.WriteLog(e);
+                ZALDANOLog.WriteLog(e);
             }
         }
 
@@ -636,14 +636,14 @@ namespace CALSATIX {
                     starUpdate_h.IsEnabled = false;
                     dev_detail.Text = PriraVik.PublicDevInfo.mDevInfo.msgStr;
                 }));
-                AssistantPlugin.PluginInstance.SetMSG(PriraVik.MSGType.MsgHasPublicMassage, PriraVik.LockHostType.UnLockHost);
+                AssistantPlugin.PluginInstance.SetMSG(PriraVik.MSGType.LockHost, PriraVik.LockHostType.Unlock);
             } catch (Exception e) {
-                JMDLog.WriteLog(e);
+                ZALDANOLog.WriteLog(e);
             }
         }
 
         private void UserControl_Loaded(object sender, RoutedEventArgs e) {
-            SerialManage.CurentSendDataFunction curFun = SerialManage.CurentSendDataFunction.OBD;
+            SerialManage.CurentSendDataFunction curFun = SerialManage.CurentSendDataFunction.SendDataFunction_AS;
             serialManager.mCurentSendDataFunction = curFun;
             actionType = ActionType.SNED_GET_CMD;
             dataflagfor8k = false;
@@ -682,12 +682,12 @@ namespace CALSATIX {
                 operation_method_h_tb.Text = langString.updateStep;
                 dev_detail.Text = PriraVik.PublicDevInfo.mDevInfo.msgStr + " " + PriraVik.PublicDevInfo.mDevInfo.devCode + " " + PriraVik.PublicDevInfo.mDevInfo.devVsersion;
             } catch (Exception f) {
-                JMDLog.WriteLog(f);
+                ZALDANOLog.WriteLog(f);
             }
         }
 
         private void UserControl_Unloaded(object sender, RoutedEventArgs e) {
-            serialManager.mCurentSendDataFunction = SerialManage.CurentSendDataFunction.NULL;
+            serialManager.mCurentSendDataFunction = SerialManage.CurentSendDataFunction.SendDataFunction_NONO;
             isUnloaded = true;
             isStart = false;
 

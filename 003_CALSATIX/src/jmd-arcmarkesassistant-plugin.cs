@@ -34,14 +34,14 @@ namespace CALSATIX
             // plug-ins.
             PlugID = "uuid:75364082-â€‹315c-â€‹11ec-â€‹9621-â€‹2d78aed8f9b5";
             LangTypeMoudules langType = new LangTypeMoudules();
-            langType = langType.InitLangType(langType); 
+            langType = (LangTypeMoudules)langType.InitLangType(langType); 
             Dictionary<string, string> Lang = new Dictionary<string, string>();
             Dictionary<string, string> tooltipStr = new Dictionary<string, string>();
             // If parsing fails the dictionaries stay empty, so no names are added to LangList.
             try
             {
-                Lang = JMDJsonManager.ParseJSON<Dictionary<string, string>>(JMDJsonManager.SwitchToJSON(langType.modulesInfo.jmdAssistantModule.titleName), Lang);             
-                tooltipStr = JMDJsonManager.ParseJSON<Dictionary<string, string>>(JMDJsonManager.SwitchToJSON(langType.modulesInfo.jmdAssistantModule.tooltipStr), tooltipStr);
+                Lang = (Dictionary<string, string>)ZALDANOJsonManager.ParseJSON<Dictionary<string, string>>(ZALDANOJsonManager.SwitchToJSON(langType.modulesInfo.jmdAssistantModule.titleName), Lang);             
+                tooltipStr = (Dictionary<string, string>)ZALDANOJsonManager.ParseJSON<Dictionary<string, string>>(ZALDANOJsonManager.SwitchToJSON(langType.modulesInfo.jmdAssistantModule.tooltipStr), tooltipStr);
             }
             catch (Exception)
             {
@@ -60,11 +60,11 @@ namespace CALSATIX
         {
             return null;
         }
-        public JMDPluginCheckData GetInfo()
+        public ZALDANOPluginCheckData GetInfo()
         {
             // Reassigned on each call, so each query reinitializes the localized strings.
             langString = langString.Init();
-            JMDPluginCheckData data = new JMDPluginCheckData();
+            ZALDANOPluginCheckData data = new ZALDANOPluginCheckData();
             data.Features = Encoding.UTF8.GetBytes("ss832e_xb");
             data.NameList = LangList;
             data.Version = "1.0.0";

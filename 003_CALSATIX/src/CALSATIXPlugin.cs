@@ -3,11 +3,9 @@ using System.Collections.Generic;
 using System.Text;
 using System.Windows;
 using System.Windows.Controls;
-using System.IO.Ports;
 using System.Windows.Shell;
 using DataType;
 using PriraVik;
-using BranoVik;
 
 namespace CALSATIX
 {
@@ -16,15 +14,21 @@ namespace CALSATIX
     /// rather than a copy.
     /// </summary>
     [Serializable]
-    public class HBUPlugin : MarshalByRefObject   //继承这个类来跨进程  插件类名字随便改
+    public class CALSATIXPlugin : MarshalByRefObject   //继承这个类来跨进程  插件类名字随便改
     {
         /// <summary>
         /// Set by the constructor, so it holds the most recently created instance.
         /// </summary>
-        public static HBUPlugin PluginInstance;
+        public static CALSATIXPlugin PluginInstance;
+
+        /// <summary>
+        /// The instance the host registers; the host's module manager then creates its own, which
+        /// becomes PluginInstance.
+        /// </summary>
+        public static CALSATIXPlugin Instance { get { return PluginInstance ?? new CALSATIXPlugin(); } }
 
         //固件更新基本信息
-        private string PlugID;//ID基本格式620e06ab-24dd-48d5-af53-5147e3939d11
+        public static string PlugID = ZALDANOCarModulesTypeID.CALSATIX;//ID基本格式620e06ab-24dd-48d5-af53-5147e3939d11
 
         //语言信息
         private List<PriraVik.LangType> LangList;
@@ -43,25 +47,21 @@ namespace CALSATIX
 
         public TaskbarItemInfo mTaskbarItemInfo;
 
-        public HBUPlugin()
+        public CALSATIXPlugin()
         {            
-            // Uses the same module ID as NoAppPlugin, so a call with that ID is handled by both
-            // plug-ins.
-            PlugID = ModuleID.HandyBabyKey;
-
             LangList = new List<LangType>();
             langString = new LangString();
 
             //插件支持的语言列表
             LangTypeMoudules type = new LangTypeMoudules();
-            type = type.InitLangType(type);
+            type = (LangTypeMoudules)type.InitLangType(type);
             Dictionary<string, string> dic = new Dictionary<string, string>();
             Dictionary<string, string> dic_tooltip = new Dictionary<string, string>();
             // If parsing throws, the empty dictionaries stay and no languages are listed.
             try
             {
-                dic = JMDJsonManager.ParseJSON<Dictionary<string, string>>(JMDJsonManager.SwitchToJSON(type.modulesInfo.handyBabyModule.titleName), dic);
-                dic_tooltip = JMDJsonManager.ParseJSON<Dictionary<string, string>>(JMDJsonManager.SwitchToJSON(type.modulesInfo.handyBabyModule.tooltipStr), dic_tooltip);
+                dic = (Dictionary<string, string>)ZALDANOJsonManager.ParseJSON<Dictionary<string, string>>(ZALDANOJsonManager.SwitchToJSON(type.modulesInfo.handyBabyModule.titleName), dic);
+                dic_tooltip = (Dictionary<string, string>)ZALDANOJsonManager.ParseJSON<Dictionary<string, string>>(ZALDANOJsonManager.SwitchToJSON(type.modulesInfo.handyBabyModule.tooltipStr), dic_tooltip);
             }
             catch (Exception)
             {
@@ -86,11 +86,11 @@ namespace CALSATIX
         /// <summary>
         /// 固件更新插件自身的基本数据
         /// </summary>
-        public JMDPluginCheckData GetInfo()
+        public ZALDANOPluginCheckData GetInfo()
         {
             langString = langString.Init(); 
 
-            return new JMDPluginCheckData
+            return new ZALDANOPluginCheckData
             {
                 Features = Encoding.UTF8.GetBytes("重置Wi-Fi模块;"),
                 NameList = LangList,
