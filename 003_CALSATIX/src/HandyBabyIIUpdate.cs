@@ -566,6 +566,8 @@ namespace CALSATIX
                                     updateFileList.Add(uc);
                                 }
                             }
+                            // Files go to the device in the order of their sort field.
+                            updateFileList = updateFileList.OrderBy(c => c).ToList();
                         }
                         else if (uEntity.error_code == PriraVik.JMDErrorCode.UPCHECKCODE_ERROR)
                         {
