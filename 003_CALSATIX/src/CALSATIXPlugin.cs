@@ -22,8 +22,7 @@ namespace CALSATIX
         public static CALSATIXPlugin PluginInstance;
 
         /// <summary>
-        /// The instance the host registers; the host's module manager then creates its own, which
-        /// becomes PluginInstance.
+        /// The entry the host registers: the last one created, or a new one.
         /// </summary>
         public static CALSATIXPlugin Instance { get { return PluginInstance ?? new CALSATIXPlugin(); } }
 
@@ -54,14 +53,14 @@ namespace CALSATIX
 
             //插件支持的语言列表
             LangTypeMoudules type = new LangTypeMoudules();
-            type = (LangTypeMoudules)type.InitLangType(type);
+            type = type.InitLangType(type);
             Dictionary<string, string> dic = new Dictionary<string, string>();
             Dictionary<string, string> dic_tooltip = new Dictionary<string, string>();
             // If parsing throws, the empty dictionaries stay and no languages are listed.
             try
             {
-                dic = (Dictionary<string, string>)ZALDANOJsonManager.ParseJSON<Dictionary<string, string>>(ZALDANOJsonManager.SwitchToJSON(type.modulesInfo.handyBabyModule.titleName), dic);
-                dic_tooltip = (Dictionary<string, string>)ZALDANOJsonManager.ParseJSON<Dictionary<string, string>>(ZALDANOJsonManager.SwitchToJSON(type.modulesInfo.handyBabyModule.tooltipStr), dic_tooltip);
+                dic = ZALDANOJsonManager.ParseJSON<Dictionary<string, string>>(ZALDANOJsonManager.SwitchToJSON(type.modulesInfo.handyBabyModule.titleName), dic);
+                dic_tooltip = ZALDANOJsonManager.ParseJSON<Dictionary<string, string>>(ZALDANOJsonManager.SwitchToJSON(type.modulesInfo.handyBabyModule.tooltipStr), dic_tooltip);
             }
             catch (Exception)
             {

@@ -516,7 +516,7 @@ namespace CALSATIX
             switch (jnm.httpPostForApi(UpdateInfoUrl, ZALDANOJsonManager.SwitchToJSON(uEntity), ref result))
             {
                 case ZALDANONetWorkManager.UpdateStatus.COMPLETE:
-                    uEntity = (UpdateEntity)ZALDANOJsonManager.ParseJSON<UpdateEntity>(result, uEntity);
+                    uEntity = ZALDANOJsonManager.ParseJSON<UpdateEntity>(result, uEntity);
                     if (uEntity != null && uEntity.contentData != null)
                     {
                         if (uEntity.error_code == PriraVik.JMDErrorCode.LANG_ERROR)

@@ -23,14 +23,14 @@ namespace CALSATIX
             var newData = new System.Collections.Generic.List<byte>();
             {
                 newData.AddRange(randomByte());
-                newData.AddRange(DataConversionUtils.strToHexByte(1024.ToString()));//0x0400 ==> 1024
+                newData.AddRange(DataConversionUtils.strToHexByte(1024.ToString("X4")));//0x0400 ==> 1024
                 newData.AddRange(new byte[4]);//地址开始位
                 newData.AddRange(new byte[4]);//地址结束位
                 newData.AddRange(new byte[13]);//13个字节占位
                 newData.Add((byte)1);
                 newData.AddRange(UsbCommandData.CRC16_calc(xData));
                 newData.AddRange(startAdd);//起始地址
-                newData.AddRange(DataConversionUtils.strToHexByte(data.Length.ToString()));//数据长度
+                newData.AddRange(DataConversionUtils.strToHexByte(data.Length.ToString("X8")));//数据长度
                 newData.AddRange(UsbCommandData.CRC16_calc(data));//数据CRC
                 newData.AddRange(UsbCommandData.CRC16_calc(newData.ToArray()));//包头数据CRC
             }
@@ -78,13 +78,13 @@ namespace CALSATIX
             for (int i = 0; i < bCount; i++)
             {
                 addbyte.Clear();
-                byte[] bct = DataConversionUtils.strToHexByte(bCount2.ToString());
+                byte[] bct = DataConversionUtils.strToHexByte(bCount2.ToString("X8"));
                 if (i == bCount - 1 && currentType[1] != (byte)CommandType.StartWriteCPLD && currentType[1] != (byte)CommandType.StartWriteFPGA)
                     maxLen = dLen % maxLen == 0 ? oldLen : dLen % maxLen;
                 if (currentType[1] != (byte)CommandType.StartWriteFPGA)
                 {
                     addbyte.AddRange(bct);
-                    addbyte.AddRange(DataConversionUtils.strToHexByte(maxLen.ToString()));
+                    addbyte.AddRange(DataConversionUtils.strToHexByte(maxLen.ToString("X4")));
                 }
                
                 addbyte.AddRange(eb.fData.Skip(i * oldLen).Take(maxLen).ToArray());

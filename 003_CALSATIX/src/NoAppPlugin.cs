@@ -48,15 +48,15 @@ namespace CALSATIX
 
             //插件支持的语言列表
             LangTypeMoudules type = new LangTypeMoudules();
-            type = (LangTypeMoudules)type.InitLangType(type);
+            type = type.InitLangType(type);
             Dictionary<string, string> dic = new Dictionary<string, string>();
             Dictionary<string, string> dic_tooltip = new Dictionary<string, string>();
             try
             {
                 // If parsing throws, the empty dictionaries stay in place and the plug-in reports
                 // no languages.
-                dic = (Dictionary<string, string>)ZALDANOJsonManager.ParseJSON<Dictionary<string, string>>(ZALDANOJsonManager.SwitchToJSON(type.modulesInfo.noAppFixModule.titleName), dic);
-                dic_tooltip = (Dictionary<string, string>)ZALDANOJsonManager.ParseJSON<Dictionary<string, string>>(ZALDANOJsonManager.SwitchToJSON(type.modulesInfo.noAppFixModule.tooltipStr), dic_tooltip);
+                dic = ZALDANOJsonManager.ParseJSON<Dictionary<string, string>>(ZALDANOJsonManager.SwitchToJSON(type.modulesInfo.noAppFixModule.titleName), dic);
+                dic_tooltip = ZALDANOJsonManager.ParseJSON<Dictionary<string, string>>(ZALDANOJsonManager.SwitchToJSON(type.modulesInfo.noAppFixModule.tooltipStr), dic_tooltip);
             }
             catch (Exception)
             {

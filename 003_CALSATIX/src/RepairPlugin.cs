@@ -37,14 +37,14 @@ namespace CALSATIX
             langString = new LangString();
 
             LangTypeMoudules currentLangType = new LangTypeMoudules();
-            currentLangType = (LangTypeMoudules)currentLangType.InitLangType<LangTypeMoudules>(currentLangType);
+            currentLangType = currentLangType.InitLangType<LangTypeMoudules>(currentLangType);
             Dictionary<string, string> name = new Dictionary<string, string>();
             Dictionary<string, string> toolTip = new Dictionary<string, string>();
             // A parse failure is swallowed, leaving name empty so LangList gets no entries.
             try
             {
-                name = (Dictionary<string, string>)ZALDANOJsonManager.ParseJSON<Dictionary<string, string>>(ZALDANOJsonManager.SwitchToJSON(currentLangType.modulesInfo.repairMoudlue.titleName), name);
-                toolTip = (Dictionary<string, string>)ZALDANOJsonManager.ParseJSON<Dictionary<string, string>>(ZALDANOJsonManager.SwitchToJSON(currentLangType.modulesInfo.repairMoudlue.tooltipStr), toolTip);
+                name = ZALDANOJsonManager.ParseJSON<Dictionary<string, string>>(ZALDANOJsonManager.SwitchToJSON(currentLangType.modulesInfo.repairMoudlue.titleName), name);
+                toolTip = ZALDANOJsonManager.ParseJSON<Dictionary<string, string>>(ZALDANOJsonManager.SwitchToJSON(currentLangType.modulesInfo.repairMoudlue.tooltipStr), toolTip);
             }
             catch (Exception)
             {

@@ -38,7 +38,7 @@ namespace CALSATIX
             #region 设置语言类型列表
 
             LangTypeMoudules langModules = new LangTypeMoudules();
-            langModules = (LangTypeMoudules)langModules.InitLangType<LangTypeMoudules>(langModules);
+            langModules = langModules.InitLangType<LangTypeMoudules>(langModules);
 
             Dictionary<String, String> dic = new Dictionary<String, String>();
             Dictionary<String, String> tooltipdic = new Dictionary<String, String>();
