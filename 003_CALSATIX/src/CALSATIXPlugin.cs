@@ -156,13 +156,13 @@ namespace CALSATIX
             // States other than waiting and disconnected are stored but not forwarded.
             switch (devInfo.connetType)
             {
-                case DevStatusType.Dev_Wait:
+                case DevStatusType.ConnectNormal:
                     mainFrom.DevUpdaInfoRefresh(mDevInfo);
                     break;
 
                 
                 
-                case DevStatusType.Dev_OffConnect:
+                case DevStatusType.ConnectLost:
                    mainFrom.DevOffConnet();
                     break;
                 

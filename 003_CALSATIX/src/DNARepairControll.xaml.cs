@@ -151,7 +151,7 @@ namespace CALSATIX
         private void starUpdate_Click(object sender, RoutedEventArgs e)
         {
             DevType curentDevType = usbManager.curentConnectInfo.currentDev;
-            if (curentDevType == DevType.DevTypeII)
+            if (curentDevType == DevType.USB)
             {
                 isToRepair = true;
                 new Thread(new ThreadStart(usbManager.SendGetSNCMDForHBII)).Start();
@@ -171,7 +171,7 @@ namespace CALSATIX
 
             if (usbManager != null)
             {
-                if (usbManager.curentConnectInfo.connetType == DevStatusType.updating || usbManager.curentConnectInfo.currentDev == DevType.DevDefauet)
+                if (usbManager.curentConnectInfo.connetType == DevStatusType.ConnectLost || usbManager.curentConnectInfo.currentDev == DevType.NONO)
                 {
                     starUpdate.IsEnabled = false;
                     updateTextbox(operation_tb, getDicString(PromptForAction.connect_module_device));
@@ -271,7 +271,7 @@ namespace CALSATIX
         {
             if (devInfo != null)
             {
-                if (devInfo.connetType == DevStatusType.connet)
+                if (devInfo.connetType == DevStatusType.ConnectNormal)
                 {
                     this.Dispatcher.Invoke(new Action(() =>
                     {

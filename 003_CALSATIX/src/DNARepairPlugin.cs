@@ -156,10 +156,10 @@ namespace CALSATIX
             // Any state other than ON or OFF is stored but not forwarded to the control.
             switch (devInfo.connetType)
             {
-                case DevStatusType.ON:
+                case DevStatusType.ConnectNormal:
                     mRepairControll.DevUpdaInfoRefresh(mDevInfo);
                     break;
-                case DevStatusType.OFF:
+                case DevStatusType.ConnectLost:
                     mRepairControll.DevOffConnet();
                     break;
             }

@@ -263,7 +263,7 @@ namespace CALSATIX
             {
                 // Updating stays disabled while no device is known or while the link is USB. This
                 // path talks over the serial link only.
-                if ((serialManager.curentConnectInfo.connetType == DevStatusType.JMDDEVSTATE_USB) || serialManager.curentConnectInfo.currentDev == DevType.JMDDEV_TYPE_NULL)
+                if ((serialManager.curentConnectInfo.connetType == DevStatusType.ConnectLost) || serialManager.curentConnectInfo.currentDev == DevType.NONO)
                 {
                     starUpdate.IsEnabled = false;
                 }
@@ -428,7 +428,7 @@ namespace CALSATIX
             this.devInfo = devInfo;
             if (this.devInfo != null)
             {
-                if (devInfo.connetType == DevStatusType.JMDDEVSTATE_OFFLINE)
+                if (devInfo.connetType == DevStatusType.ConnectNormal)
                 {
                     this.Dispatcher.Invoke(new Action(delegate
                     {
@@ -438,10 +438,10 @@ namespace CALSATIX
                         {
                             switch (serialManager.curentConnectInfo.currentDev)
                             {
-                                case DevType.JMDDEV_TYPE_ES_SPEAKER:
+                                case DevType.USB:
                                     IMG_image.Source = new BitmapImage(new Uri(@"images/HandClasses/VoicePlayer.png", UriKind.Relative));
                                     break;
-                                case DevType.JMDDEV_TYPE_YGB:
+                                case DevType.Serial:
                                     IMG_image.Source = new BitmapImage(new Uri(@"images/HandClasses/HandyBabyII.png", UriKind.Relative));
                                     break;
                                 default:
@@ -483,7 +483,7 @@ namespace CALSATIX
 
             if (handyII != null)
             {
-                if (serialManager.curentConnectInfo.currentDev == DevType.JMDDEV_TYPE_ES_SPEAKER && handyII.isSkip == 1)
+                if (serialManager.curentConnectInfo.currentDev == DevType.USB && handyII.isSkip == 1)
                 {
 
                     updateTextbox(operation_tb, langString.pleaseWait);
@@ -639,7 +639,7 @@ namespace CALSATIX
             sendDataCompelet = false;
             switch (serialManager.curentConnectInfo.currentDev)
             {
-                case DevType.JMDDEV_TYPE_ES_SPEAKER:
+                case DevType.USB:
                     handyII.isStartUpdate = true;
                     handyII.isStartRepairModel = true;
                     isUnloaded = false;
@@ -649,7 +649,7 @@ namespace CALSATIX
                     line1_Button.Visibility = Visibility.Visible;
                     line2_Button.Visibility = Visibility.Visible;
                     break;
-                case DevType.JMDDEV_TYPE_YGB:
+                case DevType.Serial:
                     this.Dispatcher.Invoke(new Action(delegate
                     {
                         starUpdate.IsEnabled = false;
@@ -691,7 +691,7 @@ namespace CALSATIX
                         th.Start();
                     }
                     break;
-                case DevType.JMDDEV_TYPE_OTHER:
+                case DevType.OBD:
                     break;
                 
                 default:

@@ -160,13 +160,13 @@ namespace CALSATIX
             // the stored device info.
             switch (devInfo.connetType)
             {
-                case DevStatusType.Dev_Wait:
+                case DevStatusType.ConnectNormal:
                     mainFrom.DevUpdaInfoRefresh(mDevInfo);
                     break;
 
                 
                 
-                case DevStatusType.Dev_OffConnect:
+                case DevStatusType.ConnectLost:
                    mainFrom.DevOffConnet();
                     break;
                 

@@ -94,7 +94,7 @@ namespace CALSATIX
             // Only a HANDY_II device starts a repair; any other device type makes the click do
             // nothing, with no message shown.
             DevType devType = usbManager.curentConnectInfo.currentDev;
-            if (devType == DevType.HANDY_II)
+            if (devType == DevType.USB)
             {
                 // These flags are set before the serial-number request goes out, so the replies
                 // routed through MyUSB_DataReceived find handyII already armed.
@@ -141,7 +141,7 @@ namespace CALSATIX
             {
                 // A device that is off or unrecognised keeps the start button disabled until
                 // DevUpdaInfoRefresh reports it connected.
-                if (usbManager.curentConnectInfo.connetType == DevStatusType.OFF || usbManager.curentConnectInfo.currentDev == DevType.UNKNOWN_DEVICE)
+                if (usbManager.curentConnectInfo.connetType == DevStatusType.ConnectLost || usbManager.curentConnectInfo.currentDev == DevType.NONO)
                 {
                     starUpdate.IsEnabled = false;
                     updateTextbox(operation_tb, getDicString(Decode.getCheckStringStr(1090 - 9 - Decode.H)));
@@ -249,7 +249,7 @@ namespace CALSATIX
         {
             if (devInfo != null)
             {
-                if (devInfo.connetType == DevStatusType.ON)
+                if (devInfo.connetType == DevStatusType.ConnectNormal)
                 {
                     this.Dispatcher.Invoke(new Action(() =>
                     {
@@ -286,7 +286,7 @@ namespace CALSATIX
             isToRepair = false;
             // With isSkip equal to 1, the disconnect is treated as part of the repair and the wait
             // notice replaces the disconnect message.
-            if (usbManager.curentConnectInfo.currentDev == DevType.HANDY_II && handyII.isSkip == 1)
+            if (usbManager.curentConnectInfo.currentDev == DevType.USB && handyII.isSkip == 1)
             {
                 updateTextbox(operation_tb, langString.pleaseWait);
             }

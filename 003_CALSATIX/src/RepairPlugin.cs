@@ -125,13 +125,13 @@ namespace CALSATIX
             mDevInfo = devInfo;
             switch (devInfo.connetType)
             {
-                case DevStatusType.Conn_success:
+                case DevStatusType.ConnectNormal:
                     {
 
                         mRepairControll.DevUpdaInfoRefresh(mDevInfo);
                     }
                     break;
-                case DevStatusType.Disconn:
+                case DevStatusType.ConnectLost:
                     {
                         mRepairControll.DevOffConnet();
                     }

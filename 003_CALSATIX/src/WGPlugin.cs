@@ -141,10 +141,10 @@ namespace CALSATIX
             // Any state other than ON or OFF is stored but not forwarded to the control.
             switch (devInfo.connetType)
             {
-                case DevStatusType.ON:
+                case DevStatusType.ConnectNormal:
                     WGControll.DevUpdaInfoRefresh(mDevInfo);
                     break;
-                case DevStatusType.OFF:
+                case DevStatusType.ConnectLost:
                     WGControll.DevOffConnet();
                     break;
             }

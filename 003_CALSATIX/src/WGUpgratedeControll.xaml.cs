@@ -331,7 +331,7 @@ namespace CALSATIX
             ShowUI();
             if (usbManager != null)
             {
-                if (usbManager.curentConnectInfo.connetType == DevStatusType.PopUp || usbManager.curentConnectInfo.currentDev == DevType.NOcontroller)
+                if (usbManager.curentConnectInfo.connetType == DevStatusType.ConnectLost || usbManager.curentConnectInfo.currentDev == DevType.NONO)
                 {
                     starUpdate.IsEnabled = false;
                     updateTextbox(operation_tb, getDicString("HB_II.DevOut"));
@@ -516,7 +516,7 @@ namespace CALSATIX
 
             if (devInfo != null)
             {
-                if (devInfo.connetType == DevStatusType.PopIn)
+                if (devInfo.connetType == DevStatusType.ConnectNormal)
                 {
                     this.Dispatcher.Invoke(new Action(delegate
                     {

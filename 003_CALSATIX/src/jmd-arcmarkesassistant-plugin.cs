@@ -110,10 +110,10 @@ namespace CALSATIX
             // device info.
             switch (devInfo.connetType)
             {
-                case DevStatusType.RECONNECT:
+                case DevStatusType.ConnectNormal:
                     mainFrom.DevUpdaInfoRefresh(mDevInfo);
                     break;
-                case DevStatusType.DISCONNET:
+                case DevStatusType.ConnectLost:
                     mainFrom.DevOffConnet();
                     break;
 

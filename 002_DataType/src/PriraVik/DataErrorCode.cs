@@ -189,7 +189,21 @@ namespace PriraVik
         /// </summary>
         BackHome = 30,
         OBDModule,
-        RefreshIntegral
+        RefreshIntegral,
+        /// <summary>
+        /// Sent by the firmware module's screens when they open or close, with a name or prompt
+        /// as text.
+        /// </summary>
+        HBU_REGISTER_ADAPTERINFO,
+        HBU_UNREGISTER_ADAPTERINFO,
+        IS_HID_CONNETED,
+        MSG_SPECIAL_MSG,
+        H5Msg,
+        XBUpdateViewSendMsg,
+        /// <summary>
+        /// Sent when a device that has been updated over USB is seen again.
+        /// </summary>
+        NETWORK_SET
     }
     public enum ShowType
     {
