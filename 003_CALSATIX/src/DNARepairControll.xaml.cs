@@ -78,7 +78,7 @@ namespace CALSATIX
                 return;
             }
 
-            HBIICommentCollecting.DataWipeOut(data, out data);
+            HBIICommentCollecting.DataWipeOut(data, ref data);
 
             if (data.Length >= 50 && data[1] == 0xFF && data[2] == 0x01)
             {

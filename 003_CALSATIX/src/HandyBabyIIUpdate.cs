@@ -75,7 +75,7 @@ namespace CALSATIX
         /// <param name="data">usb返回的值</param>
         public void MyUSB_DataReceived(byte[] data, PriraVik.DataErrorCode.USBDataErrorCode code)
         {
-            HBIICommentCollecting.DataWipeOut(data, out data);
+            HBIICommentCollecting.DataWipeOut(data, ref data);
             if (data == null&&isIntercept)
             {
                 UpdateTextbox(langString.prohibitUpgrade);

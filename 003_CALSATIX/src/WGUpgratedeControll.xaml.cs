@@ -63,7 +63,7 @@ namespace CALSATIX
             if (isUnloaded) return;
             handyII.MyUSB_DataReceived(data, code);
             //清除注释 
-            HBIICommentCollecting.DataWipeOut(data, out data);
+            HBIICommentCollecting.DataWipeOut(data, ref data);
 
             if (data == null) return;
             if (data.Length > 3 && data[1] == 07 && data[2] == 0x0c)
