@@ -153,7 +153,7 @@ namespace CALSATIX
 
             mDevInfo = devInfo;
 
-            // States other than waiting and disconnected are stored but not forwarded.
+            // States other than connected and lost are stored but not forwarded.
             switch (devInfo.connetType)
             {
                 case DevStatusType.ConnectNormal:

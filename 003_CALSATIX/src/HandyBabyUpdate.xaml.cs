@@ -615,9 +615,9 @@ namespace CALSATIX
         }
 
         /// <summary>
-        /// Starting depends on the device type. ES_SPEAKER is handed to HandyBabyIIUpdate through
-        /// an SN request. YGB goes through the version query here, or, in module 1, straight to
-        /// download once a language code is known.
+        /// Starting depends on the device type. A USB device is handed to HandyBabyIIUpdate through
+        /// an SN request. A serial device goes through the version query here, or, in module 1,
+        /// straight to download once a language code is known.
         /// </summary>
         private void starUpdate_Click(object sender, RoutedEventArgs e)
          {

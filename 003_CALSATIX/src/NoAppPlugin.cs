@@ -156,7 +156,7 @@ namespace CALSATIX
 
             mDevInfo = devInfo;
 
-            // Only the waiting and disconnected states reach the panel; other states just update
+            // Only the connected and lost states reach the panel; other states just update
             // the stored device info.
             switch (devInfo.connetType)
             {

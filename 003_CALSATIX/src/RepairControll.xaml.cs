@@ -91,7 +91,7 @@ namespace CALSATIX
                 updateTextbox(operation_tb, getDicString(Decode.getCheckStringStr(664 - 4 - Decode.H)));
                 return;
             }
-            // Only a HANDY_II device starts a repair; any other device type makes the click do
+            // Only a USB device starts a repair; any other device type makes the click do
             // nothing, with no message shown.
             DevType devType = usbManager.curentConnectInfo.currentDev;
             if (devType == DevType.USB)
