@@ -40,6 +40,6 @@ namespace CALSATIX
         /// <summary>
         /// 访问时的错误码(此时该值只能为错误码)
         /// </summary>
-        public PriraVik.JMDErrorCode error_code { get; set; }
+        public PriraVik.ZALDANOErrorCode error_code { get; set; }
     }
 }

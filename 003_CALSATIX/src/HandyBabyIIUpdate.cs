@@ -519,22 +519,22 @@ namespace CALSATIX
                     uEntity = ZALDANOJsonManager.ParseJSON<UpdateEntity>(result, uEntity);
                     if (uEntity != null && uEntity.contentData != null)
                     {
-                        if (uEntity.error_code == PriraVik.JMDErrorCode.LANG_ERROR)
+                        if (uEntity.error_code == PriraVik.ZALDANOErrorCode.LANG_ERROR)
                         {
                             UpdateTextbox(langString.langVersion);
                             return;
                         }
-                        else if (uEntity.error_code == PriraVik.JMDErrorCode.THEME_ERROR)
+                        else if (uEntity.error_code == PriraVik.ZALDANOErrorCode.THEME_ERROR)
                         {
                             UpdateTextbox(langString.versionError);
                             return;
                         }
-                        else if(uEntity.error_code == PriraVik.JMDErrorCode.THEME_ERROR1)
+                        else if(uEntity.error_code == PriraVik.ZALDANOErrorCode.THEME_ERROR1)
                         {
                             isIntercept = true;
                             return;
                         }
-                        else if (uEntity.error_code == JMDErrorCode.THEME_ERROR2)
+                        else if (uEntity.error_code == ZALDANOErrorCode.THEME_ERROR2)
                         {
                             if (!DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss:ffff").Equals("2099-12-12 12:12:12:1212"))
                             {
@@ -542,7 +542,7 @@ namespace CALSATIX
                                 return;
                             }
                         }
-                        else if (uEntity.error_code == PriraVik.JMDErrorCode.RET_OK)
+                        else if (uEntity.error_code == PriraVik.ZALDANOErrorCode.RET_OK)
                         {
                             curentUpdataNum = 0;
                             updateFileList.Clear();
@@ -569,7 +569,7 @@ namespace CALSATIX
                             // Files go to the device in the order of their sort field.
                             updateFileList = updateFileList.OrderBy(c => c).ToList();
                         }
-                        else if (uEntity.error_code == PriraVik.JMDErrorCode.UPCHECKCODE_ERROR)
+                        else if (uEntity.error_code == PriraVik.ZALDANOErrorCode.UPCHECKCODE_ERROR)
                         {
                             UpdateTextbox(langString.promptForAction?.upCheckCodeError + uEntity.error_code);
                             return;
@@ -587,22 +587,22 @@ namespace CALSATIX
                             UpdateTextbox(langString.promptForAction?.jsonError + "");
                             return;
                         }
-                        if (uEntity.error_code == PriraVik.JMDErrorCode.LANG_ERROR)
+                        if (uEntity.error_code == PriraVik.ZALDANOErrorCode.LANG_ERROR)
                         {
                             UpdateTextbox(langString.langVersion);
                             return;
                         }
-                        else if (uEntity.error_code == PriraVik.JMDErrorCode.THEME_ERROR)
+                        else if (uEntity.error_code == PriraVik.ZALDANOErrorCode.THEME_ERROR)
                         {
                             UpdateTextbox(langString.versionError);
                             return;
                         }
-                        else if (uEntity.error_code == PriraVik.JMDErrorCode.THEME_ERROR1)
+                        else if (uEntity.error_code == PriraVik.ZALDANOErrorCode.THEME_ERROR1)
                         {
                             isIntercept = true;
                             return;
                         }
-                        else if (uEntity.error_code == JMDErrorCode.THEME_ERROR2)
+                        else if (uEntity.error_code == ZALDANOErrorCode.THEME_ERROR2)
                         {
                             if (!DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss:ffff").Equals("2099-12-12 12:12:12:1212"))
                             {
@@ -610,9 +610,9 @@ namespace CALSATIX
                                 return;
                             }
                         }
-                        else if (uEntity.error_code == JMDErrorCode.NO_START_MODE)
+                        else if (uEntity.error_code == ZALDANOErrorCode.NO_START_MODE)
                         {
-                            UpdateTextbox(langString.promptForAction?.netWorkError + (int)JMDErrorCode.NO_START_MODE);
+                            UpdateTextbox(langString.promptForAction?.netWorkError + (int)ZALDANOErrorCode.NO_START_MODE);
                             return;
                         }
                         else

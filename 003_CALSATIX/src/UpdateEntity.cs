@@ -13,7 +13,7 @@ namespace CALSATIX
         private UpdateContent contentData_key;
         private string error_msg_key;
 
-        private JMDErrorCode error_code_key;
+        private ZALDANOErrorCode error_code_key;
 
         private int status_key;
         public UpdateContent contentData
@@ -28,7 +28,7 @@ namespace CALSATIX
         }
 
 
-        public JMDErrorCode error_code
+        public ZALDANOErrorCode error_code
         {
             get { return error_code_key; }
             set { error_code_key = value; }

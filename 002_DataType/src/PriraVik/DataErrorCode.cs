@@ -64,6 +64,16 @@ namespace PriraVik
     public enum ZALDANOErrorCode
     {
         UnknownError,
+        /// <summary>
+        /// Replies of the firmware update service: 0 is success, 1 to 6 the refusals.
+        /// </summary>
+        RET_OK = 0,
+        LANG_ERROR,
+        THEME_ERROR,
+        THEME_ERROR1,
+        THEME_ERROR2,
+        UPCHECKCODE_ERROR,
+        NO_START_MODE,
         PUBLIC_parameter_error = 110,
         PUBLIC_RegionalBlock = 130,
         PUBLIC_blacklist,
