@@ -28,18 +28,18 @@ namespace Tests
                 address = "00010000"
             });
 
-            // Frames of 980, 980 and 40 data bytes (1024, 1024 and 128 bytes framed), then the
-            // 48-byte check block.
-            int framed = 2 * 1024 + 128;
-            Assert.Equal(framed + 48, image.Length);
+            // Frames of 980, 980 and 40 data bytes, each zero padded, then the 48-byte check block.
+            int framed = image.Length - 48, p = 0;
             for (int i = 0; i < 3; i++)
             {
-                byte[] frame = image.Skip(i * 1024).Take(i < 2 ? 1024 : 128).ToArray();
+                byte[] frame = image.Skip(p).ToArray();
                 Assert.Equal(new byte[] { 0xFF, 0x24, 0x01 }, frame.Skip(24).Take(3));
                 int len = i < 2 ? 980 : 40, addr = 0x10000 + i * 980;
                 byte[] head = { (byte)(addr >> 24), (byte)(addr >> 16), (byte)(addr >> 8), (byte)addr, (byte)(len >> 8), (byte)len };
                 Assert.Equal(head.Concat(data.Skip(i * 980).Take(len)), Payload(frame));
+                for (p += frame[1] << 8 | frame[2]; p < framed && image[p] == 0; p++) { }
             }
+            Assert.Equal(framed, p);
 
             // What HandyBabyIIUpdate checks on a downloaded image, and the fields it sends on.
             byte[] info = image.Skip(framed).ToArray();
@@ -63,8 +63,10 @@ namespace Tests
                 address = "00000000"
             });
 
-            Assert.Equal(data.Take(512), Payload(image.Take(576).ToArray()));
-            Assert.Equal(data.Skip(512), Payload(image.Skip(576).Take(128).ToArray()));
+            Assert.Equal(data.Take(512), Payload(image));
+            int next = image[1] << 8 | image[2];
+            while (image[next] == 0) next++;
+            Assert.Equal(data.Skip(512), Payload(image.Skip(next).ToArray()));
         }
 
         [Fact]
