@@ -103,7 +103,7 @@ namespace CALSATIX
                 }
                 catch (Exception e)
                 {
-                    JMDLog.WriteLog(e);
+                    ZALDANOLog.WriteLog(e);
                 }
 
                 string strVersion = DataConversionUtils.TurnToDouble(devDataInfo, 36, 4);
@@ -200,7 +200,7 @@ namespace CALSATIX
             {
                 isIntoBigView = false;
                 OpenBigDataCMD();
-                HBUPlugin.PluginInstance.SetMSG(PriraVik.MSGType.NETWORK_JIANGDU, Convert.ToDouble(Convert.ToDouble(curentUpdataNum) / Convert.ToDouble(updateFileList.Count)));
+                CALSATIXPlugin.PluginInstance.SetMSG(PriraVik.MSGType.TaskBarValue, Convert.ToDouble(Convert.ToDouble(curentUpdataNum) / Convert.ToDouble(updateFileList.Count)));
                 return;
             }
             //写数据成功，并发送下一包数据
@@ -242,7 +242,7 @@ namespace CALSATIX
                         }), (System.Object[])null);
                         Thread thread1 = new Thread(updateSuccese);
                         thread1.Start();
-                        HBUPlugin.PluginInstance.SetMSG(PriraVik.MSGType.NETWORK_OVER, LockHostType.LOCK_LATER);
+                        CALSATIXPlugin.PluginInstance.SetMSG(PriraVik.MSGType.LockHost, LockHostType.Unlock);
 
                     }
                   
@@ -352,7 +352,7 @@ namespace CALSATIX
                         checkErrorNum++;
                         if (checkErrorNum > MAX_CHECK_ERROR_NUM)
                         {
-                            HBUPlugin.PluginInstance.SetMSG(MSGType.NETWORK_ERROR, langString.promptForAction?.updateError);
+                            CALSATIXPlugin.PluginInstance.SetMSG(MSGType.ShowMessageDialog, langString.promptForAction?.updateError);
                             UpdateTextbox(langString.promptForAction?.updateError);
                             return;
                         }
@@ -379,7 +379,7 @@ namespace CALSATIX
                         checkErrorNum++;
                         if (checkErrorNum > MAX_CHECK_ERROR_NUM)
                         {
-                            HBUPlugin.PluginInstance.SetMSG(MSGType.NETWORK_ERROR, langString.promptForAction?.updateError);
+                            CALSATIXPlugin.PluginInstance.SetMSG(MSGType.ShowMessageDialog, langString.promptForAction?.updateError);
                             return;
                         }
                         else
@@ -472,7 +472,7 @@ namespace CALSATIX
                         }), (System.Object[])null);
                         Thread thread1 = new Thread(updateSuccese);
                         thread1.Start();
-                        HBUPlugin.PluginInstance.SetMSG(PriraVik.MSGType.NETWORK_OVER, LockHostType.LOCK_LATER);
+                        CALSATIXPlugin.PluginInstance.SetMSG(PriraVik.MSGType.LockHost, LockHostType.Unlock);
                         CheckFileForHBII();
                     }
                     return;
@@ -513,28 +513,28 @@ namespace CALSATIX
             uEntity.checkCode = checkCode;
             uEntity.hardVersion = hardVersion;
             uEntity.devid = MyStrings.devSNToken+"_"+ MyStrings.userName;
-            switch (jnm.httpPostForApi(UpdateInfoUrl, JMDJsonManager.SwitchToJSON(uEntity), ref result))
+            switch (jnm.httpPostForApi(UpdateInfoUrl, ZALDANOJsonManager.SwitchToJSON(uEntity), ref result))
             {
                 case ZALDANONetWorkManager.UpdateStatus.COMPLETE:
-                    uEntity = JMDJsonManager.ParseJSON<UpdateEntity>(result, uEntity);
+                    uEntity = ZALDANOJsonManager.ParseJSON<UpdateEntity>(result, uEntity);
                     if (uEntity != null && uEntity.contentData != null)
                     {
-                        if (uEntity.error_code == PriraVik.JMDErrorCode.LANG_ERROR)
+                        if (uEntity.error_code == PriraVik.ZALDANOErrorCode.LANG_ERROR)
                         {
                             UpdateTextbox(langString.langVersion);
                             return;
                         }
-                        else if (uEntity.error_code == PriraVik.JMDErrorCode.THEME_ERROR)
+                        else if (uEntity.error_code == PriraVik.ZALDANOErrorCode.THEME_ERROR)
                         {
                             UpdateTextbox(langString.versionError);
                             return;
                         }
-                        else if(uEntity.error_code == PriraVik.JMDErrorCode.THEME_ERROR1)
+                        else if(uEntity.error_code == PriraVik.ZALDANOErrorCode.THEME_ERROR1)
                         {
                             isIntercept = true;
                             return;
                         }
-                        else if (uEntity.error_code == JMDErrorCode.THEME_ERROR2)
+                        else if (uEntity.error_code == ZALDANOErrorCode.THEME_ERROR2)
                         {
                             if (!DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss:ffff").Equals("2099-12-12 12:12:12:1212"))
                             {
@@ -542,7 +542,7 @@ namespace CALSATIX
                                 return;
                             }
                         }
-                        else if (uEntity.error_code == PriraVik.JMDErrorCode.RET_OK)
+                        else if (uEntity.error_code == PriraVik.ZALDANOErrorCode.RET_OK)
                         {
                             curentUpdataNum = 0;
                             updateFileList.Clear();
@@ -566,8 +566,10 @@ namespace CALSATIX
                                     updateFileList.Add(uc);
                                 }
                             }
+                            // Files go to the device in the order of their sort field.
+                            updateFileList = updateFileList.OrderBy(c => c).ToList();
                         }
-                        else if (uEntity.error_code == PriraVik.JMDErrorCode.UPCHECKCODE_ERROR)
+                        else if (uEntity.error_code == PriraVik.ZALDANOErrorCode.UPCHECKCODE_ERROR)
                         {
                             UpdateTextbox(langString.promptForAction?.upCheckCodeError + uEntity.error_code);
                             return;
@@ -585,22 +587,22 @@ namespace CALSATIX
                             UpdateTextbox(langString.promptForAction?.jsonError + "");
                             return;
                         }
-                        if (uEntity.error_code == PriraVik.JMDErrorCode.LANG_ERROR)
+                        if (uEntity.error_code == PriraVik.ZALDANOErrorCode.LANG_ERROR)
                         {
                             UpdateTextbox(langString.langVersion);
                             return;
                         }
-                        else if (uEntity.error_code == PriraVik.JMDErrorCode.THEME_ERROR)
+                        else if (uEntity.error_code == PriraVik.ZALDANOErrorCode.THEME_ERROR)
                         {
                             UpdateTextbox(langString.versionError);
                             return;
                         }
-                        else if (uEntity.error_code == PriraVik.JMDErrorCode.THEME_ERROR1)
+                        else if (uEntity.error_code == PriraVik.ZALDANOErrorCode.THEME_ERROR1)
                         {
                             isIntercept = true;
                             return;
                         }
-                        else if (uEntity.error_code == JMDErrorCode.THEME_ERROR2)
+                        else if (uEntity.error_code == ZALDANOErrorCode.THEME_ERROR2)
                         {
                             if (!DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss:ffff").Equals("2099-12-12 12:12:12:1212"))
                             {
@@ -608,9 +610,9 @@ namespace CALSATIX
                                 return;
                             }
                         }
-                        else if (uEntity.error_code == JMDErrorCode.NO_START_MODE)
+                        else if (uEntity.error_code == ZALDANOErrorCode.NO_START_MODE)
                         {
-                            UpdateTextbox(langString.promptForAction?.netWorkError + (int)JMDErrorCode.NO_START_MODE);
+                            UpdateTextbox(langString.promptForAction?.netWorkError + (int)ZALDANOErrorCode.NO_START_MODE);
                             return;
                         }
                         else
@@ -632,7 +634,7 @@ namespace CALSATIX
                 {
                     starUpdate.IsEnabled = false;
                 }), null);
-                HBUPlugin.PluginInstance.SetMSG(PriraVik.MSGType.NETWORK_OVER, LockHostType.LOCK_ERROR);
+                CALSATIXPlugin.PluginInstance.SetMSG(PriraVik.MSGType.LockHost, LockHostType.Lock);
                 if (curentUpdateEntity?.type == UpdateType.UpdateType_SD)
                 {
                     OpenSDspeedMode();
@@ -670,8 +672,8 @@ namespace CALSATIX
                 }
                 else
                 {
-                    HBUPlugin.PluginInstance.SetMSG(MSGType.NETWORK_ERROR, langString.promptForAction?.updateError);
-                    HBUPlugin.PluginInstance.SetMSG(MSGType.NETWORK_OVER, LockHostType.LOCK_LATER);
+                    CALSATIXPlugin.PluginInstance.SetMSG(MSGType.ShowMessageDialog, langString.promptForAction?.updateError);
+                    CALSATIXPlugin.PluginInstance.SetMSG(MSGType.LockHost, LockHostType.Unlock);
                 }
             }
         }
@@ -780,7 +782,7 @@ namespace CALSATIX
             }
             catch (Exception e)
             {
-                JMDLog.WriteLog(e);
+                ZALDANOLog.WriteLog(e);
             }
         }
 
@@ -804,7 +806,7 @@ namespace CALSATIX
         {
             try
             {
-                HBUPlugin.PluginInstance.SetMSG(PriraVik.MSGType.NETWORK_OVER, LockHostType.LOCK_ERROR);
+                CALSATIXPlugin.PluginInstance.SetMSG(PriraVik.MSGType.LockHost, LockHostType.Lock);
                 if (updateFileList.Count > curentUpdataNum)
                 {
                     ReWriteNumber = 0;
@@ -828,7 +830,7 @@ namespace CALSATIX
                                     starUpdate.IsEnabled = true;
                                 }
                             }), null);
-                            HBUPlugin.PluginInstance.SetMSG(PriraVik.MSGType.NETWORK_OVER, LockHostType.LOCK_LATER);
+                            CALSATIXPlugin.PluginInstance.SetMSG(PriraVik.MSGType.LockHost, LockHostType.Unlock);
                         }
                     }
                 }
@@ -842,7 +844,7 @@ namespace CALSATIX
             }
             catch (Exception e)
             {
-                JMDLog.WriteLog(e);
+                ZALDANOLog.WriteLog(e);
             }
         }
             #region 获取下发数据并开始校验
@@ -882,7 +884,7 @@ namespace CALSATIX
                             starUpdate.IsEnabled = true;
                         }
                     }), null);
-                    HBUPlugin.PluginInstance.SetMSG(PriraVik.MSGType.NETWORK_OVER, LockHostType.LOCK_LATER);
+                    CALSATIXPlugin.PluginInstance.SetMSG(PriraVik.MSGType.LockHost, LockHostType.Unlock);
                 }
             }
         }
@@ -939,7 +941,7 @@ namespace CALSATIX
             }
             catch (Exception e)
             {
-                JMDLog.WriteLog(e);
+                ZALDANOLog.WriteLog(e);
             }
 
         }
@@ -959,7 +961,7 @@ namespace CALSATIX
                     starUpdate.IsEnabled = true;
                 }
             }), null);
-            HBUPlugin.PluginInstance.SetMSG(PriraVik.MSGType.NETWORK_OVER, LockHostType.LOCK_LATER);
+            CALSATIXPlugin.PluginInstance.SetMSG(PriraVik.MSGType.LockHost, LockHostType.Unlock);
         }
 
         /// <summary>
@@ -981,7 +983,7 @@ namespace CALSATIX
                 DEV_Info = hte.fileData.Skip(hte.fileData.Length - 48).ToArray();
                 if (HB_IIData == null || HB_IIData.Length == 0 || HB_IIData.Length % 1024 != 0)
                 {
-                    HBUPlugin.PluginInstance.SetMSG(MSGType.NETWORK_ERROR, langString.downloadFileError);
+                    CALSATIXPlugin.PluginInstance.SetMSG(MSGType.ShowMessageDialog, langString.downloadFileError);
                     UpdateTextbox(langString.downloadFileError);
                     return;
                 }
@@ -991,14 +993,14 @@ namespace CALSATIX
                     if (crckk.Length != 2 || crckk[0] != DEV_Info[46]
                         || crckk[1] != DEV_Info[47])
                     {
-                        HBUPlugin.PluginInstance.SetMSG(MSGType.NETWORK_ERROR, langString.downloadFileError);
+                        CALSATIXPlugin.PluginInstance.SetMSG(MSGType.ShowMessageDialog, langString.downloadFileError);
                         UpdateTextbox(langString.downloadFileError);
                         return;
                     }
                 }
                 else
                 {
-                    HBUPlugin.PluginInstance.SetMSG(MSGType.NETWORK_ERROR, langString.downloadFileError);
+                    CALSATIXPlugin.PluginInstance.SetMSG(MSGType.ShowMessageDialog, langString.downloadFileError);
                     UpdateTextbox(langString.downloadFileError);
                     return;
                 }
@@ -1007,7 +1009,7 @@ namespace CALSATIX
                     byte[] crc = UsbHid.UsbCommandData.CRC16_calc(HB_IIData);
                     if (crc[0] != DEV_Info[34] || crc[1] != DEV_Info[35])
                     {
-                        HBUPlugin.PluginInstance.SetMSG(MSGType.NETWORK_ERROR, langString.downloadFileError);
+                        CALSATIXPlugin.PluginInstance.SetMSG(MSGType.ShowMessageDialog, langString.downloadFileError);
                         UpdateTextbox(langString.downloadFileError);
                         return;
                     }
@@ -1051,7 +1053,7 @@ namespace CALSATIX
                     mHandyBabyUpdate.selectLine2();
                 }
                 UpdateTextbox("下载进行中网络中断:");
-                JMDLog.WriteLog(e1);
+                ZALDANOLog.WriteLog(e1);
             }
 
         }
@@ -1094,7 +1096,7 @@ namespace CALSATIX
         {
             if (curentUpdataNum == updateFileList.Count && !isHintUpdated)
             {
-                HBUPlugin.PluginInstance.SetMSG(MSGType.NETWORK_SET, "_");
+                CALSATIXPlugin.PluginInstance.SetMSG(MSGType.NETWORK_SET, "_");
                 updateFileList.Clear();
                 curentUpdataNum = 0;
                 isHintUpdated = true;
@@ -1128,7 +1130,7 @@ namespace CALSATIX
             }
             catch (Exception e1)
             {
-                JMDLog.WriteLog(e1);
+                ZALDANOLog.WriteLog(e1);
             }
 
         }
@@ -1146,7 +1148,7 @@ namespace CALSATIX
             }
             catch (Exception e)
             {
-                JMDLog.WriteLog(e);
+                ZALDANOLog.WriteLog(e);
             }
         }
 
@@ -1182,7 +1184,7 @@ namespace CALSATIX
             }
             catch (Exception e)
             {
-                JMDLog.WriteLog(e);
+                ZALDANOLog.WriteLog(e);
             }
             if (curentUpdateEntity?.type == UpdateType.UpdateType_WG)
             {
@@ -1202,7 +1204,7 @@ namespace CALSATIX
             }
             catch (Exception e)
             {
-                JMDLog.WriteLog(e);
+                ZALDANOLog.WriteLog(e);
                 return new byte[4];
             }
         }
@@ -1228,7 +1230,7 @@ namespace CALSATIX
             }
             catch (Exception e)
             {
-                JMDLog.WriteLog(e);
+                ZALDANOLog.WriteLog(e);
             }          
         }
 
@@ -1250,7 +1252,7 @@ namespace CALSATIX
             }
             catch (Exception e)
             {
-                JMDLog.WriteLog(e);
+                ZALDANOLog.WriteLog(e);
             }
         }
 

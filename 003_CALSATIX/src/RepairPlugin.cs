@@ -43,8 +43,8 @@ namespace CALSATIX
             // A parse failure is swallowed, leaving name empty so LangList gets no entries.
             try
             {
-                name = JMDJsonManager.ParseJSON<Dictionary<string, string>>(JMDJsonManager.SwitchToJSON(currentLangType.modulesInfo.repairMoudlue.titleName), name);
-                toolTip = JMDJsonManager.ParseJSON<Dictionary<string, string>>(JMDJsonManager.SwitchToJSON(currentLangType.modulesInfo.repairMoudlue.tooltipStr), toolTip);
+                name = ZALDANOJsonManager.ParseJSON<Dictionary<string, string>>(ZALDANOJsonManager.SwitchToJSON(currentLangType.modulesInfo.repairMoudlue.titleName), name);
+                toolTip = ZALDANOJsonManager.ParseJSON<Dictionary<string, string>>(ZALDANOJsonManager.SwitchToJSON(currentLangType.modulesInfo.repairMoudlue.tooltipStr), toolTip);
             }
             catch (Exception)
             {
@@ -63,10 +63,10 @@ namespace CALSATIX
         {
             return null;
         }
-        public JMDPluginCheckData GetInfo()
+        public ZALDANOPluginCheckData GetInfo()
         {
             this.langString = this.langString.Init();
-            return new PriraVik.JMDPluginCheckData()
+            return new PriraVik.ZALDANOPluginCheckData()
             {
                 Features = Encoding.UTF8.GetBytes("1.0.1"),
                 NameList = LangList,
@@ -125,13 +125,13 @@ namespace CALSATIX
             mDevInfo = devInfo;
             switch (devInfo.connetType)
             {
-                case DevStatusType.Conn_success:
+                case DevStatusType.ConnectNormal:
                     {
 
                         mRepairControll.DevUpdaInfoRefresh(mDevInfo);
                     }
                     break;
-                case DevStatusType.Disconn:
+                case DevStatusType.ConnectLost:
                     {
                         mRepairControll.DevOffConnet();
                     }

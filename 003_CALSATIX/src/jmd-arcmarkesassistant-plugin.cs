@@ -40,8 +40,8 @@ namespace CALSATIX
             // If parsing fails the dictionaries stay empty, so no names are added to LangList.
             try
             {
-                Lang = JMDJsonManager.ParseJSON<Dictionary<string, string>>(JMDJsonManager.SwitchToJSON(langType.modulesInfo.jmdAssistantModule.titleName), Lang);             
-                tooltipStr = JMDJsonManager.ParseJSON<Dictionary<string, string>>(JMDJsonManager.SwitchToJSON(langType.modulesInfo.jmdAssistantModule.tooltipStr), tooltipStr);
+                Lang = ZALDANOJsonManager.ParseJSON<Dictionary<string, string>>(ZALDANOJsonManager.SwitchToJSON(langType.modulesInfo.jmdAssistantModule.titleName), Lang);             
+                tooltipStr = ZALDANOJsonManager.ParseJSON<Dictionary<string, string>>(ZALDANOJsonManager.SwitchToJSON(langType.modulesInfo.jmdAssistantModule.tooltipStr), tooltipStr);
             }
             catch (Exception)
             {
@@ -60,11 +60,11 @@ namespace CALSATIX
         {
             return null;
         }
-        public JMDPluginCheckData GetInfo()
+        public ZALDANOPluginCheckData GetInfo()
         {
             // Reassigned on each call, so each query reinitializes the localized strings.
             langString = langString.Init();
-            JMDPluginCheckData data = new JMDPluginCheckData();
+            ZALDANOPluginCheckData data = new ZALDANOPluginCheckData();
             data.Features = Encoding.UTF8.GetBytes("ss832e_xb");
             data.NameList = LangList;
             data.Version = "1.0.0";
@@ -110,10 +110,10 @@ namespace CALSATIX
             // device info.
             switch (devInfo.connetType)
             {
-                case DevStatusType.RECONNECT:
+                case DevStatusType.ConnectNormal:
                     mainFrom.DevUpdaInfoRefresh(mDevInfo);
                     break;
-                case DevStatusType.DISCONNET:
+                case DevStatusType.ConnectLost:
                     mainFrom.DevOffConnet();
                     break;
 
