@@ -27,7 +27,7 @@ namespace ObdModule
 
         double d;
         double s = DataConversionUtils.GetHexadecimalValue("1.5.00".ToCharArray().Select(a => (byte)a).ToArray());
-        LangString langString = JMDPlugin.langString;
+        LangString langString = ZALDANOPlugin.langString;
         string SID;
         string mSN;
         string authorUrl = @"http://api.vendor.example:82/API/MG/requestForActivation";
@@ -35,7 +35,7 @@ namespace ObdModule
         string filesUrl = @"http://api.vendor.example:82/API/OBD30/getProgrameFiles";
         string fileBasePath = @"UploadDevUpdataFiles\BJ_OBD_EXPERT";
         string baseUrl = "";
-        public JMDNetWorkManager jnm = new JMDNetWorkManager();//网络管理器
+        public ZALDANONetWorkManager jnm = new ZALDANONetWorkManager();//网络管理器
         SerialManage serialManager;
         bool isUnloaded = false;
         int index = 0;
@@ -67,7 +67,7 @@ namespace ObdModule
             InitializeComponent();
             serialManager = SerialManage.GetSerialManageInstanceUsb(MyUSB_DataReceived);
             serialManager.currentFunctionModule = IxleMex.SerialManage.CurrentFunctionModule.ECUAuth;
-            JMDPlugin.PluginInstance.SetMSG(MSGType.MSGTypePopAccess, "Activated EVNODOR32 Remind");
+            ZALDANOPlugin.PluginInstance.SetMSG(MSGType.MSGTypePopAccess, "Activated EVNODOR32 Remind");
         }
 
         /// <summary>
@@ -99,7 +99,7 @@ namespace ObdModule
                         List<byte> array = new List<byte>();
                         array.AddRange(new byte[] { 0x10, 0x0d, 0x00 });
                         array.AddRange(fAddr);
-                        array.AddRange(DataType.DataConversionUtils.strToHexByte(fileData.Length.ToString()));
+                        array.AddRange(DataType.DataConversionUtils.strToHexByte(fileData.Length.ToString("X8")));
                         array.AddRange(fCrc);
                         serialManager.SendObdData(array.ToArray());
                         showText(langString.checkingData);
@@ -107,7 +107,7 @@ namespace ObdModule
                 }
                 else
                 {
-                    Log.JMDLog.WriteLog(langString.writeDataError + (index));
+                    Log.ZALDANOLog.WriteLog(langString.writeDataError + (index));
                     byte[] wdatas = new byte[512];
                     Buffer.BlockCopy(fileData, index * 512, wdatas, 0, 512);
                     sendHCS32Data(index, 512, wdatas);
@@ -144,7 +144,7 @@ namespace ObdModule
                 && data[16] == 0x06)//FPGA校验开始命令响应
             {
                 showText(langString.femInitFinish);
-                JMDPlugin.PluginInstance.isFpgaInit = true;
+                ZALDANOPlugin.PluginInstance.isFpgaInit = true;
                 serialManager.SendObdData(new byte[] { 0x50, 0x03, 0x00, 0x03, 0x00, 0x00, 0x60, 0x0C, 0x00, 0x00, 0x00, 0x11 });
             }
             if (data != null && data.Length > 100 && data[11] == 0x50 && data[12] == 0x03 && data[13] == 0x00
@@ -157,8 +157,8 @@ namespace ObdModule
                 {
                     evnodor32ID = SID,
                     evnodor32Sn = mSN,
-                    obdID = JMDPlugin.PluginInstance.obdID,
-                    uuid = JMDConfigurationManager.GetSettingString("uuID")
+                    obdID = ZALDANOPlugin.PluginInstance.obdID,
+                    uuid = ZALDANOConfigurationManager.GetSettingString("uuID")
                 }, authorCheck).Run();
             }
 
@@ -207,7 +207,7 @@ namespace ObdModule
             if (data != null && data.Length > 100 && data[11] == 0x50 && data[12] == 0x03 && data[13] == 0x00
                 && data[16] == 0x03)//查询授权码
             {
-                if (data[33] == 0x01 && !DataConversionUtils.byteToHexStr(data.Skip(17).Take(16).ToArray()).Equals(licence))//已授权的且不是授权过的用户
+                if (data[33] == 0x01 && !data.Skip(17).Take(16).SequenceEqual(licence ?? new byte[0]))//已授权的且不是授权过的用户
                 {
                     if (isCheck)
                     {
@@ -258,17 +258,17 @@ namespace ObdModule
                 Dictionary<string, string> parama = new Dictionary<string, string>();
                 parama.Add("obdId", "Public");
                 parama.Add("lang", langString.getLangType());
-                JMDNetWorkManager.UpdateStatus getNetResult = new JMDNetWorkManager().httpPostForApi(notifyUrl1, JMDJsonManager.SwitchToJSON(parama), ref result);
-                if (getNetResult == JMDNetWorkManager.UpdateStatus.UpdateStatusOK)
+                ZALDANONetWorkManager.UpdateStatus getNetResult = new ZALDANONetWorkManager().httpPostForApi(notifyUrl1, ZALDANOJsonManager.SwitchToJSON(parama), ref result);
+                if (getNetResult == ZALDANONetWorkManager.UpdateStatus.UpdateStatusOK)
                 {
                     try
                     {
-                        JMDSettingClass<Object> updateEntity = new JMDSettingClass<object>();
-                        updateEntity = (JMDSettingClass<Object>)JMDJsonManager.ParseJSON(result, updateEntity);
+                        ZALDANOSettingClass<Object> updateEntity = new ZALDANOSettingClass<object>();
+                        updateEntity = (ZALDANOSettingClass<Object>)ZALDANOJsonManager.ParseJSON(result, updateEntity);
                         if (updateEntity != null && updateEntity.error_code == 501)
                         {
                             HintClass hintEntity = new HintClass();
-                            hintEntity = (HintClass)JMDJsonManager.ParseJSON(JMDJsonManager.SwitchToJSON(updateEntity.contentData), hintEntity);
+                            hintEntity = (HintClass)ZALDANOJsonManager.ParseJSON(ZALDANOJsonManager.SwitchToJSON(updateEntity.contentData), hintEntity);
                             Dispatcher.Invoke(new Action(delegate { updateMessage_tb.Text = hintEntity.hint1; }));
                         }
                     }
@@ -321,7 +321,7 @@ namespace ObdModule
 
         }
 
-        void loginAction(JMDUserEntity entity)
+        void loginAction(ZALDANOUserEntity entity)
         {
 
         }
@@ -381,8 +381,8 @@ namespace ObdModule
             addType = addType + addr;
             List<byte> licence = new List<byte>();
             licence.AddRange(new byte[] { 0x10, 0x0b, 0x00 });
-            licence.AddRange(DataConversionUtils.strToHexByte(addType.ToString()));
-            licence.AddRange(DataConversionUtils.strToHexByte(fLengt.ToString()));
+            licence.AddRange(DataConversionUtils.strToHexByte(addType.ToString("X8")));
+            licence.AddRange(DataConversionUtils.strToHexByte(fLengt.ToString("X8")));
             licence.AddRange(data);
             serialManager.SendObdData(licence.ToArray());
             new SendDataThread(addr, probar).Run();
@@ -428,11 +428,11 @@ namespace ObdModule
             try
             {
                 string result = "";
-                JMDNetWorkManager.UpdateStatus getNetResult = new JMDNetWorkManager().httpPostForApi(authorUrl, JMDJsonManager.SwitchToJSON(en), ref result);
-                if (getNetResult == JMDNetWorkManager.UpdateStatus.UpdateStatusOK)
+                ZALDANONetWorkManager.UpdateStatus getNetResult = new ZALDANONetWorkManager().httpPostForApi(authorUrl, ZALDANOJsonManager.SwitchToJSON(en), ref result);
+                if (getNetResult == ZALDANONetWorkManager.UpdateStatus.UpdateStatusOK)
                 {
                     ObdEvnodor32AuthorEntity obdEntity = new ObdEvnodor32AuthorEntity();
-                    obdEntity = (ObdEvnodor32AuthorEntity)JMDJsonManager.ParseJSON(result, obdEntity);
+                    obdEntity = (ObdEvnodor32AuthorEntity)ZALDANOJsonManager.ParseJSON(result, obdEntity);
                     if (obdEntity != null && obdEntity.error_code == 800)//已申请
                     {
                         MessageDialogManager.Instance.ShowDialogSingle(langString.haveApply);
@@ -452,7 +452,7 @@ namespace ObdModule
                             licence = DataConversionUtils.strToHexByte(obdEntity.contentData.licence);
                             updateFileList.Clear();
                             UpdateEntity aa = new UpdateEntity();
-                            aa = (UpdateEntity)JMDJsonManager.ParseJSON(obdEntity.contentData.upDataFiles, aa);
+                            aa = (UpdateEntity)ZALDANOJsonManager.ParseJSON(obdEntity.contentData.upDataFiles, aa);
                             foreach (var item in aa.contentData.contentData)
                             {
                                 int index = 0;
@@ -504,11 +504,11 @@ namespace ObdModule
         {
             string result = "";
             showText(langString.fileDown);
-            JMDNetWorkManager.UpdateStatus getNetResult = new JMDNetWorkManager().httpPostForApi(filesUrl, "{\"fileType\": \"FPGA\"}", ref result);
-            if (getNetResult == JMDNetWorkManager.UpdateStatus.UpdateStatusOK)
+            ZALDANONetWorkManager.UpdateStatus getNetResult = new ZALDANONetWorkManager().httpPostForApi(filesUrl, "{\"fileType\": \"FPGA\"}", ref result);
+            if (getNetResult == ZALDANONetWorkManager.UpdateStatus.UpdateStatusOK)
             {
                 ObdFemRepairFileEntity obdEntity = new ObdFemRepairFileEntity();
-                obdEntity = (ObdFemRepairFileEntity)JMDJsonManager.ParseJSON(result, obdEntity);
+                obdEntity = (ObdFemRepairFileEntity)ZALDANOJsonManager.ParseJSON(result, obdEntity);
                 if (obdEntity != null && obdEntity.contentData != null && obdEntity.contentData.fileEntityList != null)
                 {
                     baseUrl = obdEntity.contentData.baseUrl;
@@ -517,7 +517,7 @@ namespace ObdModule
                         downIndex = 0;
                         mRepairFileEntityList = obdEntity.contentData.fileEntityList;
                         showText(langString.fileDown + (downIndex + 1) + @"/" + mRepairFileEntityList.Count);
-                        JMDNetWorkManager.DownFileData(obdEntity.contentData.baseUrl + mRepairFileEntityList[0].fileName, DownloadChange, DownCompeleted1, DownloadEx, ref request1, ref response1);
+                        ZALDANONetWorkManager.DownFileData(obdEntity.contentData.baseUrl + mRepairFileEntityList[0].fileName, DownloadChange, DownCompeleted1, DownloadEx, ref request1, ref response1);
 
                     }
                 }
@@ -537,7 +537,7 @@ namespace ObdModule
                 return;
             }
             HTTPDownloadEntity entity = (HTTPDownloadEntity)sender;
-            string saveurl = fileBasePath + mRepairFileEntityList[downIndex].fileName;
+            string saveurl = Path.Combine(fileBasePath, mRepairFileEntityList[downIndex].fileName);
             if (!isUnderBasePath(saveurl))
             {
                 showText(langString.fieldError);
@@ -561,7 +561,7 @@ namespace ObdModule
                 if (mRepairFileEntityList[downIndex] != null)
                 {
                     showText(langString.fileDown + (downIndex + 1) + @"/" + mRepairFileEntityList.Count);
-                    JMDNetWorkManager.DownFileData(baseUrl + mRepairFileEntityList[downIndex].fileName, DownloadChange, DownCompeleted1, DownloadEx, ref request1, ref response1);
+                    ZALDANONetWorkManager.DownFileData(baseUrl + mRepairFileEntityList[downIndex].fileName, DownloadChange, DownCompeleted1, DownloadEx, ref request1, ref response1);
 
                 }
             }
@@ -576,7 +576,7 @@ namespace ObdModule
             try
             {
                 fAddr = DataConversionUtils.strToHexByte(updateFileList[curentIndex]?.upDateEntity?.startAddress);
-                JMDNetWorkManager.DownFileData(updateFileList[curentIndex].upDateEntity.url, DownloadChange, DownCompeleted, DownloadEx, ref request, ref response);
+                ZALDANONetWorkManager.DownFileData(updateFileList[curentIndex].upDateEntity.url, DownloadChange, DownCompeleted, DownloadEx, ref request, ref response);
                 curentIndex++;
             }
             catch (Exception e)

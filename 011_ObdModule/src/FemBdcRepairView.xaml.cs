@@ -11,7 +11,7 @@ using System;
 
                                          using IxleMex;
                                          using BranoVik;
-                                         using PriraVik.DataErrorCode;
+                                         using static PriraVik.DataErrorCode;
                                          using DataType;
                                          using DraleRix;
                                          using System.IO.Ports;
@@ -188,7 +188,7 @@ namespace ObdModule
             }
             // An error reply carries a non-zero status in bytes 14 and 15; a failed backup reply
             // (20 02) goes to CodingFinish(false), which still offers to continue with the repair.
-            if (data != null && data.Length > 14 && data[14] != 0x00 && data[15] != 0x00)
+            if (data != null && data.Length > 15 && (data[14] != 0x00 || data[15] != 0x00))
             {
                 if (data[11] == 0x20 && data[12] == 0x02)
                 {
@@ -215,11 +215,9 @@ namespace ObdModule
                         // For a 2,500-byte image, maxIndex is 3 and the chunks are 980, 980 and
                         // 540 bytes long.
                         int fLength = 980;
-                        // If the image length is an exact multiple of 980, this remainder is 0, so
-                        // the last chunk is sent with length 0 and no data.
                         if (fIndex + 1 == maxIndex)
                         {
-                            fLength = selectEntity.fData.Length % 980;
+                            fLength = selectEntity.fData.Length - fIndex * 980;
                         }
                         // The pairing image is written at an offset of 0x300000, so its chunk
                         // addresses never overlap those of the repair image, which starts at 0.
@@ -289,8 +287,7 @@ namespace ObdModule
                     // isMate is set before the first pairing chunk goes out, so every later chunk
                     // reply adds the 0x300000 offset.
                     isMate = true;
-                    // The pairing image is loaded from the download folder with a '/' separator,
-                    // unlike the repair image path, which is joined without one.
+                    // The pairing image is loaded from the download folder, like the repair image.
                     selectEntity.fData = BranoVik.SelectFileManager.GetDataFromFilePath(fileBasePath + "/" + mateName);
                     if (selectEntity.fData == null)
                     {
@@ -427,14 +424,14 @@ namespace ObdModule
             try
             {
                 string mString = "";
-                JMDNetWorkManager netManager = new JMDNetWorkManager();
-                JMDNetWorkManager.UpdateStatus status = netManager.httpPostForApi(filesUrl, "", ref mString);
-                if (status == JMDNetWorkManager.UpdateStatus.SUCCESS)
+                ZALDANONetWorkManager netManager = new ZALDANONetWorkManager();
+                ZALDANONetWorkManager.UpdateStatus status = netManager.httpPostForApi(filesUrl, "", ref mString);
+                if (status == ZALDANONetWorkManager.UpdateStatus.SUCCESS)
                 {
                     try
                     {
                         ObdFemRepairFileEntity stateEntity = new ObdFemRepairFileEntity();
-                        stateEntity = (ObdFemRepairFileEntity)DataType.JMDJsonManager.ParseJSON<ObdFemRepairFileEntity>(mString, stateEntity);
+                        stateEntity = (ObdFemRepairFileEntity)DataType.ZALDANOJsonManager.ParseJSON<ObdFemRepairFileEntity>(mString, stateEntity);
                         if (stateEntity != null && stateEntity.contentData  != null && stateEntity.contentData.fileEntityList != null)
                         {
                             fileBaseUrl = stateEntity.contentData.baseUrl;
@@ -522,10 +519,10 @@ namespace ObdModule
             {
                 // The local image is tried first. When it is missing, the image is downloaded and
                 // DownCompeleted calls this method again.
-                selectEntity.fData = BranoVik.SelectFileManager.GetDataFromFilePath(fileBasePath + selectEntity.name);
+                selectEntity.fData = BranoVik.SelectFileManager.GetDataFromFilePath(fileBasePath + "/" + selectEntity.name);
                 if (selectEntity.fData == null)
                 {
-                    JMDNetWorkManager.DownFileData(fileBaseUrl + selectEntity.name, DownloadChange, DownCompeleted, DownloadEx, ref request, ref response);
+                    ZALDANONetWorkManager.DownFileData(fileBaseUrl + selectEntity.name, DownloadChange, DownCompeleted, DownloadEx, ref request, ref response);
                     return;
                 }
                 int fLength = selectEntity.fData.Length;
@@ -569,7 +566,7 @@ namespace ObdModule
             }), new object[] { });
             // The download is saved under the same path SendFirstData reads from, and the transfer
             // is restarted on a new thread once the file has been written.
-            if (FileWriteManager.GreatNewFile(((HTTPDownloadEntity)sender)?.fileData, fileBasePath + selectEntity.name))
+            if (FileWriteManager.GreatNewFile(((HTTPDownloadEntity)sender)?.fileData, fileBasePath + "/" + selectEntity.name))
             {
                 Thread.Sleep(500);
                 Thread thread = new Thread(SendFirstData);

@@ -194,6 +194,8 @@ namespace ObdModule
         private string _inputIsnType;
         private string _obdReboot;
         private string _updateHint;
+        private string _carApps;
+        private string _writeDataError;
         /// <summary>
         /// Instance method that never reads or changes the current object. It always builds a fresh
         /// LangString, hands it to the base Init together with the resource name "LangStringZh",
@@ -2554,6 +2556,32 @@ namespace ObdModule
             set
             {
                 _updateHint = value;
+            }
+        }
+        public string carApps
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return _carApps;
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            {
+                _carApps = value;
+            }
+        }
+        public string writeDataError
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get
+            {
+                return _writeDataError;
+            }
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            {
+                _writeDataError = value;
             }
         }
         /// <summary>

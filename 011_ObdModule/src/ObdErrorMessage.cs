@@ -1,8 +1,6 @@
 using btFy13pd5uf4WC4h18;
 using System;
 using System.Linq;
-using DataProcessing;
-using ZALDANO_Struct;
 using BranoVik;
 using System.Runtime.CompilerServices;
 

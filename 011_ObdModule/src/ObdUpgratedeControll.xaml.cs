@@ -5,7 +5,6 @@ using System.Text;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
-using ModulePluginInterface;
 using DraleRix;
 using System.Net;
 using BranoVik;
@@ -30,7 +29,7 @@ namespace ObdModule
         ObdFileEntity curentEntity;
         LangString langString;
 
-        public JMDNetWorkManager networkManager = new JMDNetWorkManager();
+        public ZALDANONetWorkManager networkManager = new ZALDANONetWorkManager();
         Dictionary<string, string> dic;
         byte[] fCrc;
         SerialManage usbManager;
@@ -50,12 +49,12 @@ namespace ObdModule
         {
             upUrl = "http://packages.example/package/getPackageList";
             upFileList = new List<ObdFileEntity>();
-            langString = JMDPlugin.langString;
+            langString = ZALDANOPlugin.langString;
             InitializeComponent();
             usbManager = SerialManage.GetSerialManageInstanceUsb(MyUSB_DataReceived);
             usbManager.currentFunctionModule = SerialManage.CurrentFunctionModule.BOOT;
             //获取OBD列表
-            JMDPlugin.PluginInstance.SetMSG(PriraVik.MSGType.ParentInfo, "OPENHSC");
+            ZALDANOPlugin.PluginInstance.SetMSG(PriraVik.MSGType.ParentInfo, "OPENHSC");
         }
 
         private void MyUSB_DataReceived(byte[] data, DataErrorCode.USBDataErrorCode code)
@@ -117,7 +116,7 @@ namespace ObdModule
                 }
                 else
                 {
-                    Log.JMDLog.WriteLog("数据写入失败："+dataIndex);
+                    Log.ZALDANOLog.WriteLog("数据写入失败："+dataIndex);
                     //OBD数据包发送失败，重发该包
                     int fLength = 512;
                     byte[] dataSend = new byte[fLength];
@@ -214,7 +213,7 @@ namespace ObdModule
                 bool isHaveVersion = false;
                 Dictionary<string, string> postDic = new Dictionary<string, string>();
                 string result = "";
-                postDic.Add("appName", JMDConfigurationManager.GetSettingString("appName"));//菜单栏上的软件名
+                postDic.Add("appName", ZALDANOConfigurationManager.GetSettingString("appName"));//菜单栏上的软件名
                 //是否有软件版本
                 if (obj == null)
                 {
@@ -226,12 +225,12 @@ namespace ObdModule
                     postDic.Add("appVersion", version);
                     isHaveVersion = true;
                 }
-                JMDNetWorkManager netManager = new JMDNetWorkManager();
-                JMDNetWorkManager.UpdateStatus resultUp = netManager.httpPost(upUrl, JMDJsonManager.SwitchToJSON(postDic), ref result);
-                if (resultUp == JMDNetWorkManager.UpdateStatus.HTTP_SUCCESS)
+                ZALDANONetWorkManager netManager = new ZALDANONetWorkManager();
+                ZALDANONetWorkManager.UpdateStatus resultUp = netManager.httpPost(upUrl, ZALDANOJsonManager.SwitchToJSON(postDic), ref result);
+                if (resultUp == ZALDANONetWorkManager.UpdateStatus.HTTP_SUCCESS)
                 {
                     ObdUpgrateEntity entity = new ObdUpgrateEntity();
-                    entity = JMDJsonManager.ParseJSON<ObdUpgrateEntity>(result, entity);
+                    entity = ZALDANOJsonManager.ParseJSON<ObdUpgrateEntity>(result, entity);
                     if (entity == null)
                     {
                         return;
@@ -239,15 +238,15 @@ namespace ObdModule
                     //设置界面文字
                     this.Dispatcher.Invoke(() =>
                     {
-                        updateMessage_tb.Text = entity.contentData.des;
+                        updateMessage_tb.Text = entity.contentData?.des;
                     });
                     //升级文件
                     if (isHaveVersion)
                     {
                         upFileList.Clear();
 
-                        stm32Sv = entity.contentData.versionCode;
-                        if (entity != null && entity.error_code == 9002 && entity.contentData != null)
+                        stm32Sv = entity.contentData?.versionCode;
+                        if (entity != null && (int)entity.error_code == 9002 && entity.contentData != null)
                         {
                             if (entity.contentData.data != null && entity.contentData.data.Count > 0) upFileList.AddRange(entity.contentData.data);
                             if (entity.contentData.fpga != null && entity.contentData.fpga.Count > 0) upFileList.AddRange(entity.contentData.fpga);
@@ -259,7 +258,7 @@ namespace ObdModule
                                 startDownloadFile();
                             }
                         }
-                        else if (entity != null && entity.error_code == 9001 && entity.contentData != null)
+                        else if (entity != null && (int)entity.error_code == 9001 && entity.contentData != null)
                         {
                             showText(langString.lastNew);
                             MessageDialogManager.Instance.ShowDialogSingle(langString.lastNew);
@@ -324,7 +323,7 @@ namespace ObdModule
             {
                 curentEntity = upFileList[fileIndex];
                 fileIndex++;
-                JMDNetWorkManager.DownFileData(curentEntity.url, DownloadChange, DownCompeleted, DownloadEx, ref request, ref response);
+                ZALDANONetWorkManager.DownFileData(curentEntity.url, DownloadChange, DownCompeleted, DownloadEx, ref request, ref response);
             }
             catch (Exception ex)
             {
