@@ -12,6 +12,8 @@ namespace DataType
         public ModuleLangInfo repairMoudlue { get; set; }
         public ModuleLangInfo wgMoudlue { get; set; }
         public ModuleLangInfo dnaRepairMoudlue { get; set; }
+        public ModuleLangInfo obdModule { get; set; }
+        public ModuleLangInfo authorModule { get; set; }
     }
 
     public class ModuleLangInfo

@@ -259,7 +259,7 @@ namespace ObdModule
                 parama.Add("obdId", "Public");
                 parama.Add("lang", langString.getLangType());
                 ZALDANONetWorkManager.UpdateStatus getNetResult = new ZALDANONetWorkManager().httpPostForApi(notifyUrl1, ZALDANOJsonManager.SwitchToJSON(parama), ref result);
-                if (getNetResult == ZALDANONetWorkManager.UpdateStatus.UpdateStatusOK)
+                if (getNetResult == ZALDANONetWorkManager.UpdateStatus.SUCCESS)
                 {
                     try
                     {
@@ -429,7 +429,7 @@ namespace ObdModule
             {
                 string result = "";
                 ZALDANONetWorkManager.UpdateStatus getNetResult = new ZALDANONetWorkManager().httpPostForApi(authorUrl, ZALDANOJsonManager.SwitchToJSON(en), ref result);
-                if (getNetResult == ZALDANONetWorkManager.UpdateStatus.UpdateStatusOK)
+                if (getNetResult == ZALDANONetWorkManager.UpdateStatus.SUCCESS)
                 {
                     ObdEvnodor32AuthorEntity obdEntity = new ObdEvnodor32AuthorEntity();
                     obdEntity = (ObdEvnodor32AuthorEntity)ZALDANOJsonManager.ParseJSON(result, obdEntity);
@@ -505,7 +505,7 @@ namespace ObdModule
             string result = "";
             showText(langString.fileDown);
             ZALDANONetWorkManager.UpdateStatus getNetResult = new ZALDANONetWorkManager().httpPostForApi(filesUrl, "{\"fileType\": \"FPGA\"}", ref result);
-            if (getNetResult == ZALDANONetWorkManager.UpdateStatus.UpdateStatusOK)
+            if (getNetResult == ZALDANONetWorkManager.UpdateStatus.SUCCESS)
             {
                 ObdFemRepairFileEntity obdEntity = new ObdFemRepairFileEntity();
                 obdEntity = (ObdFemRepairFileEntity)ZALDANOJsonManager.ParseJSON(result, obdEntity);

@@ -227,7 +227,7 @@ namespace ObdModule
                 }
                 ZALDANONetWorkManager netManager = new ZALDANONetWorkManager();
                 ZALDANONetWorkManager.UpdateStatus resultUp = netManager.httpPost(upUrl, ZALDANOJsonManager.SwitchToJSON(postDic), ref result);
-                if (resultUp == ZALDANONetWorkManager.UpdateStatus.HTTP_SUCCESS)
+                if (resultUp == ZALDANONetWorkManager.UpdateStatus.SUCCESS)
                 {
                     ObdUpgrateEntity entity = new ObdUpgrateEntity();
                     entity = ZALDANOJsonManager.ParseJSON<ObdUpgrateEntity>(result, entity);

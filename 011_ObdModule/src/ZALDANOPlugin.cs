@@ -52,7 +52,7 @@ namespace ObdModule
         /// <summary>
         /// Builds the language list from a module's titleName and tooltipStr in langTypeModules.
         /// </summary>
-        internal static List<LangType> LoadLangList(ModuleInfo module)
+        internal static List<LangType> LoadLangList(ModuleLangInfo module)
         {
             List<LangType> list = new List<LangType>();
             Dictionary<String, String> dic = new Dictionary<String, String>();
