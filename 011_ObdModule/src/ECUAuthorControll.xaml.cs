@@ -66,7 +66,7 @@ namespace ObdModule
         {
             InitializeComponent();
             serialManager = SerialManage.GetSerialManageInstanceUsb(MyUSB_DataReceived);
-            serialManager.currentFunctionModule = IxleMex.SerialManage.CurrentFunctionModule.ECUAuth;
+            serialManager.currentFunctionModule = IxleMex.SerialManage.CurrentFunctionModule.AutorModule;
             ZALDANOPlugin.PluginInstance.SetMSG(MSGType.MSGTypePopAccess, "Activated EVNODOR32 Remind");
         }
 

@@ -52,7 +52,7 @@ namespace ObdModule
             langString = ZALDANOPlugin.langString;
             InitializeComponent();
             usbManager = SerialManage.GetSerialManageInstanceUsb(MyUSB_DataReceived);
-            usbManager.currentFunctionModule = SerialManage.CurrentFunctionModule.BOOT;
+            usbManager.currentFunctionModule = SerialManage.CurrentFunctionModule.OBDModule;
             //获取OBD列表
             ZALDANOPlugin.PluginInstance.SetMSG(PriraVik.MSGType.ParentInfo, "OPENHSC");
         }

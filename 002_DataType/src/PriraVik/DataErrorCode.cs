@@ -189,7 +189,12 @@ namespace PriraVik
         /// </summary>
         BackHome = 30,
         OBDModule,
-        RefreshIntegral
+        RefreshIntegral,
+        /// <summary>
+        /// Raised by the OBD module's views when they open (activation reminder, upgrade view).
+        /// </summary>
+        MSGTypePopAccess,
+        ParentInfo
     }
     public enum ShowType
     {
