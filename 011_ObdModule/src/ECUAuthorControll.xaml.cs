@@ -50,8 +50,8 @@ namespace ObdModule
         HttpWebResponse response1;
 
         byte[] licence;
-        public List<UpdateContent> updateFileList = new List<UpdateContent>();
-        public UpdateContent curentUpdateEntity;
+        public List<CALSATIX.UpdateContent> updateFileList = new List<CALSATIX.UpdateContent>();
+        public CALSATIX.UpdateContent curentUpdateEntity;
         List<RepairFileEntity> mRepairFileEntityList;
         int downIndex = 0;
         //当前OBD版本
@@ -451,14 +451,14 @@ namespace ObdModule
                         {
                             licence = DataConversionUtils.strToHexByte(obdEntity.contentData.licence);
                             updateFileList.Clear();
-                            UpdateEntity aa = new UpdateEntity();
-                            aa = (UpdateEntity)ZALDANOJsonManager.ParseJSON(obdEntity.contentData.upDataFiles, aa);
+                            CALSATIX.UpdateEntity aa = new CALSATIX.UpdateEntity();
+                            aa = (CALSATIX.UpdateEntity)ZALDANOJsonManager.ParseJSON(obdEntity.contentData.upDataFiles, aa);
                             foreach (var item in aa.contentData.contentData)
                             {
                                 int index = 0;
                                 foreach (var b in item.fileUrls)
                                 {
-                                    UpdateContent content = new UpdateContent();
+                                    CALSATIX.UpdateContent content = new CALSATIX.UpdateContent();
                                     content.version = item.version;
                                     content.isReboot = item.isReboot;
                                     content.type = item.type;
