@@ -29,7 +29,11 @@ namespace ObdModule
         private LangType mCurrentLang = null;
         private DevInfo mDevInfo = null;  //当前的设备状态
         private MSGDispatchType mMSGDispatchType = null;
-        private ObdUpgratedeControll mainFrom = null;
+        /// <summary>
+        /// The shown ObdUpgratedeControll, held as object: a field of a WPF type would keep this
+        /// class, and ObdErrorMessage that reads langString, from loading where WPF is absent.
+        /// </summary>
+        private object mainFrom = null;
 
         /// <summary>
         /// Set once the EVNODOR32 chip has been initialised (ECUAuthorControll).
@@ -99,9 +103,10 @@ namespace ObdModule
                 mCurrentLang = lang;
                 Grid parent = ParentForm as Grid;
                 parent.Children.Clear();
-                mainFrom = new ObdUpgratedeControll();
-                parent.Children.Add(mainFrom);
-                ShowObdView(mainFrom);
+                ObdUpgratedeControll view = new ObdUpgratedeControll();
+                parent.Children.Add(view);
+                ShowObdView(view);
+                mainFrom = view;
             }
             catch (Exception e)
             {
@@ -141,10 +146,10 @@ namespace ObdModule
             switch (devInfo.connetType)
             {
                 case DevStatusType.ConnectNormal:
-                    mainFrom?.DevUpdaInfoRefresh(mDevInfo);
+                    (mainFrom as ObdUpgratedeControll)?.DevUpdaInfoRefresh(mDevInfo);
                     break;
                 case DevStatusType.ConnectLost:
-                    mainFrom?.DevOffConnet();
+                    (mainFrom as ObdUpgratedeControll)?.DevOffConnet();
                     break;
             }
         }
