@@ -158,7 +158,7 @@ namespace ObdModule
                     evnodor32ID = SID,
                     evnodor32Sn = mSN,
                     obdID = ZALDANOPlugin.PluginInstance.obdID,
-                    uuid = ZALDANOConfigurationManager.GetSettingString("uuID")
+                    uuid = ZALDANOConfigurationManager.GetSettingString("UUID")
                 }, authorCheck).Run();
             }
 
