@@ -3,7 +3,6 @@ using DraleRix;
 using PriraVik;
 using CalveLia;
 using IxleMex;
-using ObdeRa;
 using BranoVik;
 using Log;
 using System;
@@ -56,7 +55,7 @@ namespace CALSATIX
             dic = langString.getProperties<PromptForAction>(langString.promptForAction);
             InitializeComponent();
             usbManager = SerialManage.GetSerialManageInstanceUsb(MyUSB_DataReceived);
-            usbManager.currentFunctionModule = SerialManage.CurrentFunctionModule.repair_module;
+            usbManager.currentFunctionModule = SerialManage.CurrentFunctionModule.RepairRedemptionModule;
             RepairPlugin.PluginInstance.SetMSG(MSGType.MSG_SPECIAL_MSG, Decode.getDNAString(0, ResourceString.SELECT_DEVICE));
         }
 
@@ -92,10 +91,10 @@ namespace CALSATIX
                 updateTextbox(operation_tb, getDicString(Decode.getCheckStringStr(664 - 4 - Decode.H)));
                 return;
             }
-            // Only a HANDY_II device starts a repair; any other device type makes the click do
+            // Only a USB device starts a repair; any other device type makes the click do
             // nothing, with no message shown.
             DevType devType = usbManager.curentConnectInfo.currentDev;
-            if (devType == DevType.HANDY_II)
+            if (devType == DevType.USB)
             {
                 // These flags are set before the serial-number request goes out, so the replies
                 // routed through MyUSB_DataReceived find handyII already armed.
@@ -142,7 +141,7 @@ namespace CALSATIX
             {
                 // A device that is off or unrecognised keeps the start button disabled until
                 // DevUpdaInfoRefresh reports it connected.
-                if (usbManager.curentConnectInfo.connetType == DevStatusType.OFF || usbManager.curentConnectInfo.currentDev == DevType.UNKNOWN_DEVICE)
+                if (usbManager.curentConnectInfo.connetType == DevStatusType.ConnectLost || usbManager.curentConnectInfo.currentDev == DevType.NONO)
                 {
                     starUpdate.IsEnabled = false;
                     updateTextbox(operation_tb, getDicString(Decode.getCheckStringStr(1090 - 9 - Decode.H)));
@@ -250,7 +249,7 @@ namespace CALSATIX
         {
             if (devInfo != null)
             {
-                if (devInfo.connetType == DevStatusType.ON)
+                if (devInfo.connetType == DevStatusType.ConnectNormal)
                 {
                     this.Dispatcher.Invoke(new Action(() =>
                     {
@@ -287,14 +286,14 @@ namespace CALSATIX
             isToRepair = false;
             // With isSkip equal to 1, the disconnect is treated as part of the repair and the wait
             // notice replaces the disconnect message.
-            if (usbManager.curentConnectInfo.currentDev == DevType.HANDY_II && handyII.isSkip == 1)
+            if (usbManager.curentConnectInfo.currentDev == DevType.USB && handyII.isSkip == 1)
             {
                 updateTextbox(operation_tb, langString.pleaseWait);
             }
 
 
-            // The lock message goes through HBUPlugin, while the constructor used RepairPlugin.
-            HBUPlugin.PluginInstance.SetMSG(MSGType.MSG_LOCK_HOST_SCREEN, LockHostType.LOCK_HOST_SCREEN_3);
+            // The lock message goes through CALSATIXPlugin, while the constructor used RepairPlugin.
+            CALSATIXPlugin.PluginInstance.SetMSG(MSGType.LockHost, LockHostType.Unlock);
         }
 
 

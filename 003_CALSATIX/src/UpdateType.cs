@@ -6,7 +6,6 @@ using System.Windows.Media.Animation;
 using System.Runtime;
 using ZALDANONetWork;
 using Log;
-using MyStrings;
 using ModuleControler;
 using BranoVik;
 using Microsoft.Win32;

@@ -64,6 +64,16 @@ namespace PriraVik
     public enum ZALDANOErrorCode
     {
         UnknownError,
+        /// <summary>
+        /// Replies of the firmware update service: 0 is success, 1 to 6 the refusals.
+        /// </summary>
+        RET_OK = 0,
+        LANG_ERROR,
+        THEME_ERROR,
+        THEME_ERROR1,
+        THEME_ERROR2,
+        UPCHECKCODE_ERROR,
+        NO_START_MODE,
         PUBLIC_parameter_error = 110,
         PUBLIC_RegionalBlock = 130,
         PUBLIC_blacklist,
@@ -190,6 +200,20 @@ namespace PriraVik
         BackHome = 30,
         OBDModule,
         RefreshIntegral,
+        /// <summary>
+        /// Sent by the firmware module's screens when they open or close, with a name or prompt
+        /// as text.
+        /// </summary>
+        HBU_REGISTER_ADAPTERINFO,
+        HBU_UNREGISTER_ADAPTERINFO,
+        IS_HID_CONNETED,
+        MSG_SPECIAL_MSG,
+        H5Msg,
+        XBUpdateViewSendMsg,
+        /// <summary>
+        /// Sent when a device that has been updated over USB is seen again.
+        /// </summary>
+        NETWORK_SET,
         /// <summary>
         /// Raised by the OBD module's views when they open (activation reminder, upgrade view).
         /// </summary>
