@@ -19,6 +19,7 @@ namespace Author
         private LangType mCurrentLang = null;
         private DevInfo mDevInfo = null;  //当前的设备状态
         private ECUAuthorControll mainFrom = null;
+        private MSGDispatchType mMSGDispatchType = null;
 
         public ZALDANOPlugin()
         {
@@ -90,6 +91,16 @@ namespace Author
                     mainFrom?.DevOffConnet();
                     break;
             }
+        }
+
+        /// <summary>
+        ///   注入信息分发接口对象 (the host hands it to every module it shows a button for)
+        /// </summary>
+        public void SetMSGDispather(String id, MSGDispatchType MSGDispatch)
+        {
+            if (id != PlugID)
+                return;
+            mMSGDispatchType = MSGDispatch;
         }
     }
 }
