@@ -15,6 +15,8 @@ namespace DataType
         public ModuleLangInfo homeModule { get; set; }
         public ModuleLangInfo otherModule { get; set; }
         public ModuleLangInfo otherWebModule { get; set; }
+        public ModuleLangInfo obdModule { get; set; }
+        public ModuleLangInfo authorModule { get; set; }
     }
 
     public class ModuleLangInfo

@@ -1,7 +1,7 @@
 namespace ObdModule
 {
     /// <summary>
-    /// Notice carried in the contentData of the OBD app-info reply.
+    /// The notice text in the getAppInfoNotify reply (contentData when error_code is 501).
     /// </summary>
     public class HintClass
     {

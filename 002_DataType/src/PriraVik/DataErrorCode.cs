@@ -221,7 +221,12 @@ namespace PriraVik
         /// <summary>
         /// Sent when a device that has been updated over USB is seen again.
         /// </summary>
-        NETWORK_SET
+        NETWORK_SET,
+        /// <summary>
+        /// Raised by the OBD module's views when they open (activation reminder, upgrade view).
+        /// </summary>
+        MSGTypePopAccess,
+        ParentInfo
     }
     public enum ShowType
     {
