@@ -2460,6 +2460,8 @@ namespace DraleRix
         /// <param name="entity"></param>
         private void dataHandle(ZALDANOUserEntity entity)
         {
+            // The login window has stored the new login; the login button shows it.
+            new SendDataThread(ZALDANOErrorCode.NORMAL_VERSION_NOVIP, LoginCheck).Run();
         }
 
         /// <summary>
