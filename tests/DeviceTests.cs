@@ -60,7 +60,7 @@ namespace Tests
                 }
 
                 Assert.False(sm.OpenSerial(dir + "/none", 115200, 8, false));
-                lock (events) Assert.Contains(events, e => e.StartsWith("Serial ConnectLost ") && e.Length > "Serial ConnectLost ".Length);
+                lock (events) Assert.Contains(events, e => e.StartsWith("Serial OpenFail ") && e.Length > "Serial OpenFail ".Length);
             }
             finally
             {

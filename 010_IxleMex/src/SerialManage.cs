@@ -197,7 +197,7 @@ namespace IxleMex
                 // event for this port object.
                 MySerialPort.DataReceived += new SerialDataReceivedEventHandler(MySerialPort_DataReceived);
 
-                // Reports ConnectNormal on success; failures to open are reported as ConnectLost
+                // Reports ConnectNormal on success; failures to open are reported as OpenFail
                 // with the exception message.
                 SendCurrentStatus(DevType.Serial, DevStatusType.ConnectNormal, "");
                 mDevStatusMsgHandle?.Invoke(true);
@@ -206,7 +206,7 @@ namespace IxleMex
             }
             catch (Exception ex)
             {
-                SendCurrentStatus(DevType.Serial, DevStatusType.ConnectLost,ex.Message);
+                SendCurrentStatus(DevType.Serial, DevStatusType.OpenFail,ex.Message);
                 return false;
             }
         }

@@ -2,8 +2,8 @@
 // answers the endpoints the client calls, by the path of their URL (the client's ServiceUrl setting
 // sends every request here). Each reply is computed from the request and the data files in data/
 // beside the program: users.txt (phone;MD5 of the password;uuid;points), history.txt (points
-// history), notices.txt, ads.txt, devices.txt, firmware.txt (the firmware and package files in
-// files/). Membership answers unpaid, a download marked as bought answers unpaid until a test calls
+// history), notices.txt, ads.txt, banners.txt, web.html, devices.txt, firmware.txt (the firmware
+// and package files in files/). Membership answers unpaid, a download marked as bought answers unpaid until a test calls
 // /test/paid, and device activation and licence requests always refuse.
 // Start: mono ServiceStub.exe <port>
 using System;
@@ -196,6 +196,8 @@ namespace ServiceStub
             return Reply(1, 0, null);
         }
 
+        static string Banners() => Reply(1, 8541, Rows("banners.txt").Select(b => new { url = b[0], link = b[1], title = b[2], isLogin = b[3] == "1", winW = int.Parse(b[4]), winH = int.Parse(b[5]) }));
+
         static string Ads() => Reply(1, 0, Rows("ads.txt").Select(a => new { version = a[0], title = a[1], linkUrl = a[2], bannerUrl = a[3], isLink = int.Parse(a[4]) }));
 
         static string Route(Request r, HttpListenerResponse resp)
@@ -214,6 +216,10 @@ namespace ServiceStub
                 case "/customer_score_history": return PointsHistory(r);
                 case "/api/device/info": return DeviceLookup(r);
                 case "/api/ad/info": return Ads();
+                case "/api/banner/list": return Banners();
+                case "/other/web":
+                    resp.ContentType = "text/html; charset=utf-8";
+                    return File.ReadAllText(DataPath("web.html"), Encoding.UTF8);
                 case "/api/notice/point":
                     string[] n = Notice(r["lang"]);
                     return n == null ? Reply(1, 0, null) : Reply(1, 501, null, n[1]);
@@ -239,7 +245,8 @@ namespace ServiceStub
                 case "/ecusoft/files/list":
                     return Reply(1, 0, new { baseUrl = r.BaseUrl + "/files/", fileEntityList = Firmwares("fem").Select(f => FileInfo(f, r)) });
                 case "/api/firmware/update/result": return UpdateResult(r);
-                case "/API/MG/requestForActivation": return Reply(1, 803, null, "not licensed");
+                case "/API/MG/requestForActivation":
+                case "/api/device/activity": return Reply(1, 803, null, "not licensed");
                 case "/api_v2/software/ac.action": return Reply(1, 6118, null, "not licensed");
                 case "/test/paid":
                     lock (paid) paid.Add(r["uuid"] ?? "");
@@ -310,7 +317,7 @@ namespace ServiceStub
                 if (reply != null)
                 {
                     byte[] b = Encoding.UTF8.GetBytes(reply);
-                    ctx.Response.ContentType = "application/json; charset=utf-8";
+                    ctx.Response.ContentType = ctx.Response.ContentType ?? "application/json; charset=utf-8";
                     ctx.Response.ContentLength64 = b.Length;
                     ctx.Response.OutputStream.Write(b, 0, b.Length);
                 }
