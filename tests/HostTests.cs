@@ -7,6 +7,10 @@ using ModuleControler;
 using PriraVik;
 using Xunit;
 
+// The scan test creates and unloads an AppDomain, which Mono does not survive reliably while other
+// tests run on other threads: the tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Tests
 {
     public class HostTests

@@ -101,7 +101,7 @@ namespace Tests
 
             DownloadEntity entity = new DownloadEntity();
             Assert.Equal(ZALDANONetWorkManager.UpdateStatus.NO_VERSION, ZALDANONetWorkManager.httpDownload("https://update.example/download", ZALDANOJsonManager.SwitchToJSON(request), ref entity));
-            Assert.Equal(402, entity.errorCode);
+            Assert.Equal(403, entity.errorCode);
             Assert.Null(entity.fileData);
 
             string reply = "";

@@ -158,7 +158,7 @@ namespace ServiceStub
                 return JsonConvert.SerializeObject(new { errorCode = 401 });
             lock (paid)
                 if (f.Bought && !paid.Contains(r["uuid"] ?? ""))
-                    return JsonConvert.SerializeObject(new { errorCode = 402 });
+                    return JsonConvert.SerializeObject(new { errorCode = 403 });
             byte[] data = f.Data;
             return JsonConvert.SerializeObject(new { errorCode = 0, fileData = data, fileLeng = data.Length, fileMD5 = Md5(data) });
         }
