@@ -72,7 +72,7 @@ namespace Tests
         public void Usb_FrameDecodesToStatusCommandAndData_BadCrcAndErrorReplyGiveTheirCodes()
         {
             byte[] frame = UsbCommandData.endData(SN, (byte)CommandSend.USBCommand, new byte[] { 0xFF, 0x01 }, new byte[] { 0x01, 0x02 });
-            Assert.Equal(0, frame.Length % 64);
+            Assert.Equal(0, frame.Length % 1024);
 
             byte[] decoded = null;
             Assert.Equal(Code.USB_DATA_SUCCESS, UsbCommandData.ProtocolDecode(frame, ref decoded));

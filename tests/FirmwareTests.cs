@@ -28,8 +28,10 @@ namespace Tests
                 address = "00010000"
             });
 
-            // Frames of 980, 980 and 40 data bytes, each zero padded, then the 48-byte check block.
+            // Frames of 980, 980 and 40 data bytes, each zero padded to a 1024-byte page (what the
+            // update sends page by page), then the 48-byte check block.
             int framed = image.Length - 48, p = 0;
+            Assert.Equal(3 * 1024, framed);
             for (int i = 0; i < 3; i++)
             {
                 byte[] frame = image.Skip(p).ToArray();

@@ -20,7 +20,8 @@ namespace UsbHid
     /// Frame: [0] head (headData: 0x55, or 0xAA once the device answered 0xAA), [1..2] frame length n
     /// (big-endian, CRC included), [3..6] random bytes, [7..22] 16-byte serial number, [23] status
     /// (0x20 request, 0x60 response, 0x7E error with its code at [24]), [24..] command then data,
-    /// [n-2..n-1] CRC16 of bytes 0..n-3; the frame is zero padded to whole 64-byte reports.
+    /// [n-2..n-1] CRC16 of bytes 0..n-3; the frame is zero padded to whole 1024-byte pages, the
+    /// page the flash image is sent in (a 980-byte chunk with its header fills one).
     /// OBD frame: [0] 0xA5, [1..2] length n, [3..10] the byte count the caller gives (else zero),
     /// [11..] command then data, then the CRC16; the dongle answers with the command at [11..13]
     /// and its status at [14..15].
@@ -31,7 +32,7 @@ namespace UsbHid
         public static byte headData = 0x55;
         private static Random random = new Random();
         private const int HeadLength = 23;
-        private const int ReportSize = 64;
+        private const int PageSize = 1024;
 
         public static void InitAES()
         {
@@ -62,7 +63,7 @@ namespace UsbHid
             frame.Add(status);
             frame.AddRange(cmd);
             if (data != null) frame.AddRange(data);
-            return Seal(frame, ReportSize);
+            return Seal(frame, PageSize);
         }
 
         public static byte[] obdData(byte[] cmd)
