@@ -1,3 +1,8 @@
+using System;
+using System.Collections.Generic;
+using Log;
+using PriraVik;
+
 namespace DataType
 {
     /// <summary>
@@ -23,5 +28,29 @@ namespace DataType
     {
         public ModudlesLangType titleName { get; set; }
         public ModudlesLangType tooltipStr { get; set; }
+
+        /// <summary>
+        /// Builds the language list from a module's titleName and tooltipStr in langTypeModules.
+        /// </summary>
+        public static List<LangType> LoadLangList(ModuleLangInfo module)
+        {
+            List<LangType> list = new List<LangType>();
+            Dictionary<String, String> dic = new Dictionary<String, String>();
+            Dictionary<String, String> tooltipdic = new Dictionary<String, String>();
+            try
+            {
+                dic = ZALDANOJsonManager.ParseJSON<Dictionary<String, String>>(ZALDANOJsonManager.SwitchToJSON(module.titleName), dic);
+                tooltipdic = ZALDANOJsonManager.ParseJSON<Dictionary<String, String>>(ZALDANOJsonManager.SwitchToJSON(module.tooltipStr), tooltipdic);
+                foreach (string tempStr in dic.Keys)
+                {
+                    list.Add(new LangType(tempStr, dic[tempStr], tooltipdic[tempStr]));
+                }
+            }
+            catch (Exception e)
+            {
+                ZALDANOLog.WriteLog(e);
+            }
+            return list;
+        }
     }
 }

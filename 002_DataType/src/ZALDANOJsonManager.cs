@@ -72,11 +72,4 @@ namespace DataType
             return JsonConvert.SerializeObject(value);
         }
     }
-
-    /// <summary>
-    /// The same manager under its other name.
-    /// </summary>
-    public class JMDJsonManager : ZALDANOJsonManager
-    {
-    }
 }

@@ -41,11 +41,4 @@ namespace Log
             }
         }
     }
-
-    /// <summary>
-    /// The same log under its other name.
-    /// </summary>
-    public class JMDLog : ZALDANOLog
-    {
-    }
 }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using DataType;
-using Log;
 using PriraVik;
 
 namespace DraleRix
@@ -14,7 +13,7 @@ namespace DraleRix
     {
         private String PlugID = ZALDANOCarModulesTypeID.HOME;
 
-        private List<LangType> LangList = new List<LangType>();
+        private List<LangType> LangList;
 
         private LangType mCurrentLang = null;
 
@@ -26,21 +25,7 @@ namespace DraleRix
         {
             LangTypeMoudules langModules = new LangTypeMoudules();
             langModules = langModules.InitLangType<LangTypeMoudules>(langModules);
-            Dictionary<String, String> dic = new Dictionary<String, String>();
-            Dictionary<String, String> tooltipdic = new Dictionary<String, String>();
-            try
-            {
-                dic = ZALDANOJsonManager.ParseJSON<Dictionary<String, String>>(ZALDANOJsonManager.SwitchToJSON(langModules.modulesInfo.homeModule.titleName), dic);
-                tooltipdic = ZALDANOJsonManager.ParseJSON<Dictionary<String, String>>(ZALDANOJsonManager.SwitchToJSON(langModules.modulesInfo.homeModule.tooltipStr), tooltipdic);
-            }
-            catch (Exception e)
-            {
-                ZALDANOLog.WriteLog(e);
-            }
-            foreach (string tempStr in dic.Keys)
-            {
-                LangList.Add(new LangType(tempStr, dic[tempStr], tooltipdic[tempStr]));
-            }
+            LangList = ModuleLangInfo.LoadLangList(langModules.modulesInfo?.homeModule);
         }
 
         public ZALDANOPluginCheckData GetInfo()

@@ -25,7 +25,7 @@ namespace Author
         {
             LangTypeMoudules langModules = new LangTypeMoudules();
             langModules = (LangTypeMoudules)langModules.InitLangType<LangTypeMoudules>(langModules);
-            LangList = ObdModule.ZALDANOPlugin.LoadLangList(langModules.modulesInfo?.authorModule);
+            LangList = ModuleLangInfo.LoadLangList(langModules.modulesInfo?.authorModule);
         }
 
         /// <summary>

@@ -202,11 +202,11 @@ namespace ObdModule
                 Dictionary<string, string> requestDic = new Dictionary<string, string>();
                 requestDic.Add("version", content);
                 string result = "";
-                ZALDANONetWorkManager.UpdateStatus status = new ZALDANONetWorkManager().httpPostForApi(apiUrl, JMDJsonManager.SwitchToJSON(requestDic), ref result);
+                ZALDANONetWorkManager.UpdateStatus status = new ZALDANONetWorkManager().httpPostForApi(apiUrl, ZALDANOJsonManager.SwitchToJSON(requestDic), ref result);
                 if (status == ZALDANONetWorkManager.UpdateStatus.SUCCESS)
                 {
                     BradeVikUpgradeEntity ju = new BradeVikUpgradeEntity();
-                    ju = JMDJsonManager.ParseJSON<BradeVikUpgradeEntity>(result, ju);
+                    ju = ZALDANOJsonManager.ParseJSON<BradeVikUpgradeEntity>(result, ju);
                     if (ju != null)
                     {
                         if (mfWindow != null)

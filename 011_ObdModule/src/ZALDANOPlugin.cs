@@ -49,32 +49,8 @@ namespace ObdModule
         {
             LangTypeMoudules langModules = new LangTypeMoudules();
             langModules = (LangTypeMoudules)langModules.InitLangType<LangTypeMoudules>(langModules);
-            LangList = LoadLangList(langModules.modulesInfo?.obdModule);
+            LangList = ModuleLangInfo.LoadLangList(langModules.modulesInfo?.obdModule);
             PluginInstance = this;
-        }
-
-        /// <summary>
-        /// Builds the language list from a module's titleName and tooltipStr in langTypeModules.
-        /// </summary>
-        internal static List<LangType> LoadLangList(ModuleLangInfo module)
-        {
-            List<LangType> list = new List<LangType>();
-            Dictionary<String, String> dic = new Dictionary<String, String>();
-            Dictionary<String, String> tooltipdic = new Dictionary<String, String>();
-            try
-            {
-                dic = ZALDANOJsonManager.ParseJSON<Dictionary<String, String>>(ZALDANOJsonManager.SwitchToJSON(module.titleName), dic);
-                tooltipdic = ZALDANOJsonManager.ParseJSON<Dictionary<String, String>>(ZALDANOJsonManager.SwitchToJSON(module.tooltipStr), tooltipdic);
-                foreach (string tempStr in dic.Keys)
-                {
-                    list.Add(new LangType(tempStr, dic[tempStr], tooltipdic[tempStr]));
-                }
-            }
-            catch (Exception e)
-            {
-                ZALDANOLog.WriteLog(e);
-            }
-            return list;
         }
 
         /// <summary>

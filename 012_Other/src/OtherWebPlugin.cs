@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Windows;
 using DataType;
 using DraleRix;
-using Log;
 using PriraVik;
 
 namespace Other
@@ -16,7 +15,7 @@ namespace Other
     {
         private String PlugID = "OtherWeb";
 
-        private List<LangType> LangList = new List<LangType>();
+        private List<LangType> LangList;
 
         private LangType mCurrentLang = null;
 
@@ -35,21 +34,7 @@ namespace Other
         {
             LangTypeMoudules langModules = new LangTypeMoudules();
             langModules = langModules.InitLangType<LangTypeMoudules>(langModules);
-            Dictionary<String, String> dic = new Dictionary<String, String>();
-            Dictionary<String, String> tooltipdic = new Dictionary<String, String>();
-            try
-            {
-                dic = ZALDANOJsonManager.ParseJSON<Dictionary<String, String>>(ZALDANOJsonManager.SwitchToJSON(langModules.modulesInfo.otherWebModule.titleName), dic);
-                tooltipdic = ZALDANOJsonManager.ParseJSON<Dictionary<String, String>>(ZALDANOJsonManager.SwitchToJSON(langModules.modulesInfo.otherWebModule.tooltipStr), tooltipdic);
-            }
-            catch (Exception e)
-            {
-                ZALDANOLog.WriteLog(e);
-            }
-            foreach (string tempStr in dic.Keys)
-            {
-                LangList.Add(new LangType(tempStr, dic[tempStr], tooltipdic[tempStr]));
-            }
+            LangList = ModuleLangInfo.LoadLangList(langModules.modulesInfo?.otherWebModule);
         }
 
         public ZALDANOPluginCheckData GetInfo()

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows;
 using DataType;
-using Log;
 using PriraVik;
 
 namespace Other
@@ -14,7 +13,7 @@ namespace Other
     {
         private String PlugID = ZALDANOCarModulesTypeID.JMBBOTHER;
 
-        private List<LangType> LangList = new List<LangType>();
+        private List<LangType> LangList;
 
         private LangType mCurrentLang = null;
 
@@ -26,21 +25,7 @@ namespace Other
         {
             LangTypeMoudules langModules = new LangTypeMoudules();
             langModules = langModules.InitLangType<LangTypeMoudules>(langModules);
-            Dictionary<String, String> dic = new Dictionary<String, String>();
-            Dictionary<String, String> tooltipdic = new Dictionary<String, String>();
-            try
-            {
-                dic = ZALDANOJsonManager.ParseJSON<Dictionary<String, String>>(ZALDANOJsonManager.SwitchToJSON(langModules.modulesInfo.otherModule.titleName), dic);
-                tooltipdic = ZALDANOJsonManager.ParseJSON<Dictionary<String, String>>(ZALDANOJsonManager.SwitchToJSON(langModules.modulesInfo.otherModule.tooltipStr), tooltipdic);
-            }
-            catch (Exception e)
-            {
-                ZALDANOLog.WriteLog(e);
-            }
-            foreach (string tempStr in dic.Keys)
-            {
-                LangList.Add(new LangType(tempStr, dic[tempStr], tooltipdic[tempStr]));
-            }
+            LangList = ModuleLangInfo.LoadLangList(langModules.modulesInfo?.otherModule);
         }
 
         public ZALDANOPluginCheckData GetInfo()

@@ -21,14 +21,6 @@ namespace PriraVik
     }
 
     /// <summary>
-    /// The same descriptor under its other name.
-    /// </summary>
-    [Serializable]
-    public class JMDPluginCheckData : ZALDANOPluginCheckData
-    {
-    }
-
-    /// <summary>
     /// The host's record of a loaded plug-in: its descriptor, entry points and instance.
     /// </summary>
     public class ZALDANOPluginData

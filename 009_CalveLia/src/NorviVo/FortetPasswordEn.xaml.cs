@@ -250,7 +250,7 @@ namespace NorviVo
 
             string outmsg = "";
 
-            UpdateStatus status = ZALDANONetWorkManager.httpPostForApp(ResetpwdUrl, JMDJsonManager.SwitchToJSON(dic), ref outmsg);
+            UpdateStatus status = ZALDANONetWorkManager.httpPostForApp(ResetpwdUrl, ZALDANOJsonManager.SwitchToJSON(dic), ref outmsg);
 
             switch (status)
             {
@@ -258,7 +258,7 @@ namespace NorviVo
 
                     RegisterEntity register = new RegisterEntity();
 
-                    register = JMDJsonManager.ParseJSON(outmsg, register);
+                    register = ZALDANOJsonManager.ParseJSON(outmsg, register);
                     if (register == null) return;
 
                     if (register.status == 1)
