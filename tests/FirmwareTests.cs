@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using BranoVik;
 using CALSATIX;
 using UsbHid;
 using Xunit;

@@ -1,3 +1,4 @@
+using BranoVik;
 using DataType;
 using System;
 using System.Collections.Generic;

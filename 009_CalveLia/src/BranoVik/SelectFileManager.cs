@@ -4,13 +4,6 @@ using System.IO;
 
 namespace BranoVik
 {
-    /// <summary>A file shown in a file list: its name and, once read, its bytes.</summary>
-    public class ListViewEntity
-    {
-        public string name { get; set; }
-        public byte[] fData { get; set; }
-    }
-
     public class SelectFileManager
     {
         /// <summary>

@@ -1,13 +1,13 @@
 using System;
 
-namespace CALSATIX
+namespace BranoVik
 {
     /// <summary>
     /// One row in the device file list. Addresses and the file length are held as display strings,
     /// while addrLength and lLength are numeric; keeping each pair consistent is left to whoever
     /// fills the entity.
     /// </summary>
-    class ListViewEntity
+    public class ListViewEntity
     {
         //设备列表中的文件信息
         public int id { get; set; }//显示序号
