@@ -29,8 +29,6 @@ namespace DraleRix
             Success = SUCCESS,
             OK = SUCCESS,
             COMPLETE = SUCCESS,
-            HTTP_SUCCESS = SUCCESS,
-            UpdateStatusOK = SUCCESS,
             UPDATE_STATUS_SUCCESS = SUCCESS,
             UpdataStatus_Success = SUCCESS,
             DataRight = SUCCESS,
