@@ -61,6 +61,7 @@ namespace Tests
             try
             {
                 ZALDANOConfigurationManager.UpdateSettingString(ZALDANOConfigurationManager.zaldanoToken, "");
+                ZALDANOConfigurationManager.UpdateSettingString("UUID", "previous-account");
                 ZALDANOConfigurationManager.SetZALDANOUserEntityNull(null);
 
                 ZALDANONetWorkManager.ReLoginZALDANO("13800000000", "654321");
@@ -74,6 +75,7 @@ namespace Tests
                 string token = ZALDANOConfigurationManager.GetSettingString(ZALDANOConfigurationManager.zaldanoToken);
                 Assert.Equal(32, token.Length);
                 Assert.Equal("6f1c2a0d9b8e4c37a5d2e1f0b3c4d5e6", GetLoginInfoManager.GetLoginInfo("jmdcarsoft").contentData.uuid);
+                Assert.Equal("6f1c2a0d9b8e4c37a5d2e1f0b3c4d5e6", ZALDANOConfigurationManager.GetSettingString("UUID"));
                 Assert.Equal("13800000000", AESUtil.AesDecrypt(ZALDANOConfigurationManager.GetSettingString(ZALDANOConfigurationManager.zaldanoUser), MyStrings.aesStr));
 
                 string reply = "";
@@ -87,6 +89,30 @@ namespace Tests
             finally
             {
                 ZALDANONetWorkManager.mZALDANONetWorkOperationFeedback -= OnFeedback;
+            }
+        }
+
+        [Fact]
+        public void DeviceLookup_RaisesTheDisableFeedback_ForTheDisabledDeviceOnly()
+        {
+            List<string> raised = new List<string>();
+            string device = null;
+            ZALDANONetWorkManager.ZALDANONetWorkOperationFeedback handler = (type, msg) => raised.Add(device + " " + type);
+            ZALDANONetWorkManager.mZALDANONetWorkOperationFeedback += handler;
+            try
+            {
+                // A registered device, the disabled one of devices.txt, an unknown one.
+                foreach (string id in new[] { "E712EE0102030405060708090A0B0C0D0E0F1011", "E712EE0D0D0D0D0D0D0D0D0D0D0D0D0D0D0D0D", "E712EE1111111111111111111111111111111111" })
+                {
+                    device = id;
+                    string reply = "";
+                    Assert.Equal(ZALDANONetWorkManager.UpdateStatus.SUCCESS, new ZALDANONetWorkManager().httpPostForApi(Net.GetDevCommentInfo, "{\"deviceInfo\":\"" + AESUtil.AesEncrypt(id, "YOUR_DEVICE_INFO_AES_KEY") + "\"}", ref reply));
+                }
+                Assert.Equal(new[] { "E712EE0D0D0D0D0D0D0D0D0D0D0D0D0D0D0D0D DevDisableErrorCode" }, raised);
+            }
+            finally
+            {
+                ZALDANONetWorkManager.mZALDANONetWorkOperationFeedback -= handler;
             }
         }
 

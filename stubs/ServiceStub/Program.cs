@@ -2,8 +2,11 @@
 // answers the endpoints the client calls, by the path of their URL (the client's ServiceUrl setting
 // sends every request here). Each reply is computed from the request and the data files in data/
 // beside the program: users.txt (phone;MD5 of the password;uuid;points), history.txt (points
-// history), notices.txt, ads.txt, banners.txt, web.html, devices.txt, firmware.txt (the firmware
-// and package files in files/). Membership answers unpaid, a download marked as bought answers unpaid until a test calls
+// history), notices.txt, ads.txt and banners.txt (an address starting with "/" is on the stand-in
+// itself; it serves the .png pictures in data/), web.html, devices.txt, firmware.txt (the firmware
+// and package files in files/). A code request makes a verification code for an account that is not
+// registered and prints it on the console ("code for <account>: <code>"); register needs that code.
+// Membership answers unpaid, a download marked as bought answers unpaid until a test calls
 // /test/paid, and device activation and licence requests always refuse.
 // Start: mono ServiceStub.exe <port>
 using System;
@@ -40,6 +43,8 @@ namespace ServiceStub
         static readonly string dataDir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data");
         static readonly Dictionary<string, string> tokens = new Dictionary<string, string>();
         static readonly HashSet<string> paid = new HashSet<string>();
+        static readonly Dictionary<string, string> codes = new Dictionary<string, string>();
+        static readonly Random random = new Random();
         static List<string[]> users;
 
         public static string DataPath(params string[] parts) => Path.Combine(new[] { dataDir }.Concat(parts).ToArray());
@@ -87,12 +92,29 @@ namespace ServiceStub
             return Reply(1, 1201, new { uuid = u[2], jmdtoken = token, isRegistration = 0, rTiem = "", isLocksmithRegistration = 0, contentData = "" });
         }
 
+        static string Code(Request r)
+        {
+            // The register form sends the phone or mail under 7262 (HandyIIRegisterEn.GetCode).
+            string account = r["7262"];
+            if (string.IsNullOrEmpty(account))
+                return Reply(1, 110, null, "missing field");
+            if (users.Any(u => u[0] == account))
+                return Reply(1, 4424, null, "already registered");
+            codes[account] = random.Next(100000, 1000000).ToString();
+            Console.WriteLine("code for " + account + ": " + codes[account]);
+            return Reply(1, 4420, null);
+        }
+
         static string Register(Request r)
         {
             // The register form sends its fields under the keys of the hidden-string stand-in:
-            // 5750 is the phone and 5770 the MD5 of the password (HandyIIRegisterEn.Register).
+            // 5750 is the phone, 5770 the MD5 of the password and 7358 the code
+            // (HandyIIRegisterEn.Register).
             if (string.IsNullOrEmpty(r["5750"]) || string.IsNullOrEmpty(r["5770"]))
                 return Reply(1, 110, null, "missing field");
+            string code;
+            if (!codes.TryGetValue(r["5750"], out code) || code != r["7358"])
+                return Reply(1, 1110, null, "wrong code");
             if (users.Any(u => u[0] == r["5750"]))
                 return Reply(1, 1102, null, "user exists");
             users.Add(new[] { r["5750"], r["5770"], Guid.NewGuid().ToString("N"), "0" });
@@ -137,6 +159,8 @@ namespace ServiceStub
                 return Reply(0, 110, null, "bad device info");
             }
             string[] d = rows.Skip(1).FirstOrDefault(x => hex != null && hex.StartsWith(x[0], StringComparison.OrdinalIgnoreCase));
+            if (d != null && d[3] == "1")
+                return Reply(1, 8540, null, "device disabled");
             return d == null ? Reply(1, 8534, null, "device not found") : Reply(1, 8533, new { dState = d[1], isassistant = int.Parse(d[2]) });
         }
 
@@ -196,9 +220,19 @@ namespace ServiceStub
             return Reply(1, 0, null);
         }
 
-        static string Banners() => Reply(1, 8541, Rows("banners.txt").Select(b => new { url = b[0], link = b[1], title = b[2], isLogin = b[3] == "1", winW = int.Parse(b[4]), winH = int.Parse(b[5]) }));
+        static string Local(Request r, string url) => url.StartsWith("/") ? r.BaseUrl + url : url;
 
-        static string Ads() => Reply(1, 0, Rows("ads.txt").Select(a => new { version = a[0], title = a[1], linkUrl = a[2], bannerUrl = a[3], isLink = int.Parse(a[4]) }));
+        static string Send(HttpListenerResponse resp, byte[] data, string type)
+        {
+            resp.ContentType = type;
+            resp.ContentLength64 = data.Length;
+            resp.OutputStream.Write(data, 0, data.Length);
+            return null;
+        }
+
+        static string Banners(Request r) => Reply(1, 8541, Rows("banners.txt").Select(b => new { url = Local(r, b[0]), link = Local(r, b[1]), title = b[2], isLogin = b[3] == "1", winW = int.Parse(b[4]), winH = int.Parse(b[5]) }));
+
+        static string Ads(Request r) => Reply(1, 0, Rows("ads.txt").Select(a => new { version = a[0], title = a[1], linkUrl = Local(r, a[2]), bannerUrl = Local(r, a[3]), isLink = int.Parse(a[4]) }));
 
         static string Route(Request r, HttpListenerResponse resp)
         {
@@ -208,16 +242,17 @@ namespace ServiceStub
             {
                 case "/api/user/login": return Login(r);
                 case "/api/user/code":
-                case "/120": return Reply(1, 4420, null);
+                case "/120": return Code(r);
                 case "/3654": return Register(r);
                 case "/148": return ChangePassword(r);
                 case "/api/points/simplete":
                 case "/customer_score": return Points(r);
                 case "/customer_score_history": return PointsHistory(r);
                 case "/api/device/info": return DeviceLookup(r);
-                case "/api/ad/info": return Ads();
-                case "/api/banner/list": return Banners();
+                case "/api/ad/info": return Ads(r);
+                case "/api/banner/list": return Banners(r);
                 case "/other/web":
+                case "/zaldano/web":
                     resp.ContentType = "text/html; charset=utf-8";
                     return File.ReadAllText(DataPath("web.html"), Encoding.UTF8);
                 case "/api/notice/point":
@@ -259,14 +294,10 @@ namespace ServiceStub
             {
                 Firmware f = Rows("firmware.txt").Select(x => new Firmware { File = x[3], Bought = x[4] == "1" }).FirstOrDefault(x => x.File == m.Groups[1].Value);
                 if (f != null && !f.Bought)
-                {
-                    byte[] data = f.Data;
-                    resp.ContentType = "application/octet-stream";
-                    resp.ContentLength64 = data.Length;
-                    resp.OutputStream.Write(data, 0, data.Length);
-                    return null;
-                }
+                    return Send(resp, f.Data, "application/octet-stream");
             }
+            if ((m = Regex.Match(p, "^/([a-z]+\\.png)$")).Success && File.Exists(DataPath(m.Groups[1].Value)))
+                return Send(resp, File.ReadAllBytes(DataPath(m.Groups[1].Value)), "image/png");
             resp.StatusCode = 404;
             return "";
         }

@@ -60,7 +60,8 @@ namespace DraleRix
         public delegate void ZALDANONetWorkOperationFeedback(ZALDANOErrorCode type, string msg);
 
         /// <summary>
-        /// Raised with the result of ReLoginZALDANO.
+        /// Raised with the result of ReLoginZALDANO, and with DevNeedDisableErrorCode or
+        /// DevDisableErrorCode when any reply carries one.
         /// </summary>
         public static event ZALDANONetWorkOperationFeedback mZALDANONetWorkOperationFeedback;
 
@@ -96,6 +97,9 @@ namespace DraleRix
                 using (HttpWebResponse reply = (HttpWebResponse)request.GetResponse())
                 using (StreamReader reader = new StreamReader(reply.GetResponseStream(), Encoding.UTF8))
                     response = reader.ReadToEnd();
+                ZALDANOBaseEntity entity = ZALDANOJsonManager.ParseJSON<ZALDANOBaseEntity>(response, null);
+                if (entity != null && (entity.error_code == ZALDANOErrorCode.DevNeedDisableErrorCode || entity.error_code == ZALDANOErrorCode.DevDisableErrorCode))
+                    mZALDANONetWorkOperationFeedback?.Invoke(entity.error_code, entity.error_msg);
                 return UpdateStatus.SUCCESS;
             }
             catch (Exception ex)
@@ -273,6 +277,7 @@ namespace DraleRix
             ZALDANOConfigurationManager.UpdateSettingString(ZALDANOConfigurationManager.zaldanoUser, entity.username);
             ZALDANOConfigurationManager.UpdateSettingString(ZALDANOConfigurationManager.zaldanoPassword, entity.password);
             ZALDANOConfigurationManager.UpdateSettingString(ZALDANOConfigurationManager.zaldanoToken, entity.contentData.jmdtoken);
+            ZALDANOConfigurationManager.UpdateSettingString("UUID", entity.contentData.uuid);
             mZALDANONetWorkOperationFeedback?.Invoke(ZALDANOErrorCode.NORMAL_VERSION_NOVIP, "");
         }
     }
