@@ -345,21 +345,22 @@ namespace DataType
         {
             // Each line must hold a key and a value separated by a comma; text after a second
             // comma is dropped.
-            StreamReader objReader = new StreamReader(path, Encoding.UTF8);
-
-            string sLine;
-
-            Dictionary<string, string> dic = new Dictionary<string, string>();
-
-            while ((sLine = objReader.ReadLine()) != null)
+            using (StreamReader objReader = new StreamReader(path, Encoding.UTF8))
             {
-                String[] strArray = sLine.ToString().Split(',');
-                // A line without a comma throws IndexOutOfRangeException, a repeated key throws
-                // ArgumentException, and on either the reader is left open.
-                dic.Add(strArray[0], strArray[1]);
+                string sLine;
+
+                Dictionary<string, string> dic = new Dictionary<string, string>();
+
+                while ((sLine = objReader.ReadLine()) != null)
+                {
+                    String[] strArray = sLine.ToString().Split(',');
+                    // A line without a comma throws IndexOutOfRangeException and a repeated key
+                    // throws ArgumentException; on either the reader is closed all the same.
+                    dic.Add(strArray[0], strArray[1]);
+                }
+                objReader.Close();
+                return dic;
             }
-            objReader.Close();
-            return dic;
         }
     }
 }

@@ -36,8 +36,8 @@ namespace DataType
             try
             {
                 RegistryKey hkml = Microsoft.Win32.Registry.LocalMachine;
-                RegistryKey software = hkml.OpenSubKey("SYSTEM\\CurrentControlSet\\Services", true);
-                software.SetValue(name, 0);
+                using (RegistryKey software = hkml.OpenSubKey("SYSTEM\\CurrentControlSet\\Services", true))
+                    software.SetValue(name, 0);
             }
             catch (Exception ex)
             {
@@ -57,8 +57,8 @@ namespace DataType
                 RegistryKey hkml = Microsoft.Win32.Registry.LocalMachine;
                 // This writes only if the key already exists. If OpenSubKey returns null, the
                 // NullReferenceException is caught and logged.
-                RegistryKey software = hkml.OpenSubKey("SYSTEM\\CurrentControlSet\\Services\\WinTun", true);
-                software.SetValue(name, tovalue);
+                using (RegistryKey software = hkml.OpenSubKey("SYSTEM\\CurrentControlSet\\Services\\WinTun", true))
+                    software.SetValue(name, tovalue);
 
             }
             catch (Exception ex)
@@ -79,11 +79,11 @@ namespace DataType
             string registData = "";
             try
             {
-                RegistryKey aimdir = root.OpenSubKey(subkey, true);
-                if(aimdir!=null)
-                {
-                    registData = aimdir.GetValue(name).ToString();
-                }
+                using (RegistryKey aimdir = root.OpenSubKey(subkey, true))
+                    if(aimdir!=null)
+                    {
+                        registData = aimdir.GetValue(name).ToString();
+                    }
             }
             catch(Exception ex)
             {
@@ -102,8 +102,8 @@ namespace DataType
         {
             // CreateSubKey opens the key if it exists or creates it, so the path does not need to
             // exist first. Errors are passed on to the caller.
-            RegistryKey aimdir = root.CreateSubKey(subkey);
-            aimdir.SetValue(name, value);
+            using (RegistryKey aimdir = root.CreateSubKey(subkey))
+                aimdir.SetValue(name, value);
         }
 
         /// <summary>
@@ -148,14 +148,16 @@ namespace DataType
             bool result = false;
             try
             {
-                RegistryKey aimdir = root.OpenSubKey(subkey, true);
-                string[] aimnames = aimdir.GetSubKeyNames();
-                foreach (string aimKey in aimnames)
+                using (RegistryKey aimdir = root.OpenSubKey(subkey, true))
                 {
-                    if (aimKey == name)
+                    string[] aimnames = aimdir.GetSubKeyNames();
+                    foreach (string aimKey in aimnames)
                     {
-                        result = true;
-                        return result;
+                        if (aimKey == name)
+                        {
+                            result = true;
+                            return result;
+                        }
                     }
                 }
             }
