@@ -1,5 +1,6 @@
 using System;
 using PriraVik;
+using Log;
 using System.Runtime.CompilerServices;
 
 namespace ModuleControler
@@ -26,9 +27,11 @@ namespace ModuleControler
                 PluginData.miSetMSGDispatcher = type.GetMethod("SetMSGDispather");
                 PluginData.Instance = t;
             }
-            catch(Exception)
+            catch(Exception ex)
             {
-
+                // Logged and passed on, so the caller adds no half-filled record.
+                ZALDANOLog.WriteLog(ex);
+                throw;
             }
             return PluginData;
         }
