@@ -74,9 +74,10 @@ namespace Other
             {
                 WindowState = WindowState.Maximized;
             }
-            guardWeb.Width = this.Width;
-            // Leaves room for the 35-pixel header row above the browser.
-            guardWeb.Height = this.Height - 35;  
+            // Width and Height keep the restore size while maximized, so the browser is left
+            // unsized and fills its row below the 35-pixel header in either state.
+            guardWeb.Width = double.NaN;
+            guardWeb.Height = double.NaN;
           guardWeb.Margin = new Thickness(0, 0, 0, 0);
         }
 
