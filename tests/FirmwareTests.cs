@@ -89,5 +89,23 @@ namespace Tests
             Assert.Equal(0xA0, SerialPortDataCmdUtil.getXorData(seed));
             Assert.Equal(0x7E, SerialPortDataCmdUtil.getRadData(12)[0]);
         }
+
+        [Fact]
+        public void DataPackets_MaskTheBlockNumberAndItsComplementWithTheKey()
+        {
+            const byte key = 0x5A;
+            byte[] page = SerialPortDataCmdUtil.getFileDataForPage(0, 1, key, new byte[1024]);
+            byte[] last = SerialPortDataCmdUtil.getLastDataPage(1, key, new byte[1024]);
+
+            Assert.Equal(new byte[] { 1, 0xFE }, new[] { (byte)(page[1] ^ key), (byte)(page[2] ^ key) });
+            Assert.Equal(new byte[] { 1, 0xFE }, new[] { (byte)(last[1] ^ key), (byte)(last[2] ^ key) });
+        }
+
+        [Fact]
+        public void FlashCheck_WithNothingToCheck_EndsWithoutSending()
+        {
+            new JMDFlashCheck().StartCheck(new List<UpdateContent>());
+            new JMDFlashCheck().StartCheck(new List<UpdateContent> { new UpdateContent { type = UpdateType.UpdateType_SD } });
+        }
     }
 }

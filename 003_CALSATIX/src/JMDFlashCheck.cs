@@ -31,8 +31,9 @@ namespace CALSATIX
                     willCheckList.Add(listEntity[i]);
                 }
             }
-            // Throws ArgumentOutOfRangeException when every item was excluded or the input list is
-            // empty.
+            // Nothing to check when every item was excluded or the input list is empty.
+            if (willCheckList.Count == 0)
+                return;
             curentContent = willCheckList[curentIndex];
             byte[] fInfo = curentContent.upDateEntity.fInfo;
             // serialManager must be assigned before StartCheck is called, or this throws.

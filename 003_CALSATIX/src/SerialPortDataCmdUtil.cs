@@ -82,15 +82,15 @@ namespace CALSATIX
                 SheetAll[i + 3 + Filename.Length + 1] = (byte)((BytesB[i]) ^ xor_byte);
             }
             // The padding length is fixed at 112 regardless of name and length size, so name
-            // length plus digit count must be at most 12 or the trailer writes overflow the
-            // 133-byte array. For example, an 8-byte name and 4 digits put the trailer at indexes
+            // length plus digit count must be at most 15 or the trailer writes overflow the
+            // 133-byte array. For example, an 8-byte name and 7 digits put the trailer at indexes
             // 131 and 132.
             for (int i = 0; i < 112; i++)
             {
                 SheetAll[i + 3 + Filename.Length + BytesB.Length + 1] = (byte)((0x00) ^ xor_byte);
             }
-            SheetAll[4 + Filename.Length + BytesB.Length + 113] = (byte)((117) ^ xor_byte);
-            SheetAll[4 + Filename.Length + BytesB.Length + 1 + 113] = (byte)((45) ^ xor_byte);
+            SheetAll[4 + Filename.Length + BytesB.Length + 112] = (byte)((117) ^ xor_byte);
+            SheetAll[4 + Filename.Length + BytesB.Length + 1 + 112] = (byte)((45) ^ xor_byte);
             return SheetAll;
         }
 
@@ -112,8 +112,7 @@ namespace CALSATIX
             }
             SheetAll[0] = 0x02;
             SheetAll[1] = (byte)(((byte)(temp_num + 1)) ^ xor_byte);
-            // The complement is taken of the already XORed byte and then XORed again.
-            SheetAll[2] = (byte)((Convert.ToByte(255 - SheetAll[1])) ^ xor_byte);
+            SheetAll[2] = (byte)((Convert.ToByte(255 - (byte)(temp_num + 1))) ^ xor_byte);
             SheetAll[1027] = (byte)((102) ^ xor_byte);
             SheetAll[1028] = (byte)((94) ^ xor_byte);             
             return SheetAll;
@@ -129,7 +128,7 @@ namespace CALSATIX
             byte[] SheetAll = new byte[1029];             
             SheetAll[0] = 0x02;
             SheetAll[1] = (byte)((byte)(package_num) ^ xor_byte);
-            SheetAll[2] = (byte)((Convert.ToByte(255 - SheetAll[1])) ^ xor_byte);
+            SheetAll[2] = (byte)((Convert.ToByte(255 - (byte)package_num)) ^ xor_byte);
             for (uint i = 3; i < 1027; i++)
             {
                 SheetAll[i] = (byte)((stm_byte[((int)package_num - 1) * 1024 + (i - 3)]) ^ xor_byte);
