@@ -82,8 +82,8 @@ namespace CALSATIX
 
                     }
                 } catch (Exception ex)
-                { }
-                updateHintStr("系统升级准备...");  
+                { Log.ZALDANOLog.WriteLog(ex); }
+                updateHintStr(open_firmware_flag == 0x6c ? "系统升级准备..." : "updateError");
             }
         }
 

@@ -126,6 +126,7 @@ namespace CALSATIX {
                         tempserialdata[2] = buffer[2];
                         tempserialdata[3] = buffer[3];
                         if (tempserialdata[0] == 0xcc && tempserialdata[1] == 0xdd && tempserialdata[2] == 0x02 && tempserialdata[3] == 0x02) {
+                            RedataNum = 0;
                             if (errornum == 1) {
                                 Thread.Sleep(500);
                                 t = new Thread(DoSomethingMethod);
@@ -152,6 +153,9 @@ namespace CALSATIX {
                                 RedataNum++;
                                 serialManager.SendDataForAS(SentData, 0, 260);
                                 Thread.Sleep(120);
+                                if (RedataNum == 15) {
+                                    errornum = 4;
+                                }
                             }
                             if (errornum == 4) {
                                 Continue = true;
@@ -258,7 +262,7 @@ namespace CALSATIX {
                             }
                         } else if (tempserialdata[0] == 0xcc && tempserialdata[1] == 0xdd && tempserialdata[2] == 0xf2 && tempserialdata[3] == 0xf2) {
                             Thread.Sleep(500);
-                            if (errornum == 1) {
+                            if (errornum == 1 || errornum == 2 || errornum == 3) {
                                 RedataNum++;
                                 serialManager.SendDataForAS(SentData, 0, 260);
                                 Thread.Sleep(200);
@@ -393,7 +397,8 @@ namespace CALSATIX {
                     } else {
                         return;
                     }
-                    while (Continue == false || isUnloaded || isStart == false) {
+                    while (Continue == false) {
+                        if (isUnloaded || isStart == false || !serialManager.IsOpen()) return;
                         Thread.Sleep(60);
                     }
 
@@ -413,7 +418,8 @@ namespace CALSATIX {
                         } else {
                             return;
                         }
-                        while (Continue == false || isUnloaded || isStart == false) {
+                        while (Continue == false) {
+                            if (isUnloaded || isStart == false || !serialManager.IsOpen()) return;
                             Thread.Sleep(60);
                         }
                     }
@@ -431,7 +437,8 @@ namespace CALSATIX {
                 }
                 xorcalc();
                 serialManager.SendDataForAS(SentData, 0, 260);
-                while (Continue == false || isUnloaded) {
+                while (Continue == false) {
+                    if (isUnloaded || !serialManager.IsOpen()) return;
                     Thread.Sleep(60);
                 }
                 Thread.Sleep(1000);
@@ -457,9 +464,15 @@ namespace CALSATIX {
                     AssistantPlugin.PluginInstance.SetMSG(PriraVik.MSGType.XBUpdateViewSendMsg, "exit");
                     new Thread(sendUpdateResult).Start();
                     Thread.Sleep(500);
+                } else {
+                    this.Dispatcher.Invoke(new Action(() => {
+                        starUpdate_h.IsEnabled = true;
+                    }));
                 }
             } catch (Exception e) {
                 ZALDANOLog.WriteLog(e);
+            } finally {
+                AssistantPlugin.PluginInstance.SetMSG(PriraVik.MSGType.LockHost, PriraVik.LockHostType.Unlock);
             }
         }
 
@@ -537,6 +550,7 @@ namespace CALSATIX {
                     package_num = (uint)(dlEntity.fileData.Length / 256);
                 }
                 isStart = true;
+                updatafailflag = false;
                 waitrobotreturndata();
             }
         }

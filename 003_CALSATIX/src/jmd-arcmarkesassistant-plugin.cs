@@ -97,8 +97,8 @@ namespace CALSATIX
         {
             if (id != PlugID)
                 return;
-            // Show must have run first; otherwise mainFrom is null and this throws.
-            mCurrentLang = lang; mainFrom.refreshUI();
+            // Before the first Show there is no view to refresh.
+            mCurrentLang = lang; mainFrom?.refreshUI();
 
         }
         public void UpdateDevInfo(string id, DevInfo devInfo)
@@ -111,10 +111,10 @@ namespace CALSATIX
             switch (devInfo.connetType)
             {
                 case DevStatusType.ConnectNormal:
-                    mainFrom.DevUpdaInfoRefresh(mDevInfo);
+                    mainFrom?.DevUpdaInfoRefresh(mDevInfo);
                     break;
                 case DevStatusType.ConnectLost:
-                    mainFrom.DevOffConnet();
+                    mainFrom?.DevOffConnet();
                     break;
 
 
