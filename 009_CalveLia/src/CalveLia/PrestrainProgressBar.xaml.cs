@@ -13,6 +13,8 @@ namespace CalveLia
         private int value;
         private int maxValue;
         private bool isStop;
+        // Id of the newest climbing loop; stop() raises it, so every older loop ends.
+        private int loopId;
 
         public PrestrainProgressBar()
         {
@@ -30,8 +32,8 @@ namespace CalveLia
         private void UserControl_Unloaded(object sender, RoutedEventArgs e)
         {
             // Ends the climbing loop when the control leaves the tree, so no thread keeps invoking
-            // on it.
-            isStop = true;
+            // on it; a restart still in its pause ends too.
+            stop();
         }
 
         public void setValues(int value,int maxValue,bool isRestar)
@@ -55,19 +57,22 @@ namespace CalveLia
         private void starThread()
         {
             stop();
+            int id = Interlocked.Increment(ref loopId);
 
             // The pause matches one tick of the loop, giving a running loop time to see isStop and
-            // exit before it is cleared again.
+            // exit; a loop that misses it still ends on the newer id.
             Thread.Sleep(120);
 
             isStop = false;
 
-            new Thread(progressThread).Start();
+            // A background thread, so a loop left running never keeps the process alive.
+            new Thread(() => progressThread(id)) { IsBackground = true }.Start();
         }
 
         public void stop()
         {
             isStop = true;
+            Interlocked.Increment(ref loopId);
         }
 
         public void setEnd()
@@ -96,20 +101,20 @@ namespace CalveLia
             }));
         }
 
-        private void progressThread()
+        private void progressThread(int id)
         {
             Dispatcher.Invoke(new Action(delegate
             {
                 BAR.Maximum = maxValue;
             }));
 
-            while (!isStop)
+            while (!isStop && id == Volatile.Read(ref loopId))
             {
                 Dispatcher.Invoke(new Action(delegate
                 {
                     // Returning here only skips this tick; the loop keeps running and polling
-                    // until stop(). Example: value 40 stops the bar at 41, since 40 still passes.
-                    if (BAR.Value > value)
+                    // until stop(). Example: value 40 stops the bar at 40.
+                    if (BAR.Value >= value)
                     {
                         return;
                     }

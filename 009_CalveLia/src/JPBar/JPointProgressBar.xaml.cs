@@ -44,8 +44,7 @@ namespace JPBar
                 else
                 {
                     this.Visibility = Visibility.Visible;
-                    // Restarts only once sb exists, so showing the control never starts the first
-                    // animation.
+                    // Restarts only once sb exists; the first start is at Loaded.
                     if (sb != null)
                         startAnimation();
                 }
@@ -63,12 +62,15 @@ namespace JPBar
                 BackgroundGrid.Background = new SolidColorBrush(c);
                 LB_HINT_MSG.Content = msg;
                 this.Visibility = Visibility.Visible;
+                if (sb != null)
+                    startAnimation();
             }));
         }
 
 
         private void UserControl_Loaded(object sender, RoutedEventArgs e)
         {
+            startAnimation();
         }
 
         /// <summary>
@@ -80,6 +82,7 @@ namespace JPBar
             {
                 sb = new Storyboard();
             }
+            sb.Children.Clear();
 
             // Reads the canvas width at call time, so before layout has run it is zero and v1
             // turns negative, e.g. (0 - 200) / 2 = -100.
@@ -90,8 +93,8 @@ namespace JPBar
 
 
 
-            // Each call appends six more animations to the same storyboard, so calling this again
-            // adds to the ones already there.
+            // Each call replaces the six animations of the storyboard with ones for the current
+            // width.
             sb.Children.Add(EllipseAnimation(v1, v1 + value2, sum, TimeSpan.FromSeconds(0.0), Dot1));
             sb.Children.Add(EllipseAnimation(v1, v1 + value2, sum, TimeSpan.FromSeconds(0.2), Dot2));
             sb.Children.Add(EllipseAnimation(v1, v1 + value2, sum, TimeSpan.FromSeconds(0.4), Dot3));
@@ -129,9 +132,8 @@ namespace JPBar
             animation.KeyFrames.Add(easingKeyFrame3);
 
             Storyboard.SetTarget(animation, element);
-            // Animates a property named X on the target; the path only resolves if the element has
-            // such a property.
-            Storyboard.SetTargetProperty(animation, new PropertyPath("X"));
+            // Moves the dot along the canvas.
+            Storyboard.SetTargetProperty(animation, new PropertyPath(Canvas.LeftProperty));
             return animation;
         }
     }
