@@ -259,7 +259,15 @@ namespace NorviVo
                     RegisterEntity register = new RegisterEntity();
 
                     register = ZALDANOJsonManager.ParseJSON(outmsg, register);
-                    if (register == null) return;
+                    if (register == null)
+                    {
+                        this.Dispatcher.Invoke(new Action(() =>
+                        {
+                            button.IsEnabled = true;
+                            LB_error.Content = langString.hasError;
+                        }));
+                        return;
+                    }
 
                     if (register.status == 1)
                     {

@@ -83,7 +83,7 @@ namespace NorviVo
 				string error = "";
 				bool b = RegisterEntity.UserAccountV(TB_EMAIL.Text, out error);
 				LB_error.Content = error;
-				BTN_GET_CODE.IsEnabled = !b;
+				button.IsEnabled = true;
 				if (!b)
 					return;
 			}
@@ -134,7 +134,7 @@ namespace NorviVo
 				string error = "";
 				bool b = RegisterEntity.EmailV(TB_name2.Text, out error);
 				LB_error.Content = error;
-				BTN_GET_CODE.IsEnabled = !b;
+				button.IsEnabled = true;
 				if (!b)
 					return;
 			}
@@ -367,7 +367,7 @@ namespace NorviVo
 						this.Dispatcher.Invoke(new Action(delegate
 						{
 							LB_error.Content = langString.hasError;
-							button.IsEnabled = true;
+							BTN_GET_CODE.IsEnabled = true;
 						}));
 					}
 
@@ -376,6 +376,7 @@ namespace NorviVo
 					this.Dispatcher.Invoke(new Action(delegate
 					{
 						LB_error.Content = langString.hasError;
+						BTN_GET_CODE.IsEnabled = true;
 					}));
 					break;
 			}
@@ -447,6 +448,7 @@ namespace NorviVo
 
 								LB_error.Content = langString.codeError;
 								button.IsEnabled = true;
+								BTN_GET_CODE.IsEnabled = true;
 							}));
 						}
 						else if ((int)register.error_code == 1219)
@@ -476,6 +478,15 @@ namespace NorviVo
 								button.IsEnabled = true;
 							}));
 						}
+					}
+					else
+					{
+						this.Dispatcher.Invoke(new Action(delegate
+						{
+
+							LB_error.Content = langString.regiisterError + ResourceHelpers.StringTable.Get(7392) + register.error_code + ResourceHelpers.StringTable.Get(7256);
+							button.IsEnabled = true;
+						}));
 					}
 
 					break;

@@ -250,7 +250,13 @@ namespace NorviVo {
 				case ZALDANONetWorkManager.UpdateStatus.Success:
 					ZALDANOUserEntity mZALDANOUserEntity = new ZALDANOUserEntity();
 					mZALDANOUserEntity = (ZALDANOUserEntity)ZALDANOJsonManager.ParseJSON<ZALDANOUserEntity>(loginResponse, mZALDANOUserEntity);
-					if(mZALDANOUserEntity == null) return;
+					if(mZALDANOUserEntity == null) {
+						this.Dispatcher.Invoke((Action)(() => {
+							LB_error.Content = this.langString.loginError;
+							button.IsEnabled = true;
+						}));
+						return;
+					}
 					if(mZALDANOUserEntity.status == 1) {
 						if((int)mZALDANOUserEntity.error_code == 1201) {
 							mZALDANOUserEntity.username = AESUtil.AesEncrypt(username, "AES_KEY_PLACEHOLDER");
