@@ -133,13 +133,14 @@ namespace CALSATIX
             {
                 sendPageNum++;
 
-                new SendDataThread(new ThreadDataEntity()
-                {
-                    pagesIndex = sendPageNum
-                }, UpdateFileSendData).Run();
+                if (sendPageNum * 1024 < HB_IIDataMore.Length)
+                    new SendDataThread(new ThreadDataEntity()
+                    {
+                        pagesIndex = sendPageNum
+                    }, UpdateFileSendData).Run();
 
                 //发送完成
-                if (sendPageNum != 0 && sendPageNum * 1024 == HB_IIDataMore.Length)
+                if (sendPageNum != 0 && sendPageNum * 1024 >= HB_IIDataMore.Length)
                 {
                     sendPageNum = 0;
                     showTextView(langString.promptForAction?.pleaseRestartDev);
@@ -353,7 +354,7 @@ namespace CALSATIX
                         }
                         else
                         {
-                            showTextView(langString.versionError + "：" + entity.error_code);
+                            showTextView(langString.versionError + "：" + entity?.error_code);
                         }
                         break;
                     }

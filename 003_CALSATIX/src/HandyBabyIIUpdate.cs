@@ -38,7 +38,7 @@ namespace CALSATIX
         private UpdateEntity uEntity = new UpdateEntity();
         public List<UpdateContent> updateFileList = new List<UpdateContent>();
         public bool isStartRepairModel;
-        private string standbyURL = "http://update-mirror.example";
+        private string standbyURL = "https://update-mirror.example";
         /// <summary>
         /// 是否要使用备用地址
         /// </summary>

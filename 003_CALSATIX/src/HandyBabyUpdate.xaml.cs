@@ -532,11 +532,11 @@ namespace CALSATIX
                             {
                                 updateTextbox(operation_tb, getDicString("noPermissionToUpdate"));
                             }
-                            else if (updateInfo != null)
+                            else if (updateInfo != null && updateInfo.error_code != 0)
                             {
                                 updateTextbox(operation_tb, getDicString("updateError") + updateInfo.error_code);
                             }
-                            else
+                            else if (updateInfo == null)
                             {
                                 updateTextbox(operation_tb, getDicString("updateError"));
                             }
@@ -718,9 +718,9 @@ namespace CALSATIX
                 ZALDANONetWork.DownloadEntity cde = new DownloadEntity();
                 updateInfo.fileType = "1";
                 updateInfo.devLangType = devLangType;
-                // The language type is appended to filePath on each call. A second run without
-                // DevOffConnet clearing filePath sends a doubled suffix.
-                updateInfo.filePath = updateInfo.filePath + "DOWNLOAD_SUFFIX" + devLangType;
+                // The language type is appended to filePath in place of the suffix of an earlier
+                // run, so a second run sends the same path.
+                updateInfo.filePath = (updateInfo.filePath ?? "").Split(new string[] { "DOWNLOAD_SUFFIX" }, StringSplitOptions.None)[0] + "DOWNLOAD_SUFFIX" + devLangType;
                 updateInfo.uuid = BranoVik.ZALDANOConfigurationManager.GetSettingString("KEY_MAC");
                 DraleRix.ZALDANONetWorkManager.UpdateStatus status = ZALDANONetWorkManager.httpDownload("https://update.example/download", ZALDANOJsonManager.SwitchToJSON(updateInfo), ref cde);
                 if (cde != null)
@@ -802,6 +802,11 @@ namespace CALSATIX
                         else
                         {
                             System.Windows.MessageBox.Show(langString.promptForAction?.canNotConnetFile);
+                            this.Dispatcher.Invoke(new Action(delegate()
+                            {
+                                starUpdate.IsEnabled = true;
+                            }));
+                            isStart = false;
                         }
                         break;
                     case ZALDANONetWorkManager.UpdateStatus.NO_VERSION:
@@ -1021,8 +1026,8 @@ namespace CALSATIX
                 // start of the 16-byte command block at 131920 and 131932..131935.
                 if (!devLangType.Equals("FC51")
                    && !devLangType.Equals("FC52")
-                   && !devLangType.ToUpper().Equals("FD51")
-                   && !devLangType.ToUpper().Equals("FD52")
+                   && !devLangType.Equals("FD51")
+                   && !devLangType.Equals("FD52")
                    && !devLangType.Equals("FE51")
                    && !devLangType.Equals("FE52")
                    && !devLangType.Equals("F051")
@@ -1138,7 +1143,7 @@ namespace CALSATIX
             }
             // Every buffer is kept for the version query, including the single-byte replies
             // handled below.
-            mData.AddRange(buffer);
+            lock (mData) mData.AddRange(buffer);
             // This condition holds for every devLangType value, so the replies are always handled.
             if (devLangType != null || devLangType != "")
             {
@@ -2797,16 +2802,16 @@ namespace CALSATIX
                     }
                     serialManager.DiscardInBuffer();
 
+                    // mData is cleared before the send, so a quick reply is kept; the receive
+                    // thread adds to it under the same lock.
+                    lock (mData) mData.Clear();
 
                     serialManager.SendDataForXB(resetData);
-                    // mData is cleared after the send, so a reply that arrives before the clear is
-                    // lost and the next round sends the query again.
-                    mData.Clear();
 
                     System.Threading.Thread.Sleep(1000);
                     // If no round got a valid reply, nothing further happens. The button stays
                     // disabled with the checking prompt.
-                    devData = mData.ToArray();
+                    lock (mData) devData = mData.ToArray();
                 }
 
                 if (devData.Length == 20 && devData[0] == 0xe7 && devData[1] == 0x12 && devData[2] == 0xee)
@@ -2819,7 +2824,7 @@ namespace CALSATIX
 
                     Thread th = new Thread(new ThreadStart(getHandyBabyVersionCode));
                     th.Start();
-                    mData.Clear();
+                    lock (mData) mData.Clear();
                 }
 
             }

@@ -45,12 +45,14 @@ namespace CALSATIX
 
             try
             {
-                // Unlike DNARepairPlugin, failures here are swallowed without a log, so a bad
-                // language table only shows up as an empty LangList.
+                // As in DNARepairPlugin, a failure here is logged and can leave LangList empty.
                 dic = (Dictionary<String, String>)DataType.ZALDANOJsonManager.ParseJSON<Dictionary<String, String>>(DataType.ZALDANOJsonManager.SwitchToJSON(langModules.modulesInfo.wgMoudlue.titleName), dic);
                 tooltipdic = (Dictionary<String, String>)DataType.ZALDANOJsonManager.ParseJSON<Dictionary<String, String>>(DataType.ZALDANOJsonManager.SwitchToJSON(langModules.modulesInfo.wgMoudlue.tooltipStr), tooltipdic);
             }
-            catch (Exception) { }
+            catch (Exception e)
+            {
+                ZALDANOLog.WriteLog(e);
+            }
             foreach (string tempStr in dic.Keys)
             {
                 // Each title key must also exist in the tooltip map, otherwise the indexer throws

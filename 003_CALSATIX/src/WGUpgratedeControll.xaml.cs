@@ -283,7 +283,7 @@ namespace CALSATIX
                     }
                     else
                     {
-                        updateTextbox(operation_tb, langString.promptForAction?.netWorkError + bradeVik.error_code);
+                        updateTextbox(operation_tb, langString.promptForAction?.netWorkError + bradeVik?.error_code);
                         usbManager.SendDataUsb((new byte[] { 0x07, 13 }));
                         handyII.isWgFinish = true;
                         this.Dispatcher.Invoke(new Action(delegate
