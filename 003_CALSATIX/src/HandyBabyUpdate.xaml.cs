@@ -2064,7 +2064,7 @@ namespace CALSATIX
                                     // Header frame, 133 bytes: 0x01, sequence 0, its complement
                                     // 0xff, "TEST.hex", 0, the size as ASCII decimal digits, 112
                                     // zero bytes, and two trailer bytes, all masked. For a 7-digit
-                                    // size, the trailer sits at 125 and 126.
+                                    // size, the trailer sits at 131 and 132.
                                     tx_data[0] = 0x01;
                                     tx_data[1] = (byte)(0x00 ^ xor_byte);
                                     tx_data[2] = (byte)(0xff ^ xor_byte);
@@ -2086,8 +2086,8 @@ namespace CALSATIX
                                     {
                                         tx_data[i + 3 + FN_length + byte_amount.Length + 1] = (byte)(0x00 ^ xor_byte);
                                     }
-                                    tx_data[4 + FN_length + byte_amount.Length + 113] = (byte)(0x75 ^ xor_byte);
-                                    tx_data[4 + FN_length + byte_amount.Length + 1 + 113] = (byte)(0x2d ^ xor_byte);
+                                    tx_data[4 + FN_length + byte_amount.Length + 112] = (byte)(0x75 ^ xor_byte);
+                                    tx_data[4 + FN_length + byte_amount.Length + 1 + 112] = (byte)(0x2d ^ xor_byte);
 
                                     
                                     serialManager.SendDataForXB(tx_data, 0, 133);
@@ -2166,7 +2166,7 @@ namespace CALSATIX
                                     }
                                     tx_data[0] = 0x02;
                                     tx_data[1] = (byte)((k + 1) ^ xor_byte);
-                                    tx_data[2] = (byte)((byte)(0xff - tx_data[1]) ^ xor_byte);
+                                    tx_data[2] = (byte)((byte)(0xff - (k + 1)) ^ xor_byte);
                                     tx_data[1027] = (byte)(0x66 ^ xor_byte);
                                     tx_data[1028] = (byte)(0x5e ^ xor_byte);
                                     // Stale input is dropped before send_data is cleared, so an
@@ -2224,7 +2224,7 @@ namespace CALSATIX
                             {
                                 tx_data[0] = 0x02;
                                 tx_data[1] = (byte)((byte)package_num ^ xor_byte);
-                                tx_data[2] = (byte)((byte)(0xff - tx_data[1]) ^ xor_byte);
+                                tx_data[2] = (byte)((byte)(0xff - (byte)package_num) ^ xor_byte);
                                 for (k = 0; k < 1029; k++)
                                 {
                                     byte[] tmp = new byte[1030];
@@ -2358,8 +2358,8 @@ namespace CALSATIX
                                     {
                                         tx_data[i + 3 + FN_length + byte_amount.Length + 1] = (byte)(0x00);
                                     }
-                                    tx_data[4 + FN_length + byte_amount.Length + 113] = (byte)(0x75);
-                                    tx_data[4 + FN_length + byte_amount.Length + 1 + 113] = (byte)(0x2d);
+                                    tx_data[4 + FN_length + byte_amount.Length + 112] = (byte)(0x75);
+                                    tx_data[4 + FN_length + byte_amount.Length + 1 + 112] = (byte)(0x2d);
 
                                     
                                     serialManager.SendDataForXB(tx_data, 0, 133);
