@@ -42,7 +42,7 @@ namespace DraleRix
 
 		public string UpdateInfoUrl = "https://api.example/api/check/softwareversion";
 
-		private string userIntergralUrl = "http://api.example/api/points/simplete";
+		private string userIntergralUrl = "https://api.example/api/points/simplete";
 
 		private string realUrl = MyStrings.apiUrl_v2 + "/order/orderpayurlv2";
 
@@ -136,8 +136,8 @@ namespace DraleRix
 						{
 							mMetroWindow.FlipView1st.Items.Clear();
 						});
-						// Each banner is added in its own Invoke; a bad image URL skips that one
-						// banner only.
+						// Each banner is added in its own Invoke; a bad image URL leaves that
+						// banner's item empty, so item positions keep matching contentData.
 						for (int i = 0; i < bannerList.contentData.Count; i++)
 						{
 							mMetroWindow.Dispatcher.Invoke((Action)delegate
@@ -148,11 +148,11 @@ namespace DraleRix
 									grid.Width = 590.0;
 									grid.Height = 240.0;
 									grid.MouseLeftButtonUp += Gd_MouseLeftButtonUp;
+									mMetroWindow.FlipView1st.Items.Add(grid);
 									Image image = new Image();
 									image.Loaded += Im_Loaded;
 									image.Source = new BitmapImage(new Uri(bannerList.contentData[i].url));
 									grid.Children.Add(image);
-									mMetroWindow.FlipView1st.Items.Add(grid);
 								}
 								catch
 								{
@@ -377,20 +377,10 @@ namespace DraleRix
 			while (true)
 			{
 				Thread.Sleep(3500);
-				if (currentIndex == 0)
+				mMetroWindow.Dispatcher.Invoke((Action)delegate
 				{
-					mMetroWindow.Dispatcher.Invoke((Action)delegate
-					{
-						button_next_Click(null, null);
-					});
-				}
-				else
-				{
-					mMetroWindow.Dispatcher.Invoke((Action)delegate
-					{
-						button_up_Click(null, null);
-					});
-				}
+					button_next_Click(null, null);
+				});
 			}
 		}
 
@@ -992,10 +982,10 @@ namespace DraleRix
 		private void button_next_Click(object sender, RoutedEventArgs e)
 		{
 			currentIndex++;
-			// Index 2 is the upper limit for the manual buttons as well.
-			if (currentIndex >= 2)
+			// After the last banner the carousel starts again at the first.
+			if (currentIndex >= mMetroWindow.FlipView1st.Items.Count)
 			{
-				currentIndex = 2;
+				currentIndex = 0;
 			}
 			mMetroWindow.FlipView1st.SelectedIndex = currentIndex;
 		}

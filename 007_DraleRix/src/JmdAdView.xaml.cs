@@ -109,17 +109,18 @@ namespace DraleRix
                 // this pass's value.
                 this.Dispatcher.Invoke(new Action(() =>
                 {
-                    // A bad bannerUrl (the Uri constructor throws) only skips that banner. The
-                    // loop goes on with the rest.
+                    // A bad bannerUrl (the Uri constructor throws) leaves that banner's item
+                    // empty, so item positions keep matching bannerList. The loop goes on with
+                    // the rest.
                     try
                     {
                         Grid g = new Grid();
+                        FlipView1st.Items.Add(g);
                         Image img = new Image();
                         img.Loaded += Im_Loaded;
 
                         img.Source = new BitmapImage(new Uri(bannerList[i].bannerUrl));
                         g.Children.Add(img);
-                        FlipView1st.Items.Add(g);
                         // Removing the handler before adding it keeps one subscription, however
                         // many banners the loop adds. Without it, one click would open the link
                         // once per banner.
@@ -206,8 +207,8 @@ namespace DraleRix
                 int index = flipView.SelectedIndex;
                 bannerIndex = index;
 
-                // Item positions match bannerList positions only while every banner was added. A
-                // skipped banner shifts the titles and links that follow.
+                // Item positions match bannerList positions: BannerShow adds one item per
+                // banner, an empty one for a banner whose image address is bad.
                 if (bannerList != null && bannerList.Count > index && index >= 0)
                 {
 

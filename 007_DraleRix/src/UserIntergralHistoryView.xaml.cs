@@ -150,6 +150,7 @@ namespace DraleRix
             {
                 From = Sizefrom,
                 To = Sizeto,
+                EasingFunction = x,
                 FillBehavior = System.Windows.Media.Animation.FillBehavior.HoldEnd,
                 Duration = time
             };
