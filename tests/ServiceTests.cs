@@ -79,11 +79,11 @@ namespace Tests
                 Assert.Equal("13800000000", AESUtil.AesDecrypt(ZALDANOConfigurationManager.GetSettingString(ZALDANOConfigurationManager.zaldanoUser), MyStrings.aesStr));
 
                 string reply = "";
-                Assert.Equal(ZALDANONetWorkManager.UpdateStatus.SUCCESS, new ZALDANONetWorkManager().httpPostForToken("http://api.example/api/points/simplete", "", token, ref reply));
+                Assert.Equal(ZALDANONetWorkManager.UpdateStatus.SUCCESS, new ZALDANONetWorkManager().httpPostForToken("https://api.example/api/points/simplete", "", token, ref reply));
                 ZALDANOBaseStringEntity points = ZALDANOJsonManager.ParseJSON<ZALDANOBaseStringEntity>(reply, null);
                 Assert.Equal(ZALDANOErrorCode.VictoryGet, points.error_code);
                 Assert.Equal("120", points.contentData);
-                new ZALDANONetWorkManager().httpPostForToken("http://api.example/api/points/simplete", "", "stale", ref reply);
+                new ZALDANONetWorkManager().httpPostForToken("https://api.example/api/points/simplete", "", "stale", ref reply);
                 Assert.Equal(ZALDANOErrorCode.USER_LOGIN_TOKEN_ERROR, ZALDANOJsonManager.ParseJSON<ZALDANOBaseStringEntity>(reply, null).error_code);
             }
             finally
