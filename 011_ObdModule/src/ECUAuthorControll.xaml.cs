@@ -378,7 +378,7 @@ namespace ObdModule
         void sendHCS32Data(int addr, int fLengt, byte[] data)
         {
             int addType = (int)DataConversionUtils.GetHexadecimalValue(fAddr);
-            addType = addType + addr;
+            addType = addType + addr * fLengt;
             List<byte> licence = new List<byte>();
             licence.AddRange(new byte[] { 0x10, 0x0b, 0x00 });
             licence.AddRange(DataConversionUtils.strToHexByte(addType.ToString("X8")));

@@ -292,9 +292,10 @@ namespace ObdModule
                     if (selectEntity.fData == null)
                     {
                         showMessage(langString.fielError);
+                        isEnable(true);
+                        isWorking = false;
                         return;
                     }
-                    selectEntity.name = mateName;
                     int fLength = selectEntity.fData.Length;
                     this.Dispatcher.Invoke(new Action(() =>
                     {
@@ -540,6 +541,7 @@ namespace ObdModule
             }
             else {
                 showMessage(langString.fieldError);
+                isEnable(true);
             }
         }
         /// <summary>
@@ -550,6 +552,7 @@ namespace ObdModule
         private void DownloadEx(object sender, EventArgs e)
         {
             showMessage(langString.fieldError);
+            isEnable(true);
         }
         /// <summary>
         /// 下载完成

@@ -28,7 +28,7 @@ namespace ObdModule
             //写入版本
             stepType_writeVersion=3
         }
-        private static string apiUrl = "http://updates.example/upgrate/ecu/bmw/obdwg/intf/version.do";
+        private static string apiUrl = "https://updates.example/upgrate/ecu/bmw/obdwg/intf/version.do";
         private byte[] fCrc;
         private byte[] fMD5;
         private bool isRestart = false;
@@ -53,7 +53,7 @@ namespace ObdModule
             {
                 if (data[11] == 0x10 && data[12] == 0x0b && data[13] == 0x00)
                 {
-                    if (evnodor32Index * 512 <= evnodorFileData.Length)
+                    if ((evnodor32Index + 1) * 512 < evnodorFileData.Length)
                     {
                         evnodor32Index += 1;
                         sendHCS32Data(evnodor32Index, 512, ((IEnumerable<byte>)evnodorFileData).Skip(evnodor32Index*512).Take(512).ToArray());
@@ -65,7 +65,7 @@ namespace ObdModule
                         List<byte> cxsrArray = new List<byte>();
                         cxsrArray.AddRange(new byte[] { 0x10, 0x0d, 0x00 });
                         cxsrArray.AddRange(new byte[] { 0x00, 0x1e, 0x8c, 0xd2 });
-                        cxsrArray.AddRange(DataConversionUtils.strToHexByte(evnodorFileData.Length.ToString("X")));
+                        cxsrArray.AddRange(DataConversionUtils.strToHexByte(evnodorFileData.Length.ToString("X8")));
                         cxsrArray.AddRange(fCrc);
                         serialManager.SendObdData(cxsrArray.ToArray());
                         mfWindow.showText(mfWindow.langString.checkingData);
@@ -125,7 +125,7 @@ namespace ObdModule
                         isRestart = true;
                         List<byte> cxsrArray1 = new List<byte>();
                         cxsrArray1.AddRange(new byte[] { 0x50, 0x03, 0x00, 0x02 });
-                        cxsrArray1.AddRange(DataConversionUtils.strToHexByte(evnodorFileData.Length.ToString("X")));
+                        cxsrArray1.AddRange(DataConversionUtils.strToHexByte(evnodorFileData.Length.ToString("X8")));
                         serialManager.SendObdData(cxsrArray1.ToArray());
                     }
                     else
@@ -168,6 +168,9 @@ namespace ObdModule
         /// <param name="e"></param>
         private void DownloadEx(object sender, EventArgs e)
         {
+            mfWindow.Dispatcher.Invoke((Action)(() => {
+                mfWindow.starUpdate.IsEnabled = true;
+            }));
             MessageBox.Show(mfWindow.langString.fieldError);
         }
         private void DownCompeleted(object sender, EventArgs e)
@@ -177,7 +180,7 @@ namespace ObdModule
             cacheData.AddRange(file.fileData);
             if(cacheData.Count%512!=0)
             {
-                for(int i = 0; i < (512 - cacheData.Count % 512); i++)
+                for(int i = 0, n = 512 - cacheData.Count % 512; i < n; i++)
                 {
                     cacheData.Add(0xff);
                 }
@@ -232,11 +235,11 @@ namespace ObdModule
                             mfWindow.showText(mfWindow.langString.waiting);
                             HttpWebRequest HWR = null;
                             HttpWebResponse HWP = null;
-                            ZALDANONetWorkManager.DownFileData(ju.contentData.url, new EventHandler(DownloadChange), new EventHandler(DownCompeleted), new EventHandler(DownloadEx), ref HWR, ref HWP);
                             mfWindow.Dispatcher.Invoke((Action)(() =>
                             {
                                 mfWindow.starUpdate.IsEnabled = false;
                             }));
+                            ZALDANONetWorkManager.DownFileData(ju.contentData.url, new EventHandler(DownloadChange), new EventHandler(DownCompeleted), new EventHandler(DownloadEx), ref HWR, ref HWP);
 
                         }
                     }
@@ -279,11 +282,11 @@ namespace ObdModule
         private void  sendHCS32Data(int addr, int fLengt, byte[] data)
         {
             int cjdzService = (int)DataConversionUtils.GetHexadecimalValue(DataConversionUtils.strToHexByte("40500010"));
-            cjdzService += addr;
+            cjdzService += addr * fLengt;
             List<byte> cxsrArray = new List<byte>();
             cxsrArray.AddRange(new byte[] { 0x10, 0x0b, 0x00 });
             cxsrArray.AddRange(DataConversionUtils.strToHexByte(cjdzService.ToString("X")));
-            cxsrArray.AddRange(DataConversionUtils.strToHexByte(fLengt.ToString("X")));
+            cxsrArray.AddRange(DataConversionUtils.strToHexByte(fLengt.ToString("X8")));
             cxsrArray.AddRange(data);
             serialManager.SendObdData(cxsrArray.ToArray());
         }

@@ -47,7 +47,7 @@ namespace ObdModule
 
         public ObdUpgratedeControll()
         {
-            upUrl = "http://packages.example/package/getPackageList";
+            upUrl = "https://packages.example/package/getPackageList";
             upFileList = new List<ObdFileEntity>();
             langString = ZALDANOPlugin.langString;
             InitializeComponent();
@@ -271,9 +271,9 @@ namespace ObdModule
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
-
+                showText(langString.dataError + ex);
             }
         }
 
@@ -282,7 +282,7 @@ namespace ObdModule
         private void sendData(int addr, int fLengt, byte[] data)
         {
             int addrs = curentEntity.startAddress;
-            addrs += addr;
+            addrs += addr * fLengt;
             List<byte> sendList = new List<byte>();
             sendList.AddRange(new byte[] { 0x10, 0x0B, 0x00 });
             sendList.AddRange(DataConversionUtils.strToHexByte(addrs.ToString("X8")));
