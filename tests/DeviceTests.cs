@@ -69,6 +69,20 @@ namespace Tests
         }
 
         [Fact]
+        public void Serial_PortMonitorOfTheManagerLetsAProcessEnd()
+        {
+            var start = new ProcessStartInfo("csharp", "-r:IxleMex.dll -e \"System.Console.WriteLine(IxleMex.SerialManage.GetSerialManageInstance().IsOpen());\"") { UseShellExecute = false, RedirectStandardOutput = true };
+            start.EnvironmentVariables["MONO_PATH"] = AppDomain.CurrentDomain.BaseDirectory;
+            using (Process csharp = Process.Start(start))
+            {
+                Assert.Equal("False", csharp.StandardOutput.ReadLine());
+                bool ended = csharp.WaitForExit(20000);
+                if (!ended) csharp.Kill();
+                Assert.True(ended);
+            }
+        }
+
+        [Fact]
         public void Usb_FrameDecodesToStatusCommandAndData_BadCrcAndErrorReplyGiveTheirCodes()
         {
             byte[] frame = UsbCommandData.endData(SN, (byte)CommandSend.USBCommand, new byte[] { 0xFF, 0x01 }, new byte[] { 0x01, 0x02 });
@@ -87,6 +101,10 @@ namespace Tests
             byte[] error = UsbCommandData.endData(SN, 0x7E, new byte[] { 0x02 }, null);
             Assert.Equal(Code.USB_DATA_PASSIVE_02, UsbCommandData.ProtocolDecode(error, ref decoded));
             Assert.Equal(Code.USB_DATA_PASSIVE_02, HBIICommentCollecting.DataWipeOut(decoded, ref payload));
+
+            UsbCommandData.ProtocolDecode(UsbCommandData.endData(SN, 0x7E, new byte[0], null), ref decoded);
+            Assert.Equal(Code.USB_DATA_NULL, HBIICommentCollecting.DataWipeOut(decoded, ref payload));
+            Assert.Equal(Code.USB_DATA_NULL, HBIICommentCollecting.DataWipeOutResponse(decoded, ref payload));
         }
 
         [Fact]

@@ -36,8 +36,8 @@ namespace IxleMex
                     return PriraVik.DataErrorCode.USBDataErrorCode.USB_DATA_SUCCESS;					 
 				 }
                 // 0x7E marks an error reply, and the byte after it selects the error code. Codes
-                // outside 0x01 to 0x08 leave the result as USB_DATA_NULL.
-                if (data[0] == 0x7E)
+                // outside 0x01 to 0x08, or no byte after it, leave the result as USB_DATA_NULL.
+                if (data[0] == 0x7E && data.Length > 1)
                 {
                     switch (data[1])
                     {                       
@@ -96,8 +96,8 @@ namespace IxleMex
                     return PriraVik.DataErrorCode.USBDataErrorCode.USB_DATA_SUCCESS;
 				 }
 				
-                // 0x7E followed by an unlisted code still returns USB_DATA_NULL.
-                if (data[0] == 0x7E)
+                // 0x7E followed by an unlisted code, or by nothing, still returns USB_DATA_NULL.
+                if (data[0] == 0x7E && data.Length > 1)
                 {
                     switch (data[1])
                     {                       

@@ -121,7 +121,7 @@ namespace IxleMex
         }
         void InitSerial()
         {
-            new Thread(DetectorIsSerialConnect).Start();//开启串口检测的thread
+            new Thread(DetectorIsSerialConnect) { IsBackground = true }.Start();//开启串口检测的thread
         }
         public static SerialManage GetSerialManageInstance()
         {
@@ -163,9 +163,9 @@ namespace IxleMex
             try
             {
                 if (Name == null || Name == "") return false;
-                // An open port is closed and released first so the same port name can be opened
-                // again.
-                if (((MySerialPort != null) && (MySerialPort?.IsOpen == true)))
+                // A previous port, open or not, is closed and released first so the same port name
+                // can be opened again.
+                if (MySerialPort != null)
                 {
                     try
                     {
