@@ -85,17 +85,20 @@ namespace IxleMex
 			List<string> strs = new List<string>();
 			try
 			{
-				ManagementObjectSearcher searcher = new ManagementObjectSearcher("root\\CIMV2", "SELECT " + propKey + " FROM " + hardType);
-				foreach (ManagementObject mo in searcher.Get())
+				using (ManagementObjectSearcher searcher = new ManagementObjectSearcher("root\\CIMV2", "SELECT " + propKey + " FROM " + hardType))
+				using (ManagementObjectCollection results = searcher.Get())
 				{
-					// Objects with no value for the property are skipped so that the array holds only
-					// real entries.
-					if (mo?[propKey] != null)
+					foreach (ManagementObject mo in results)
 					{
-						strs.Add(mo[propKey].ToString());
+						// Objects with no value for the property are skipped so that the array holds only
+						// real entries.
+						if (mo?[propKey] != null)
+						{
+							strs.Add(mo[propKey].ToString());
+						}
 					}
+					return strs.ToArray();
 				}
-				return strs.ToArray();
 			}
 			catch(Exception ex)
 			{
