@@ -20,8 +20,8 @@ namespace DataType
             // Throws if the key or the value is missing, because nothing here is null-checked.
             string registData;
             RegistryKey hkml = Registry.LocalMachine;
-            RegistryKey software = hkml.OpenSubKey("SOFTWARE", true);
-            RegistryKey aimdir = software.OpenSubKey("ZALDANOTech", true);
+            RegistryKey software = hkml.OpenSubKey("SOFTWARE");
+            RegistryKey aimdir = software.OpenSubKey("ZALDANOTech");
             registData = aimdir.GetValue(name).ToString();
             return registData;
 
@@ -75,11 +75,11 @@ namespace DataType
         public static string GetRegistryData(RegistryKey root, string subkey, string name)
         {
             // Returns an empty string when the subkey or value is missing, or when access fails.
-            // The key is opened writable, so a read-only account can fail here too.
+            // The key is opened read-only, so an account without write access can read it too.
             string registData = "";
             try
             {
-                using (RegistryKey aimdir = root.OpenSubKey(subkey, true))
+                using (RegistryKey aimdir = root.OpenSubKey(subkey))
                     if(aimdir!=null)
                     {
                         registData = aimdir.GetValue(name).ToString();
@@ -148,7 +148,7 @@ namespace DataType
             bool result = false;
             try
             {
-                using (RegistryKey aimdir = root.OpenSubKey(subkey, true))
+                using (RegistryKey aimdir = root.OpenSubKey(subkey))
                 {
                     string[] aimnames = aimdir.GetSubKeyNames();
                     foreach (string aimKey in aimnames)
