@@ -39,6 +39,7 @@ namespace ObdModule
         SerialManage serialManager;
         bool isUnloaded = false;
         int index = 0;
+        int resendNum = 0;
         byte[] fileData;
         byte[] fCrc;
         byte[] fAddr = new byte[] { 0x00, 0x20, 0x00, 0x00 };
@@ -86,6 +87,7 @@ namespace ObdModule
                 if (data[14] == 0x00 && data[15] == 0x00)
                 {
                     index++;
+                    resendNum = 0;
                     if (index * 512 < fileData.Length)
                     {
                         byte[] wdatas = new byte[512];
@@ -108,6 +110,11 @@ namespace ObdModule
                 else
                 {
                     Log.ZALDANOLog.WriteLog(langString.writeDataError + (index));
+                    if (++resendNum > 15)
+                    {
+                        showText(langString.writeDataError + index);
+                        return;
+                    }
                     byte[] wdatas = new byte[512];
                     Buffer.BlockCopy(fileData, index * 512, wdatas, 0, 512);
                     sendHCS32Data(index, 512, wdatas);
@@ -632,6 +639,7 @@ namespace ObdModule
                 }
                 fCrc = UsbHid.UsbCommandData.CRC16_calc(fileData);
                 index = 0;
+                resendNum = 0;
                 sendHCS32Data(index, 512, fileData.Skip(index).Take(512).ToArray());
             }
         }

@@ -39,6 +39,7 @@ namespace ObdModule
         HttpWebRequest request;
         HttpWebResponse response;
         int dataIndex = 0;
+        int resendNum = 0;
         int fileIndex = 0;
         bool isReBoot = false;
         byte[] esp32Version;
@@ -89,6 +90,7 @@ namespace ObdModule
                 if (data[14] == 0x00 && data[15] == 0x00)
                 {
                     ++dataIndex;
+                    resendNum = 0;
                     //OBD数据包发送成功，发送下一包数据
                     int fLength = 512;
                     if (dataIndex * fLength < fileData.Length)
@@ -118,6 +120,11 @@ namespace ObdModule
                 {
                     Log.ZALDANOLog.WriteLog("数据写入失败："+dataIndex);
                     //OBD数据包发送失败，重发该包
+                    if (++resendNum > 15)
+                    {
+                        showText(langString.writeDataError + dataIndex);
+                        return;
+                    }
                     int fLength = 512;
                     byte[] dataSend = new byte[fLength];
                     Buffer.BlockCopy(fileData, dataIndex * fLength, dataSend, 0, fLength);
@@ -373,6 +380,7 @@ namespace ObdModule
                 //开始传输
                 fCrc = UsbCommandData.CRC16_calc(fileData);
                 dataIndex = 0;
+                resendNum = 0;
                 sendData(dataIndex, 512, fileData.Skip(dataIndex).Take(512).ToArray());
             }
         }
