@@ -331,6 +331,8 @@ namespace CALSATIX {
             Thread.Sleep(200);
             isUnloaded = false;
             if (!serialManager.IsOpen()) return;
+            Thread.Sleep(400);
+            readrobotnum();
             if (helperEntity != null && helperEntity.filePath != "") {
                 t = new Thread(dataFromFile);
                 t.Start();
@@ -339,8 +341,6 @@ namespace CALSATIX {
                 t = new Thread(getUpdateInfo);
                 t.Start();
             }
-            Thread.Sleep(400);
-            readrobotnum();
         }
         private void readrobotnum() {
             try {
