@@ -484,13 +484,13 @@ namespace DraleRix
                         continue;
                     // Calling SetDNSServerSearchOrder with no parameters clears the static DNS
                     // list, so DNS can come from DHCP. EnableDHCP then switches the address over.
-                    // Errors are silently ignored.
                     mo.InvokeMethod("SetDNSServerSearchOrder", null);
                     mo.InvokeMethod("EnableDHCP", null);
                 }
             }
             catch (Exception ex)
             {
+                MessageBox.Show("修改IP失败，请确认以系统管理员身份运行Clinet！" + ex);
             }
         }
         /// <summary>
