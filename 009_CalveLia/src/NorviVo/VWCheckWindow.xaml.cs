@@ -95,12 +95,13 @@ namespace NorviVo
             {
             }
             // Area codes load on a background thread so the window opens without waiting;
-            // areaCodelist is filled from that thread while the selection handler reads it on the
-            // UI thread.
+            // areaCodelist is locked while that thread fills it and while the selection handler
+            // reads it on the UI thread.
             new System.Threading.Thread(new ThreadStart(loadAreaCode)).Start();
         }
         void loadAreaCode()
         {
+            lock (areaCodelist)
             try
             {
                 // Clearing first means a reload replaces the list rather than appending
@@ -185,6 +186,7 @@ namespace NorviVo
         private void CB_areaCode_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             ComboBox nameCB = (ComboBox)sender;
+            lock (areaCodelist)
             try
             {
                 // Uses the fifth comma-separated field of the selected line; a short line or index
