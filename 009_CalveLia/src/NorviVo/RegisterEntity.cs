@@ -183,19 +183,4 @@ namespace NorviVo
             }
         }
     }
-    public class ContentData
-    {
-        public int dState;
-        public int isassistant;
-        public string devid;
-
-        public int isRegistration { get; set; }
-        public string nickName { get; set; }
-        public string uuid { get; set; }
-        public string jmdtoken { get; set; }
-        public ContentData()
-        {
-            this.devid = "";
-        }
-    }
 }
