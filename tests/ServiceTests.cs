@@ -121,7 +121,7 @@ namespace Tests
         {
             ZALDANONetWorkManager nm = new ZALDANONetWorkManager();
             string latest = "";
-            Assert.Equal(ZALDANONetWorkManager.UpdateStatus.OK, nm.httpPost("https://update.example/version/en/latest", "", ref latest));
+            Assert.Equal(ZALDANONetWorkManager.UpdateStatus.SUCCESS, nm.httpPost("https://update.example/version/en/latest", "", ref latest));
             Dictionary<string, object> request = ZALDANOJsonManager.ParseJSON(latest, new Dictionary<string, object>());
             request["uuid"] = "test-device";
 
@@ -132,7 +132,7 @@ namespace Tests
 
             string reply = "";
             nm.httpPostForApi("/test/paid", "{\"uuid\":\"test-device\"}", ref reply);
-            Assert.Equal(ZALDANONetWorkManager.UpdateStatus.OK, ZALDANONetWorkManager.httpDownload("https://update.example/download", ZALDANOJsonManager.SwitchToJSON(request), ref entity));
+            Assert.Equal(ZALDANONetWorkManager.UpdateStatus.SUCCESS, ZALDANONetWorkManager.httpDownload("https://update.example/download", ZALDANOJsonManager.SwitchToJSON(request), ref entity));
             Assert.Equal(0, entity.errorCode);
             Assert.Equal(entity.fileLeng, entity.fileData.Length);
             Assert.Equal(entity.fileMD5, BitConverter.ToString(MD5.Create().ComputeHash(entity.fileData)).Replace("-", ""));

@@ -1,5 +1,4 @@
 using DataType;
-using System.Data.SQLite;
 using System.Media;
 
 

@@ -203,7 +203,7 @@ namespace CALSATIX
                 Dictionary<string, string> dicNotify = new Dictionary<string, string>();
                 dicNotify.Add("device", "dna");
                 ZALDANONetWorkManager.UpdateStatus res = jnm.httpPostForApi(notifyUrl + "?language=" + langString.getLangType(), ZALDANOJsonManager.SwitchToJSON(dicNotify), ref dataStr);
-                if (res == ZALDANONetWorkManager.UpdateStatus.UpdataStatus_Success)
+                if (res == ZALDANONetWorkManager.UpdateStatus.SUCCESS)
                 {
 
                     NotityInfoEntity entity = new NotityInfoEntity();
@@ -339,7 +339,7 @@ namespace CALSATIX
             ZALDANONetWorkManager.UpdateStatus res = jnm.httpPostForApi(DNAUrl, ZALDANOJsonManager.SwitchToJSON(dicNotify), ref dataStr);
             switch (res)
             {
-                case ZALDANONetWorkManager.UpdateStatus.UpdataStatus_Success:
+                case ZALDANONetWorkManager.UpdateStatus.SUCCESS:
                     {
                         DNAEntity entity = new DNAEntity();
                         entity = (DNAEntity)ZALDANOJsonManager.ParseJSON<DNAEntity>(dataStr, entity);
@@ -358,13 +358,13 @@ namespace CALSATIX
                         }
                         break;
                     }
-                case ZALDANONetWorkManager.UpdateStatus.UpdataStatus_Timeout:
+                case ZALDANONetWorkManager.UpdateStatus.INTERNT_ERROR:
                     showTextView(langString.promptForAction?.netWorkError);
                     break;
-                case ZALDANONetWorkManager.UpdateStatus.UpdataStatus_ProtocolError:
+                case ZALDANONetWorkManager.UpdateStatus.ERROR_SERVER:
                     showTextView(langString.promptForAction?.netWorkError);
                     break;
-                case ZALDANONetWorkManager.UpdateStatus.UpdataStatus_RequestError:
+                case ZALDANONetWorkManager.UpdateStatus.ERROR_REQUEST:
                     showTextView(langString.promptForAction?.netWorkError);
 
                     break;

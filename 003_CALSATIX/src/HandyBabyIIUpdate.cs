@@ -515,7 +515,7 @@ namespace CALSATIX
             uEntity.devid = MyStrings.devSNToken+"_"+ MyStrings.userName;
             switch (jnm.httpPostForApi(UpdateInfoUrl, ZALDANOJsonManager.SwitchToJSON(uEntity), ref result))
             {
-                case ZALDANONetWorkManager.UpdateStatus.COMPLETE:
+                case ZALDANONetWorkManager.UpdateStatus.SUCCESS:
                     uEntity = ZALDANOJsonManager.ParseJSON<UpdateEntity>(result, uEntity);
                     if (uEntity != null && uEntity.contentData != null)
                     {
@@ -622,9 +622,9 @@ namespace CALSATIX
                         }
                     }
                     break;
-                case ZALDANONetWorkManager.UpdateStatus.TIMEOUT:
-                case ZALDANONetWorkManager.UpdateStatus.ERROR:
-                case ZALDANONetWorkManager.UpdateStatus.QUIT:
+                case ZALDANONetWorkManager.UpdateStatus.INTERNT_ERROR:
+                case ZALDANONetWorkManager.UpdateStatus.ERROR_REQUEST:
+                case ZALDANONetWorkManager.UpdateStatus.USER_CANCELL:
                     UpdateTextbox(langString.promptForAction?.netWorkError);
                     return;
             }

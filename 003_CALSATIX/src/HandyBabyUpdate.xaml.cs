@@ -261,7 +261,7 @@ namespace CALSATIX
 
             if (serialManager != null)
             {
-                // Updating stays disabled while no device is known or while the link is USB. This
+                // Updating stays disabled while the link is lost or no device is known. This
                 // path talks over the serial link only.
                 if ((serialManager.curentConnectInfo.connetType == DevStatusType.ConnectLost) || serialManager.curentConnectInfo.currentDev == DevType.NONO)
                 {
@@ -523,7 +523,7 @@ namespace CALSATIX
 
                     string out_info = "";
                     // The reply is shown in the UI only. This loop never starts a download.
-                    if (jnm.httpPost("https://update.example/version/" + langString.getLangType() + "/latest", "", ref out_info) == ZALDANONetWorkManager.UpdateStatus.OK)
+                    if (jnm.httpPost("https://update.example/version/" + langString.getLangType() + "/latest", "", ref out_info) == ZALDANONetWorkManager.UpdateStatus.SUCCESS)
                     {
                         try
                         {
@@ -585,7 +585,7 @@ namespace CALSATIX
                 dic.Add("noticeType", "0");
                 ZALDANONetWorkManager.UpdateStatus status = jnm.httpPostForApi(notifyUrl + "app/" + langString.getLangType(), ZALDANOJsonManager.SwitchToJSON(dic), ref out_info);
 
-                if (status == ZALDANONetWorkManager.UpdateStatus.OK)
+                if (status == ZALDANONetWorkManager.UpdateStatus.SUCCESS)
                 {
                     NotityInfoEntity entity = new NotityInfoEntity();
                     entity = (NotityInfoEntity)ZALDANOJsonManager.ParseJSON<NotityInfoEntity>(out_info, entity);
@@ -756,7 +756,7 @@ namespace CALSATIX
                 }
                 switch (status)
                 {
-                    case ZALDANONetWorkManager.UpdateStatus.OK:
+                    case ZALDANONetWorkManager.UpdateStatus.SUCCESS:
 
                         string md5_normal = "";
                         try
@@ -817,7 +817,7 @@ namespace CALSATIX
                                    starUpdate.IsEnabled = true;
                                }));
                         break;
-                    case ZALDANONetWorkManager.UpdateStatus.AccessFailure:
+                    case ZALDANONetWorkManager.UpdateStatus.INTERNT_ERROR:
                         updateTextbox(operation_tb, getDicString("updateError"));
                         isStart = false;
                         this.Dispatcher.Invoke(new Action(delegate()
@@ -826,7 +826,7 @@ namespace CALSATIX
                         }));
 
                         break;
-                    case ZALDANONetWorkManager.UpdateStatus.ERRORCODE:
+                    case ZALDANONetWorkManager.UpdateStatus.ERROR_SERVER:
                         updateTextbox(operation_tb, getDicString("updateError"));
                         this.Dispatcher.Invoke(new Action(delegate()
                         {
@@ -2961,7 +2961,7 @@ namespace CALSATIX
             dic.Add("langType", langString.getLangType());
             ZALDANONetWorkManager jdnm = new ZALDANONetWorkManager();
             ZALDANONetWorkManager.UpdateStatus status = jdnm.httpPostForApi(settingUrl,ZALDANOJsonManager.SwitchToJSON(dic), ref out_info);
-            if (status == ZALDANONetWorkManager.UpdateStatus.OK)
+            if (status == ZALDANONetWorkManager.UpdateStatus.SUCCESS)
             {
                 entity = new NoAppFixEntity();
                 entity = (NoAppFixEntity)ZALDANOJsonManager.ParseJSON<NoAppFixEntity>(out_info, entity);

@@ -54,7 +54,7 @@ namespace CALSATIX
             helperEntity.binLang = StrConfing.StrConfing.ScanQCode.Split('-')[0]; ;//升级包语言类型
             helperEntity.zsDescribe = "";//升级包特性中文 
             helperEntity.zzbDescribe = "";//升级包特性中文 
-            if (ZALDANONetWorkManager.httpDownload(StrConfing.StrConfing.HBUpdatePackageDownload, ZALDANOJsonManager.SwitchToJSON(helperEntity), ref demoEntity) == ZALDANONetWorkManager.UpdateStatus.Success)
+            if (ZALDANONetWorkManager.httpDownload(StrConfing.StrConfing.HBUpdatePackageDownload, ZALDANOJsonManager.SwitchToJSON(helperEntity), ref demoEntity) == ZALDANONetWorkManager.UpdateStatus.SUCCESS)
             {
                 try {
                     if (demoEntity.fileData != null && demoEntity.fileLeng == demoEntity.fileData.Length)
@@ -99,7 +99,7 @@ namespace CALSATIX
             try {
                 var status = this.mHandyBabyUpdate.jnm.httpPost(StrConfing.StrConfing.HBUpdatePackageIP + $"ThirdUpgradePackageService/getFileUpgradePackageInfo?languageType={this.mHandyBabyUpdate.langString.getLangType()}", "", ref jsonStr);
                 helperEntity = (DevUpdateInfo)ZALDANOJsonManager.ParseJSON<DevUpdateInfo>(jsonStr, helperEntity);
-                if (status == ZALDANONetWorkManager.UpdateStatus.Success)
+                if (status == ZALDANONetWorkManager.UpdateStatus.SUCCESS)
                 {
                     if (helperEntity.status == 1)
                     {

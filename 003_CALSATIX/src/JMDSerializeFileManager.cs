@@ -5,8 +5,6 @@ using System.Collections.Generic;
 using System.Linq;
 using UsbHid;
 
-[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Tests")]
-
 namespace CALSATIX
 {
     /// <summary>

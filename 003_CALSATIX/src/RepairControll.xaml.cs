@@ -177,7 +177,7 @@ namespace CALSATIX
                 // The language type is appended to the URL, so the notice comes back in the
                 // current UI language; setLang fetches it again for that reason.
                 var result = jnm.httpPostForApi(notifyUrl + Decode.getCheckStringStr(1128 - 3 - Decode.H) + langString.getLangType(), ZALDANOJsonManager.SwitchToJSON(dic), ref response);
-                if (result == ZALDANONetWorkManager.UpdateStatus.UPDATE_STATUS_SUCCESS)
+                if (result == ZALDANONetWorkManager.UpdateStatus.SUCCESS)
                 {
                     NotityInfoEntity entity = new NotityInfoEntity();
                     entity = (NotityInfoEntity)ZALDANOJsonManager.ParseJSON<NotityInfoEntity>(response, entity);

@@ -113,7 +113,7 @@ namespace CALSATIX
             mRepairControll.setLang();
         }
         /// <summary>
-        /// Only Conn_success and Disconn reach the panel; other states just update mDevInfo. Like
+        /// Only the connected and lost states reach the panel; other states just update mDevInfo. Like
         /// SetLang, this needs Show to have created the panel first.
         /// </summary>
         public void UpdateDevInfo(String id, DevInfo devInfo)

@@ -140,7 +140,7 @@ namespace CALSATIX
                 return;
             mDevInfo = devInfo;
 
-            // Any state other than ON or OFF is stored but not forwarded to the control.
+            // Any state other than connected or lost is stored but not forwarded to the control.
             switch (devInfo.connetType)
             {
                 case DevStatusType.ConnectNormal:

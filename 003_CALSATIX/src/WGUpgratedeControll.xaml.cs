@@ -240,7 +240,7 @@ namespace CALSATIX
                 String res = "";
                 //高级接口接到的路径
                 ZALDANONetWorkManager.UpdateStatus postResStatus = jnm.httpPostForApi(UpdateInfoUrlForWG, ZALDANOJsonManager.SwitchToJSON(par), ref res);
-                if (postResStatus == ZALDANONetWorkManager.UpdateStatus.DataRight)
+                if (postResStatus == ZALDANONetWorkManager.UpdateStatus.SUCCESS)
                 {
                     BradeVikUpgradeEntity bradeVik = new BradeVikUpgradeEntity();
                     bradeVik = (BradeVikUpgradeEntity)ZALDANOJsonManager.ParseJSON(res, bradeVik);
@@ -358,7 +358,7 @@ namespace CALSATIX
                 //高级接口
                 ZALDANONetWorkManager.UpdateStatus postResStatus = jnm.httpPostForApi(notifyUrl, ZALDANOJsonManager.SwitchToJSON(dic), ref res);
 
-                if (postResStatus == ZALDANONetWorkManager.UpdateStatus.DataRight)
+                if (postResStatus == ZALDANONetWorkManager.UpdateStatus.SUCCESS)
                 {
                     ZALDANOSettingClass<Object> entity = new ZALDANOSettingClass<Object>();
                     entity = (ZALDANOSettingClass<Object>)ZALDANOJsonManager.ParseJSON(res, entity);

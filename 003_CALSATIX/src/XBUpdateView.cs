@@ -98,7 +98,7 @@ namespace CALSATIX {
                 Dictionary<string, string> dict = new Dictionary<string, string>();
                 dict.Add("notifyType", "newUpdaDetail");
                 ZALDANONetWorkManager.UpdateStatus status = nm.httpPostForApi(notifyUrl + @"/" + langString.getLangType(), DataType.ZALDANOJsonManager.SwitchToJSON(dict), ref content);
-                if (status == ZALDANONetWorkManager.UpdateStatus.Success) {
+                if (status == ZALDANONetWorkManager.UpdateStatus.SUCCESS) {
                     NotityInfoEntity entity = new NotityInfoEntity();
                     entity = (NotityInfoEntity)ZALDANOJsonManager.ParseJSON<NotityInfoEntity>(content, entity);
                     this.Dispatcher.Invoke(new Action(() => {
@@ -524,7 +524,7 @@ namespace CALSATIX {
             DownloadEntity dlEntity = new DownloadEntity();
             helperEntity.fileType = "8200xx";
             helperEntity.devLangType = langString.getLangType();
-            if (ZALDANONetWorkManager.httpDownload(@"/api/firmware/download", ZALDANOJsonManager.SwitchToJSON(helperEntity), ref dlEntity) == ZALDANONetWorkManager.UpdateStatus.Success) {
+            if (ZALDANONetWorkManager.httpDownload(@"/api/firmware/download", ZALDANOJsonManager.SwitchToJSON(helperEntity), ref dlEntity) == ZALDANONetWorkManager.UpdateStatus.SUCCESS) {
                 string fileMD5Str = "";
                 try {
                     if (dlEntity?.fileData != null) {
@@ -583,7 +583,7 @@ namespace CALSATIX {
                 getNotify();
                 ZALDANONetWorkManager.UpdateStatus status = nm.httpPost(@"/api/obdFirmware/" + langString.getLangType() + @"/latest", "", ref content);
                 helperEntity = (DevUpdateInfo)ZALDANOJsonManager.ParseJSON<DevUpdateInfo>(content, helperEntity);
-                if (status == ZALDANONetWorkManager.UpdateStatus.Success) {
+                if (status == ZALDANONetWorkManager.UpdateStatus.SUCCESS) {
                     if (helperEntity.status == 1) {
                         serverversion = Convert.ToByte(helperEntity.devUpdaNum);
                     } else {

@@ -106,7 +106,7 @@ namespace CALSATIX
             if (id != PlugID)
                 return;
             mDevInfo = devInfo;
-            // Only RECONNECT and DISCONNET update the view; any other status only stores the
+            // Only the connected and lost states update the view; any other status only stores the
             // device info.
             switch (devInfo.connetType)
             {

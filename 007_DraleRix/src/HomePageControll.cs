@@ -162,7 +162,7 @@ namespace DraleRix
 					}
 					break;
 				case ZALDANONetWorkManager.UpdateStatus.ERROR_REQUEST:
-				case ZALDANONetWorkManager.UpdateStatus.ERROR_SEND:
+				case ZALDANONetWorkManager.UpdateStatus.INTERNT_ERROR:
 				case ZALDANONetWorkManager.UpdateStatus.ERROR_SERVER:
 					break;
 				}
@@ -445,7 +445,7 @@ namespace DraleRix
 					{
 						break;
 					}
-					mMetroWindow.mSerialManage.SendData(buff, false);
+					mMetroWindow.mSerialManage.SendData(buff, noResponse: false);
 					Thread.Sleep(350);
 				}
 			}
@@ -601,8 +601,8 @@ namespace DraleRix
 						// Asks for the hardware version; the reply is handled further down by the
 						// branch for byte 2 = 40.
 						mMetroWindow.mSerialManage.SendDataUsb(new byte[2] { 255, 40 });
-						// No update check is run while chip programming is finishing or an ECU
-						// flash is in progress, so no dialog interrupts those steps.
+						// No update check is run while the firmware-update or OBD-upgrade screen
+						// holds the port, so no dialog interrupts those steps.
 						if (mMetroWindow.mSerialManage.currentFunctionModule != SerialManage.CurrentFunctionModule.HandyBabyModule && mMetroWindow.mSerialManage.currentFunctionModule != SerialManage.CurrentFunctionModule.OBDModule)
 						{
 							new SendDataThread(data, versionCheckForHandyII).Run();
@@ -1119,7 +1119,7 @@ namespace DraleRix
 					}
 					break;
 				case ZALDANONetWorkManager.UpdateStatus.ERROR_REQUEST:
-				case ZALDANONetWorkManager.UpdateStatus.ERROR_SEND:
+				case ZALDANONetWorkManager.UpdateStatus.INTERNT_ERROR:
 				case ZALDANONetWorkManager.UpdateStatus.ERROR_SERVER:
 					break;
 				}
@@ -1153,8 +1153,8 @@ namespace DraleRix
 						switch (userBaseInfoEntity.error_code)
 						{
 						case ZALDANOErrorCode.DEV_ACTIVITY_SUCCEED:
-							// When contentData is missing, ActivateOk sends nothing to the device,
-							// whereas isactivation always sends a date.
+							// When contentData is missing, DEV_ACTIVITY_SUCCEED sends nothing to the
+							// device, whereas DEV_ACTIVITY_EXIST always sends a date.
 							if (userBaseInfoEntity.contentData != null)
 							{
 								try
@@ -1198,7 +1198,7 @@ namespace DraleRix
 					break;
 				}
 				case ZALDANONetWorkManager.UpdateStatus.ERROR_REQUEST:
-				case ZALDANONetWorkManager.UpdateStatus.ERROR_SEND:
+				case ZALDANONetWorkManager.UpdateStatus.INTERNT_ERROR:
 				case ZALDANONetWorkManager.UpdateStatus.ERROR_SERVER:
 					MessageDialogManager.Instance.ShowDialogSingle(langString.serverError, langString.Iknown, MSGType.ShowMessageDialog);
 					break;

@@ -305,7 +305,7 @@ namespace DraleRix
                         break;
                     case ZALDANONetWorkManager.UpdateStatus.USER_CANCELL:
                         break;
-                    case ZALDANONetWorkManager.UpdateStatus.DOWNLOAD_ERROR:
+                    case ZALDANONetWorkManager.UpdateStatus.NO_VERSION:
                         break;
                 }
             }
@@ -381,7 +381,7 @@ namespace DraleRix
                         break;
                     case ZALDANONetWorkManager.UpdateStatus.USER_CANCELL:
                         break;
-                    case ZALDANONetWorkManager.UpdateStatus.DOWNLOAD_ERROR:
+                    case ZALDANONetWorkManager.UpdateStatus.NO_VERSION:
                         break;
                 }
             }
@@ -807,7 +807,7 @@ namespace DraleRix
                 devType = 1;
                 mData.Clear();
                 // The version check runs only while isShowUpdateDialog is set. Opening a port,
-                // changing language while disconnected and the OPEN_STATUS message set it; a
+                // changing language while disconnected and the ShowMSGVersion message set it; a
                 // successful server version reply clears it.
                 if (isShowUpdateDialog)
                 {
@@ -945,7 +945,7 @@ namespace DraleRix
                         break;
                     case ZALDANONetWorkManager.UpdateStatus.USER_CANCELL:
                         break;
-                    case ZALDANONetWorkManager.UpdateStatus.DOWNLOAD_ERROR:
+                    case ZALDANONetWorkManager.UpdateStatus.NO_VERSION:
                         break;
                 }
             }
@@ -998,7 +998,7 @@ namespace DraleRix
                     break;
                 case ZALDANONetWorkManager.UpdateStatus.USER_CANCELL:
                     break;
-                case ZALDANONetWorkManager.UpdateStatus.DOWNLOAD_ERROR:
+                case ZALDANONetWorkManager.UpdateStatus.NO_VERSION:
                     break;
             }
         }
@@ -1611,8 +1611,7 @@ namespace DraleRix
             }
             else
             {
-                // Going home restores the home grid and returns the port to the default module, so
-                // the USB routing no longer excludes any module.
+                // Going home restores the home grid and gives the port back to the home module.
                 if (PluginData.ID == ZALDANOCarModulesTypeID.HOME)
                 {
                     MainContent.Children.Clear();

@@ -70,7 +70,7 @@ namespace IxleMex
 		{
 			
 			 // Returns null rather than an empty array when the WMI query fails, so callers must
-			 // check for null before using the list of port names.
+			 // check for null before using the list of device names (each port's name is in brackets).
 			 return MulGetHardwareInfo(HardwareEnum.Win32_PnPEntity, "Name");
 		}
 

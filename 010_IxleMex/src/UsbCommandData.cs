@@ -37,7 +37,6 @@ namespace UsbHid
         public static void InitAES()
         {
             headData = 0x55;
-            random = new Random();
         }
 
         public static byte[] endData(byte[] sn16, byte status, byte[] cmd, byte[] data)

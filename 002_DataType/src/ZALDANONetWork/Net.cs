@@ -16,7 +16,7 @@ namespace Res
 {
     public static class URL
     {
-        public const string URLLogin = "/api/user/login";
+        public const string URLLogin = PriraVik.Net.GetUserLoginInfo;
         public const string URLGetCode = "/api/user/code";
     }
 }
@@ -46,19 +46,5 @@ namespace DataType
         {
             return "/api/" + apiId;
         }
-    }
-
-    /// <summary>
-    /// Notice reply.
-    /// </summary>
-    public class NotityInfoEntity : ZALDANOBaseEntity
-    {
-        public NotityInfoContent contentData { get; set; }
-    }
-
-    public class NotityInfoContent
-    {
-        public string PCNotice { get; set; }
-        public string PCNoticex { get; set; }
     }
 }

@@ -19,42 +19,22 @@ namespace DraleRix
     public class ZALDANONetWorkManager
     {
         /// <summary>
-        /// Outcome of a request. The callers name one outcome in several ways; those names are the
-        /// same member.
+        /// Outcome of a request.
         /// </summary>
         public enum UpdateStatus
         {
             /// <summary>The server answered and the reply was read.</summary>
             SUCCESS,
-            Success = SUCCESS,
-            OK = SUCCESS,
-            COMPLETE = SUCCESS,
-            UPDATE_STATUS_SUCCESS = SUCCESS,
-            UpdataStatus_Success = SUCCESS,
-            DataRight = SUCCESS,
             /// <summary>The server could not be reached or did not answer in time.</summary>
             INTERNT_ERROR,
-            ERROR_SEND = INTERNT_ERROR,
-            TIMEOUT = INTERNT_ERROR,
-            UpdataStatus_Timeout = INTERNT_ERROR,
-            ErrorNetwork = INTERNT_ERROR,
-            AccessFailure = INTERNT_ERROR,
             /// <summary>The server answered with an HTTP error status.</summary>
             ERROR_SERVER,
-            UpdataStatus_ProtocolError = ERROR_SERVER,
-            ErrorMsg = ERROR_SERVER,
-            ERRORCODE = ERROR_SERVER,
             /// <summary>The request could not be made.</summary>
             ERROR_REQUEST,
-            UpdataStatus_RequestError = ERROR_REQUEST,
-            ErrorUnknow = ERROR_REQUEST,
-            ERROR = ERROR_REQUEST,
             /// <summary>A download was answered without a file; the entity's errorCode says why.</summary>
             NO_VERSION,
-            DOWNLOAD_ERROR = NO_VERSION,
             /// <summary>The request was aborted.</summary>
-            USER_CANCELL,
-            QUIT = USER_CANCELL
+            USER_CANCELL
         }
 
         public delegate void ZALDANONetWorkOperationFeedback(ZALDANOErrorCode type, string msg);

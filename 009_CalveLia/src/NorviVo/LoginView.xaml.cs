@@ -247,7 +247,7 @@ namespace NorviVo {
 			var loginResponse = "";
 			ZALDANONetWorkManager.UpdateStatus satus = ZALDANONetWorkManager.httpPostForApp(loginUrl, ZALDANOJsonManager.SwitchToJSON(info), ref loginResponse);
 			switch(satus) {
-				case ZALDANONetWorkManager.UpdateStatus.Success:
+				case ZALDANONetWorkManager.UpdateStatus.SUCCESS:
 					ZALDANOUserEntity mZALDANOUserEntity = new ZALDANOUserEntity();
 					mZALDANOUserEntity = (ZALDANOUserEntity)ZALDANOJsonManager.ParseJSON<ZALDANOUserEntity>(loginResponse, mZALDANOUserEntity);
 					if(mZALDANOUserEntity == null) {
@@ -346,9 +346,9 @@ namespace NorviVo {
 					}
 
 					break;
-				case ZALDANONetWorkManager.UpdateStatus.ErrorMsg:
-				case ZALDANONetWorkManager.UpdateStatus.ErrorNetwork:
-				case ZALDANONetWorkManager.UpdateStatus.ErrorUnknow:
+				case ZALDANONetWorkManager.UpdateStatus.ERROR_SERVER:
+				case ZALDANONetWorkManager.UpdateStatus.INTERNT_ERROR:
+				case ZALDANONetWorkManager.UpdateStatus.ERROR_REQUEST:
 				this.Dispatcher.Invoke((Action)(() => {
 					LB_error.Content = this.langString.msgNetError;
 					button.IsEnabled = true;
