@@ -52,8 +52,10 @@ namespace ServiceStub
         static List<string[]> Rows(string file) => File.ReadAllLines(DataPath(file), Encoding.UTF8)
             .Where(l => l.Trim() != "" && !l.StartsWith("#")).Select(l => l.Split(';')).ToList();
 
-        static List<Firmware> Firmwares(string kind, string lang = null) => Rows("firmware.txt")
-            .Select(r => new Firmware { Kind = r[0], Lang = r[1], Version = r[2], File = r[3], Bought = r[4] == "1" })
+        static IEnumerable<Firmware> AllFirmwares() => Rows("firmware.txt")
+            .Select(r => new Firmware { Kind = r[0], Lang = r[1], Version = r[2], File = r[3], Bought = r[4] == "1" });
+
+        static List<Firmware> Firmwares(string kind, string lang = null) => AllFirmwares()
             .Where(f => f.Kind == kind && (lang == null || f.Lang == "*" || f.Lang == lang))
             .OrderBy(f => double.Parse(f.Version, System.Globalization.CultureInfo.InvariantCulture)).ToList();
 
@@ -88,7 +90,7 @@ namespace ServiceStub
             if (!string.Equals(u[1], r["jmdpass"], StringComparison.OrdinalIgnoreCase))
                 return Reply(1, 1212, null, "wrong password");
             string token = Guid.NewGuid().ToString("N");
-            lock (tokens) tokens[token] = u[0];
+            tokens[token] = u[0];
             return Reply(1, 1201, new { uuid = u[2], jmdtoken = token, isRegistration = 0, rTiem = "", isLocksmithRegistration = 0, contentData = "" });
         }
 
@@ -176,13 +178,11 @@ namespace ServiceStub
         static string Download(Request r)
         {
             string name = r["fileName"] ?? Regex.Replace(r["filePath"] ?? "", "DOWNLOAD_SUFFIX.*$", "");
-            Firmware f = Rows("firmware.txt").Select(x => new Firmware { Kind = x[0], Lang = x[1], Version = x[2], File = x[3], Bought = x[4] == "1" })
-                .FirstOrDefault(x => x.File == name);
+            Firmware f = AllFirmwares().FirstOrDefault(x => x.File == name);
             if (f == null)
                 return JsonConvert.SerializeObject(new { errorCode = 401 });
-            lock (paid)
-                if (f.Bought && !paid.Contains(r["uuid"] ?? ""))
-                    return JsonConvert.SerializeObject(new { errorCode = 403 });
+            if (f.Bought && !paid.Contains(r["uuid"] ?? ""))
+                return JsonConvert.SerializeObject(new { errorCode = 403 });
             byte[] data = f.Data;
             return JsonConvert.SerializeObject(new { errorCode = 0, fileData = data, fileLeng = data.Length, fileMD5 = Md5(data) });
         }
@@ -284,7 +284,7 @@ namespace ServiceStub
                 case "/api/device/activity": return Reply(1, 803, null, "not licensed");
                 case "/api_v2/software/ac.action": return Reply(1, 6118, null, "not licensed");
                 case "/test/paid":
-                    lock (paid) paid.Add(r["uuid"] ?? "");
+                    paid.Add(r["uuid"] ?? "");
                     return Reply(1, 0, null);
             }
             if ((m = Regex.Match(p, "^/version/([^/]+)/latest$")).Success) return Latest("hb", m.Groups[1].Value);
@@ -292,7 +292,7 @@ namespace ServiceStub
             if ((m = Regex.Match(p, "^/(app|api/notify/getDetail)/([^/]+)$")).Success) return NoticeReply(m.Groups[2].Value);
             if ((m = Regex.Match(p, "^/files/([^/]+)$")).Success)
             {
-                Firmware f = Rows("firmware.txt").Select(x => new Firmware { File = x[3], Bought = x[4] == "1" }).FirstOrDefault(x => x.File == m.Groups[1].Value);
+                Firmware f = AllFirmwares().FirstOrDefault(x => x.File == m.Groups[1].Value);
                 if (f != null && !f.Bought)
                     return Send(resp, f.Data, "application/octet-stream");
             }
