@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Text;
 using BranoVik;
 using CALSATIX;
 using UsbHid;
@@ -99,6 +100,18 @@ namespace Tests
 
             Assert.Equal(new byte[] { 1, 0xFE }, new[] { (byte)(page[1] ^ key), (byte)(page[2] ^ key) });
             Assert.Equal(new byte[] { 1, 0xFE }, new[] { (byte)(last[1] ^ key), (byte)(last[2] ^ key) });
+        }
+
+        [Fact]
+        public void HeaderFrame_PadsWithZerosUpTo130_AndEndsInTheTrailer()
+        {
+            const byte key = 0x5A;
+            byte[] frame = SerialPortDataCmdUtil.firstPageData(key, Encoding.ASCII.GetBytes("TEST.hex"), 140000)
+                .Select(b => (byte)(b ^ key)).ToArray();
+
+            Assert.Equal(Encoding.ASCII.GetBytes("140000"), frame.Skip(12).Take(6));
+            Assert.All(frame.Skip(18).Take(131 - 18), b => Assert.Equal(0, b));
+            Assert.Equal(new byte[] { 0x75, 0x2D }, frame.Skip(131));
         }
 
         [Fact]

@@ -2062,9 +2062,8 @@ namespace CALSATIX
                                     }));
 
                                     // Header frame, 133 bytes: 0x01, sequence 0, its complement
-                                    // 0xff, "TEST.hex", 0, the size as ASCII decimal digits, 112
-                                    // zero bytes, and two trailer bytes, all masked. For a 7-digit
-                                    // size, the trailer sits at 131 and 132.
+                                    // 0xff, "TEST.hex", 0, the size as ASCII decimal digits, zero
+                                    // bytes up to index 130, and the trailer at 131 and 132, all masked.
                                     tx_data[0] = 0x01;
                                     tx_data[1] = (byte)(0x00 ^ xor_byte);
                                     tx_data[2] = (byte)(0xff ^ xor_byte);
@@ -2082,12 +2081,12 @@ namespace CALSATIX
                                     {
                                         tx_data[i + 3 + FN_length + 1] = (byte)(byte_amount[i] ^ xor_byte);
                                     }
-                                    for (i = 0; i < 112; i++)
+                                    for (i = (uint)(4 + FN_length + byte_amount.Length); i < 131; i++)
                                     {
-                                        tx_data[i + 3 + FN_length + byte_amount.Length + 1] = (byte)(0x00 ^ xor_byte);
+                                        tx_data[i] = (byte)(0x00 ^ xor_byte);
                                     }
-                                    tx_data[4 + FN_length + byte_amount.Length + 112] = (byte)(0x75 ^ xor_byte);
-                                    tx_data[4 + FN_length + byte_amount.Length + 1 + 112] = (byte)(0x2d ^ xor_byte);
+                                    tx_data[131] = (byte)(0x75 ^ xor_byte);
+                                    tx_data[132] = (byte)(0x2d ^ xor_byte);
 
                                     
                                     serialManager.SendDataForXB(tx_data, 0, 133);
@@ -2354,12 +2353,12 @@ namespace CALSATIX
                                     {
                                         tx_data[i + 3 + FN_length + 1] = (byte)(byte_amount[i]);
                                     }
-                                    for (i = 0; i < 112; i++)
+                                    for (i = (uint)(4 + FN_length + byte_amount.Length); i < 131; i++)
                                     {
-                                        tx_data[i + 3 + FN_length + byte_amount.Length + 1] = (byte)(0x00);
+                                        tx_data[i] = (byte)(0x00);
                                     }
-                                    tx_data[4 + FN_length + byte_amount.Length + 112] = (byte)(0x75);
-                                    tx_data[4 + FN_length + byte_amount.Length + 1 + 112] = (byte)(0x2d);
+                                    tx_data[131] = (byte)(0x75);
+                                    tx_data[132] = (byte)(0x2d);
 
                                     
                                     serialManager.SendDataForXB(tx_data, 0, 133);

@@ -81,16 +81,14 @@ namespace CALSATIX
             {
                 SheetAll[i + 3 + Filename.Length + 1] = (byte)((BytesB[i]) ^ xor_byte);
             }
-            // The padding length is fixed at 112 regardless of name and length size, so name
-            // length plus digit count must be at most 15 or the trailer writes overflow the
-            // 133-byte array. For example, an 8-byte name and 7 digits put the trailer at indexes
-            // 131 and 132.
-            for (int i = 0; i < 112; i++)
+            // Zeros from the end of the size digits up to index 130, then the trailer in the
+            // frame's last two bytes, 131 and 132.
+            for (int i = 4 + Filename.Length + BytesB.Length; i < 131; i++)
             {
-                SheetAll[i + 3 + Filename.Length + BytesB.Length + 1] = (byte)((0x00) ^ xor_byte);
+                SheetAll[i] = (byte)((0x00) ^ xor_byte);
             }
-            SheetAll[4 + Filename.Length + BytesB.Length + 112] = (byte)((117) ^ xor_byte);
-            SheetAll[4 + Filename.Length + BytesB.Length + 1 + 112] = (byte)((45) ^ xor_byte);
+            SheetAll[131] = (byte)((117) ^ xor_byte);
+            SheetAll[132] = (byte)((45) ^ xor_byte);
             return SheetAll;
         }
 
