@@ -39,8 +39,7 @@ namespace Log
         {
             // Each Run starts a new foreground thread and returns without waiting for the
             // callback.
-            Thread sendThread = new Thread(new ThreadStart(SendData));
-            sendThread.Start();
+            new Thread(new ThreadStart(SendData)).Start();
         }
 
         /// <summary>
