@@ -25,15 +25,15 @@ namespace NorviVo
             {
                 if (columnName == "phonenum")
                 {
-                    string re;
-                    UserAccountV(phonenum, out re);
-                    return re;
+                    string error;
+                    UserAccountV(phonenum, out error);
+                    return error;
                 }
                 else if (columnName == "email")
                 {
-                    string re;
-                    EmailV(email, out re);
-                    return re;
+                    string error;
+                    EmailV(email, out error);
+                    return error;
                 }
                 return "";
             }
