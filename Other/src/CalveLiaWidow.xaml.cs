@@ -27,11 +27,11 @@ namespace Other
 
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
-            CalveLiaView nacView = new CalveLiaView();
-            nacView.langType = langType;
+            CalveLiaView calveLiaView = new CalveLiaView();
+            calveLiaView.langType = langType;
             // Clearing first keeps a single notice view in the grid if Loaded fires again.
             CalveLiaWindow.Children.Clear();
-            CalveLiaWindow.Children.Add(nacView);
+            CalveLiaWindow.Children.Add(calveLiaView);
         }
 
         private void nacView_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
