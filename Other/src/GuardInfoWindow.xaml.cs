@@ -32,8 +32,7 @@ namespace Other
             // string that is not a valid URI makes the Uri constructor throw.
             if (webUrl != null && webUrl.Length > 3)
             {
-                Uri u = new Uri(webUrl);
-                guardWeb.Navigate(u);
+                guardWeb.Navigate(new Uri(webUrl));
             }
 
             // Button text depends on whether the current language string contains the decoded
@@ -101,8 +100,7 @@ namespace Other
             lastStr = "";
             if (webUrl != null && webUrl.Length > 3)
             {
-                Uri u = new Uri(webUrl);
-                guardWeb.Navigate(u);
+                guardWeb.Navigate(new Uri(webUrl));
             }
         }
 
@@ -133,8 +131,7 @@ namespace Other
             // Replaces webUrl, so the home button afterwards returns to this page rather than the
             // one given at start.
             webUrl = EncAndDec.DecString("f7c3a64e1fe23c198811c1e77f432a930b458f24cb527b11efc90701d58c837d");
-            Uri u = new Uri(webUrl);
-            guardWeb.Navigate(u);
+            guardWeb.Navigate(new Uri(webUrl));
         }
     }
 }
