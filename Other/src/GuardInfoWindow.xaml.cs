@@ -80,7 +80,7 @@ namespace Other
           guardWeb.Margin = new Thickness(0, 0, 0, 0);
         }
 
-        private void BTN_zoom_Click(object sender, RoutedEventArgs e)
+        private void BTN_Minimize_Click(object sender, RoutedEventArgs e)
         {
             this.WindowState = WindowState.Minimized;
         }
