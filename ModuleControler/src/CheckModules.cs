@@ -20,11 +20,11 @@ namespace ModuleControler
 				domain = AppDomain.CreateDomain("ModuleDomain");
 				// ModuleControler.dll is resolved relative to the new domain's base directory. If
 				// it cannot be found there, the check returns null.
-				ProxyObject objTest = (ProxyObject)domain.CreateInstanceFromAndUnwrap("ModuleControler.dll", "ModuleControler.ProxyObject");
-				objTest.LoadAssembly(path);
+				ProxyObject proxy = (ProxyObject)domain.CreateInstanceFromAndUnwrap("ModuleControler.dll", "ModuleControler.ProxyObject");
+				proxy.LoadAssembly(path);
 				string fullClassName = MySettings.ModuleNameSpace + ".MSGDispatcher";
 				object result = null;
-				objTest.Invoke(fullClassName,"GetInfo", ref result);
+				proxy.Invoke(fullClassName,"GetInfo", ref result);
 				// The result crosses the domain boundary, so ZALDANOPluginCheckData must be
 				// serializable or marshal-by-ref. Otherwise this yields null or throws, and the
 				// plug-in is rejected.

@@ -115,8 +115,8 @@ namespace ModuleControler
                 // The path is built from the process working directory, not the executable's
                 // folder. It can differ when the host is started from elsewhere.
                 string curPath = Environment.CurrentDirectory;
-                string PculginDir = curPath + "\\" + MySettings.ModuleDir;
-                this.SearchModules(PculginDir, type);
+                string pluginDir = curPath + "\\" + MySettings.ModuleDir;
+                this.SearchModules(pluginDir, type);
             }
             catch (Exception ex)
             {
