@@ -85,11 +85,10 @@ namespace ModuleControler
 				{
 					return false;
 				}
-				object[] parameters = null;
 				// The type needs a public parameterless constructor, and the method is called with
 				// no arguments.
 				object instance = Activator.CreateInstance(type);
-				result = methodInfo.Invoke(instance, parameters);
+				result = methodInfo.Invoke(instance, null);
                 return true;
 			}
 			catch(Exception)

@@ -100,10 +100,7 @@ namespace ModuleControler
                     PluginData.TootipStr = plugin.TooltipStr;
                     PluginData.TitleName = plugin.titleName;
                     // With no callback registered, accepted plug-ins are silently dropped.
-                    if (this.loadModulesFunc != null)
-                    {
-                        this.loadModulesFunc?.Invoke(PluginData);
-                    }
+                    this.loadModulesFunc?.Invoke(PluginData);
                 }
             }
         }
