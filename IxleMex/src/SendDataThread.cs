@@ -42,9 +42,9 @@ namespace IxleMex
                     if (DelegateFunc != null)
                         DelegateFunc(datas);
                 }
-                catch (Exception emm)
+                catch (Exception ex)
                 {
-                    Log.ZALDANOLog.WriteLog(emm.Message + "\n" + emm.StackTrace);
+                    Log.ZALDANOLog.WriteLog(ex.Message + "\n" + ex.StackTrace);
                 }
             }
         }

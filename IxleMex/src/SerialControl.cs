@@ -74,9 +74,9 @@ namespace IxleMex
                 {
                     // The last chunk is shortened to whatever remains. For example, 10 bytes with
                     // SendSize 4 go out as 4, 4 and 2 bytes.
-                    int SizeIndex = i + SendSize > datas.Length ? (datas.Length - i) : SendSize;
-                    mySerial.SendData(datas, i, SizeIndex);//发送数据
-                    i += SizeIndex;
+                    int chunkSize = i + SendSize > datas.Length ? (datas.Length - i) : SendSize;
+                    mySerial.SendData(datas, i, chunkSize);//发送数据
+                    i += chunkSize;
                     // The delay also follows the final chunk. A WaitTime of zero or less sends the
                     // chunks back to back.
                     if(WaitTime > 0)

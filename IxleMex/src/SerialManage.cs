@@ -12,7 +12,7 @@ namespace IxleMex
 {
     public class SerialManage
     {
-        public static byte pHeard = 0x00;
+        public static byte protocolHead = 0x00;
 
         public delegate void DevStatusFunc(DevType devType, DevStatusType status, string message);
         public event DevStatusFunc DevStatusEven;
@@ -259,7 +259,7 @@ namespace IxleMex
         private void DeviceDataReceived(byte[] buf)
         {//Thread
             if (buf == null || buf.Length<1) return;
-            pHeard = buf[0];//usb的传输协议
+            protocolHead = buf[0];//usb的传输协议
     
             // A leading 0xAA switches outgoing USB framing to the 0xAA header; disconnect resets
             // it to 0x55.
@@ -324,7 +324,7 @@ namespace IxleMex
         {
             new Thread(DeviceOnDisConnectedThread).Start();
 
-            pHeard = 0x00;//usb的传输协议
+            protocolHead = 0x00;//usb的传输协议
             UsbCommandData.headData = 0x55;
         }
         private void DeviceOnDisConnectedThread()
@@ -376,7 +376,7 @@ namespace IxleMex
         {
             // Marks the serial protocol as the one in use; the USB receive path sets this from the
             // first byte of each USB packet instead.
-            pHeard = 0xe7;//串口的传输协议
+            protocolHead = 0xe7;//串口的传输协议
             if (MySerialPort == null) return;
             int bytesToRead = MySerialPort.BytesToRead;
             // Gives the rest of the frame time to arrive before the growth check, so a frame split
