@@ -25,8 +25,7 @@ namespace IxleMex
 
         public void Run()
         {
-            Thread func = new Thread(SendData);
-            func.Start();
+            new Thread(SendData).Start();
         }
 
         private void SendData()

@@ -11,8 +11,6 @@ namespace IxleMex
 
         public SerialControl(string Name, int BaudRate, int DataBits, bool IsOpenSerialConnectMonitor)
         {
-            mySerial = null;
-
             // The same handlers are registered for received data and for connection status before
             // the port is opened.
             mySerial = SerialManage.GetSerialManageInstance(DataHandle,SerilaConnectStatus);

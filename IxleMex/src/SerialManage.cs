@@ -417,14 +417,13 @@ namespace IxleMex
             }
             catch (Exception ex)
             {
-                ZALDANOLog.WriteLog((ex));
+                ZALDANOLog.WriteLog(ex);
             }
         }
         private void MainSerialData(Object datas)
         {
             if (datas == null) return;
-            byte[] bt = (byte[])datas;
-            mainDataHandle(bt);
+            mainDataHandle((byte[])datas);
         }
         //向串口发送数据
         public void SendData(byte[] data)
@@ -591,7 +590,6 @@ namespace IxleMex
         /// </summary>
         public byte[] Handy2SN()
         {
-            byte[] temp;
             if (HBII_SN_DATA != null)
             {
                 try
@@ -609,8 +607,7 @@ namespace IxleMex
             else
             {
                 //213, 198, 214, 208, 177, 166, 181, 196, 196, 218, 178, 191, 214, 184, 193, 238
-                temp = new byte[] { 0xD5, 0xC6, 0xD6, 0xD0, 0xB1, 0xA6, 0xB5, 0xC4, 0xC4, 0xDA, 0xB2, 0xBF, 0xD6, 0xB8, 0xC1, 0xEE };
-                return temp;
+                return new byte[] { 0xD5, 0xC6, 0xD6, 0xD0, 0xB1, 0xA6, 0xB5, 0xC4, 0xC4, 0xDA, 0xB2, 0xBF, 0xD6, 0xB8, 0xC1, 0xEE };
             }
         }
         private void SetHBSN(byte[] data)
