@@ -819,7 +819,7 @@ namespace IxleMex
         }
         public void SendGetSNCMDForHBII()
         {
-            SendDataUsb(new byte[] { 0xFF, 0x01 }, new byte[] { 0x01 });
+            SendDataUsb(HBIICommentCollecting.GetSN, new byte[] { 0x01 });
         }
 
         public bool isDevConnect()
