@@ -25,8 +25,7 @@ namespace IxleMex
 
         public void Run()
         {
-            Thread func = new Thread(SendData);
-            func.Start();
+            new Thread(SendData).Start();
         }
 
         private void SendData()
@@ -42,9 +41,9 @@ namespace IxleMex
                     if (DelegateFunc != null)
                         DelegateFunc(datas);
                 }
-                catch (Exception emm)
+                catch (Exception ex)
                 {
-                    Log.ZALDANOLog.WriteLog(emm.Message + "\n" + emm.StackTrace);
+                    Log.ZALDANOLog.WriteLog(ex.Message + "\n" + ex.StackTrace);
                 }
             }
         }

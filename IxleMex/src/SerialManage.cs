@@ -12,7 +12,7 @@ namespace IxleMex
 {
     public class SerialManage
     {
-        public static byte pHeard = 0x00;
+        public static byte protocolHead = 0x00;
 
         public delegate void DevStatusFunc(DevType devType, DevStatusType status, string message);
         public event DevStatusFunc DevStatusEven;
@@ -259,7 +259,7 @@ namespace IxleMex
         private void DeviceDataReceived(byte[] buf)
         {//Thread
             if (buf == null || buf.Length<1) return;
-            pHeard = buf[0];//usb的传输协议
+            protocolHead = buf[0];//usb的传输协议
     
             // A leading 0xAA switches outgoing USB framing to the 0xAA header; disconnect resets
             // it to 0x55.
@@ -324,7 +324,7 @@ namespace IxleMex
         {
             new Thread(DeviceOnDisConnectedThread).Start();
 
-            pHeard = 0x00;//usb的传输协议
+            protocolHead = 0x00;//usb的传输协议
             UsbCommandData.headData = 0x55;
         }
         private void DeviceOnDisConnectedThread()
@@ -376,7 +376,7 @@ namespace IxleMex
         {
             // Marks the serial protocol as the one in use; the USB receive path sets this from the
             // first byte of each USB packet instead.
-            pHeard = 0xe7;//串口的传输协议
+            protocolHead = 0xe7;//串口的传输协议
             if (MySerialPort == null) return;
             int bytesToRead = MySerialPort.BytesToRead;
             // Gives the rest of the frame time to arrive before the growth check, so a frame split
@@ -417,14 +417,13 @@ namespace IxleMex
             }
             catch (Exception ex)
             {
-                ZALDANOLog.WriteLog((ex));
+                ZALDANOLog.WriteLog(ex);
             }
         }
         private void MainSerialData(Object datas)
         {
             if (datas == null) return;
-            byte[] bt = (byte[])datas;
-            mainDataHandle(bt);
+            mainDataHandle((byte[])datas);
         }
         //向串口发送数据
         public void SendData(byte[] data)
@@ -591,7 +590,6 @@ namespace IxleMex
         /// </summary>
         public byte[] Handy2SN()
         {
-            byte[] temp;
             if (HBII_SN_DATA != null)
             {
                 try
@@ -609,8 +607,7 @@ namespace IxleMex
             else
             {
                 //213, 198, 214, 208, 177, 166, 181, 196, 196, 218, 178, 191, 214, 184, 193, 238
-                temp = new byte[] { 0xD5, 0xC6, 0xD6, 0xD0, 0xB1, 0xA6, 0xB5, 0xC4, 0xC4, 0xDA, 0xB2, 0xBF, 0xD6, 0xB8, 0xC1, 0xEE };
-                return temp;
+                return new byte[] { 0xD5, 0xC6, 0xD6, 0xD0, 0xB1, 0xA6, 0xB5, 0xC4, 0xC4, 0xDA, 0xB2, 0xBF, 0xD6, 0xB8, 0xC1, 0xEE };
             }
         }
         private void SetHBSN(byte[] data)
@@ -822,7 +819,7 @@ namespace IxleMex
         }
         public void SendGetSNCMDForHBII()
         {
-            SendDataUsb(new byte[] { 0xFF, 0x01 }, new byte[] { 0x01 });
+            SendDataUsb(HBIICommentCollecting.GetSN, new byte[] { 0x01 });
         }
 
         public bool isDevConnect()

@@ -100,10 +100,7 @@ namespace ModuleControler
                     PluginData.TootipStr = plugin.TooltipStr;
                     PluginData.TitleName = plugin.titleName;
                     // With no callback registered, accepted plug-ins are silently dropped.
-                    if (this.loadModulesFunc != null)
-                    {
-                        this.loadModulesFunc?.Invoke(PluginData);
-                    }
+                    this.loadModulesFunc?.Invoke(PluginData);
                 }
             }
         }
@@ -115,8 +112,8 @@ namespace ModuleControler
                 // The path is built from the process working directory, not the executable's
                 // folder. It can differ when the host is started from elsewhere.
                 string curPath = Environment.CurrentDirectory;
-                string PculginDir = curPath + "\\" + MySettings.ModuleDir;
-                this.SearchModules(PculginDir, type);
+                string pluginDir = curPath + "\\" + MySettings.ModuleDir;
+                this.SearchModules(pluginDir, type);
             }
             catch (Exception ex)
             {
