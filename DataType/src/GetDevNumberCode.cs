@@ -20,14 +20,14 @@ namespace DataType
             {
                 string result = "";//00000029-00000000-3983aa71
                 var devcodeTemp = devCode.Skip(3).Take(12).ToArray();
-                byte[] devcodeTemp1 = new byte[devcodeTemp.Length];
+                byte[] reversedCode = new byte[devcodeTemp.Length];
                 // The reversal treats the bytes as little-endian, so after it the highest byte
                 // comes first in the hex string.
                 for (int i = (devcodeTemp.Length - 1), j = 0; j < devcodeTemp.Length; i--, j++)
                 {
-                    devcodeTemp1[j] = devcodeTemp[i];
+                    reversedCode[j] = devcodeTemp[i];
                 }
-                result = byteToHexStr(devcodeTemp1);
+                result = byteToHexStr(reversedCode);
                 // With 12 bytes the hex string is 24 characters long, so positions 16, 8 and 0
                 // each give one 8-digit group.
                 var nounceValueData = result.Substring(16, 8);
@@ -55,12 +55,12 @@ namespace DataType
             string result = "";//00000029-00000000-3983aa71
            
             var devcodeTemp = devCode;
-            byte[] devcodeTemp1 = new byte[devcodeTemp.Length];
+            byte[] reversedCode = new byte[devcodeTemp.Length];
             for (int i = (devcodeTemp.Length - 1), j = 0; j < devcodeTemp.Length; i--, j++)
             {
-                devcodeTemp1[j] = devcodeTemp[i];
+                reversedCode[j] = devcodeTemp[i];
             }
-            result = byteToHexStr(devcodeTemp1);
+            result = byteToHexStr(reversedCode);
             var nounceValueData = result.Substring(16, 8);
             var receiverIdVaule = result.Substring(8, 8);
             var devIdVaule = result.Substring(0, 8);
@@ -76,12 +76,12 @@ namespace DataType
         {
             string result = "";//00000029-00000000-3983aa71
             var devcodeTemp = devCode.Skip(3).Take(12).ToArray();
-            byte[] devcodeTemp1 = new byte[devcodeTemp.Length];
+            byte[] reversedCode = new byte[devcodeTemp.Length];
             for (int i=(devcodeTemp.Length-1),j=0;j< devcodeTemp.Length;i--,j++)
             {
-                devcodeTemp1[j] = devcodeTemp[i];
+                reversedCode[j] = devcodeTemp[i];
             }
-            result = byteToHexStr(devcodeTemp1);
+            result = byteToHexStr(reversedCode);
             var nounceValueData = result.Substring(16, 8);
             var receiverIdVaule = result.Substring(8, 8);
             var devIdVaule = result.Substring(0, 8);
@@ -109,42 +109,42 @@ namespace DataType
         /// = 1*16 + 10 = 26. A character that is not a hex digit makes the conversion throw, and
         /// the result is 0.
         /// </summary>
-        public static double GetHexadecimalValue(string strColorValue)
+        public static double GetHexadecimalValue(string hexString)
         {
-            char[] chars = strColorValue.ToCharArray();
+            char[] chars = hexString.ToCharArray();
             double result = 0;
             try
             {
                 for (int i = 0; i < chars.Length; i++)
                 {
-                    string strer = chars[i].ToString().ToUpper();
-                    switch (strer)
+                    string digit = chars[i].ToString().ToUpper();
+                    switch (digit)
                     {
                         case "A":
-                            strer = "10";
+                            digit = "10";
                             break;
                         case "B":
-                            strer = "11";
+                            digit = "11";
                             break;
                         case "C":
-                            strer = "12";
+                            digit = "12";
                             break;
                         case "D":
-                            strer = "13";
+                            digit = "13";
                             break;
                         case "E":
-                            strer = "14";
+                            digit = "14";
                             break;
                         case "F":
-                            strer = "15";
+                            digit = "15";
                             break;
                         default:
                             break;
                     }
                     // Convert.ToInt64 on the power keeps the arithmetic in whole numbers; 8 digits
                     // reach at most 16^8-1, which fits easily.
-                    var xvalue = Math.Pow((16), Convert.ToDouble((chars.Length - i - 1)));
-                    result = result + Convert.ToInt64(strer) * Convert.ToInt64(xvalue);
+                    var placeValue = Math.Pow((16), Convert.ToDouble((chars.Length - i - 1)));
+                    result = result + Convert.ToInt64(digit) * Convert.ToInt64(placeValue);
                 }
             }
             catch (Exception ex)
@@ -163,12 +163,12 @@ namespace DataType
         {
             string result = "";//00000029-00000000-3983aa71
             var devcodeTemp = devCode.Skip(6).Take(8).ToArray();
-            byte[] devcodeTemp1 = new byte[devcodeTemp.Length];
+            byte[] reversedCode = new byte[devcodeTemp.Length];
             for (int i = (devcodeTemp.Length - 1), j = 0; j < devcodeTemp.Length; i--, j++)
             {
-                devcodeTemp1[j] = devcodeTemp[i];
+                reversedCode[j] = devcodeTemp[i];
             }
-            result = byteToHexStr(devcodeTemp1);
+            result = byteToHexStr(reversedCode);
             var nounceValueData = result.Substring(8, 8);
             var devIdVaule = result.Substring(0, 8);
             result  = GetHexadecimalValue(nounceValueData) + "-" + GetHexadecimalValue(devIdVaule);
