@@ -143,7 +143,7 @@ namespace DataType
                     }
                     // Convert.ToInt64 on the power keeps the arithmetic in whole numbers; 8 digits
                     // reach at most 16^8-1, which fits easily.
-                    var placeValue = Math.Pow((16), Convert.ToDouble((chars.Length - i - 1)));
+                    var placeValue = Math.Pow(16, chars.Length - i - 1);
                     result = result + Convert.ToInt64(digit) * Convert.ToInt64(placeValue);
                 }
             }

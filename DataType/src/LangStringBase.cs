@@ -353,7 +353,7 @@ namespace DataType
 
                 while ((sLine = objReader.ReadLine()) != null)
                 {
-                    String[] strArray = sLine.ToString().Split(',');
+                    String[] strArray = sLine.Split(',');
                     // A line without a comma throws IndexOutOfRangeException and a repeated key
                     // throws ArgumentException; on either the reader is closed all the same.
                     dic.Add(strArray[0], strArray[1]);
