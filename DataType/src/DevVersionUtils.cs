@@ -14,9 +14,8 @@ namespace DataType
         {
             // All fields start at zero and data is never read, so the sum is always 0 whatever
             // bytes are passed.
-            double maigcCode = 0, modelCode = 0, slaveCode = 0, dataCode = 0, firareCode = 0, sumCode = 0;
-            sumCode = firareCode + slaveCode + modelCode + dataCode;
-            return sumCode;
+            double maigcCode = 0, modelCode = 0, slaveCode = 0, dataCode = 0, firareCode = 0;
+            return firareCode + slaveCode + modelCode + dataCode;
         }
 
     }

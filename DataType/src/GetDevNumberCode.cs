@@ -149,7 +149,6 @@ namespace DataType
             }
             catch (Exception ex)
             {
-                string errorMsg = ex.ToString();
                 return 0;
             }
             return result;

@@ -289,8 +289,7 @@ namespace DataType
         public String getUpdateExeVersion()
         {
             // Null when the Version key is absent.
-            String v = ConfigurationManager.AppSettings["Version"];
-            return v;
+            return ConfigurationManager.AppSettings["Version"];
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
