@@ -73,38 +73,38 @@ namespace DataType
                     // Matching uses Contains on the culture name, so the first listed code found
                     // anywhere in the name wins; reordering the checks changes the outcome for
                     // names that contain more than one.
-                    String cc = CultureInfo.InstalledUICulture.Name;
-                    if (cc.Contains(LiteralPool.Get(408)))
+                    String cultureName = CultureInfo.InstalledUICulture.Name;
+                    if (cultureName.Contains(LiteralPool.Get(408)))
                     {
                         langType = LiteralPool.Get(408);
                     }
-                    else if (cc.Contains(LiteralPool.Get(380)))
+                    else if (cultureName.Contains(LiteralPool.Get(380)))
                     {
                         langType = LiteralPool.Get(380);
                     }
-                    else if (cc.Contains(LiteralPool.Get(416)))
+                    else if (cultureName.Contains(LiteralPool.Get(416)))
                     {
                         langType = LiteralPool.Get(416);
                     }
-                    else if (cc.Contains(LiteralPool.Get(424)))
+                    else if (cultureName.Contains(LiteralPool.Get(424)))
                     {
                         langType = LiteralPool.Get(424);
                     }
-                    else if (cc.Contains(LiteralPool.Get(434)))
+                    else if (cultureName.Contains(LiteralPool.Get(434)))
                     {
                         langType = LiteralPool.Get(434);
                     }
-                    else if (cc.Contains(LiteralPool.Get(442)))
+                    else if (cultureName.Contains(LiteralPool.Get(442)))
                     {
                         // For these two cultures the matched substring and the stored code are
                         // different pool entries, so the match key is not returned as is.
                         langType = LiteralPool.Get(450);
                     }
-                    else if (cc.Contains(LiteralPool.Get(464)))
+                    else if (cultureName.Contains(LiteralPool.Get(464)))
                     {
                         langType = LiteralPool.Get(472);
                     }
-                    else if (cc.Contains(LiteralPool.Get(488)))
+                    else if (cultureName.Contains(LiteralPool.Get(488)))
                     {
                         langType = LiteralPool.Get(488);
                     }
@@ -182,36 +182,36 @@ namespace DataType
                 langType = ConfigurationManager.AppSettings["LANGTYPE"];
                 if (langType == null || langType.Equals(""))
                 {
-                    String cc = CultureInfo.InstalledUICulture.Name;
-                    if (cc.Contains(LiteralPool.Get(408)))
+                    String cultureName = CultureInfo.InstalledUICulture.Name;
+                    if (cultureName.Contains(LiteralPool.Get(408)))
                     {
                         langType = LiteralPool.Get(408);
                     }
-                    else if (cc.Contains(LiteralPool.Get(380)))
+                    else if (cultureName.Contains(LiteralPool.Get(380)))
                     {
                         langType = LiteralPool.Get(380);
                     }
-                    else if (cc.Contains(LiteralPool.Get(416)))
+                    else if (cultureName.Contains(LiteralPool.Get(416)))
                     {
                         langType = LiteralPool.Get(416);
                     }
-                    else if (cc.Contains(LiteralPool.Get(424)))
+                    else if (cultureName.Contains(LiteralPool.Get(424)))
                     {
                         langType = LiteralPool.Get(424);
                     }
-                    else if (cc.Contains(LiteralPool.Get(434)))
+                    else if (cultureName.Contains(LiteralPool.Get(434)))
                     {
                         langType = LiteralPool.Get(434);
                     }
-                    else if (cc.Contains(LiteralPool.Get(442)))
+                    else if (cultureName.Contains(LiteralPool.Get(442)))
                     {
                         langType = LiteralPool.Get(450);
                     }
-                    else if (cc.Contains(LiteralPool.Get(464)))
+                    else if (cultureName.Contains(LiteralPool.Get(464)))
                     {
                         langType = LiteralPool.Get(472);
                     }
-                    else if (cc.Contains(LiteralPool.Get(488)))
+                    else if (cultureName.Contains(LiteralPool.Get(488)))
                     {
                         langType = LiteralPool.Get(488);
                     }
@@ -323,16 +323,16 @@ namespace DataType
             foreach (PropertyInfo pi in propertys)
             {
                 string name = pi.Name;
-                object tt = pi.GetValue(t, null);
+                object value = pi.GetValue(t, null);
 
                 // Keeps only value types and types whose name starts with the pooled prefix; other
                 // reference properties are skipped.
                 if (pi.PropertyType.IsValueType || pi.PropertyType.Name.StartsWith(LiteralPool.Get(544)))
                 {
                     // Null values are left out instead of being stored as empty strings.
-                    if (tt != null)
+                    if (value != null)
                     {
-                        Attr.Add(name, tt.ToString());
+                        Attr.Add(name, value.ToString());
                     }
                 }
             }

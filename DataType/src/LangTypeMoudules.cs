@@ -41,13 +41,13 @@ namespace DataType
             foreach (PropertyInfo pi in propertys)
             {
                 string name = pi.Name;
-                object tt = pi.GetValue(t, null);
+                object value = pi.GetValue(t, null);
 
                 // Null properties are skipped, so round-tripping through DicTrunToEntity leaves
                 // those properties at their defaults.
-                if (tt != null)
+                if (value != null)
                 {
-                    Attr.Add(name, tt);
+                    Attr.Add(name, value);
                 }
             }
             return Attr;
