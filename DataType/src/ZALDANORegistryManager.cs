@@ -18,12 +18,10 @@ namespace DataType
         private string GetRegistData(string name)
         {
             // Throws if the key or the value is missing, because nothing here is null-checked.
-            string registData;
             RegistryKey hkml = Registry.LocalMachine;
             RegistryKey software = hkml.OpenSubKey("SOFTWARE");
             RegistryKey aimdir = software.OpenSubKey("ZALDANOTech");
-            registData = aimdir.GetValue(name).ToString();
-            return registData;
+            return aimdir.GetValue(name).ToString();
 
         }
 
