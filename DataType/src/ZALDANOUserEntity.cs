@@ -41,7 +41,6 @@ namespace DataType
             public string contentData { get; set; }
 
             public ContentData()
-                : base()
             {
                 rTiem = "";
             }
