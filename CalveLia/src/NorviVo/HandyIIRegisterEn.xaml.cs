@@ -335,7 +335,7 @@ namespace NorviVo
 			{
 				case ZALDANONetWorkManager.UpdateStatus.SUCCESS:
 					RegisterEntity registerEntity = new RegisterEntity();
-					registerEntity = (RegisterEntity)ZALDANOJsonManager.ParseJSON<RegisterEntity>(resultMsg, registerEntity);
+					registerEntity = ZALDANOJsonManager.ParseJSON<RegisterEntity>(resultMsg, registerEntity);
 
 					if ((int)registerEntity.error_code == 4420)
 					{
@@ -407,7 +407,7 @@ namespace NorviVo
 			{
 				case ZALDANONetWorkManager.UpdateStatus.SUCCESS:
 					RegisterEntity register = new RegisterEntity();
-					register = (RegisterEntity)ZALDANOJsonManager.ParseJSON<RegisterEntity>(resultMsg, register);
+					register = ZALDANOJsonManager.ParseJSON<RegisterEntity>(resultMsg, register);
 					if (register.status == 1)
 					{
 						if ((int)register.error_code == 1101)

@@ -249,7 +249,7 @@ namespace NorviVo {
 			switch(satus) {
 				case ZALDANONetWorkManager.UpdateStatus.SUCCESS:
 					ZALDANOUserEntity mZALDANOUserEntity = new ZALDANOUserEntity();
-					mZALDANOUserEntity = (ZALDANOUserEntity)ZALDANOJsonManager.ParseJSON<ZALDANOUserEntity>(loginResponse, mZALDANOUserEntity);
+					mZALDANOUserEntity = ZALDANOJsonManager.ParseJSON<ZALDANOUserEntity>(loginResponse, mZALDANOUserEntity);
 					if(mZALDANOUserEntity == null) {
 						this.Dispatcher.Invoke((Action)(() => {
 							LB_error.Content = this.langString.loginError;
