@@ -10,6 +10,7 @@ using System.Threading;
 using System.Text.RegularExpressions;
 using DataType.QDO.Auth;
 using BranoVik;
+using PriraVik;
 using static DraleRix.ZALDANONetWorkManager;
 
 
@@ -271,7 +272,7 @@ namespace NorviVo
 
                     if (register.status == 1)
                     {
-                        if ((int)register.error_code == 1214)
+                        if (register.error_code == ZALDANOErrorCode.USER_REGISTER_PWD_CHANGED)
                         {
                             mHandleFunc?.Invoke(register);
                             this.Dispatcher.Invoke(new Action(() => { LB_error.Content = langString.changeSucces; }));
@@ -279,21 +280,21 @@ namespace NorviVo
                             System.Threading.Thread.Sleep(200);
                             this.Dispatcher.Invoke(new Action(() => { this.Close(); }));
                         }
-                        else if ((int)register.error_code == 1211)
+                        else if (register.error_code == ZALDANOErrorCode.USER_REGISTER_NULL_USER)
                         {
                             this.Dispatcher.Invoke(new Action(() =>
                             {
                                 LB_error.Content = langString.accountError; button.IsEnabled = true;
                             }));
                         }
-                        else if ((int)register.error_code == 1110)
+                        else if (register.error_code == ZALDANOErrorCode.USER_REGISTER_CODE_ERROR)
                         {
                             this.Dispatcher.Invoke(new Action(() =>
                             {
                                 LB_error.Content = langString.codeError; button.IsEnabled = true;
                             }));
                         }
-                        else if ((int)register.error_code == 1213)
+                        else if (register.error_code == ZALDANOErrorCode.USER_REGISTER_PWD_SHORT)
                         {
                             this.Dispatcher.Invoke(new Action(() =>
                             {

@@ -2,6 +2,7 @@ using DataType;
 using DraleRix;
 using ZALDANONetWork;
 using BranoVik;
+using PriraVik;
 using System;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
@@ -337,7 +338,7 @@ namespace NorviVo
 					RegisterEntity registerEntity = new RegisterEntity();
 					registerEntity = ZALDANOJsonManager.ParseJSON<RegisterEntity>(resultMsg, registerEntity);
 
-					if ((int)registerEntity.error_code == 4420)
+					if (registerEntity.error_code == ZALDANOErrorCode.USER_GETCODE_SUCCESS)
 					{
 						this.Dispatcher.Invoke(new Action(delegate
 						{
@@ -346,7 +347,7 @@ namespace NorviVo
 						}));
 
 					}
-					else if ((int)registerEntity.error_code == 4424)
+					else if (registerEntity.error_code == ZALDANOErrorCode.USER_GETCODE_EXIST)
 					{
 						this.Dispatcher.Invoke(new Action(delegate
 						{
@@ -410,7 +411,7 @@ namespace NorviVo
 					register = ZALDANOJsonManager.ParseJSON<RegisterEntity>(resultMsg, register);
 					if (register.status == 1)
 					{
-						if ((int)register.error_code == 1101)
+						if (register.error_code == ZALDANOErrorCode.USER_REGISTER_SUCCESS)
 						{
 							BranoVik.MessageDialogManager.Instance.ShowDialogSingle(langString.registerSuccese);
 							if (mHandleFunc != null)
@@ -432,7 +433,7 @@ namespace NorviVo
 
 							}));
 						}
-						else if ((int)register.error_code == 1102)
+						else if (register.error_code == ZALDANOErrorCode.USER_REGISTER_EXIST)
 						{
 							this.Dispatcher.Invoke(new Action(delegate
 							{
@@ -441,7 +442,7 @@ namespace NorviVo
 								button.IsEnabled = true;
 							}));
 						}
-						else if ((int)register.error_code == 1110)
+						else if (register.error_code == ZALDANOErrorCode.USER_REGISTER_CODE_ERROR)
 						{
 							this.Dispatcher.Invoke(new Action(delegate
 							{

@@ -9,6 +9,7 @@ namespace NorviVo {
 	using ZALDANONetWork;
 	using BranoVik;
 	using Log;
+	using PriraVik;
 	using System.Threading;
 	using System.Text.RegularExpressions;
 	using System.Collections.Generic;
@@ -258,7 +259,7 @@ namespace NorviVo {
 						return;
 					}
 					if(mZALDANOUserEntity.status == 1) {
-						if((int)mZALDANOUserEntity.error_code == 1201) {
+						if(mZALDANOUserEntity.error_code == ZALDANOErrorCode.USER_LOGIN_REAL) {
 							mZALDANOUserEntity.username = AESUtil.AesEncrypt(username, "AES_KEY_PLACEHOLDER");
 							mZALDANOUserEntity.password = AESUtil.AesEncrypt(pwd, "AES_KEY_PLACEHOLDER");
 							//输入正确的密码
@@ -325,7 +326,7 @@ namespace NorviVo {
 							}));
 
 						}
-						else if((int)mZALDANOUserEntity.error_code == 1211) {
+						else if(mZALDANOUserEntity.error_code == ZALDANOErrorCode.USER_REGISTER_NULL_USER) {
 							this.Dispatcher.Invoke((Action)(() => {
 								LB_error.Content = this.langString.accountError;
 								button.IsEnabled = true;
