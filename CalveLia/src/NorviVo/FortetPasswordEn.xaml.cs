@@ -95,7 +95,7 @@ namespace NorviVo
                 return;
             }
             infoEntity.agentId = agentCode;
-            string str1 = TB_area.Text + TB_phone.Text;
+            string phone = TB_area.Text + TB_phone.Text;
             infoEntity.phonenum = TB_EMAIL.Text;
             infoEntity.username = infoEntity.phonenum;
             infoEntity.oPassword = passwordBox.Password;
@@ -139,16 +139,16 @@ namespace NorviVo
             try
             {
                 areaCodelist.Clear();
-                string tmp1 = DataTypeClass.getCountryAere();
-                string[] tmp2 = tmp1.Split(';');
-                foreach (var tmp in tmp2)
+                string areaData = DataTypeClass.getCountryAere();
+                string[] areas = areaData.Split(';');
+                foreach (var area in areas)
                 {
-                    areaCodelist.Add(tmp);
+                    areaCodelist.Add(area);
 
                     try
                     {
-                        string[] tmp3 = tmp.Split(',');
-                        string showStr = tmp3[1] + "-" + tmp3[2] + "-" + tmp3[4];
+                        string[] areaFields = area.Split(',');
+                        string showStr = areaFields[1] + "-" + areaFields[2] + "-" + areaFields[4];
                         this.Dispatcher.Invoke(new Action(() => { CB_areaCode.Items.Add(showStr); }));
                     }
                     catch (Exception)
@@ -193,10 +193,10 @@ namespace NorviVo
         {
             try
             {
-                ComboBox ob = (ComboBox)sender;
-                if (ob.SelectedIndex > 0)
+                ComboBox cb = (ComboBox)sender;
+                if (cb.SelectedIndex > 0)
                 {
-                    agentCode = langString.agents[ob.SelectedIndex - 1].agentCode;
+                    agentCode = langString.agents[cb.SelectedIndex - 1].agentCode;
                 }
                 else
                 {

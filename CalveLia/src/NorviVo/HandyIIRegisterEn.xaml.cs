@@ -224,8 +224,8 @@ namespace NorviVo
 					{
 						this.Dispatcher.Invoke(new Action(delegate
 						{
-							string[] singleName = item.Split(',');
-							CB_areaCode.Items.Add(singleName[1] + ResourceHelpers.StringTable.Get(328) + singleName[2] + ResourceHelpers.StringTable.Get(334) + singleName[4]);
+							string[] areaFields = item.Split(',');
+							CB_areaCode.Items.Add(areaFields[1] + ResourceHelpers.StringTable.Get(328) + areaFields[2] + ResourceHelpers.StringTable.Get(334) + areaFields[4]);
 						}));
 					}
 					catch (Exception)
@@ -272,14 +272,14 @@ namespace NorviVo
 			{
 
 
-				System.Windows.Controls.ComboBox comboBox1 = (System.Windows.Controls.ComboBox)sender;
+				System.Windows.Controls.ComboBox comboBox = (System.Windows.Controls.ComboBox)sender;
 
-				if (comboBox1.SelectedIndex <= 0)
+				if (comboBox.SelectedIndex <= 0)
 				{
 					agentCode = "";
 					return;
 				}
-				agentCode = this.langString.agents[comboBox1.SelectedIndex - 1].agentCode;
+				agentCode = this.langString.agents[comboBox.SelectedIndex - 1].agentCode;
 
 			}
 			catch (Exception)
@@ -300,10 +300,10 @@ namespace NorviVo
 
 		private void CB_areaCode_SelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
 		{
-			System.Windows.Controls.ComboBox comboBox1 = (System.Windows.Controls.ComboBox)sender;
+			System.Windows.Controls.ComboBox comboBox = (System.Windows.Controls.ComboBox)sender;
 			try
 			{
-				myAreaCode = ResourceHelpers.StringTable.Get(366) + areaCodelist[comboBox1.SelectedIndex].Split(',')[4];
+				myAreaCode = ResourceHelpers.StringTable.Get(366) + areaCodelist[comboBox.SelectedIndex].Split(',')[4];
 				CB_areaCode.Text = myAreaCode;
 				TB_area.Text = myAreaCode;
 			}
@@ -547,10 +547,10 @@ namespace NorviVo
 			}
 
 			BTN_GET_CODE.IsEnabled = false;
-			string area = TB_area.Text + TB_phone.Text;
+			string phone = TB_area.Text + TB_phone.Text;
 			if (loginType == 0)
 			{
-				infoEntity.phonenum = area.Replace(ResourceHelpers.StringTable.Get(366), "");
+				infoEntity.phonenum = phone.Replace(ResourceHelpers.StringTable.Get(366), "");
 			}
 			else
 			{

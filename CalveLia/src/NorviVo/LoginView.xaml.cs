@@ -246,8 +246,8 @@ namespace NorviVo {
 			info.Add("jmdpass", AESUtil.GetMd5Hash(pwd).ToUpper());
 			info.Add("jmdlangtype", langString.getLangType()+"");
 			var loginResponse = "";
-			ZALDANONetWorkManager.UpdateStatus satus = ZALDANONetWorkManager.httpPostForApp(loginUrl, ZALDANOJsonManager.SwitchToJSON(info), ref loginResponse);
-			switch(satus) {
+			ZALDANONetWorkManager.UpdateStatus status = ZALDANONetWorkManager.httpPostForApp(loginUrl, ZALDANOJsonManager.SwitchToJSON(info), ref loginResponse);
+			switch(status) {
 				case ZALDANONetWorkManager.UpdateStatus.SUCCESS:
 					ZALDANOUserEntity mZALDANOUserEntity = new ZALDANOUserEntity();
 					mZALDANOUserEntity = ZALDANOJsonManager.ParseJSON<ZALDANOUserEntity>(loginResponse, mZALDANOUserEntity);

@@ -107,8 +107,8 @@ namespace NorviVo
                 // Clearing first means a reload replaces the list rather than appending
                 // duplicates.
                 areaCodelist.Clear();
-                var paraJObject = DataTypeClass.getCountryAere();
-                String[] lineArray = paraJObject.Split(new string[] { ResourceHelpers.StringTable.Get(320) }, StringSplitOptions.None);
+                var areaData = DataTypeClass.getCountryAere();
+                String[] lineArray = areaData.Split(new string[] { ResourceHelpers.StringTable.Get(320) }, StringSplitOptions.None);
                 foreach (var item in lineArray)
                 {
                     areaCodelist.Add(item);
@@ -150,12 +150,12 @@ namespace NorviVo
         {
             try
             {
-                ComboBox nameCB = (ComboBox)sender;
-                if (nameCB.SelectedIndex > 0)
+                ComboBox cb = (ComboBox)sender;
+                if (cb.SelectedIndex > 0)
                 {
                     // Index 0 means no agent, so combo entry n maps to agents[n - 1]; for example,
                     // index 3 gives agents[2].
-                    agentCode = langString.agents[nameCB.SelectedIndex - 1].agentCode;
+                    agentCode = langString.agents[cb.SelectedIndex - 1].agentCode;
                 }
                 else
                 {
@@ -185,13 +185,13 @@ namespace NorviVo
 
         private void CB_areaCode_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            ComboBox nameCB = (ComboBox)sender;
+            ComboBox cb = (ComboBox)sender;
             lock (areaCodelist)
             try
             {
                 // Uses the fifth comma-separated field of the selected line; a short line or index
                 // -1 throws and is swallowed, leaving the previous myAreaCode.
-                myAreaCode = ResourceHelpers.StringTable.Get(366) + areaCodelist[nameCB.SelectedIndex].Split(new char[] { ',' })[4];
+                myAreaCode = ResourceHelpers.StringTable.Get(366) + areaCodelist[cb.SelectedIndex].Split(new char[] { ',' })[4];
             }
             catch (Exception)
             {
