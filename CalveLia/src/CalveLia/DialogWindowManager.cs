@@ -93,17 +93,17 @@ namespace CalveLia
         /// Same as OpenLoginWindow, but for a styled host window, and isShowDialog is left at the
         /// view's default.
         /// </summary>
-        public static void OpenLoginMetroWindow(MahApps.Metro.Controls.MetroWindow userControl, LoginView.SubimtHandleFunc dataHandle, LoginView.CancellHandleFunc canCellFunc)
+        public static void OpenLoginMetroWindow(MahApps.Metro.Controls.MetroWindow window, LoginView.SubimtHandleFunc dataHandle, LoginView.CancellHandleFunc canCellFunc)
         {
 
-            userControl.Dispatcher.Invoke(new Action(() =>
+            window.Dispatcher.Invoke(new Action(() =>
             {
                 try
                 {
                     var login = new LoginView();
                     login.setHandleFunc(dataHandle, canCellFunc);
                     login.WindowStartupLocation = System.Windows.WindowStartupLocation.CenterOwner;
-                    var owner = System.Windows.PresentationSource.FromDependencyObject(userControl) as System.Windows.Interop.HwndSource;
+                    var owner = System.Windows.PresentationSource.FromDependencyObject(window) as System.Windows.Interop.HwndSource;
                     if (owner != null) new System.Windows.Interop.WindowInteropHelper(login).Owner = owner.Handle;
                     login.ShowDialog();
                 }

@@ -36,12 +36,12 @@ namespace CalveLia
             stop();
         }
 
-        public void setValues(int value,int maxValue,bool isRestar)
+        public void setValues(int value,int maxValue,bool isRestart)
         {
             this.value = value;
             this.maxValue = maxValue;
 
-            if (isRestar)
+            if (isRestart)
             {
                 Dispatcher.Invoke(new Action(delegate
                 {
@@ -51,10 +51,10 @@ namespace CalveLia
 
             // The sequence runs on a worker thread so the 120 ms pause below never blocks the
             // caller, which may be the UI thread.
-            new Thread(starThread).Start();
+            new Thread(startThread).Start();
         }
 
-        private void starThread()
+        private void startThread()
         {
             stop();
             int id = Interlocked.Increment(ref loopId);

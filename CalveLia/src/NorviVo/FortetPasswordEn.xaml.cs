@@ -104,7 +104,7 @@ namespace NorviVo
             button.IsEnabled = false;
             try
             {
-                new Thread(new ThreadStart(this.Register)).Start();
+                new Thread(new ThreadStart(this.ChangePassword)).Start();
             }
             catch { }
 
@@ -238,7 +238,7 @@ namespace NorviVo
 
 
         }
-        private void Register()
+        private void ChangePassword()
         {
             Dictionary<String, String> dic = new Dictionary<string, string>();
 
