@@ -18,7 +18,7 @@ namespace JPBar
         /// ever run.
         /// </summary>
         Storyboard sb;
-        public double value2 = 200;
+        public double slowSpan = 200;
 
 
         public JPointProgressBar()
@@ -84,23 +84,23 @@ namespace JPBar
             }
             sb.Children.Clear();
 
-            // Reads the canvas width at call time, so before layout has run it is zero and v1
+            // Reads the canvas width at call time, so before layout has run it is zero and slowStart
             // turns negative, e.g. (0 - 200) / 2 = -100.
-            double sum = root.ActualWidth;
+            double width = root.ActualWidth;
             //按比例动态计算
-            double v1 = (sum - value2) / 2;
+            double slowStart = (width - slowSpan) / 2;
 
 
 
 
             // Each call replaces the six animations of the storyboard with ones for the current
             // width.
-            sb.Children.Add(EllipseAnimation(v1, v1 + value2, sum, TimeSpan.FromSeconds(0.0), Dot1));
-            sb.Children.Add(EllipseAnimation(v1, v1 + value2, sum, TimeSpan.FromSeconds(0.2), Dot2));
-            sb.Children.Add(EllipseAnimation(v1, v1 + value2, sum, TimeSpan.FromSeconds(0.4), Dot3));
-            sb.Children.Add(EllipseAnimation(v1, v1 + value2, sum, TimeSpan.FromSeconds(0.6), Dot4));
-            sb.Children.Add(EllipseAnimation(v1, v1 + value2, sum, TimeSpan.FromSeconds(0.8), Dot5));
-            sb.Children.Add(EllipseAnimation(v1, v1 + value2, sum, TimeSpan.FromSeconds(1.0), Dot6));
+            sb.Children.Add(EllipseAnimation(slowStart, slowStart + slowSpan, width, TimeSpan.FromSeconds(0.0), Dot1));
+            sb.Children.Add(EllipseAnimation(slowStart, slowStart + slowSpan, width, TimeSpan.FromSeconds(0.2), Dot2));
+            sb.Children.Add(EllipseAnimation(slowStart, slowStart + slowSpan, width, TimeSpan.FromSeconds(0.4), Dot3));
+            sb.Children.Add(EllipseAnimation(slowStart, slowStart + slowSpan, width, TimeSpan.FromSeconds(0.6), Dot4));
+            sb.Children.Add(EllipseAnimation(slowStart, slowStart + slowSpan, width, TimeSpan.FromSeconds(0.8), Dot5));
+            sb.Children.Add(EllipseAnimation(slowStart, slowStart + slowSpan, width, TimeSpan.FromSeconds(1.0), Dot6));
             sb.RepeatBehavior = RepeatBehavior.Forever;
             sb.Begin();
         }
@@ -108,7 +108,7 @@ namespace JPBar
         /// <summary>
         /// 创建椭圆动画
         /// </summary>
-        private DoubleAnimationUsingKeyFrames EllipseAnimation(double value1,double value2,double value3, TimeSpan startTime, UIElement element)
+        private DoubleAnimationUsingKeyFrames EllipseAnimation(double slowStart,double slowEnd,double end, TimeSpan startTime, UIElement element)
         {
             var animation = new DoubleAnimationUsingKeyFrames();
             // Staggers each dot by its start offset; the key times are measured from this begin
@@ -116,15 +116,15 @@ namespace JPBar
             animation.BeginTime = startTime;
             var easingKeyFrame1 = new EasingDoubleKeyFrame();
             easingKeyFrame1.KeyTime = KeyTime.FromTimeSpan(TimeSpan.FromSeconds(0.5));
-            easingKeyFrame1.Value = value1;
+            easingKeyFrame1.Value = slowStart;
 
             var easingKeyFrame2 = new EasingDoubleKeyFrame();
             easingKeyFrame2.KeyTime = KeyTime.FromTimeSpan(TimeSpan.FromSeconds(2.1));
-            easingKeyFrame2.Value = value2;
+            easingKeyFrame2.Value = slowEnd;
 
             var easingKeyFrame3 = new EasingDoubleKeyFrame();
             easingKeyFrame3.KeyTime = KeyTime.FromTimeSpan(TimeSpan.FromSeconds(2.6));
-            easingKeyFrame3.Value = value3;
+            easingKeyFrame3.Value = end;
       
 
             animation.KeyFrames.Add(easingKeyFrame1);
