@@ -114,8 +114,7 @@ namespace NorviVo
 
 
 			infoEntity.agentId = agentCode;
-			string phone;
-			phone = TB_area.Text + TB_phone.Text;
+			string phone = TB_area.Text + TB_phone.Text;
 			if (loginType == 0)
 			{
 

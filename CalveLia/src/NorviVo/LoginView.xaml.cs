@@ -118,8 +118,7 @@ namespace NorviVo {
 			this.LB_error.Content = this.langString.requestServer;
 			button.IsEnabled = false;
 			this.isRemenber = (bool)checkBox.IsChecked;
-			var myThread = new Thread(new ThreadStart(LoginZALDANO));
-			myThread.Start();
+			new Thread(new ThreadStart(LoginZALDANO)).Start();
 		}
 
 		void uploadFeedback() {
@@ -163,8 +162,7 @@ namespace NorviVo {
 			}
 
 			//***获取区号列表***
-			var myThread = new Thread(new ThreadStart(loadAreaCode));
-			myThread.Start();
+			new Thread(new ThreadStart(loadAreaCode)).Start();
 			//***获取区号列表***
 			this.CB_areaCode.Text = myAreaCode;
 			this.TB_area.Text = myAreaCode;
