@@ -132,7 +132,7 @@ namespace NorviVo
 			try
 			{
 				string error = "";
-				bool b = RegisterEntity.EmailV(TB_name2.Text, out error);
+				bool b = RegisterEntity.EmailV(TB_contactEmail.Text, out error);
 				LB_error.Content = error;
 				button.IsEnabled = true;
 				if (!b)
@@ -141,14 +141,14 @@ namespace NorviVo
 			catch
 			{
 			}
-			if (TB_name1.Text.Length <= 4)
+			if (TB_skype.Text.Length <= 4)
 			{
 				LB_error.Content = ResourceHelpers.StringTable.Get(4830);
 				BTN_GET_CODE.IsEnabled = true;
 				return;
 			}
-			infoEntity.skype = TB_name1.Text == null ? "" : TB_name1.Text;
-			infoEntity.email = TB_name2.Text == null ? "" : TB_name2.Text;
+			infoEntity.skype = TB_skype.Text == null ? "" : TB_skype.Text;
+			infoEntity.email = TB_contactEmail.Text == null ? "" : TB_contactEmail.Text;
 			infoEntity.username = infoEntity.phonenum;
 			infoEntity.password = passwordBox.Password;
 			infoEntity.ucontext = TB_CODE.Text;

@@ -130,7 +130,7 @@ namespace NorviVo {
 				nm = new ZALDANONetWorkManager();
 				LB_title.Content = langString.loginZALDANO;
 				LB_phone.Content = langString.phoneNume;
-				LB_addrres.Content = langString.passwoed;
+				LB_PWD.Content = langString.passwoed;
 				button.Content = langString.btnLogin;
 				checkBox.Content = langString.remenberPwd;
 
