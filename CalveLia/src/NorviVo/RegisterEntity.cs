@@ -13,7 +13,7 @@ namespace NorviVo
     {
         public string error_msg { get; set; }
         public ContentData contentData { get; set; }
-        public PriraVik.JMDErrorCode error_code { get; set; }
+        public PriraVik.ZALDANOErrorCode error_code { get; set; }
         public int status { get; set; }
 
 
