@@ -10,6 +10,7 @@ using System.Threading;
 using System.Text.RegularExpressions;
 using DataType.QDO.Auth;
 using BranoVik;
+using PriraVik;
 using static DraleRix.ZALDANONetWorkManager;
 
 
@@ -94,7 +95,7 @@ namespace NorviVo
                 return;
             }
             infoEntity.agentId = agentCode;
-            string str1 = TB_area.Text + TB_phone.Text;
+            string phone = TB_area.Text + TB_phone.Text;
             infoEntity.phonenum = TB_EMAIL.Text;
             infoEntity.username = infoEntity.phonenum;
             infoEntity.oPassword = passwordBox.Password;
@@ -103,7 +104,7 @@ namespace NorviVo
             button.IsEnabled = false;
             try
             {
-                new Thread(new ThreadStart(this.Register)).Start();
+                new Thread(new ThreadStart(this.ChangePassword)).Start();
             }
             catch { }
 
@@ -138,16 +139,16 @@ namespace NorviVo
             try
             {
                 areaCodelist.Clear();
-                string tmp1 = DataTypeClass.getCountryAere();
-                string[] tmp2 = tmp1.Split(';');
-                foreach (var tmp in tmp2)
+                string areaData = DataTypeClass.getCountryAere();
+                string[] areas = areaData.Split(';');
+                foreach (var area in areas)
                 {
-                    areaCodelist.Add(tmp);
+                    areaCodelist.Add(area);
 
                     try
                     {
-                        string[] tmp3 = tmp.Split(',');
-                        string showStr = tmp3[1] + "-" + tmp3[2] + "-" + tmp3[4];
+                        string[] areaFields = area.Split(',');
+                        string showStr = areaFields[1] + "-" + areaFields[2] + "-" + areaFields[4];
                         this.Dispatcher.Invoke(new Action(() => { CB_areaCode.Items.Add(showStr); }));
                     }
                     catch (Exception)
@@ -192,10 +193,10 @@ namespace NorviVo
         {
             try
             {
-                ComboBox ob = (ComboBox)sender;
-                if (ob.SelectedIndex > 0)
+                ComboBox cb = (ComboBox)sender;
+                if (cb.SelectedIndex > 0)
                 {
-                    agentCode = langString.agents[ob.SelectedIndex - 1].agentCode;
+                    agentCode = langString.agents[cb.SelectedIndex - 1].agentCode;
                 }
                 else
                 {
@@ -237,7 +238,7 @@ namespace NorviVo
 
 
         }
-        private void Register()
+        private void ChangePassword()
         {
             Dictionary<String, String> dic = new Dictionary<string, string>();
 
@@ -271,7 +272,7 @@ namespace NorviVo
 
                     if (register.status == 1)
                     {
-                        if ((int)register.error_code == 1214)
+                        if (register.error_code == ZALDANOErrorCode.USER_REGISTER_PWD_CHANGED)
                         {
                             mHandleFunc?.Invoke(register);
                             this.Dispatcher.Invoke(new Action(() => { LB_error.Content = langString.changeSucces; }));
@@ -279,21 +280,21 @@ namespace NorviVo
                             System.Threading.Thread.Sleep(200);
                             this.Dispatcher.Invoke(new Action(() => { this.Close(); }));
                         }
-                        else if ((int)register.error_code == 1211)
+                        else if (register.error_code == ZALDANOErrorCode.USER_REGISTER_NULL_USER)
                         {
                             this.Dispatcher.Invoke(new Action(() =>
                             {
                                 LB_error.Content = langString.accountError; button.IsEnabled = true;
                             }));
                         }
-                        else if ((int)register.error_code == 1110)
+                        else if (register.error_code == ZALDANOErrorCode.USER_REGISTER_CODE_ERROR)
                         {
                             this.Dispatcher.Invoke(new Action(() =>
                             {
                                 LB_error.Content = langString.codeError; button.IsEnabled = true;
                             }));
                         }
-                        else if ((int)register.error_code == 1213)
+                        else if (register.error_code == ZALDANOErrorCode.USER_REGISTER_PWD_SHORT)
                         {
                             this.Dispatcher.Invoke(new Action(() =>
                             {

@@ -2,6 +2,7 @@ using DataType;
 using DraleRix;
 using ZALDANONetWork;
 using BranoVik;
+using PriraVik;
 using System;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
@@ -113,8 +114,7 @@ namespace NorviVo
 
 
 			infoEntity.agentId = agentCode;
-			string phone;
-			phone = TB_area.Text + TB_phone.Text;
+			string phone = TB_area.Text + TB_phone.Text;
 			if (loginType == 0)
 			{
 
@@ -132,7 +132,7 @@ namespace NorviVo
 			try
 			{
 				string error = "";
-				bool b = RegisterEntity.EmailV(TB_name2.Text, out error);
+				bool b = RegisterEntity.EmailV(TB_contactEmail.Text, out error);
 				LB_error.Content = error;
 				button.IsEnabled = true;
 				if (!b)
@@ -141,14 +141,14 @@ namespace NorviVo
 			catch
 			{
 			}
-			if (TB_name1.Text.Length <= 4)
+			if (TB_skype.Text.Length <= 4)
 			{
 				LB_error.Content = ResourceHelpers.StringTable.Get(4830);
 				BTN_GET_CODE.IsEnabled = true;
 				return;
 			}
-			infoEntity.skype = TB_name1.Text == null ? "" : TB_name1.Text;
-			infoEntity.email = TB_name2.Text == null ? "" : TB_name2.Text;
+			infoEntity.skype = TB_skype.Text == null ? "" : TB_skype.Text;
+			infoEntity.email = TB_contactEmail.Text == null ? "" : TB_contactEmail.Text;
 			infoEntity.username = infoEntity.phonenum;
 			infoEntity.password = passwordBox.Password;
 			infoEntity.ucontext = TB_CODE.Text;
@@ -223,8 +223,8 @@ namespace NorviVo
 					{
 						this.Dispatcher.Invoke(new Action(delegate
 						{
-							string[] singleName = item.Split(',');
-							CB_areaCode.Items.Add(singleName[1] + ResourceHelpers.StringTable.Get(328) + singleName[2] + ResourceHelpers.StringTable.Get(334) + singleName[4]);
+							string[] areaFields = item.Split(',');
+							CB_areaCode.Items.Add(areaFields[1] + ResourceHelpers.StringTable.Get(328) + areaFields[2] + ResourceHelpers.StringTable.Get(334) + areaFields[4]);
 						}));
 					}
 					catch (Exception)
@@ -271,14 +271,14 @@ namespace NorviVo
 			{
 
 
-				System.Windows.Controls.ComboBox comboBox1 = (System.Windows.Controls.ComboBox)sender;
+				System.Windows.Controls.ComboBox comboBox = (System.Windows.Controls.ComboBox)sender;
 
-				if (comboBox1.SelectedIndex <= 0)
+				if (comboBox.SelectedIndex <= 0)
 				{
 					agentCode = "";
 					return;
 				}
-				agentCode = this.langString.agents[comboBox1.SelectedIndex - 1].agentCode;
+				agentCode = this.langString.agents[comboBox.SelectedIndex - 1].agentCode;
 
 			}
 			catch (Exception)
@@ -299,10 +299,10 @@ namespace NorviVo
 
 		private void CB_areaCode_SelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
 		{
-			System.Windows.Controls.ComboBox comboBox1 = (System.Windows.Controls.ComboBox)sender;
+			System.Windows.Controls.ComboBox comboBox = (System.Windows.Controls.ComboBox)sender;
 			try
 			{
-				myAreaCode = ResourceHelpers.StringTable.Get(366) + areaCodelist[comboBox1.SelectedIndex].Split(',')[4];
+				myAreaCode = ResourceHelpers.StringTable.Get(366) + areaCodelist[comboBox.SelectedIndex].Split(',')[4];
 				CB_areaCode.Text = myAreaCode;
 				TB_area.Text = myAreaCode;
 			}
@@ -335,9 +335,9 @@ namespace NorviVo
 			{
 				case ZALDANONetWorkManager.UpdateStatus.SUCCESS:
 					RegisterEntity registerEntity = new RegisterEntity();
-					registerEntity = (RegisterEntity)ZALDANOJsonManager.ParseJSON<RegisterEntity>(resultMsg, registerEntity);
+					registerEntity = ZALDANOJsonManager.ParseJSON<RegisterEntity>(resultMsg, registerEntity);
 
-					if ((int)registerEntity.error_code == 4420)
+					if (registerEntity.error_code == ZALDANOErrorCode.USER_GETCODE_SUCCESS)
 					{
 						this.Dispatcher.Invoke(new Action(delegate
 						{
@@ -346,7 +346,7 @@ namespace NorviVo
 						}));
 
 					}
-					else if ((int)registerEntity.error_code == 4424)
+					else if (registerEntity.error_code == ZALDANOErrorCode.USER_GETCODE_EXIST)
 					{
 						this.Dispatcher.Invoke(new Action(delegate
 						{
@@ -407,10 +407,10 @@ namespace NorviVo
 			{
 				case ZALDANONetWorkManager.UpdateStatus.SUCCESS:
 					RegisterEntity register = new RegisterEntity();
-					register = (RegisterEntity)ZALDANOJsonManager.ParseJSON<RegisterEntity>(resultMsg, register);
+					register = ZALDANOJsonManager.ParseJSON<RegisterEntity>(resultMsg, register);
 					if (register.status == 1)
 					{
-						if ((int)register.error_code == 1101)
+						if (register.error_code == ZALDANOErrorCode.USER_REGISTER_SUCCESS)
 						{
 							BranoVik.MessageDialogManager.Instance.ShowDialogSingle(langString.registerSuccese);
 							if (mHandleFunc != null)
@@ -432,7 +432,7 @@ namespace NorviVo
 
 							}));
 						}
-						else if ((int)register.error_code == 1102)
+						else if (register.error_code == ZALDANOErrorCode.USER_REGISTER_EXIST)
 						{
 							this.Dispatcher.Invoke(new Action(delegate
 							{
@@ -441,7 +441,7 @@ namespace NorviVo
 								button.IsEnabled = true;
 							}));
 						}
-						else if ((int)register.error_code == 1110)
+						else if (register.error_code == ZALDANOErrorCode.USER_REGISTER_CODE_ERROR)
 						{
 							this.Dispatcher.Invoke(new Action(delegate
 							{
@@ -546,10 +546,10 @@ namespace NorviVo
 			}
 
 			BTN_GET_CODE.IsEnabled = false;
-			string area = TB_area.Text + TB_phone.Text;
+			string phone = TB_area.Text + TB_phone.Text;
 			if (loginType == 0)
 			{
-				infoEntity.phonenum = area.Replace(ResourceHelpers.StringTable.Get(366), "");
+				infoEntity.phonenum = phone.Replace(ResourceHelpers.StringTable.Get(366), "");
 			}
 			else
 			{

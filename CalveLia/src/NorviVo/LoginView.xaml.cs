@@ -9,6 +9,7 @@ namespace NorviVo {
 	using ZALDANONetWork;
 	using BranoVik;
 	using Log;
+	using PriraVik;
 	using System.Threading;
 	using System.Text.RegularExpressions;
 	using System.Collections.Generic;
@@ -117,8 +118,7 @@ namespace NorviVo {
 			this.LB_error.Content = this.langString.requestServer;
 			button.IsEnabled = false;
 			this.isRemenber = (bool)checkBox.IsChecked;
-			var myThread = new Thread(new ThreadStart(LoginZALDANO));
-			myThread.Start();
+			new Thread(new ThreadStart(LoginZALDANO)).Start();
 		}
 
 		void uploadFeedback() {
@@ -130,7 +130,7 @@ namespace NorviVo {
 				nm = new ZALDANONetWorkManager();
 				LB_title.Content = langString.loginZALDANO;
 				LB_phone.Content = langString.phoneNume;
-				LB_addrres.Content = langString.passwoed;
+				LB_PWD.Content = langString.passwoed;
 				button.Content = langString.btnLogin;
 				checkBox.Content = langString.remenberPwd;
 
@@ -162,8 +162,7 @@ namespace NorviVo {
 			}
 
 			//***获取区号列表***
-			var myThread = new Thread(new ThreadStart(loadAreaCode));
-			myThread.Start();
+			new Thread(new ThreadStart(loadAreaCode)).Start();
 			//***获取区号列表***
 			this.CB_areaCode.Text = myAreaCode;
 			this.TB_area.Text = myAreaCode;
@@ -245,11 +244,11 @@ namespace NorviVo {
 			info.Add("jmdpass", AESUtil.GetMd5Hash(pwd).ToUpper());
 			info.Add("jmdlangtype", langString.getLangType()+"");
 			var loginResponse = "";
-			ZALDANONetWorkManager.UpdateStatus satus = ZALDANONetWorkManager.httpPostForApp(loginUrl, ZALDANOJsonManager.SwitchToJSON(info), ref loginResponse);
-			switch(satus) {
+			ZALDANONetWorkManager.UpdateStatus status = ZALDANONetWorkManager.httpPostForApp(loginUrl, ZALDANOJsonManager.SwitchToJSON(info), ref loginResponse);
+			switch(status) {
 				case ZALDANONetWorkManager.UpdateStatus.SUCCESS:
 					ZALDANOUserEntity mZALDANOUserEntity = new ZALDANOUserEntity();
-					mZALDANOUserEntity = (ZALDANOUserEntity)ZALDANOJsonManager.ParseJSON<ZALDANOUserEntity>(loginResponse, mZALDANOUserEntity);
+					mZALDANOUserEntity = ZALDANOJsonManager.ParseJSON<ZALDANOUserEntity>(loginResponse, mZALDANOUserEntity);
 					if(mZALDANOUserEntity == null) {
 						this.Dispatcher.Invoke((Action)(() => {
 							LB_error.Content = this.langString.loginError;
@@ -258,7 +257,7 @@ namespace NorviVo {
 						return;
 					}
 					if(mZALDANOUserEntity.status == 1) {
-						if((int)mZALDANOUserEntity.error_code == 1201) {
+						if(mZALDANOUserEntity.error_code == ZALDANOErrorCode.USER_LOGIN_REAL) {
 							mZALDANOUserEntity.username = AESUtil.AesEncrypt(username, "AES_KEY_PLACEHOLDER");
 							mZALDANOUserEntity.password = AESUtil.AesEncrypt(pwd, "AES_KEY_PLACEHOLDER");
 							//输入正确的密码
@@ -325,7 +324,7 @@ namespace NorviVo {
 							}));
 
 						}
-						else if((int)mZALDANOUserEntity.error_code == 1211) {
+						else if(mZALDANOUserEntity.error_code == ZALDANOErrorCode.USER_REGISTER_NULL_USER) {
 							this.Dispatcher.Invoke((Action)(() => {
 								LB_error.Content = this.langString.accountError;
 								button.IsEnabled = true;
