@@ -19,7 +19,7 @@ namespace DraleRix
     public partial class UserIntergralHistoryView : Window
     {
         string userIntergralUrl = "customer_score";
-        string getUrl = "customer_score_history";
+        string historyUrl = "customer_score_history";
         public LangString langString;
         public UserIntergralHistoryView()
         {
@@ -43,13 +43,13 @@ namespace DraleRix
         private void getIntergralHistory()
         {
             string responseString = "";
-            Dictionary<string, string> jieba = new Dictionary<string, string>();
-            jieba.Add("id", ZALDANOConfigurationManager.GetSettingString("UUID"));
-            jieba.Add("device", "SHARE");
-            jieba.Add("token", "YOUR_API_TOKEN");
-            jieba.Add("language_id", langString?.getLangType());
-            var jerry = (new ZALDANONetWorkManager()).httpPostForApi(getUrl, ZALDANOJsonManager.SwitchToJSON(jieba), ref responseString);
-            if (jerry == ZALDANONetWorkManager.UpdateStatus.SUCCESS)
+            Dictionary<string, string> parameters = new Dictionary<string, string>();
+            parameters.Add("id", ZALDANOConfigurationManager.GetSettingString("UUID"));
+            parameters.Add("device", "SHARE");
+            parameters.Add("token", "YOUR_API_TOKEN");
+            parameters.Add("language_id", langString?.getLangType());
+            var status = (new ZALDANONetWorkManager()).httpPostForApi(historyUrl, ZALDANOJsonManager.SwitchToJSON(parameters), ref responseString);
+            if (status == ZALDANONetWorkManager.UpdateStatus.SUCCESS)
             {
                 UserIntergralHistoryEntity entity = new UserIntergralHistoryEntity();
                 entity = ZALDANOJsonManager.ParseJSON<UserIntergralHistoryEntity>(responseString, entity);
@@ -68,10 +68,10 @@ namespace DraleRix
         }
         public void checkUserIntergral()
         {
-            string Token = ZALDANOConfigurationManager.GetSettingString(ZALDANOConfigurationManager.zaldanoToken);
+            string token = ZALDANOConfigurationManager.GetSettingString(ZALDANOConfigurationManager.zaldanoToken);
             // A token that is missing or one character long counts as signed out. The label is
             // then cleared and no request is sent.
-            if (Token == null || Token.Length <= 1)
+            if (token == null || token.Length <= 1)
             {
                 //清空
                 this.Dispatcher.Invoke(new Action(delegate
@@ -86,8 +86,8 @@ namespace DraleRix
             try
             {
                 string responseString = "";
-                var jerry = (new ZALDANONetWorkManager()).httpPostForToken(userIntergralUrl, "SyncControl", Token, ref responseString);
-                if (jerry == ZALDANONetWorkManager.UpdateStatus.SUCCESS)
+                var status = (new ZALDANONetWorkManager()).httpPostForToken(userIntergralUrl, "SyncControl", token, ref responseString);
+                if (status == ZALDANONetWorkManager.UpdateStatus.SUCCESS)
                 {
                     //解析
                     ZALDANOBaseStringEntity entity = new ZALDANOBaseStringEntity();
@@ -138,26 +138,26 @@ namespace DraleRix
         /// </summary>
         public static void ScaleEasingAnimationShow(UIElement element, double Sizefrom, double Sizeto, int power, TimeSpan time)
         {
-            ScaleTransform S = new ScaleTransform();
-            element.RenderTransform = S;
+            ScaleTransform scale = new ScaleTransform();
+            element.RenderTransform = scale;
             element.RenderTransformOrigin = new Point(0.5, 0.5);
-            System.Windows.Media.Animation.EasingFunctionBase x = new System.Windows.Media.Animation.PowerEase()
+            System.Windows.Media.Animation.EasingFunctionBase easing = new System.Windows.Media.Animation.PowerEase()
             {
                 EasingMode = System.Windows.Media.Animation.EasingMode.EaseInOut,
                 Power = power
             };
-            System.Windows.Media.Animation.DoubleAnimation sa = new System.Windows.Media.Animation.DoubleAnimation()
+            System.Windows.Media.Animation.DoubleAnimation animation = new System.Windows.Media.Animation.DoubleAnimation()
             {
                 From = Sizefrom,
                 To = Sizeto,
-                EasingFunction = x,
+                EasingFunction = easing,
                 FillBehavior = System.Windows.Media.Animation.FillBehavior.HoldEnd,
                 Duration = time
             };
             // One animation drives both axes, so the element scales evenly. HoldEnd keeps it at
             // Sizeto after the animation ends.
-            S.BeginAnimation(ScaleTransform.ScaleXProperty, sa);
-            S.BeginAnimation(ScaleTransform.ScaleYProperty, sa);
+            scale.BeginAnimation(ScaleTransform.ScaleXProperty, animation);
+            scale.BeginAnimation(ScaleTransform.ScaleYProperty, animation);
         }
         /// <summary>
         /// Fades from 0 to 1 over one second. Opacity then stays at 1, because the default
@@ -165,13 +165,13 @@ namespace DraleRix
         /// </summary>
         public static void AnimationVisible(UIElement element)
         {
-            DoubleAnimation x = new DoubleAnimation(0, 1, new Duration(TimeSpan.FromSeconds(1)));
-            element.BeginAnimation(UIElement.OpacityProperty, x);
+            DoubleAnimation animation = new DoubleAnimation(0, 1, new Duration(TimeSpan.FromSeconds(1)));
+            element.BeginAnimation(UIElement.OpacityProperty, animation);
         }
         public static void AnimationHidden(UIElement element)
         {
-            DoubleAnimation x = new DoubleAnimation(1, 0, new Duration(TimeSpan.FromSeconds(1)));
-            element.BeginAnimation(UIElement.OpacityProperty, x);
+            DoubleAnimation animation = new DoubleAnimation(1, 0, new Duration(TimeSpan.FromSeconds(1)));
+            element.BeginAnimation(UIElement.OpacityProperty, animation);
         }
     }
 }
