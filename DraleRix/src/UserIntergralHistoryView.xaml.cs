@@ -92,9 +92,9 @@ namespace DraleRix
                     //解析
                     ZALDANOBaseStringEntity entity = new ZALDANOBaseStringEntity();
                     entity = ZALDANOJsonManager.ParseJSON<ZALDANOBaseStringEntity>(responseString, entity);
-                    // The points are shown only when error_code is 9099 and contentData is
+                    // The points are shown only when error_code is VictoryGet and contentData is
                     // present. Any other successful reply clears the label instead.
-                    if (entity != null && entity.contentData != null && (int)entity.error_code == 9099)
+                    if (entity != null && entity.contentData != null && entity.error_code == PriraVik.ZALDANOErrorCode.VictoryGet)
                     {
                         //更新
                         this.Dispatcher.Invoke(new Action(delegate
