@@ -95,7 +95,7 @@ namespace DraleRix
         {
             // A null list leaves the FlipView untouched. An empty list still clears it.
             if (bannerList == null) return;
-            List<byte> bannerIndex = new List<byte>();
+            List<byte> versionBytes = new List<byte>();
             this.Dispatcher.Invoke(new Action(() => 
             {
                 this.FlipView1st.Items.Clear();
@@ -104,7 +104,7 @@ namespace DraleRix
             for (int i = 0; i < bannerList.Count; i++)
             {
                byte[] bVer= DataConversionUtils.strToHexByte(bannerList[i].version);
-               bannerIndex.AddRange(bVer);
+               versionBytes.AddRange(bVer);
                 // Invoke is synchronous, so the lambda reads bannerList[i] while i still holds
                 // this pass's value.
                 this.Dispatcher.Invoke(new Action(() =>
@@ -140,7 +140,7 @@ namespace DraleRix
 
         private void Gd_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
-            JmdAdContent jmdAdXml=null;
+            JmdAdContent adContent=null;
             try
             {
                
@@ -152,18 +152,18 @@ namespace DraleRix
                         // bannerIndex is the field that SelectionChanged keeps up to date. An
                         // index out of range throws here and is swallowed, so the click does
                         // nothing.
-                        jmdAdXml = (JmdAdContent)bannerList[bannerIndex];
+                        adContent = bannerList[bannerIndex];
 
                         // Only entries with isLink equal to 1 open anything.
-                        if (jmdAdXml.isLink == 1)
+                        if (adContent.isLink == 1)
                         {
                             Uri link;
                             // Only absolute http or https addresses reach Process.Start. Any other
                             // scheme or a relative string is dropped.
-                            if (Uri.TryCreate(jmdAdXml.linkUrl, UriKind.Absolute, out link)
+                            if (Uri.TryCreate(adContent.linkUrl, UriKind.Absolute, out link)
                                 && (link.Scheme == Uri.UriSchemeHttp || link.Scheme == Uri.UriSchemeHttps))
                             {
-                                System.Diagnostics.Process.Start(jmdAdXml.linkUrl);
+                                System.Diagnostics.Process.Start(adContent.linkUrl);
                             }
                             
                         }
@@ -236,10 +236,10 @@ namespace DraleRix
         /// <param name="e"></param>
         private void CB_CH_Click(object sender, RoutedEventArgs e)
         {
-            CheckBox chck = (CheckBox)sender;
+            CheckBox checkBox = (CheckBox)sender;
             // IsChecked is a nullable bool, so only an explicit true stores "YES". Unchecked or
             // indeterminate stores "1", the value MainWindow shows the ads for at start.
-            if (chck.IsChecked == true)
+            if (checkBox.IsChecked == true)
             {
                 ZALDANOConfigurationManager.UpdateSettingString(ZALDANOConfigurationManager.zaldanoAdShowSetting, "YES");//广告无需再显示
             }
