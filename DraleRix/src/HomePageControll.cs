@@ -121,16 +121,16 @@ namespace DraleRix
 				{
 					return;
 				}
-				string error_msg = "";
+				string reply = "";
 				Dictionary<string, string> dictionary = new Dictionary<string, string>();
 				dictionary.Add("language", langString.getLangType());
 				dictionary.Add("appname", "jmdcar");
-				switch (mMetroWindow.jnm.httpPostForApi(bannerUrl, DataType.ZALDANOJsonManager.SwitchToJSON(dictionary), ref error_msg))
+				switch (mMetroWindow.jnm.httpPostForApi(bannerUrl, DataType.ZALDANOJsonManager.SwitchToJSON(dictionary), ref reply))
 				{
 				case ZALDANONetWorkManager.UpdateStatus.SUCCESS:
 					// The FlipView is cleared only when a successful reply with at least one
 					// banner arrives, so an empty or failed reply keeps the old banners.
-					if ((bannerList = (BannerEntity)DataType.ZALDANOJsonManager.ParseJSON<BannerEntity>(error_msg, bannerList)) != null && bannerList.error_code == ZALDANOErrorCode.successstatus && bannerList.contentData != null && bannerList.contentData.Count > 0)
+					if ((bannerList = (BannerEntity)DataType.ZALDANOJsonManager.ParseJSON<BannerEntity>(reply, bannerList)) != null && bannerList.error_code == ZALDANOErrorCode.successstatus && bannerList.contentData != null && bannerList.contentData.Count > 0)
 					{
 						mMetroWindow.Dispatcher.Invoke((Action)delegate
 						{
@@ -283,29 +283,29 @@ namespace DraleRix
 			{
 				return;
 			}
-			byte[] array = (byte[])objData;
-			string input = "";
+			byte[] data = (byte[])objData;
+			string langTypeHex = "";
 			string version = "";
-			if (array.Length >= 52)
+			if (data.Length >= 52)
 			{
 				try
 				{
 					// Byte 3 is reported as upper-case hex with no padding, so 0x0D becomes "D"
 					// and 0xD0 becomes "D0".
-					devLangType = array[3].ToString("X");
+					devLangType = data[3].ToString("X");
 					// Bytes 7 to 10 are sent as the "langtype" field as a hex string; bytes 36 to
 					// 39 give the version string.
-					input = DataConversionUtils.byteToHexStr(array.Skip(7).Take(4).ToArray());
-					version = DataConversionUtils.TurnToDouble(array, 36, 4);
-					string error_msg = "";
+					langTypeHex = DataConversionUtils.byteToHexStr(data.Skip(7).Take(4).ToArray());
+					version = DataConversionUtils.TurnToDouble(data, 36, 4);
+					string reply = "";
 					Dictionary<string, string> dictionary = new Dictionary<string, string>();
 					dictionary.Add("language", devLangType);
 					dictionary.Add("version", version);
-					dictionary.Add("langtype", input);
-					ZALDANONetWorkManager.UpdateStatus updateStatus = mMetroWindow.jnm.httpPostForApi(UpdateInfoUrl, DataType.ZALDANOJsonManager.SwitchToJSON(dictionary), ref error_msg);
-					ZALDANOBaseEntity zaldaNoBaseEntity = new ZALDANOBaseEntity();
-					zaldaNoBaseEntity = (ZALDANOBaseEntity)DataType.ZALDANOJsonManager.ParseJSON<ZALDANOBaseEntity>(error_msg, zaldaNoBaseEntity);
-					if (zaldaNoBaseEntity.error_code == ZALDANOErrorCode.upgradeversionstatus)
+					dictionary.Add("langtype", langTypeHex);
+					ZALDANONetWorkManager.UpdateStatus updateStatus = mMetroWindow.jnm.httpPostForApi(UpdateInfoUrl, DataType.ZALDANOJsonManager.SwitchToJSON(dictionary), ref reply);
+					ZALDANOBaseEntity baseEntity = new ZALDANOBaseEntity();
+					baseEntity = (ZALDANOBaseEntity)DataType.ZALDANOJsonManager.ParseJSON<ZALDANOBaseEntity>(reply, baseEntity);
+					if (baseEntity.error_code == ZALDANOErrorCode.upgradeversionstatus)
 					{
 						MessageDialogManager.Instance.ShowDialogMore(langString.handyNewVersion, langString.goUpdate, langString.waitTime, MSGType.ShowMSGDevUpdate);
 					}
@@ -554,25 +554,25 @@ namespace DraleRix
 					{
 						try
 						{
-							string text = DataConversionUtils.TurnToDouble(data, 36, 4);
-							string text2 = GetDevNumberCode.checkCodeForII(data.Skip(11).Take(12).ToArray());
+							string version = DataConversionUtils.TurnToDouble(data, 36, 4);
+							string serialNumber = GetDevNumberCode.checkCodeForII(data.Skip(11).Take(12).ToArray());
 							if (UsbCommandData.headData == 170)
 							{
-								ShowDevInfo("HandyBaby V" + text, text2);
+								ShowDevInfo("HandyBaby V" + version, serialNumber);
 							}
 							else
 							{
-								ShowDevInfo(langString.handyII + " V" + text, text2);
+								ShowDevInfo(langString.handyII + " V" + version, serialNumber);
 							}
 							if (handyIIactivity != null)
 							{
-								handyIIactivity.HandyBabyII_SN(text2);
+								handyIIactivity.HandyBabyII_SN(serialNumber);
 							}
 							if (bannerWeb != null)
 							{
-								bannerWeb.devid_2 = text2;
+								bannerWeb.devid_2 = serialNumber;
 							}
-							devid_II = text2;
+							devid_II = serialNumber;
 							MyStrings.devid_ii = devid_II;
 							try
 							{
@@ -612,7 +612,7 @@ namespace DraleRix
 					{
 						try
 						{
-							string text3 = DataConversionUtils.TurnToDouble(data, 35, 4);
+							string version = DataConversionUtils.TurnToDouble(data, 35, 4);
 							try
 							{
 								MyStrings.devLang = data[3].ToString("X");
@@ -621,24 +621,24 @@ namespace DraleRix
 							catch
 							{
 							}
-							string text4 = GetDevNumberCode.checkCodeForII(data.Skip(7).Take(12).ToArray());
+							string serialNumber = GetDevNumberCode.checkCodeForII(data.Skip(7).Take(12).ToArray());
 							if (UsbCommandData.headData == 170)
 							{
-								ShowDevInfo("HandyBaby V" + text3, text4);
+								ShowDevInfo("HandyBaby V" + version, serialNumber);
 							}
 							else
 							{
-								ShowDevInfo(langString.handyII + " V" + text3, text4);
+								ShowDevInfo(langString.handyII + " V" + version, serialNumber);
 							}
 							if (handyIIactivity != null)
 							{
-								handyIIactivity.HandyBabyII_SN(text4);
+								handyIIactivity.HandyBabyII_SN(serialNumber);
 							}
 							if (bannerWeb != null)
 							{
-								bannerWeb.devid_2 = text4;
+								bannerWeb.devid_2 = serialNumber;
 							}
-							devid_II = text4;
+							devid_II = serialNumber;
 							MyStrings.devid_ii = devid_II;
 							mMetroWindow.Dispatcher.Invoke((Action)delegate
 							{
@@ -709,16 +709,16 @@ namespace DraleRix
 			{
 				return;
 			}
-			byte[] array = (byte[])obj;
+			byte[] data = (byte[])obj;
 			DevInfo devInfo = new DevInfo();
 			devInfo.connetType = DevStatusType.ConnectNormal;
 			isShowDevType = true;
-			if (array[0] == 165)
+			if (data[0] == 165)
 			{
 				devInfo.currentDev = DevType.OBD;
 				MyStrings.devName = "HandyBabyI";
 			}
-			else if (array[0] == 170)
+			else if (data[0] == 170)
 			{
 				devInfo.currentDev = DevType.HBII;
 				MyStrings.devName = "HandyBaby";
@@ -731,10 +731,10 @@ namespace DraleRix
 			UpdateUI(devInfo);
 			// Frames with first byte 165, longer than 100 bytes and with this fixed header carry
 			// the serial number at bytes 16 to 27.
-			if (array != null && array[0] == 165 && array.Length > 100 && array[11] == 64 && array[12] == 4 && array[14] == 0 && array[15] == 0)
+			if (data != null && data[0] == 165 && data.Length > 100 && data[11] == 64 && data[12] == 4 && data[14] == 0 && data[15] == 0)
 			{
 				string textShow = "";
-				textShow = GetDevNumberCode.checkCodeForII(array.Skip(16).Take(12).ToArray());
+				textShow = GetDevNumberCode.checkCodeForII(data.Skip(16).Take(12).ToArray());
 				ShowDevInfo("HandyBabyI", textShow);
 			}
 		}
@@ -790,7 +790,7 @@ namespace DraleRix
 							mMetroWindow.LB_DEV_VERSION.Content = langString.handyII;
 						}
 						mMetroWindow.LB_DEV_INFO.Visibility = Visibility.Visible;
-						DoubleAnimation animation2 = new DoubleAnimation(0.0, 1.0, new Duration(TimeSpan.FromSeconds(1.0)));
+						DoubleAnimation animation = new DoubleAnimation(0.0, 1.0, new Duration(TimeSpan.FromSeconds(1.0)));
 						string uriString = "";
 						if (devInfo.currentDev == DevType.OBD)
 						{
@@ -806,7 +806,7 @@ namespace DraleRix
 						}
 						mMetroWindow.IMG_DEV_IMAGE.Source = new BitmapImage(new Uri(uriString, UriKind.Relative));
 						mMetroWindow.IMG_DEV_IMAGE.Visibility = Visibility.Visible;
-						mMetroWindow.IMG_DEV_IMAGE.BeginAnimation(UIElement.OpacityProperty, animation2);
+						mMetroWindow.IMG_DEV_IMAGE.BeginAnimation(UIElement.OpacityProperty, animation);
 						mMetroWindow.LB_CURN_VERSION.Visibility = Visibility.Visible;
 						mMetroWindow.LB_DEV_SN.Visibility = Visibility.Visible;
 						mMetroWindow.DEV_HARE.Visibility = Visibility.Visible;
@@ -823,8 +823,8 @@ namespace DraleRix
 			{
 				mMetroWindow.TB_DevStatus.Content = langString.DevConnetNo;
 				mMetroWindow.LB_DEV_INFO.Visibility = Visibility.Hidden;
-				DoubleAnimation animation3 = new DoubleAnimation(1.0, 0.0, new Duration(TimeSpan.FromSeconds(1.5)));
-				mMetroWindow.IMG_DEV_IMAGE.BeginAnimation(UIElement.OpacityProperty, animation3);
+				DoubleAnimation animation = new DoubleAnimation(1.0, 0.0, new Duration(TimeSpan.FromSeconds(1.5)));
+				mMetroWindow.IMG_DEV_IMAGE.BeginAnimation(UIElement.OpacityProperty, animation);
 				mMetroWindow.LB_DEV_VERSION.Content = langString.DevConnetNo;
 				// The label ends up empty; the text assigned just before it is overwritten.
 				mMetroWindow.LB_DEV_VERSION.Content = "";
@@ -931,21 +931,21 @@ namespace DraleRix
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static byte[] CRC16(byte[] data)
 		{
-			int num = data.Length;
-			if (num > 0)
+			int length = data.Length;
+			if (length > 0)
 			{
-				ushort num2 = 32767;
-				for (int i = 0; i < num; i++)
+				ushort crc = 32767;
+				for (int i = 0; i < length; i++)
 				{
-					num2 ^= data[i];
+					crc ^= data[i];
 					for (int j = 0; j < 8; j++)
 					{
-						num2 = (((num2 & 1) == 0) ? ((ushort)(num2 >> 1)) : ((ushort)((num2 >> 1) ^ 0x8408)));
+						crc = (((crc & 1) == 0) ? ((ushort)(crc >> 1)) : ((ushort)((crc >> 1) ^ 0x8408)));
 					}
 				}
-				byte b = (byte)((num2 & 0xFF00) >> 8);
-				byte b2 = (byte)(num2 & 0xFF);
-				return new byte[2] { b, b2 };
+				byte high = (byte)((crc & 0xFF00) >> 8);
+				byte low = (byte)(crc & 0xFF);
+				return new byte[2] { high, low };
 			}
 			return new byte[2];
 		}
@@ -1231,8 +1231,8 @@ namespace DraleRix
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void SD_LIGHT_ValueChanged(object sender, RoutedPropertyChangedEventArgs<double> e)
 		{
-			byte voice = (byte)(2.5 * e.NewValue + 1.0);
-			mMetroWindow.mSerialManage.SendDataUsb(new byte[3] { 255, 6, voice });
+			byte light = (byte)(2.5 * e.NewValue + 1.0);
+			mMetroWindow.mSerialManage.SendDataUsb(new byte[3] { 255, 6, light });
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -1243,16 +1243,16 @@ namespace DraleRix
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void checkUserIntergral()
 		{
-			string getZaldanoToken = ZALDANOConfigurationManager.GetSettingString(ZALDANOConfigurationManager.zaldanoToken);
-			if (getZaldanoToken != null && getZaldanoToken.Length > 1)
+			string token = ZALDANOConfigurationManager.GetSettingString(ZALDANOConfigurationManager.zaldanoToken);
+			if (token != null && token.Length > 1)
 			{
 				try
 				{
-					string getError = "";
-					if (new ZALDANONetWorkManager().httpPostForToken(userIntergralUrl, "", getZaldanoToken, ref getError) == ZALDANONetWorkManager.UpdateStatus.SUCCESS)
+					string reply = "";
+					if (new ZALDANONetWorkManager().httpPostForToken(userIntergralUrl, "", token, ref reply) == ZALDANONetWorkManager.UpdateStatus.SUCCESS)
 					{
 						DataType.ZALDANOBaseStringEntity zaldanoBaseStringEntity = new DataType.ZALDANOBaseStringEntity();
-						zaldanoBaseStringEntity = (DataType.ZALDANOBaseStringEntity)DataType.ZALDANOJsonManager.ParseJSON<DataType.ZALDANOBaseStringEntity>(getError, zaldanoBaseStringEntity);
+						zaldanoBaseStringEntity = (DataType.ZALDANOBaseStringEntity)DataType.ZALDANOJsonManager.ParseJSON<DataType.ZALDANOBaseStringEntity>(reply, zaldanoBaseStringEntity);
 						if (zaldanoBaseStringEntity != null && zaldanoBaseStringEntity.contentData != null && zaldanoBaseStringEntity.error_code == ZALDANOErrorCode.VictoryGet)
 						{
 							mMetroWindow.Dispatcher.Invoke((Action)delegate
