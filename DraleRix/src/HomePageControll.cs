@@ -130,7 +130,7 @@ namespace DraleRix
 				case ZALDANONetWorkManager.UpdateStatus.SUCCESS:
 					// The FlipView is cleared only when a successful reply with at least one
 					// banner arrives, so an empty or failed reply keeps the old banners.
-					if ((bannerList = (BannerEntity)DataType.ZALDANOJsonManager.ParseJSON<BannerEntity>(reply, bannerList)) != null && bannerList.error_code == ZALDANOErrorCode.successstatus && bannerList.contentData != null && bannerList.contentData.Count > 0)
+					if ((bannerList = DataType.ZALDANOJsonManager.ParseJSON<BannerEntity>(reply, bannerList)) != null && bannerList.error_code == ZALDANOErrorCode.successstatus && bannerList.contentData != null && bannerList.contentData.Count > 0)
 					{
 						mMetroWindow.Dispatcher.Invoke((Action)delegate
 						{
@@ -304,7 +304,7 @@ namespace DraleRix
 					dictionary.Add("langtype", langTypeHex);
 					ZALDANONetWorkManager.UpdateStatus updateStatus = mMetroWindow.jnm.httpPostForApi(UpdateInfoUrl, DataType.ZALDANOJsonManager.SwitchToJSON(dictionary), ref reply);
 					ZALDANOBaseEntity baseEntity = new ZALDANOBaseEntity();
-					baseEntity = (ZALDANOBaseEntity)DataType.ZALDANOJsonManager.ParseJSON<ZALDANOBaseEntity>(reply, baseEntity);
+					baseEntity = DataType.ZALDANOJsonManager.ParseJSON<ZALDANOBaseEntity>(reply, baseEntity);
 					if (baseEntity.error_code == ZALDANOErrorCode.upgradeversionstatus)
 					{
 						MessageDialogManager.Instance.ShowDialogMore(langString.handyNewVersion, langString.goUpdate, langString.waitTime, MSGType.ShowMSGDevUpdate);
@@ -733,9 +733,7 @@ namespace DraleRix
 			// the serial number at bytes 16 to 27.
 			if (data != null && data[0] == 165 && data.Length > 100 && data[11] == 64 && data[12] == 4 && data[14] == 0 && data[15] == 0)
 			{
-				string textShow = "";
-				textShow = GetDevNumberCode.checkCodeForII(data.Skip(16).Take(12).ToArray());
-				ShowDevInfo("HandyBabyI", textShow);
+				ShowDevInfo("HandyBabyI", GetDevNumberCode.checkCodeForII(data.Skip(16).Take(12).ToArray()));
 			}
 		}
 
@@ -1252,7 +1250,7 @@ namespace DraleRix
 					if (new ZALDANONetWorkManager().httpPostForToken(userIntergralUrl, "", token, ref reply) == ZALDANONetWorkManager.UpdateStatus.SUCCESS)
 					{
 						DataType.ZALDANOBaseStringEntity zaldanoBaseStringEntity = new DataType.ZALDANOBaseStringEntity();
-						zaldanoBaseStringEntity = (DataType.ZALDANOBaseStringEntity)DataType.ZALDANOJsonManager.ParseJSON<DataType.ZALDANOBaseStringEntity>(reply, zaldanoBaseStringEntity);
+						zaldanoBaseStringEntity = DataType.ZALDANOJsonManager.ParseJSON<DataType.ZALDANOBaseStringEntity>(reply, zaldanoBaseStringEntity);
 						if (zaldanoBaseStringEntity != null && zaldanoBaseStringEntity.contentData != null && zaldanoBaseStringEntity.error_code == ZALDANOErrorCode.VictoryGet)
 						{
 							mMetroWindow.Dispatcher.Invoke((Action)delegate
