@@ -224,8 +224,7 @@ namespace DraleRix
             {
                 // A new key is written at every start, so SYSTEM_KEY never carries over between
                 // runs.
-                String str = System.Guid.NewGuid().ToString("N");
-                ZALDANOConfigurationManager.UpdateSettingString("SYSTEM_KEY", str);
+                ZALDANOConfigurationManager.UpdateSettingString("SYSTEM_KEY", System.Guid.NewGuid().ToString("N"));
             }
             catch (Exception)
             {
@@ -346,8 +345,7 @@ namespace DraleRix
                             // had turned ads off.
                             for (int i = 0; i < entity.contentData.Count; i++)
                             {
-                                byte[] bb = DataConversionUtils.strToHexByte(bannerList[i].version);
-                                byteList.AddRange(bb);
+                                byteList.AddRange(DataConversionUtils.strToHexByte(bannerList[i].version));
                             }
                             if (bannerList != null && bannerList.Count > 0)
                             {
@@ -1408,8 +1406,7 @@ namespace DraleRix
                                     // Progress arrives as any object and is parsed from its text.
                                     // Anything unparseable resets the taskbar progress to 0
                                     // instead of leaving a stale value.
-                                    double value = double.Parse(msg + "");
-                                    MaintaskBar.ProgressValue = value;
+                                    MaintaskBar.ProgressValue = double.Parse(msg + "");
                                 }
                                 catch (Exception ex)
                                 {
@@ -1733,11 +1730,9 @@ namespace DraleRix
 
                 // The combo items, list and RegionLangList are filled in the same order, so one
                 // index addresses all three.
-                int i = 0;
                 foreach (LangType langType in RegionLangList)
                 {
                     CB_Lang.Items.Add(langType.name);
-                    i++;
                 }
 
 
@@ -1766,20 +1761,18 @@ namespace DraleRix
         /// <summary>
         /// 串口状态更新
         /// </summary>
-        /// <param name="mDevType"></param>
-        /// <param name="mStatus"></param>
+        /// <param name="type"></param>
+        /// <param name="status"></param>
         /// <param name="message"></param>
-        private void MSerialManage_DevStatusEven(DevType mDevType, DevStatusType mStatus, string message)
+        private void MSerialManage_DevStatusEven(DevType type, DevStatusType status, string message)
         {
             try
             {
-                DevType type = mDevType;
-                DevStatusType status = mStatus;
                 // The connection state is mirrored into the shared PublicDevInfo before the local
                 // copy, so other modules reading it see the new status.
-                tempStates = mStatus;
-                PublicDevInfo.mDevInfo.devType = mDevType;
-                PublicDevInfo.mDevInfo.connetType = mStatus;
+                tempStates = status;
+                PublicDevInfo.mDevInfo.devType = type;
+                PublicDevInfo.mDevInfo.connetType = status;
                 if (status == DevStatusType.ConnectNormal)
                 {
                     PublicDevInfo.mDevInfo.msgStr = langString.DevConnetOk;
@@ -2016,11 +2009,9 @@ namespace DraleRix
                     return;
                 }
 
-                int seleceIndex = CB_Lang.SelectedIndex;
-
                 // list is indexed in step with the combo items, so the combo's order has to match
                 // the one built in InitLang.
-                langString.setLangType(list[seleceIndex]);
+                langString.setLangType(list[CB_Lang.SelectedIndex]);
                 InitMyLang();
                 UpdateTilte();
 
@@ -2479,8 +2470,7 @@ namespace DraleRix
                 ZALDANOConfigurationManager.SetZALDANOUserEntityNull(null);
                 // Short pause after clearing the settings before the button is updated.
                 Thread.Sleep(50);
-                TextBlock BTN_LOGIN_Title = null;
-                BTN_LOGIN_Title = BTN_LOGIN.Template.FindName("CenterText_1", BTN_LOGIN) as TextBlock;
+                TextBlock BTN_LOGIN_Title = BTN_LOGIN.Template.FindName("CenterText_1", BTN_LOGIN) as TextBlock;
                 BTN_LOGIN_Title.Text = "(" + langString.notLogged + ")";
                 BTN_LOGOUT.Visibility = Visibility.Hidden;
                 LB_INTERGRAL.Content = "";
