@@ -85,12 +85,12 @@ namespace DraleRix
         string[] allSerlialName;
         string curentSerlialName = "";
         public LangString langString = new LangString();
-        List<string> list = new List<string>();
+        List<string> langKeys = new List<string>();
         bool comConnetState = false;
 
         private string handybabyVersion = "";
         private bool isShowNav = true;
-        private Thread theMessage = null;
+        private Thread versionThread = null;
 
         private int devType = 0;
 
@@ -809,8 +809,8 @@ namespace DraleRix
                 // successful server version reply clears it.
                 if (isShowUpdateDialog)
                 {
-                    theMessage = new Thread(getHandyBabyVersionCode);
-                    theMessage.Start();
+                    versionThread = new Thread(getHandyBabyVersionCode);
+                    versionThread.Start();
                 }
 
                 try
@@ -864,8 +864,8 @@ namespace DraleRix
                     LB_DEV_INFO.Visibility = Visibility.Visible;
                     LB_DEV_INFO.Content = langString?.handyI + handybabyVersion;
                 }));
-                theMessage = new Thread(comparisonDevForServer);
-                theMessage.Start();
+                versionThread = new Thread(comparisonDevForServer);
+                versionThread.Start();
                 devNumberCode = GetDevNumberCode.checkCode(devData);
                 return;
             }
@@ -1655,12 +1655,12 @@ namespace DraleRix
 
             var marginAnimation = new ThicknessAnimation();
 
-            double d = MainContent.Margin.Top;
+            double top = MainContent.Margin.Top;
             if (isNav)
             {
                 // If the content is already below the strip (margin over 38), no animation is
                 // started; this avoids a visible jump from 38 when the strip is already shown.
-                if (d > 38)
+                if (top > 38)
                     return;
                 marginAnimation.From = new Thickness(0, 38, 0, 0);
                 // 133 is the 38-pixel title bar plus the 95-pixel navigation strip.
@@ -1725,10 +1725,10 @@ namespace DraleRix
                 foreach (string key in modudlesLangTypes.Keys)
                 {
                     RegionLangList.Add(new LangType(key, modudlesLangTypes[key], ""));
-                    list.Add(key);
+                    langKeys.Add(key);
                 }
 
-                // The combo items, list and RegionLangList are filled in the same order, so one
+                // The combo items, langKeys and RegionLangList are filled in the same order, so one
                 // index addresses all three.
                 foreach (LangType langType in RegionLangList)
                 {
@@ -1736,9 +1736,9 @@ namespace DraleRix
                 }
 
 
-                for (int j = 0; j < list.Count; j++)
+                for (int j = 0; j < langKeys.Count; j++)
                 {
-                    if (list[j] == langString.getLangType())
+                    if (langKeys[j] == langString.getLangType())
                     {
                         CB_Lang.SelectedIndex = j;
                         mCurrentLang = RegionLangList[j];
@@ -2009,9 +2009,9 @@ namespace DraleRix
                     return;
                 }
 
-                // list is indexed in step with the combo items, so the combo's order has to match
+                // langKeys is indexed in step with the combo items, so the combo's order has to match
                 // the one built in InitLang.
-                langString.setLangType(list[CB_Lang.SelectedIndex]);
+                langString.setLangType(langKeys[CB_Lang.SelectedIndex]);
                 InitMyLang();
                 UpdateTilte();
 
@@ -2572,12 +2572,12 @@ namespace DraleRix
                     }));
                     return;
                 }
-                UserIntergralHistoryView zaldanoAdView = new UserIntergralHistoryView();
-                zaldanoAdView.langString = langString;
-                zaldanoAdView.WindowStartupLocation = WindowStartupLocation.CenterOwner;
+                UserIntergralHistoryView historyView = new UserIntergralHistoryView();
+                historyView.langString = langString;
+                historyView.WindowStartupLocation = WindowStartupLocation.CenterOwner;
                 var myOwnerHandleSourceHandle = PresentationSource.FromDependencyObject(this) as HwndSource;
-                if (myOwnerHandleSourceHandle != null) new WindowInteropHelper(zaldanoAdView).Owner = myOwnerHandleSourceHandle.Handle;
-                zaldanoAdView.ShowDialog();
+                if (myOwnerHandleSourceHandle != null) new WindowInteropHelper(historyView).Owner = myOwnerHandleSourceHandle.Handle;
+                historyView.ShowDialog();
             }
             catch
             {
