@@ -890,8 +890,7 @@ namespace DraleRix
 			mMetroWindow.Dispatcher.Invoke((Action)delegate
 			{
 				btn = new HomeButton(PluginData, HomeBtnFunc, lang);
-				Thickness margin = new Thickness(8.0, 8.0, 0.0, 0.0);
-				btn.Margin = margin;
+				btn.Margin = new Thickness(8.0, 8.0, 0.0, 0.0);
 				if (btnIndex <= 3)
 				{
 					btn.SetValue(Grid.RowProperty, 0);

@@ -2035,8 +2035,7 @@ namespace DraleRix
                         button.UpdateLang(mCurrentLang);
                         if (button.GetIsSelected())
                         {
-                            ZALDANOPluginData plugindata = button.GetZALDANOPluginData();
-                            jmc.SetLanguage(plugindata, mCurrentLang);
+                            jmc.SetLanguage(button.GetZALDANOPluginData(), mCurrentLang);
                         }
                     }
                 }
@@ -2086,8 +2085,7 @@ namespace DraleRix
                         ImgButton button = ZALDANOImgButton[i];
                         if (button.GetIsSelected())
                         {
-                            ZALDANOPluginData plugindata = button.GetZALDANOPluginData();
-                            jmc.UpdateDevInfo(plugindata, mDevInfo);
+                            jmc.UpdateDevInfo(button.GetZALDANOPluginData(), mDevInfo);
                         }
                     }
                 }
@@ -2243,8 +2241,7 @@ namespace DraleRix
                             ImgButton button = ZALDANOImgButton[i];
                             if (button.GetIsSelected())
                             {
-                                ZALDANOPluginData plugindata = button.GetZALDANOPluginData();
-                                jmc.UpdateDevInfo(plugindata, mDevInfo);
+                                jmc.UpdateDevInfo(button.GetZALDANOPluginData(), mDevInfo);
                             }
                         }
                     }));
@@ -2274,8 +2271,7 @@ namespace DraleRix
                             ImgButton button = ZALDANOImgButton[i];
                             if (button.GetIsSelected())
                             {
-                                ZALDANOPluginData plugindata = button.GetZALDANOPluginData();
-                                jmc.UpdateDevInfo(plugindata, mDevInfo);
+                                jmc.UpdateDevInfo(button.GetZALDANOPluginData(), mDevInfo);
                             }
                         }
                     }));
