@@ -85,12 +85,12 @@ namespace DraleRix
         string[] allSerlialName;
         string curentSerlialName = "";
         public LangString langString = new LangString();
-        List<string> list = new List<string>();
+        List<string> langKeys = new List<string>();
         bool comConnetState = false;
 
         private string handybabyVersion = "";
         private bool isShowNav = true;
-        private Thread theMessage = null;
+        private Thread versionThread = null;
 
         private int devType = 0;
 
@@ -224,8 +224,7 @@ namespace DraleRix
             {
                 // A new key is written at every start, so SYSTEM_KEY never carries over between
                 // runs.
-                String str = System.Guid.NewGuid().ToString("N");
-                ZALDANOConfigurationManager.UpdateSettingString("SYSTEM_KEY", str);
+                ZALDANOConfigurationManager.UpdateSettingString("SYSTEM_KEY", System.Guid.NewGuid().ToString("N"));
             }
             catch (Exception)
             {
@@ -346,8 +345,7 @@ namespace DraleRix
                             // had turned ads off.
                             for (int i = 0; i < entity.contentData.Count; i++)
                             {
-                                byte[] bb = DataConversionUtils.strToHexByte(bannerList[i].version);
-                                byteList.AddRange(bb);
+                                byteList.AddRange(DataConversionUtils.strToHexByte(bannerList[i].version));
                             }
                             if (bannerList != null && bannerList.Count > 0)
                             {
@@ -811,8 +809,8 @@ namespace DraleRix
                 // successful server version reply clears it.
                 if (isShowUpdateDialog)
                 {
-                    theMessage = new Thread(getHandyBabyVersionCode);
-                    theMessage.Start();
+                    versionThread = new Thread(getHandyBabyVersionCode);
+                    versionThread.Start();
                 }
 
                 try
@@ -866,8 +864,8 @@ namespace DraleRix
                     LB_DEV_INFO.Visibility = Visibility.Visible;
                     LB_DEV_INFO.Content = langString?.handyI + handybabyVersion;
                 }));
-                theMessage = new Thread(comparisonDevForServer);
-                theMessage.Start();
+                versionThread = new Thread(comparisonDevForServer);
+                versionThread.Start();
                 devNumberCode = GetDevNumberCode.checkCode(devData);
                 return;
             }
@@ -1408,8 +1406,7 @@ namespace DraleRix
                                     // Progress arrives as any object and is parsed from its text.
                                     // Anything unparseable resets the taskbar progress to 0
                                     // instead of leaving a stale value.
-                                    double value = double.Parse(msg + "");
-                                    MaintaskBar.ProgressValue = value;
+                                    MaintaskBar.ProgressValue = double.Parse(msg + "");
                                 }
                                 catch (Exception ex)
                                 {
@@ -1658,12 +1655,12 @@ namespace DraleRix
 
             var marginAnimation = new ThicknessAnimation();
 
-            double d = MainContent.Margin.Top;
+            double top = MainContent.Margin.Top;
             if (isNav)
             {
                 // If the content is already below the strip (margin over 38), no animation is
                 // started; this avoids a visible jump from 38 when the strip is already shown.
-                if (d > 38)
+                if (top > 38)
                     return;
                 marginAnimation.From = new Thickness(0, 38, 0, 0);
                 // 133 is the 38-pixel title bar plus the 95-pixel navigation strip.
@@ -1728,22 +1725,20 @@ namespace DraleRix
                 foreach (string key in modudlesLangTypes.Keys)
                 {
                     RegionLangList.Add(new LangType(key, modudlesLangTypes[key], ""));
-                    list.Add(key);
+                    langKeys.Add(key);
                 }
 
-                // The combo items, list and RegionLangList are filled in the same order, so one
+                // The combo items, langKeys and RegionLangList are filled in the same order, so one
                 // index addresses all three.
-                int i = 0;
                 foreach (LangType langType in RegionLangList)
                 {
                     CB_Lang.Items.Add(langType.name);
-                    i++;
                 }
 
 
-                for (int j = 0; j < list.Count; j++)
+                for (int j = 0; j < langKeys.Count; j++)
                 {
-                    if (list[j] == langString.getLangType())
+                    if (langKeys[j] == langString.getLangType())
                     {
                         CB_Lang.SelectedIndex = j;
                         mCurrentLang = RegionLangList[j];
@@ -1766,20 +1761,18 @@ namespace DraleRix
         /// <summary>
         /// 串口状态更新
         /// </summary>
-        /// <param name="mDevType"></param>
-        /// <param name="mStatus"></param>
+        /// <param name="type"></param>
+        /// <param name="status"></param>
         /// <param name="message"></param>
-        private void MSerialManage_DevStatusEven(DevType mDevType, DevStatusType mStatus, string message)
+        private void MSerialManage_DevStatusEven(DevType type, DevStatusType status, string message)
         {
             try
             {
-                DevType type = mDevType;
-                DevStatusType status = mStatus;
                 // The connection state is mirrored into the shared PublicDevInfo before the local
                 // copy, so other modules reading it see the new status.
-                tempStates = mStatus;
-                PublicDevInfo.mDevInfo.devType = mDevType;
-                PublicDevInfo.mDevInfo.connetType = mStatus;
+                tempStates = status;
+                PublicDevInfo.mDevInfo.devType = type;
+                PublicDevInfo.mDevInfo.connetType = status;
                 if (status == DevStatusType.ConnectNormal)
                 {
                     PublicDevInfo.mDevInfo.msgStr = langString.DevConnetOk;
@@ -2016,11 +2009,9 @@ namespace DraleRix
                     return;
                 }
 
-                int seleceIndex = CB_Lang.SelectedIndex;
-
-                // list is indexed in step with the combo items, so the combo's order has to match
+                // langKeys is indexed in step with the combo items, so the combo's order has to match
                 // the one built in InitLang.
-                langString.setLangType(list[seleceIndex]);
+                langString.setLangType(langKeys[CB_Lang.SelectedIndex]);
                 InitMyLang();
                 UpdateTilte();
 
@@ -2044,8 +2035,7 @@ namespace DraleRix
                         button.UpdateLang(mCurrentLang);
                         if (button.GetIsSelected())
                         {
-                            ZALDANOPluginData plugindata = button.GetZALDANOPluginData();
-                            jmc.SetLanguage(plugindata, mCurrentLang);
+                            jmc.SetLanguage(button.GetZALDANOPluginData(), mCurrentLang);
                         }
                     }
                 }
@@ -2095,8 +2085,7 @@ namespace DraleRix
                         ImgButton button = ZALDANOImgButton[i];
                         if (button.GetIsSelected())
                         {
-                            ZALDANOPluginData plugindata = button.GetZALDANOPluginData();
-                            jmc.UpdateDevInfo(plugindata, mDevInfo);
+                            jmc.UpdateDevInfo(button.GetZALDANOPluginData(), mDevInfo);
                         }
                     }
                 }
@@ -2252,8 +2241,7 @@ namespace DraleRix
                             ImgButton button = ZALDANOImgButton[i];
                             if (button.GetIsSelected())
                             {
-                                ZALDANOPluginData plugindata = button.GetZALDANOPluginData();
-                                jmc.UpdateDevInfo(plugindata, mDevInfo);
+                                jmc.UpdateDevInfo(button.GetZALDANOPluginData(), mDevInfo);
                             }
                         }
                     }));
@@ -2283,8 +2271,7 @@ namespace DraleRix
                             ImgButton button = ZALDANOImgButton[i];
                             if (button.GetIsSelected())
                             {
-                                ZALDANOPluginData plugindata = button.GetZALDANOPluginData();
-                                jmc.UpdateDevInfo(plugindata, mDevInfo);
+                                jmc.UpdateDevInfo(button.GetZALDANOPluginData(), mDevInfo);
                             }
                         }
                     }));
@@ -2479,8 +2466,7 @@ namespace DraleRix
                 ZALDANOConfigurationManager.SetZALDANOUserEntityNull(null);
                 // Short pause after clearing the settings before the button is updated.
                 Thread.Sleep(50);
-                TextBlock BTN_LOGIN_Title = null;
-                BTN_LOGIN_Title = BTN_LOGIN.Template.FindName("CenterText_1", BTN_LOGIN) as TextBlock;
+                TextBlock BTN_LOGIN_Title = BTN_LOGIN.Template.FindName("CenterText_1", BTN_LOGIN) as TextBlock;
                 BTN_LOGIN_Title.Text = "(" + langString.notLogged + ")";
                 BTN_LOGOUT.Visibility = Visibility.Hidden;
                 LB_INTERGRAL.Content = "";
@@ -2582,12 +2568,12 @@ namespace DraleRix
                     }));
                     return;
                 }
-                UserIntergralHistoryView zaldanoAdView = new UserIntergralHistoryView();
-                zaldanoAdView.langString = langString;
-                zaldanoAdView.WindowStartupLocation = WindowStartupLocation.CenterOwner;
+                UserIntergralHistoryView historyView = new UserIntergralHistoryView();
+                historyView.langString = langString;
+                historyView.WindowStartupLocation = WindowStartupLocation.CenterOwner;
                 var myOwnerHandleSourceHandle = PresentationSource.FromDependencyObject(this) as HwndSource;
-                if (myOwnerHandleSourceHandle != null) new WindowInteropHelper(zaldanoAdView).Owner = myOwnerHandleSourceHandle.Handle;
-                zaldanoAdView.ShowDialog();
+                if (myOwnerHandleSourceHandle != null) new WindowInteropHelper(historyView).Owner = myOwnerHandleSourceHandle.Handle;
+                historyView.ShowDialog();
             }
             catch
             {
