@@ -1,4 +1,3 @@
-using btFy13pd5uf4WC4h18;
 using System;
 using System.Linq;
 using BranoVik;
@@ -21,7 +20,7 @@ namespace ObdModule
             // example, a response shorter than two bytes makes data[1] throw inside ErrorMsg or
             // ErrorMsgEn, the empty catch swallows it, and this fallback text with the hex is
             // shown instead.
-            string msg = kgbOBx7BanbFa22Hp9.ol99ukmDA(3230) + DataType.DataConversionUtils.byteToHexStr(data);
+            string msg = StringTable.Get(3230) + DataType.DataConversionUtils.byteToHexStr(data);
             // With no language object the English table is used, so a missing language setting
             // still produces a readable message.
             bool flag = (object)langstring != null;
@@ -29,7 +28,7 @@ namespace ObdModule
             {
                 // The local-language table is chosen only when the language type contains this
                 // marker. Any other language type falls back to English, not to the local table.
-                bool flag2 = !langstring.getLangType().Contains(kgbOBx7BanbFa22Hp9.ol99ukmDA(3290));
+                bool flag2 = !langstring.getLangType().Contains(StringTable.Get(3290));
                 if(flag2)
                 {
                     // The empty catch keeps a malformed response from escaping to the caller. msg
@@ -90,314 +89,314 @@ namespace ObdModule
             switch (BitConverter.ToInt32(vs, 0))
             {
                 case 0x8001:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(3298);
+                    str = StringTable.Get(3298);
                     break;
                 case 0x8002:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(3322);
+                    str = StringTable.Get(3322);
                     break;
                 case 0x8003:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(3350);
+                    str = StringTable.Get(3350);
                     break;
                 case 0x8004:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(3378);
+                    str = StringTable.Get(3378);
                     break;
                 case 0x8005:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(3418);
+                    str = StringTable.Get(3418);
                     break;
                 case 0x8006:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(3440);
+                    str = StringTable.Get(3440);
                     break;
                 case 0x8007:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(3454);
+                    str = StringTable.Get(3454);
                     break;
                 case 0x8008:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(3474);
+                    str = StringTable.Get(3474);
                     break;
                 case 0x8009:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(3496);
+                    str = StringTable.Get(3496);
                     break;
                 case 0x800A:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(3516);
+                    str = StringTable.Get(3516);
                     break;
                 case 0x800B:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(3536);
+                    str = StringTable.Get(3536);
                     break;
                 case 0x800C:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(3562);
+                    str = StringTable.Get(3562);
                     break;
                 case 0x800D:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(3586);
+                    str = StringTable.Get(3586);
                     break;
                 case 0x800E:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(3610);
+                    str = StringTable.Get(3610);
                     break;
                 case 0x800F:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(3634);
+                    str = StringTable.Get(3634);
                     break;
                 case 0x8010:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(3658);
+                    str = StringTable.Get(3658);
                     break;
                 case 0x8011:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(3682);
+                    str = StringTable.Get(3682);
                     break;
                 case 0x9001:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(3712);
+                    str = StringTable.Get(3712);
                     break;
                 case 0x9002:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(3726);
+                    str = StringTable.Get(3726);
                     break;
                 case 0x9003:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(3742);
+                    str = StringTable.Get(3742);
                     break;
                 // 0x7F00 matches only when the second byte is zero. Any other 0x7Fxx response
                 // falls through to the default text.
                 case 0x7F00:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(3756);
+                    str = StringTable.Get(3756);
                     break;
                 case 0xA001:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(3776);
+                    str = StringTable.Get(3776);
                     break;
                 case 0xA002:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(3792);
+                    str = StringTable.Get(3792);
                     break;
                 case 0xA003:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(3812);
+                    str = StringTable.Get(3812);
                     break;
                 case 0xA004:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(3828);
+                    str = StringTable.Get(3828);
                     break;
                 case 0xA005:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(3852);
+                    str = StringTable.Get(3852);
                     break;
                 case 0xA006:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(3868);
+                    str = StringTable.Get(3868);
                     break;
                 case 0xA007:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(3884);
+                    str = StringTable.Get(3884);
                     break;
                 case 0xA008:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(3922);
+                    str = StringTable.Get(3922);
                     break;
                 case 0xA009:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(3948);
+                    str = StringTable.Get(3948);
                     break;
                 case 0xA00A:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(3966);
+                    str = StringTable.Get(3966);
                     break;
                 case 0xA00B:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(3990);
+                    str = StringTable.Get(3990);
                     break;
                 case 0xA00C:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(4026);
+                    str = StringTable.Get(4026);
                     break;
                 case 0xA00D:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(4044);
+                    str = StringTable.Get(4044);
                     break;
                 case 0xA00E:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(4062);
+                    str = StringTable.Get(4062);
                     break;
                 case 0xA00F:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(4084);
+                    str = StringTable.Get(4084);
                     break;
                 case 0xA010:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(4100);
+                    str = StringTable.Get(4100);
                     break;
                 case 0xA011:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(4114);
+                    str = StringTable.Get(4114);
                     break;
                 case 0xB001:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(4134);
+                    str = StringTable.Get(4134);
                     break;
                 case 0xB002:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(4182);
+                    str = StringTable.Get(4182);
                     break;
                 case 0xB003:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(4206);
+                    str = StringTable.Get(4206);
                     break;
                 case 0xB004:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(4226);
+                    str = StringTable.Get(4226);
                     break;
                 case 0xB005:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(4254);
+                    str = StringTable.Get(4254);
                     break;
                 case 0xB006:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(4272);
+                    str = StringTable.Get(4272);
                     break;
                 case 0xB007:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(4296);
+                    str = StringTable.Get(4296);
                     break;
                 case 0xB008:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(4316);
+                    str = StringTable.Get(4316);
                     break;
                 case 0xB009:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(4334);
+                    str = StringTable.Get(4334);
                     break;
                 case 0xB00A:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(4350);
+                    str = StringTable.Get(4350);
                     break;
                 case 0xB00B:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(4366);
+                    str = StringTable.Get(4366);
                     break;
                 case 0xB00C:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(4384);
+                    str = StringTable.Get(4384);
                     break;
                 case 0xB00D:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(4410);
+                    str = StringTable.Get(4410);
                     break;
                 case 0xB00E:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(4440);
+                    str = StringTable.Get(4440);
                     break;
                 case 0xB00F:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(4472);
+                    str = StringTable.Get(4472);
                     break;
                 case 0xB010:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(4504);
+                    str = StringTable.Get(4504);
                     break;
                 case 0xB011:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(4528);
+                    str = StringTable.Get(4528);
                     break;
                 case 0xB012:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(4552);
+                    str = StringTable.Get(4552);
                     break;
                 case 0xB013:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(4572);
+                    str = StringTable.Get(4572);
                     break;
                 case 0xB014:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(4588);
+                    str = StringTable.Get(4588);
                     break;
                 // The codes jump from 0xB014 to 0xB020. Values in between get the default text.
                 case 0xB020:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(4604);
+                    str = StringTable.Get(4604);
                     break;
                 case 0xB021:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(4632);
+                    str = StringTable.Get(4632);
                     break;
                 case 0xB022:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(4664);
+                    str = StringTable.Get(4664);
                     break;
                 case 0xB023:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(4690);
+                    str = StringTable.Get(4690);
                     break;
                 case 0xB024:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(4720);
+                    str = StringTable.Get(4720);
                     break;
                 case 0xB025:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(4746);
+                    str = StringTable.Get(4746);
                     break;
                 case 0xB026:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(4766);
+                    str = StringTable.Get(4766);
                     break;
                 case 0xB027:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(4786);
+                    str = StringTable.Get(4786);
                     break;
                 case 0xB028:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(4812);
+                    str = StringTable.Get(4812);
                     break;
                 case 0xB029:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(4830);
+                    str = StringTable.Get(4830);
                     break;
                 case 0xB02A:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(4862);
+                    str = StringTable.Get(4862);
                     break;
                 case 0xB02B:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(4884);
+                    str = StringTable.Get(4884);
                     break;
                 case 0xB02C:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(4906);
+                    str = StringTable.Get(4906);
                     break;
                 case 0xB02D:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(4936);
+                    str = StringTable.Get(4936);
                     break;
                 case 0xB02E:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(4952);
+                    str = StringTable.Get(4952);
                     break;
                 case 0xB02F:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(4970);
+                    str = StringTable.Get(4970);
                     break;
                 case 0xB030:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(4986);
+                    str = StringTable.Get(4986);
                     break;
                 case 0xB031:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(5006);
+                    str = StringTable.Get(5006);
                     break;
                 case 0xB032:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(5040);
+                    str = StringTable.Get(5040);
                     break;
                 case 0xB033:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(5060);
+                    str = StringTable.Get(5060);
                     break;
                 case 0xB034:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(5084);
+                    str = StringTable.Get(5084);
                     break;
                 case 0xB035:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(5106);
+                    str = StringTable.Get(5106);
                     break;
                 case 0xB036:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(5130);
+                    str = StringTable.Get(5130);
                     break;
                 case 0xB037:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(5176);
+                    str = StringTable.Get(5176);
                     break;
                 case 0xB038:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(5206);
+                    str = StringTable.Get(5206);
                     break;
                 case 0xB039:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(5236);
+                    str = StringTable.Get(5236);
                     break;
                 case 0xB03A:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(5272);
+                    str = StringTable.Get(5272);
                     break;
                 case 0xB03B:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(5304);
+                    str = StringTable.Get(5304);
                     break;
                 case 0xB03C:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(5338);
+                    str = StringTable.Get(5338);
                     break;
                 case 0xB03D:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(5366);
+                    str = StringTable.Get(5366);
                     break;
                 case 0xB03E:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(5462);
+                    str = StringTable.Get(5462);
                     break;
                 case 0xB03F:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(5490);
+                    str = StringTable.Get(5490);
                     break;
                 case 0xB040:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(5522);
+                    str = StringTable.Get(5522);
                     break;
                 case 0xB041:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(5548);
+                    str = StringTable.Get(5548);
                     break;
                 case 0xB042:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(5568);
+                    str = StringTable.Get(5568);
                     break;
                 case 0xB043:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(5596);
+                    str = StringTable.Get(5596);
                     break;
                 case 0xB044:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(4334);
+                    str = StringTable.Get(4334);
                     break;
                 // The only code outside the 0x7F00 to 0xBFFF range. It is matched exactly, as 0x05
                 // followed by 0x31.
                 case 0x0531:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(5618);
+                    str = StringTable.Get(5618);
                     break;
                 // The codes jump from 0xB044 to 0xB048. 0xB045 to 0xB047 get the default text.
                 case 0xB048:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(5652);
+                    str = StringTable.Get(5652);
                     break;
                 case 0xB049:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(5698);
+                    str = StringTable.Get(5698);
                     break;
                 // Unknown codes still get a message here, plus the hex dump appended below. The
                 // caller therefore never sees an empty string for a response of two or more bytes.
                 default:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(5744);
+                    str = StringTable.Get(5744);
                     break;
             }
             // The separator and the full response in hex are appended after the table text. Both
             // languages use the same separator string, so the hex part looks the same either way.
-            return str += kgbOBx7BanbFa22Hp9.ol99ukmDA(5756) + DataType.DataConversionUtils.byteToHexStr(data);
+            return str += StringTable.Get(5756) + DataType.DataConversionUtils.byteToHexStr(data);
         }
 
         /// <summary>
@@ -415,311 +414,311 @@ namespace ObdModule
             switch (BitConverter.ToInt32(vs, 0))
             {
                 case 0x8001:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(5770);
+                    str = StringTable.Get(5770);
                     break;
                 case 0x8002:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(5838);
+                    str = StringTable.Get(5838);
                     break;
                 case 0x8003:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(5878);
+                    str = StringTable.Get(5878);
                     break;
                 case 0x8004:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(5920);
+                    str = StringTable.Get(5920);
                     break;
                 case 0x8005:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(5982);
+                    str = StringTable.Get(5982);
                     break;
                 case 0x8006:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(6032);
+                    str = StringTable.Get(6032);
                     break;
                 case 0x8007:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(6076);
+                    str = StringTable.Get(6076);
                     break;
                 case 0x8008:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(6114);
+                    str = StringTable.Get(6114);
                     break;
                 case 0x8009:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(6168);
+                    str = StringTable.Get(6168);
                     break;
                 case 0x800A:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(6202);
+                    str = StringTable.Get(6202);
                     break;
                 case 0x800B:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(6238);
+                    str = StringTable.Get(6238);
                     break;
                 case 0x800C:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(6288);
+                    str = StringTable.Get(6288);
                     break;
                 case 0x800D:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(6330);
+                    str = StringTable.Get(6330);
                     break;
                 case 0x800E:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(6388);
+                    str = StringTable.Get(6388);
                     break;
                 case 0x800F:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(6428);
+                    str = StringTable.Get(6428);
                     break;
                 case 0x8010:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(6466);
+                    str = StringTable.Get(6466);
                     break;
                 case 0x8011:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(6506);
+                    str = StringTable.Get(6506);
                     break;
                 case 0x9001:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(6560);
+                    str = StringTable.Get(6560);
                     break;
                 case 0x9002:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(6596);
+                    str = StringTable.Get(6596);
                     break;
                 case 0x9003:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(6632);
+                    str = StringTable.Get(6632);
                     break;
                 // Matches only the exact value 0x7F00, as in the local table.
                 case 0x7F00:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(6664);
+                    str = StringTable.Get(6664);
                     break;
                 case 0xA001:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(6714);
+                    str = StringTable.Get(6714);
                     break;
                 case 0xA002:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(6762);
+                    str = StringTable.Get(6762);
                     break;
                 case 0xA003:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(6808);
+                    str = StringTable.Get(6808);
                     break;
                 case 0xA004:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(6854);
+                    str = StringTable.Get(6854);
                     break;
                 case 0xA005:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(6902);
+                    str = StringTable.Get(6902);
                     break;
                 case 0xA006:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(6948);
+                    str = StringTable.Get(6948);
                     break;
                 case 0xA007:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(6988);
+                    str = StringTable.Get(6988);
                     break;
                 case 0xA008:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(6988);
+                    str = StringTable.Get(6988);
                     break;
                 case 0xA009:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(7050);
+                    str = StringTable.Get(7050);
                     break;
                 case 0xA00A:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(7110);
+                    str = StringTable.Get(7110);
                     break;
                 case 0xA00B:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(7194);
+                    str = StringTable.Get(7194);
                     break;
                 case 0xA00C:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(7294);
+                    str = StringTable.Get(7294);
                     break;
                 case 0xA00D:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(7334);
+                    str = StringTable.Get(7334);
                     break;
                 case 0xA00E:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(7388);
+                    str = StringTable.Get(7388);
                     break;
                 case 0xA00F:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(7452);
+                    str = StringTable.Get(7452);
                     break;
                 case 0xA010:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(7490);
+                    str = StringTable.Get(7490);
                     break;
                 case 0xA011:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(7536);
+                    str = StringTable.Get(7536);
                     break;
                 case 0xB001:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(7590);
+                    str = StringTable.Get(7590);
                     break;
                 case 0xB002:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(7736);
+                    str = StringTable.Get(7736);
                     break;
                 case 0xB003:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(7780);
+                    str = StringTable.Get(7780);
                     break;
                 case 0xB004:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(7848);
+                    str = StringTable.Get(7848);
                     break;
                 case 0xB005:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(7898);
+                    str = StringTable.Get(7898);
                     break;
                 case 0xB006:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(7936);
+                    str = StringTable.Get(7936);
                     break;
                 case 0xB007:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(8016);
+                    str = StringTable.Get(8016);
                     break;
                 case 0xB008:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(8074);
+                    str = StringTable.Get(8074);
                     break;
                 case 0xB009:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(8118);
+                    str = StringTable.Get(8118);
                     break;
                 case 0xB00A:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(8156);
+                    str = StringTable.Get(8156);
                     break;
                 case 0xB00B:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(8194);
+                    str = StringTable.Get(8194);
                     break;
                 case 0xB00C:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(8246);
+                    str = StringTable.Get(8246);
                     break;
                 case 0xB00D:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(8300);
+                    str = StringTable.Get(8300);
                     break;
                 case 0xB00E:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(8384);
+                    str = StringTable.Get(8384);
                     break;
                 case 0xB00F:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(8452);
+                    str = StringTable.Get(8452);
                     break;
                 case 0xB010:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(8518);
+                    str = StringTable.Get(8518);
                     break;
                 case 0xB011:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(8568);
+                    str = StringTable.Get(8568);
                     break;
                 case 0xB012:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(8624);
+                    str = StringTable.Get(8624);
                     break;
                 case 0xB013:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(8686);
+                    str = StringTable.Get(8686);
                     break;
                 case 0xB014:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(8726);
+                    str = StringTable.Get(8726);
                     break;
                 case 0xB020:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(8764);
+                    str = StringTable.Get(8764);
                     break;
                 case 0xB021:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(8858);
+                    str = StringTable.Get(8858);
                     break;
                 case 0xB022:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(8936);
+                    str = StringTable.Get(8936);
                     break;
                 case 0xB023:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(8986);
+                    str = StringTable.Get(8986);
                     break;
                 case 0xB024:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(9056);
+                    str = StringTable.Get(9056);
                     break;
                 case 0xB025:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(9184);
+                    str = StringTable.Get(9184);
                     break;
                 case 0xB026:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(9242);
+                    str = StringTable.Get(9242);
                     break;
                 case 0xB027:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(9318);
+                    str = StringTable.Get(9318);
                     break;
                 case 0xB028:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(9370);
+                    str = StringTable.Get(9370);
                     break;
                 case 0xB029:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(9444);
+                    str = StringTable.Get(9444);
                     break;
                 case 0xB02A:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(9564);
+                    str = StringTable.Get(9564);
                     break;
                 case 0xB02B:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(9668);
+                    str = StringTable.Get(9668);
                     break;
                 case 0xB02C:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(9766);
+                    str = StringTable.Get(9766);
                     break;
                 case 0xB02D:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(9888);
+                    str = StringTable.Get(9888);
                     break;
                 case 0xB02E:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(9926);
+                    str = StringTable.Get(9926);
                     break;
                 case 0xB02F:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(9974);
+                    str = StringTable.Get(9974);
                     break;
                 case 0xB030:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(10014);
+                    str = StringTable.Get(10014);
                     break;
                 case 0xB031:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(10084);
+                    str = StringTable.Get(10084);
                     break;
                 case 0xB032:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(10156);
+                    str = StringTable.Get(10156);
                     break;
                 case 0xB033:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(10200);
+                    str = StringTable.Get(10200);
                     break;
                 case 0xB034:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(10266);
+                    str = StringTable.Get(10266);
                     break;
                 case 0xB035:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(10352);
+                    str = StringTable.Get(10352);
                     break;
                 case 0xB036:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(10434);
+                    str = StringTable.Get(10434);
                     break;
                 case 0xB037:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(10574);
+                    str = StringTable.Get(10574);
                     break;
                 case 0xB038:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(10640);
+                    str = StringTable.Get(10640);
                     break;
                 case 0xB039:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(10702);
+                    str = StringTable.Get(10702);
                     break;
                 case 0xB03A:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(10788);
+                    str = StringTable.Get(10788);
                     break;
                 case 0xB03B:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(10888);
+                    str = StringTable.Get(10888);
                     break;
                 case 0xB03C:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(10994);
+                    str = StringTable.Get(10994);
                     break;
                 case 0xB03D:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(11116);
+                    str = StringTable.Get(11116);
                     break;
                 case 0xB03E:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(11324);
+                    str = StringTable.Get(11324);
                     break;
                 case 0xB03F:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(11420);
+                    str = StringTable.Get(11420);
                     break;
                 case 0xB040:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(11504);
+                    str = StringTable.Get(11504);
                     break;
                 case 0xB041:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(11564);
+                    str = StringTable.Get(11564);
                     break;
                 case 0xB042:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(11644);
+                    str = StringTable.Get(11644);
                     break;
                 case 0xB043:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(11726);
+                    str = StringTable.Get(11726);
                     break;
                 case 0xB044:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(11810);
+                    str = StringTable.Get(11810);
                     break;
                 // Matched exactly, like the same case in the local table. Its text comes from a
                 // different string index than the local one.
                 case 0x0531:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(11850);
+                    str = StringTable.Get(11850);
                     break;
                 case 0xB048:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(11956);
+                    str = StringTable.Get(11956);
                     break;
                 case 0xB049:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(12138);
+                    str = StringTable.Get(12138);
                     break;
                 // Generic English text for any code not listed. The hex dump is still appended, so
                 // the raw code remains readable.
                 default:
-                    str = kgbOBx7BanbFa22Hp9.ol99ukmDA(12306);
+                    str = StringTable.Get(12306);
                     break;
             }
             // Uses the same separator index as the local table. Changing it in one method only
             // would make the two languages format the hex part differently.
-            return str += kgbOBx7BanbFa22Hp9.ol99ukmDA(5756) + DataType.DataConversionUtils.byteToHexStr(data);
+            return str += StringTable.Get(5756) + DataType.DataConversionUtils.byteToHexStr(data);
         }
     }
 }
