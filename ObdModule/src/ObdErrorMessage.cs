@@ -23,13 +23,11 @@ namespace ObdModule
             string msg = StringTable.Get(3230) + DataType.DataConversionUtils.byteToHexStr(data);
             // With no language object the English table is used, so a missing language setting
             // still produces a readable message.
-            bool flag = (object)langstring != null;
-            if(flag)
+            if(langstring != null)
             {
                 // The local-language table is chosen only when the language type contains this
                 // marker. Any other language type falls back to English, not to the local table.
-                bool flag2 = !langstring.getLangType().Contains(StringTable.Get(3290));
-                if(flag2)
+                if(!langstring.getLangType().Contains(StringTable.Get(3290)))
                 {
                     // The empty catch keeps a malformed response from escaping to the caller. msg
                     // then keeps the fallback built above.
@@ -396,7 +394,7 @@ namespace ObdModule
             }
             // The separator and the full response in hex are appended after the table text. Both
             // languages use the same separator string, so the hex part looks the same either way.
-            return str += StringTable.Get(5756) + DataType.DataConversionUtils.byteToHexStr(data);
+            return str + StringTable.Get(5756) + DataType.DataConversionUtils.byteToHexStr(data);
         }
 
         /// <summary>
@@ -718,7 +716,7 @@ namespace ObdModule
             }
             // Uses the same separator index as the local table. Changing it in one method only
             // would make the two languages format the hex part differently.
-            return str += StringTable.Get(5756) + DataType.DataConversionUtils.byteToHexStr(data);
+            return str + StringTable.Get(5756) + DataType.DataConversionUtils.byteToHexStr(data);
         }
     }
 }
