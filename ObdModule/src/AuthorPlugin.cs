@@ -24,7 +24,7 @@ namespace Author
         public ZALDANOPlugin()
         {
             LangTypeMoudules langModules = new LangTypeMoudules();
-            langModules = (LangTypeMoudules)langModules.InitLangType<LangTypeMoudules>(langModules);
+            langModules = langModules.InitLangType<LangTypeMoudules>(langModules);
             LangList = ModuleLangInfo.LoadLangList(langModules.modulesInfo?.authorModule);
         }
 

@@ -271,11 +271,11 @@ namespace ObdModule
                     try
                     {
                         ZALDANOSettingClass<Object> updateEntity = new ZALDANOSettingClass<object>();
-                        updateEntity = (ZALDANOSettingClass<Object>)ZALDANOJsonManager.ParseJSON(result, updateEntity);
+                        updateEntity = ZALDANOJsonManager.ParseJSON(result, updateEntity);
                         if (updateEntity != null && updateEntity.error_code == 501)
                         {
                             HintClass hintEntity = new HintClass();
-                            hintEntity = (HintClass)ZALDANOJsonManager.ParseJSON(ZALDANOJsonManager.SwitchToJSON(updateEntity.contentData), hintEntity);
+                            hintEntity = ZALDANOJsonManager.ParseJSON(ZALDANOJsonManager.SwitchToJSON(updateEntity.contentData), hintEntity);
                             Dispatcher.Invoke(new Action(delegate { updateMessage_tb.Text = hintEntity.hint1; }));
                         }
                     }
@@ -439,7 +439,7 @@ namespace ObdModule
                 if (getNetResult == ZALDANONetWorkManager.UpdateStatus.SUCCESS)
                 {
                     ObdEvnodor32AuthorEntity obdEntity = new ObdEvnodor32AuthorEntity();
-                    obdEntity = (ObdEvnodor32AuthorEntity)ZALDANOJsonManager.ParseJSON(result, obdEntity);
+                    obdEntity = ZALDANOJsonManager.ParseJSON(result, obdEntity);
                     if (obdEntity != null && obdEntity.error_code == 800)//已申请
                     {
                         MessageDialogManager.Instance.ShowDialogSingle(langString.haveApply);
@@ -459,7 +459,7 @@ namespace ObdModule
                             licence = DataConversionUtils.strToHexByte(obdEntity.contentData.licence);
                             updateFileList.Clear();
                             CALSATIX.UpdateEntity aa = new CALSATIX.UpdateEntity();
-                            aa = (CALSATIX.UpdateEntity)ZALDANOJsonManager.ParseJSON(obdEntity.contentData.upDataFiles, aa);
+                            aa = ZALDANOJsonManager.ParseJSON(obdEntity.contentData.upDataFiles, aa);
                             foreach (var item in aa.contentData.contentData)
                             {
                                 int index = 0;
@@ -515,7 +515,7 @@ namespace ObdModule
             if (getNetResult == ZALDANONetWorkManager.UpdateStatus.SUCCESS)
             {
                 ObdFemRepairFileEntity obdEntity = new ObdFemRepairFileEntity();
-                obdEntity = (ObdFemRepairFileEntity)ZALDANOJsonManager.ParseJSON(result, obdEntity);
+                obdEntity = ZALDANOJsonManager.ParseJSON(result, obdEntity);
                 if (obdEntity != null && obdEntity.contentData != null && obdEntity.contentData.fileEntityList != null)
                 {
                     baseUrl = obdEntity.contentData.baseUrl;

@@ -227,7 +227,7 @@ namespace ObdModule
                     {
                         this.Dispatcher.Invoke(new Action(() =>
                         {
-                            updateProgressBar.Value = (double)updateProgressBar.Maximum;
+                            updateProgressBar.Value = updateProgressBar.Maximum;
                         }), new object[] { });
                         showMsg(langString.checkingData);
                         // The file name is split on '_' and '.', and it must have at least four
@@ -301,7 +301,7 @@ namespace ObdModule
                     {
                         // The progress maximum uses whole chunks only, while maxIndex rounds up.
                         // The bar is forced to its maximum once all chunks have been sent.
-                        updateProgressBar.Maximum = (double)(fLength / 980);
+                        updateProgressBar.Maximum = fLength / 980;
                         updateProgressBar.Value = 0;
 
                     }), new object[] { });
@@ -432,7 +432,7 @@ namespace ObdModule
                     try
                     {
                         ObdFemRepairFileEntity stateEntity = new ObdFemRepairFileEntity();
-                        stateEntity = (ObdFemRepairFileEntity)DataType.ZALDANOJsonManager.ParseJSON<ObdFemRepairFileEntity>(mString, stateEntity);
+                        stateEntity = DataType.ZALDANOJsonManager.ParseJSON<ObdFemRepairFileEntity>(mString, stateEntity);
                         if (stateEntity != null && stateEntity.contentData  != null && stateEntity.contentData.fileEntityList != null)
                         {
                             fileBaseUrl = stateEntity.contentData.baseUrl;
@@ -529,7 +529,7 @@ namespace ObdModule
                 int fLength = selectEntity.fData.Length;
                 this.Dispatcher.Invoke(new Action(() =>
                 {
-                    updateProgressBar.Maximum = (double)(fLength / 980);
+                    updateProgressBar.Maximum = fLength / 980;
                     updateProgressBar.Value = 0;
                 }), new object[] { });
                 fIndex = 0;
@@ -564,7 +564,7 @@ namespace ObdModule
             this.Dispatcher.Invoke(new Action(() =>
             {
                 showMsg(langString.acttionFinish);
-                updateProgressBar.Value = (double)updateProgressBar.Maximum;
+                updateProgressBar.Value = updateProgressBar.Maximum;
 
             }), new object[] { });
             // The download is saved under the same path SendFirstData reads from, and the transfer

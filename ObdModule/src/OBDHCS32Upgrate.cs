@@ -56,7 +56,7 @@ namespace ObdModule
                     if ((evnodor32Index + 1) * 512 < evnodorFileData.Length)
                     {
                         evnodor32Index += 1;
-                        sendHCS32Data(evnodor32Index, 512, ((IEnumerable<byte>)evnodorFileData).Skip(evnodor32Index*512).Take(512).ToArray());
+                        sendHCS32Data(evnodor32Index, 512, evnodorFileData.Skip(evnodor32Index*512).Take(512).ToArray());
                         mfWindow.probar(evnodor32Index);
                     }
                     else
@@ -131,9 +131,9 @@ namespace ObdModule
                     else
                     {
 
-                        mfWindow.Dispatcher.Invoke((Action)(() => {
+                        mfWindow.Dispatcher.Invoke(() => {
                             mfWindow.starUpdate.IsEnabled = true;
-                        }));
+                        });
                         mfWindow.showText(mfWindow.langString.upgrateFinish);
                         BranoVik.MessageDialogManager.Instance.ShowDialogSingle(mfWindow.langString.upgrateFinish);
                         byte[] bytes = { 0x50, 0x03, 0x00, 0x03, 0x00, 0x00, 0x60, 0x04, 0x00, 0x00, 0x00, 0x08 };
@@ -152,7 +152,7 @@ namespace ObdModule
                 }
                 else if (data[11] == 0x50 && data[12] == 0x03 && data[13] == 0x00 && data[16] == 0x03)
                 {
-                    string cxVersion = System.Text.Encoding.ASCII.GetString(((IEnumerable<byte>)data).Skip(18).Take(6).ToArray());
+                    string cxVersion = System.Text.Encoding.ASCII.GetString(data.Skip(18).Take(6).ToArray());
                     if (!isRestart)
                     {
                         //开始下载
@@ -168,9 +168,9 @@ namespace ObdModule
         /// <param name="e"></param>
         private void DownloadEx(object sender, EventArgs e)
         {
-            mfWindow.Dispatcher.Invoke((Action)(() => {
+            mfWindow.Dispatcher.Invoke(() => {
                 mfWindow.starUpdate.IsEnabled = true;
-            }));
+            });
             MessageBox.Show(mfWindow.langString.fieldError);
         }
         private void DownCompeleted(object sender, EventArgs e)
@@ -186,13 +186,13 @@ namespace ObdModule
                 }
             }
             evnodorFileData = cacheData.ToArray();
-            mfWindow.Dispatcher.Invoke((Action)(() =>
+            mfWindow.Dispatcher.Invoke(() =>
             {
-                mfWindow.updateProgressBar.Maximum = (double)(evnodorFileData.Length / 512);
-            }));
+                mfWindow.updateProgressBar.Maximum = evnodorFileData.Length / 512;
+            });
             fCrc = UsbCommandData.CRC16_calc(evnodorFileData);
             evnodor32Index = 0;
-            sendHCS32Data(evnodor32Index, 512, ((IEnumerable<byte>)evnodorFileData).Skip(evnodor32Index).Take(512).ToArray());
+            sendHCS32Data(evnodor32Index, 512, evnodorFileData.Skip(evnodor32Index).Take(512).ToArray());
             mfWindow.showText(mfWindow.langString.writingData);
         }
 
@@ -235,10 +235,10 @@ namespace ObdModule
                             mfWindow.showText(mfWindow.langString.waiting);
                             HttpWebRequest HWR = null;
                             HttpWebResponse HWP = null;
-                            mfWindow.Dispatcher.Invoke((Action)(() =>
+                            mfWindow.Dispatcher.Invoke(() =>
                             {
                                 mfWindow.starUpdate.IsEnabled = false;
-                            }));
+                            });
                             ZALDANONetWorkManager.DownFileData(ju.contentData.url, new EventHandler(DownloadChange), new EventHandler(DownCompeleted), new EventHandler(DownloadEx), ref HWR, ref HWP);
 
                         }

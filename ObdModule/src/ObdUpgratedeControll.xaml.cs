@@ -315,7 +315,7 @@ namespace ObdModule
                 this.Dispatcher.BeginInvoke(new Action(() =>
                 {
                     updateProgressBar.Value = value;
-                    operation_tb.Text = langString.writingData + ",进度:" + (updateProgressBar.Value / (double)probarMaximum * 100).ToString("#0.00") + "%";
+                    operation_tb.Text = langString.writingData + ",进度:" + (updateProgressBar.Value / probarMaximum * 100).ToString("#0.00") + "%";
                 }));
             }
         }

@@ -48,7 +48,7 @@ namespace ObdModule
         public ZALDANOPlugin()
         {
             LangTypeMoudules langModules = new LangTypeMoudules();
-            langModules = (LangTypeMoudules)langModules.InitLangType<LangTypeMoudules>(langModules);
+            langModules = langModules.InitLangType<LangTypeMoudules>(langModules);
             LangList = ModuleLangInfo.LoadLangList(langModules.modulesInfo?.obdModule);
             PluginInstance = this;
         }
