@@ -619,23 +619,21 @@ namespace ObdModule
                 return;
             }
             HTTPDownloadEntity entity = (HTTPDownloadEntity)sender;
-            ListViewEntity listEntity = new ListViewEntity();
-            listEntity.fData = entity.fileData;
-            if (listEntity != null && listEntity.fData != null)
+            if (entity.fileData != null)
             {
-                int lengt = listEntity.fData.Length;
+                int lengt = entity.fileData.Length;
                 probarMaximum = lengt / 512;
                 Dispatcher.Invoke(new Action(delegate { updateProgressBar.Maximum = probarMaximum; }));
                 if ((lengt % 512) != 0)
                 {
                     List<byte> wArray = new List<byte>();
-                    wArray.AddRange(listEntity.fData);
+                    wArray.AddRange(entity.fileData);
                     wArray.AddRange(new byte[512 - (wArray.Count % 512)]);
                     fileData = wArray.ToArray();
                 }
                 else
                 {
-                    fileData = listEntity.fData;
+                    fileData = entity.fileData;
                 }
                 fCrc = UsbHid.UsbCommandData.CRC16_calc(fileData);
                 index = 0;

@@ -111,8 +111,7 @@ namespace ObdModule
             showSVT();
             // The server file list is fetched on its own thread so the dialog stays responsive;
             // its results are applied through the Dispatcher.
-            Thread thread = new Thread(GetFilesList);
-            thread.Start();
+            new Thread(GetFilesList).Start();
             showMsg(langString.selectCorrectFile);
             refreshUI();
         }
@@ -425,8 +424,7 @@ namespace ObdModule
             try
             {
                 string mString = "";
-                ZALDANONetWorkManager netManager = new ZALDANONetWorkManager();
-                ZALDANONetWorkManager.UpdateStatus status = netManager.httpPostForApi(filesUrl, "", ref mString);
+                ZALDANONetWorkManager.UpdateStatus status = new ZALDANONetWorkManager().httpPostForApi(filesUrl, "", ref mString);
                 if (status == ZALDANONetWorkManager.UpdateStatus.SUCCESS)
                 {
                     try
@@ -572,8 +570,7 @@ namespace ObdModule
             if (FileWriteManager.GreatNewFile(((HTTPDownloadEntity)sender)?.fileData, fileBasePath + "/" + selectEntity.name))
             {
                 Thread.Sleep(500);
-                Thread thread = new Thread(SendFirstData);
-                thread.Start();
+                new Thread(SendFirstData).Start();
             }
         }
         int proNum = 0;

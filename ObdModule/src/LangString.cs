@@ -205,15 +205,13 @@ namespace ObdModule
         [MethodImpl(MethodImplOptions.NoInlining)]
         public LangString Init()
         {
-            // This first instance is only the target passed to the base loader. The variable is
-            // then overwritten by the loader's result, which may or may not be the same object.
-            LangString ls = new LangString();
+            // The new instance is only the target passed to the base loader, whose result may or
+            // may not be the same object.
             // The cast assumes the base Init returns a LangString. Any other type throws
             // InvalidCastException here, and a null result passes through as null. The resource
             // name is fixed, so this class always loads the Chinese set; another language needs a
             // different name string.
-            ls = (LangString)Init<LangString>(ls, "LangStringZh");
-            return ls;
+            return (LangString)Init<LangString>(new LangString(), "LangStringZh");
         }
         /// <summary>
         /// Every property below follows one pattern: a get and a set that pass straight through to

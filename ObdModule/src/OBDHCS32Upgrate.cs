@@ -40,8 +40,7 @@ namespace ObdModule
             evnodor32Index = 0;
             isRestart = false;
             isClear = false;
-            byte[] bytes = {0x50, 0x03, 0x00, 0x03, 0x00, 0x00, 0x60, 0x04, 0x00, 0x00, 0x00, 0x08};
-            serialManager.SendObdData(bytes);
+            serialManager.SendObdData(new byte[] {0x50, 0x03, 0x00, 0x03, 0x00, 0x00, 0x60, 0x04, 0x00, 0x00, 0x00, 0x08});
         }
         /// <summary>
         /// 接受数据
@@ -136,8 +135,7 @@ namespace ObdModule
                         });
                         mfWindow.showText(mfWindow.langString.upgrateFinish);
                         BranoVik.MessageDialogManager.Instance.ShowDialogSingle(mfWindow.langString.upgrateFinish);
-                        byte[] bytes = { 0x50, 0x03, 0x00, 0x03, 0x00, 0x00, 0x60, 0x04, 0x00, 0x00, 0x00, 0x08 };
-                        serialManager.SendObdData(bytes);
+                        serialManager.SendObdData(new byte[] { 0x50, 0x03, 0x00, 0x03, 0x00, 0x00, 0x60, 0x04, 0x00, 0x00, 0x00, 0x08 });
                     }
                 }
                 else if (data[11] == 0x50 && data[12] == 0x03 && data[13] == 0x00 && data[16] == 0x02)

@@ -80,8 +80,7 @@ namespace ObdModule
                 esp32Version = data.Skip(17).Take(6).ToArray();
                 if (isStartUpgrade)
                 {
-                    SendDataThread sdt = new SendDataThread("002-002", getUpgrateInfo);
-                    sdt.Run();
+                    new SendDataThread("002-002", getUpgrateInfo).Run();
                 }
             }
             //发送数据包返回
@@ -202,8 +201,7 @@ namespace ObdModule
 
         private void UserControl_Loaded(object sender, RoutedEventArgs e)
         {
-            Thread readThread = new Thread(getUpgrateInfo);
-            readThread.Start();
+            new Thread(getUpgrateInfo).Start();
             setUI();
         }
         public void setUI()
@@ -232,8 +230,7 @@ namespace ObdModule
                     postDic.Add("appVersion", version);
                     isHaveVersion = true;
                 }
-                ZALDANONetWorkManager netManager = new ZALDANONetWorkManager();
-                ZALDANONetWorkManager.UpdateStatus resultUp = netManager.httpPost(upUrl, ZALDANOJsonManager.SwitchToJSON(postDic), ref result);
+                ZALDANONetWorkManager.UpdateStatus resultUp = new ZALDANONetWorkManager().httpPost(upUrl, ZALDANOJsonManager.SwitchToJSON(postDic), ref result);
                 if (resultUp == ZALDANONetWorkManager.UpdateStatus.SUCCESS)
                 {
                     ObdUpgrateEntity entity = new ObdUpgrateEntity();
@@ -298,8 +295,7 @@ namespace ObdModule
             //发送命令
             usbManager.SendObdData(sendList.ToArray());
 
-            SendDataThread sdt = new SendDataThread(addr, probar);
-            sdt.Run();
+            new SendDataThread(addr, probar).Run();
         }
         public void probar(object obj)
         {
@@ -354,11 +350,9 @@ namespace ObdModule
                 return;
             }
             HTTPDownloadEntity tmResult = (HTTPDownloadEntity)sender;
-            ListViewEntity listEntity = new ListViewEntity();
-            listEntity.fData = tmResult.fileData;
-            if (listEntity != null && listEntity.fData != null)
+            if (tmResult.fileData != null)
             {
-                var fData = listEntity.fData;
+                var fData = tmResult.fileData;
                 int fileNum = fData.Length;
                 probarMaximum = fileNum / 512;
                 this.Dispatcher.Invoke(() =>
