@@ -25,13 +25,13 @@ namespace ObdModule
     {
         #region 变量
 
-        double d;
-        double s = DataConversionUtils.GetHexadecimalValue("1.5.00".ToCharArray().Select(a => (byte)a).ToArray());
+        double devVersion;
+        double minVersion = DataConversionUtils.GetHexadecimalValue("1.5.00".ToCharArray().Select(a => (byte)a).ToArray());
         LangString langString = ZALDANOPlugin.langString;
         string SID;
         string mSN;
         string authorUrl = @"http://api.vendor.example:82/API/MG/requestForActivation";
-        static string notifyUrl1 = @"http://api.vendor.example:82/API/OBD30/getAppInfoNotify";
+        static string notifyUrl = @"http://api.vendor.example:82/API/OBD30/getAppInfoNotify";
         string filesUrl = @"http://api.vendor.example:82/API/OBD30/getProgrameFiles";
         string fileBasePath = @"UploadDevUpdataFiles\BJ_OBD_EXPERT";
         string baseUrl = "";
@@ -47,8 +47,8 @@ namespace ObdModule
         int probarMaximum = 0;
         HttpWebRequest request;
         HttpWebResponse response;
-        HttpWebRequest request1;
-        HttpWebResponse response1;
+        HttpWebRequest programmingRequest;
+        HttpWebResponse programmingResponse;
 
         byte[] licence;
         public List<CALSATIX.UpdateContent> updateFileList = new List<CALSATIX.UpdateContent>();
@@ -197,12 +197,12 @@ namespace ObdModule
                 if (data[17] == 0x00 && data[18] == 0x00)
                 {
                     curentAction = actionStep.actionStep_WriteActivityFlag;
-                    List<byte> licence = new List<byte>();
-                    licence.AddRange(new byte[] { 0x50, 0x03, 0x00, 0x05 });
-                    licence.AddRange(new byte[] { 0x00, 0x00, 0x60, 0x1c });
-                    licence.AddRange(new byte[] { 0x00, 0x00, 0x00, 0x04 });
-                    licence.AddRange(new byte[] { 0x01, 0xff, 0xff, 0xff, });
-                    serialManager.SendObdData(licence.ToArray());
+                    List<byte> sendList = new List<byte>();
+                    sendList.AddRange(new byte[] { 0x50, 0x03, 0x00, 0x05 });
+                    sendList.AddRange(new byte[] { 0x00, 0x00, 0x60, 0x1c });
+                    sendList.AddRange(new byte[] { 0x00, 0x00, 0x00, 0x04 });
+                    sendList.AddRange(new byte[] { 0x01, 0xff, 0xff, 0xff, });
+                    serialManager.SendObdData(sendList.ToArray());
                 }
                 else
                 {
@@ -238,7 +238,7 @@ namespace ObdModule
             }
             if (data != null && data.Length > 100 && data[11] == 0x50 && data[12] == 0x02 && data[13] == 0x00 && data[16] == 0x01)//请求DBOOT版本和ROM版本
             {
-                d = DataConversionUtils.GetHexadecimalValue(data.Skip(23).Take(6).ToArray());
+                devVersion = DataConversionUtils.GetHexadecimalValue(data.Skip(23).Take(6).ToArray());
                 isToUp();
             }
             #endregion
@@ -265,7 +265,7 @@ namespace ObdModule
                 Dictionary<string, string> parama = new Dictionary<string, string>();
                 parama.Add("obdId", "Public");
                 parama.Add("lang", langString.getLangType());
-                ZALDANONetWorkManager.UpdateStatus getNetResult = new ZALDANONetWorkManager().httpPostForApi(notifyUrl1, ZALDANOJsonManager.SwitchToJSON(parama), ref result);
+                ZALDANONetWorkManager.UpdateStatus getNetResult = new ZALDANONetWorkManager().httpPostForApi(notifyUrl, ZALDANOJsonManager.SwitchToJSON(parama), ref result);
                 if (getNetResult == ZALDANONetWorkManager.UpdateStatus.SUCCESS)
                 {
                     try
@@ -339,8 +339,8 @@ namespace ObdModule
             isUnloaded = true;
             if (response != null) response.Close();
             if (request != null) request.Abort();
-            if (response1 != null) response1.Close();
-            if (request1 != null) request1.Abort();
+            if (programmingResponse != null) programmingResponse.Close();
+            if (programmingRequest != null) programmingRequest.Abort();
         }
 
         private void starUpdate_Click(object sender, RoutedEventArgs e)
@@ -365,7 +365,7 @@ namespace ObdModule
         /// </summary>
         void isToUp()
         {
-            if (d < s)
+            if (devVersion < minVersion)
             {
                 MessageDialogManager.Instance.ShowDialogSingle(langString.upgradeLastVersion);
                 showText(langString.upgradeLastVersion);
@@ -379,20 +379,20 @@ namespace ObdModule
         /// <summary>
         /// 写入一块数据
         /// </summary>
-        /// <param name="addr"></param>
-        /// <param name="fLengt"></param>
+        /// <param name="blockIndex"></param>
+        /// <param name="blockLength"></param>
         /// <param name="data"></param>
-        void sendHCS32Data(int addr, int fLengt, byte[] data)
+        void sendHCS32Data(int blockIndex, int blockLength, byte[] data)
         {
-            int addType = (int)DataConversionUtils.GetHexadecimalValue(fAddr);
-            addType = addType + addr * fLengt;
-            List<byte> licence = new List<byte>();
-            licence.AddRange(new byte[] { 0x10, 0x0b, 0x00 });
-            licence.AddRange(DataConversionUtils.strToHexByte(addType.ToString("X8")));
-            licence.AddRange(DataConversionUtils.strToHexByte(fLengt.ToString("X8")));
-            licence.AddRange(data);
-            serialManager.SendObdData(licence.ToArray());
-            new SendDataThread(addr, probar).Run();
+            int address = (int)DataConversionUtils.GetHexadecimalValue(fAddr);
+            address = address + blockIndex * blockLength;
+            List<byte> sendList = new List<byte>();
+            sendList.AddRange(new byte[] { 0x10, 0x0b, 0x00 });
+            sendList.AddRange(DataConversionUtils.strToHexByte(address.ToString("X8")));
+            sendList.AddRange(DataConversionUtils.strToHexByte(blockLength.ToString("X8")));
+            sendList.AddRange(data);
+            serialManager.SendObdData(sendList.ToArray());
+            new SendDataThread(blockIndex, probar).Run();
         }
 
         public void showText(string str)
@@ -458,12 +458,12 @@ namespace ObdModule
                         {
                             licence = DataConversionUtils.strToHexByte(obdEntity.contentData.licence);
                             updateFileList.Clear();
-                            CALSATIX.UpdateEntity aa = new CALSATIX.UpdateEntity();
-                            aa = ZALDANOJsonManager.ParseJSON(obdEntity.contentData.upDataFiles, aa);
-                            foreach (var item in aa.contentData.contentData)
+                            CALSATIX.UpdateEntity filesEntity = new CALSATIX.UpdateEntity();
+                            filesEntity = ZALDANOJsonManager.ParseJSON(obdEntity.contentData.upDataFiles, filesEntity);
+                            foreach (var item in filesEntity.contentData.contentData)
                             {
                                 int index = 0;
-                                foreach (var b in item.fileUrls)
+                                foreach (var fileEntity in item.fileUrls)
                                 {
                                     CALSATIX.UpdateContent content = new CALSATIX.UpdateContent();
                                     content.version = item.version;
@@ -471,7 +471,7 @@ namespace ObdModule
                                     content.type = item.type;
                                     content.sort = item.sort;
                                     index++;
-                                    content.upDateEntity = b;
+                                    content.upDateEntity = fileEntity;
                                     if (index == item.fileUrls.Count)
                                     {
                                         content.isWriteVersion = true;
@@ -524,7 +524,7 @@ namespace ObdModule
                         downIndex = 0;
                         mRepairFileEntityList = obdEntity.contentData.fileEntityList;
                         showText(langString.fileDown + (downIndex + 1) + @"/" + mRepairFileEntityList.Count);
-                        ZALDANONetWorkManager.DownFileData(obdEntity.contentData.baseUrl + mRepairFileEntityList[0].fileName, DownloadChange, DownCompeleted1, DownloadEx, ref request1, ref response1);
+                        ZALDANONetWorkManager.DownFileData(obdEntity.contentData.baseUrl + mRepairFileEntityList[0].fileName, DownloadChange, ProgrammingFileDownCompeleted, DownloadEx, ref programmingRequest, ref programmingResponse);
 
                     }
                 }
@@ -536,7 +536,7 @@ namespace ObdModule
             }
         }
 
-        private void DownCompeleted1(object sender, EventArgs e)
+        private void ProgrammingFileDownCompeleted(object sender, EventArgs e)
         {
             if (sender == null)
             {
@@ -557,18 +557,18 @@ namespace ObdModule
                 {
                     showText(langString.authoring);
                     curentAction = actionStep.actionStep_WriteLicence;
-                    List<byte> licence = new List<byte>();
-                    licence.AddRange(new byte[] { 0x50, 0x03, 0x00, 0x05 });
-                    licence.AddRange(new byte[] { 0x00, 0x00, 0x60, 0x0C });
-                    licence.AddRange(new byte[] { 0x00, 0x00, 0x00, 0x10 });
-                    licence.AddRange(this.licence);
-                    serialManager.SendObdData(licence.ToArray());
+                    List<byte> sendList = new List<byte>();
+                    sendList.AddRange(new byte[] { 0x50, 0x03, 0x00, 0x05 });
+                    sendList.AddRange(new byte[] { 0x00, 0x00, 0x60, 0x0C });
+                    sendList.AddRange(new byte[] { 0x00, 0x00, 0x00, 0x10 });
+                    sendList.AddRange(licence);
+                    serialManager.SendObdData(sendList.ToArray());
                     return;
                 }
                 if (mRepairFileEntityList[downIndex] != null)
                 {
                     showText(langString.fileDown + (downIndex + 1) + @"/" + mRepairFileEntityList.Count);
-                    ZALDANONetWorkManager.DownFileData(baseUrl + mRepairFileEntityList[downIndex].fileName, DownloadChange, DownCompeleted1, DownloadEx, ref request1, ref response1);
+                    ZALDANONetWorkManager.DownFileData(baseUrl + mRepairFileEntityList[downIndex].fileName, DownloadChange, ProgrammingFileDownCompeleted, DownloadEx, ref programmingRequest, ref programmingResponse);
 
                 }
             }
@@ -621,10 +621,10 @@ namespace ObdModule
             HTTPDownloadEntity entity = (HTTPDownloadEntity)sender;
             if (entity.fileData != null)
             {
-                int lengt = entity.fileData.Length;
-                probarMaximum = lengt / 512;
+                int length = entity.fileData.Length;
+                probarMaximum = length / 512;
                 Dispatcher.Invoke(new Action(delegate { updateProgressBar.Maximum = probarMaximum; }));
-                if ((lengt % 512) != 0)
+                if ((length % 512) != 0)
                 {
                     List<byte> wArray = new List<byte>();
                     wArray.AddRange(entity.fileData);
