@@ -342,13 +342,13 @@ namespace ObdModule
         /// <summary>
         /// 设置是都可用
         /// </summary>
-        /// <param name="b"></param>
-        private void isEnable(bool b)
+        /// <param name="enabled"></param>
+        private void isEnable(bool enabled)
         {
             this.Dispatcher.Invoke(new Action(() =>
             {
-                listView.IsEnabled = b;
-                button.IsEnabled = b;
+                listView.IsEnabled = enabled;
+                button.IsEnabled = enabled;
             }), new object[] { });
         }
         /// <summary>
@@ -423,14 +423,14 @@ namespace ObdModule
         {
             try
             {
-                string mString = "";
-                ZALDANONetWorkManager.UpdateStatus status = new ZALDANONetWorkManager().httpPostForApi(filesUrl, "", ref mString);
+                string result = "";
+                ZALDANONetWorkManager.UpdateStatus status = new ZALDANONetWorkManager().httpPostForApi(filesUrl, "", ref result);
                 if (status == ZALDANONetWorkManager.UpdateStatus.SUCCESS)
                 {
                     try
                     {
                         ObdFemRepairFileEntity stateEntity = new ObdFemRepairFileEntity();
-                        stateEntity = DataType.ZALDANOJsonManager.ParseJSON<ObdFemRepairFileEntity>(mString, stateEntity);
+                        stateEntity = DataType.ZALDANOJsonManager.ParseJSON<ObdFemRepairFileEntity>(result, stateEntity);
                         if (stateEntity != null && stateEntity.contentData  != null && stateEntity.contentData.fileEntityList != null)
                         {
                             fileBaseUrl = stateEntity.contentData.baseUrl;

@@ -283,19 +283,19 @@ namespace ObdModule
 
 
         //发送数据
-        private void sendData(int addr, int fLengt, byte[] data)
+        private void sendData(int blockIndex, int blockLength, byte[] data)
         {
-            int addrs = curentEntity.startAddress;
-            addrs += addr * fLengt;
+            int address = curentEntity.startAddress;
+            address += blockIndex * blockLength;
             List<byte> sendList = new List<byte>();
             sendList.AddRange(new byte[] { 0x10, 0x0B, 0x00 });
-            sendList.AddRange(DataConversionUtils.strToHexByte(addrs.ToString("X8")));
-            sendList.AddRange(DataConversionUtils.strToHexByte(fLengt.ToString("X8")));
+            sendList.AddRange(DataConversionUtils.strToHexByte(address.ToString("X8")));
+            sendList.AddRange(DataConversionUtils.strToHexByte(blockLength.ToString("X8")));
             sendList.AddRange(data);
             //发送命令
             usbManager.SendObdData(sendList.ToArray());
 
-            new SendDataThread(addr, probar).Run();
+            new SendDataThread(blockIndex, probar).Run();
         }
         public void probar(object obj)
         {
@@ -349,18 +349,18 @@ namespace ObdModule
                 showText(langString.fieldError);
                 return;
             }
-            HTTPDownloadEntity tmResult = (HTTPDownloadEntity)sender;
-            if (tmResult.fileData != null)
+            HTTPDownloadEntity entity = (HTTPDownloadEntity)sender;
+            if (entity.fileData != null)
             {
-                var fData = tmResult.fileData;
-                int fileNum = fData.Length;
-                probarMaximum = fileNum / 512;
+                var fData = entity.fileData;
+                int fileLength = fData.Length;
+                probarMaximum = fileLength / 512;
                 this.Dispatcher.Invoke(() =>
                 {
                     updateProgressBar.Maximum = probarMaximum;
                 });
                 //下载完成
-                if (fileNum % 512 != 0)
+                if (fileLength % 512 != 0)
                 {
                     List<byte> dataList = new List<byte>();
                     dataList.AddRange(fData);
