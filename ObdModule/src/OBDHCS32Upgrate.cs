@@ -61,12 +61,12 @@ namespace ObdModule
                     else
                     {
                         mfWindow.showText(mfWindow.langString.sdWriteFinish);
-                        List<byte> cxsrArray = new List<byte>();
-                        cxsrArray.AddRange(new byte[] { 0x10, 0x0d, 0x00 });
-                        cxsrArray.AddRange(new byte[] { 0x00, 0x1e, 0x8c, 0xd2 });
-                        cxsrArray.AddRange(DataConversionUtils.strToHexByte(evnodorFileData.Length.ToString("X8")));
-                        cxsrArray.AddRange(fCrc);
-                        serialManager.SendObdData(cxsrArray.ToArray());
+                        List<byte> sendList = new List<byte>();
+                        sendList.AddRange(new byte[] { 0x10, 0x0d, 0x00 });
+                        sendList.AddRange(new byte[] { 0x00, 0x1e, 0x8c, 0xd2 });
+                        sendList.AddRange(DataConversionUtils.strToHexByte(evnodorFileData.Length.ToString("X8")));
+                        sendList.AddRange(fCrc);
+                        serialManager.SendObdData(sendList.ToArray());
                         mfWindow.showText(mfWindow.langString.checkingData);
                     }
                 }
@@ -76,13 +76,13 @@ namespace ObdModule
                     {
                         isClear = true;
                         curentStepType = stepType.stepType_writeSign;
-                        List<byte> cxsrArray1 = new List<byte>();
-                        cxsrArray1.AddRange(new byte[] { 0x50, 0x03, 0x00, 0x05 });
-                        cxsrArray1.AddRange(new byte[] { 0x00, 0x00, 0x60, 0x00 });
-                        cxsrArray1.AddRange(new byte[] { 0x00, 0x00, 0x00, 0x04 });
+                        List<byte> sendList = new List<byte>();
+                        sendList.AddRange(new byte[] { 0x50, 0x03, 0x00, 0x05 });
+                        sendList.AddRange(new byte[] { 0x00, 0x00, 0x60, 0x00 });
+                        sendList.AddRange(new byte[] { 0x00, 0x00, 0x00, 0x04 });
                         mfWindow.showText(mfWindow.langString.checkSuccess);
-                        cxsrArray1.AddRange(new byte[] { 0x00, 0x00, 0x00,0x01});
-                        serialManager.SendObdData(cxsrArray1.ToArray());
+                        sendList.AddRange(new byte[] { 0x00, 0x00, 0x00,0x01});
+                        serialManager.SendObdData(sendList.ToArray());
                     }
                     else
                     {
@@ -100,13 +100,13 @@ namespace ObdModule
                         case stepType.stepType_clearSign:
                             mfWindow.showText(mfWindow.langString.waiting);
                             curentStepType = stepType.stepType_writeVersion;
-                            List<byte> cxsrArray1 = new List<byte>();
-                            cxsrArray1.AddRange(new byte[] { 0x50, 0x03, 0x00, 0x05 });
-                            cxsrArray1.AddRange(new byte[] { 0x00, 0x00, 0x60, 0x04 });
-                            cxsrArray1.AddRange(new byte[] { 0x00, 0x00, 0x00, 0x08 });
-                            cxsrArray1.AddRange(getVersionByte(sVersion));
+                            List<byte> sendList = new List<byte>();
+                            sendList.AddRange(new byte[] { 0x50, 0x03, 0x00, 0x05 });
+                            sendList.AddRange(new byte[] { 0x00, 0x00, 0x60, 0x04 });
+                            sendList.AddRange(new byte[] { 0x00, 0x00, 0x00, 0x08 });
+                            sendList.AddRange(getVersionByte(sVersion));
                             //写入版本号
-                            serialManager.SendObdData(cxsrArray1.ToArray());
+                            serialManager.SendObdData(sendList.ToArray());
                             break;
                         case stepType.stepType_writeVersion:
                             serialManager.SendObdData(new byte[] { 0x50, 0x03, 0x00, 0x00 });
@@ -122,10 +122,10 @@ namespace ObdModule
                     {
 
                         isRestart = true;
-                        List<byte> cxsrArray1 = new List<byte>();
-                        cxsrArray1.AddRange(new byte[] { 0x50, 0x03, 0x00, 0x02 });
-                        cxsrArray1.AddRange(DataConversionUtils.strToHexByte(evnodorFileData.Length.ToString("X8")));
-                        serialManager.SendObdData(cxsrArray1.ToArray());
+                        List<byte> sendList = new List<byte>();
+                        sendList.AddRange(new byte[] { 0x50, 0x03, 0x00, 0x02 });
+                        sendList.AddRange(DataConversionUtils.strToHexByte(evnodorFileData.Length.ToString("X8")));
+                        serialManager.SendObdData(sendList.ToArray());
                     }
                     else
                     {
@@ -141,20 +141,20 @@ namespace ObdModule
                 else if (data[11] == 0x50 && data[12] == 0x03 && data[13] == 0x00 && data[16] == 0x02)
                 {
                     curentStepType = stepType.stepType_clearSign;
-                    List<byte> cxsrArray1 = new List<byte>();
-                    cxsrArray1.AddRange(new byte[] { 0x50, 0x03, 0x00, 0x05 });
-                    cxsrArray1.AddRange(new byte[] { 0x00, 0x00, 0x60, 0x00 });
-                    cxsrArray1.AddRange(new byte[] { 0x00, 0x00, 0x00, 0x04 });
-                    cxsrArray1.AddRange(new byte[] { 0xff, 0xff, 0xff, 0xff });
-                    serialManager.SendObdData(cxsrArray1.ToArray());
+                    List<byte> sendList = new List<byte>();
+                    sendList.AddRange(new byte[] { 0x50, 0x03, 0x00, 0x05 });
+                    sendList.AddRange(new byte[] { 0x00, 0x00, 0x60, 0x00 });
+                    sendList.AddRange(new byte[] { 0x00, 0x00, 0x00, 0x04 });
+                    sendList.AddRange(new byte[] { 0xff, 0xff, 0xff, 0xff });
+                    serialManager.SendObdData(sendList.ToArray());
                 }
                 else if (data[11] == 0x50 && data[12] == 0x03 && data[13] == 0x00 && data[16] == 0x03)
                 {
-                    string cxVersion = System.Text.Encoding.ASCII.GetString(data.Skip(18).Take(6).ToArray());
+                    string chipVersion = System.Text.Encoding.ASCII.GetString(data.Skip(18).Take(6).ToArray());
                     if (!isRestart)
                     {
                         //开始下载
-                        new SendDataThread(cxVersion, GetUpdateInfo).Run();
+                        new SendDataThread(chipVersion, GetUpdateInfo).Run();
                     }
                 }
             }
@@ -206,15 +206,15 @@ namespace ObdModule
                 ZALDANONetWorkManager.UpdateStatus status = new ZALDANONetWorkManager().httpPostForApi(apiUrl, ZALDANOJsonManager.SwitchToJSON(requestDic), ref result);
                 if (status == ZALDANONetWorkManager.UpdateStatus.SUCCESS)
                 {
-                    BradeVikUpgradeEntity ju = new BradeVikUpgradeEntity();
-                    ju = ZALDANOJsonManager.ParseJSON<BradeVikUpgradeEntity>(result, ju);
-                    if (ju != null)
+                    BradeVikUpgradeEntity upgradeEntity = new BradeVikUpgradeEntity();
+                    upgradeEntity = ZALDANOJsonManager.ParseJSON<BradeVikUpgradeEntity>(result, upgradeEntity);
+                    if (upgradeEntity != null)
                     {
                         if (mfWindow != null)
                         {
-                            if (ju.contentData != null)
+                            if (upgradeEntity.contentData != null)
                             {
-                                sVersion = ju.contentData.version;
+                                sVersion = upgradeEntity.contentData.version;
                                 if (content.Equals("60.01.14"))
                                 {
                                     return;
@@ -226,30 +226,30 @@ namespace ObdModule
                     {
                         mfWindow.showText(mfWindow.langString.waiting);
                     }
-                    if (ju!=null && (int)ju.error_code == 610)
+                    if (upgradeEntity!=null && (int)upgradeEntity.error_code == 610)
                     {
-                        if (ju.contentData != null && ju.contentData.url != null)
+                        if (upgradeEntity.contentData != null && upgradeEntity.contentData.url != null)
                         {
                             mfWindow.showText(mfWindow.langString.waiting);
-                            HttpWebRequest HWR = null;
-                            HttpWebResponse HWP = null;
+                            HttpWebRequest request = null;
+                            HttpWebResponse response = null;
                             mfWindow.Dispatcher.Invoke(() =>
                             {
                                 mfWindow.starUpdate.IsEnabled = false;
                             });
-                            ZALDANONetWorkManager.DownFileData(ju.contentData.url, new EventHandler(DownloadChange), new EventHandler(DownCompeleted), new EventHandler(DownloadEx), ref HWR, ref HWP);
+                            ZALDANONetWorkManager.DownFileData(upgradeEntity.contentData.url, new EventHandler(DownloadChange), new EventHandler(DownCompeleted), new EventHandler(DownloadEx), ref request, ref response);
 
                         }
                     }
-                    else if (ju!=null && (int)ju.error_code == 611)
+                    else if (upgradeEntity!=null && (int)upgradeEntity.error_code == 611)
                     {
                         mfWindow.showText(mfWindow.langString.ungetVersion);
                     }
-                    else if (ju!=null && (int)ju.error_code == 612)
+                    else if (upgradeEntity!=null && (int)upgradeEntity.error_code == 612)
                     {
                         mfWindow.showText(mfWindow.langString.lastNew);
                     }
-                    else if (ju!=null && (int)ju.error_code == 613)
+                    else if (upgradeEntity!=null && (int)upgradeEntity.error_code == 613)
                     {
                         mfWindow.showText(mfWindow.langString.ungetVersion);
                     }
@@ -277,16 +277,16 @@ namespace ObdModule
         {
             
         }
-        private void  sendHCS32Data(int addr, int fLengt, byte[] data)
+        private void  sendHCS32Data(int blockIndex, int blockLength, byte[] data)
         {
-            int cjdzService = (int)DataConversionUtils.GetHexadecimalValue(DataConversionUtils.strToHexByte("40500010"));
-            cjdzService += addr * fLengt;
-            List<byte> cxsrArray = new List<byte>();
-            cxsrArray.AddRange(new byte[] { 0x10, 0x0b, 0x00 });
-            cxsrArray.AddRange(DataConversionUtils.strToHexByte(cjdzService.ToString("X")));
-            cxsrArray.AddRange(DataConversionUtils.strToHexByte(fLengt.ToString("X8")));
-            cxsrArray.AddRange(data);
-            serialManager.SendObdData(cxsrArray.ToArray());
+            int address = (int)DataConversionUtils.GetHexadecimalValue(DataConversionUtils.strToHexByte("40500010"));
+            address += blockIndex * blockLength;
+            List<byte> sendList = new List<byte>();
+            sendList.AddRange(new byte[] { 0x10, 0x0b, 0x00 });
+            sendList.AddRange(DataConversionUtils.strToHexByte(address.ToString("X")));
+            sendList.AddRange(DataConversionUtils.strToHexByte(blockLength.ToString("X8")));
+            sendList.AddRange(data);
+            serialManager.SendObdData(sendList.ToArray());
         }
         //得到ASCII码的字节结果
         private byte[] getVersionByte(string str)
