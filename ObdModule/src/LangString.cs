@@ -5,7 +5,7 @@ using DataType;
 namespace ObdModule
 {
     /// <summary>
-    /// Container for the Chinese display texts of this module. Every text is a plain string
+    /// Container for the display texts of this module. Every text is a plain string
     /// property backed by a private field, and nothing in this class gives a field a value. Any
     /// text the loader does not fill stays null, so callers that format or show these strings must
     /// handle null.
@@ -208,9 +208,8 @@ namespace ObdModule
             // The new instance is only the target passed to the base loader, whose result may or
             // may not be the same object.
             // The cast assumes the base Init returns a LangString. Any other type throws
-            // InvalidCastException here, and a null result passes through as null. The resource
-            // name is fixed, so this class always loads the Chinese set; another language needs a
-            // different name string.
+            // InvalidCastException here, and a null result passes through as null. The base Init
+            // appends the language code to this resource name.
             return (LangString)Init<LangString>(new LangString(), "LangStringZh");
         }
         /// <summary>

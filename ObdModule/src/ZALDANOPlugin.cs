@@ -9,7 +9,7 @@ using System.Windows.Controls;
 namespace ObdModule
 {
     /// <summary>
-    /// Host entry point of the OBD module (its older name is JMDPlugin). Show puts the dongle
+    /// Host entry point of the OBD module. Show puts the dongle
     /// upgrade view into the host's grid and switches the USB link to OBD frames.
     /// </summary>
     public class ZALDANOPlugin : MarshalByRefObject
