@@ -428,14 +428,14 @@ namespace ObdModule
         /// <summary>
         /// 授权请求获取数据
         /// </summary>
-        void authorCheck(object objd)
+        void authorCheck(object obj)
         {
-            if (objd == null) return;
-            ObdEvnodor32AuthorEntity en = (ObdEvnodor32AuthorEntity)objd;
+            if (obj == null) return;
+            ObdEvnodor32AuthorEntity requestEntity = (ObdEvnodor32AuthorEntity)obj;
             try
             {
                 string result = "";
-                ZALDANONetWorkManager.UpdateStatus getNetResult = new ZALDANONetWorkManager().httpPostForApi(authorUrl, ZALDANOJsonManager.SwitchToJSON(en), ref result);
+                ZALDANONetWorkManager.UpdateStatus getNetResult = new ZALDANONetWorkManager().httpPostForApi(authorUrl, ZALDANOJsonManager.SwitchToJSON(requestEntity), ref result);
                 if (getNetResult == ZALDANONetWorkManager.UpdateStatus.SUCCESS)
                 {
                     ObdEvnodor32AuthorEntity obdEntity = new ObdEvnodor32AuthorEntity();

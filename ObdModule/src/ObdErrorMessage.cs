@@ -77,14 +77,14 @@ namespace ObdModule
             string str = "";
             // Rebuilds the big-endian two-byte code as a little-endian Int32 for BitConverter,
             // which reads in machine byte order (little-endian on the x86 targets of .NET
-            // Framework). Example: a response starting 0x80 0x01 gives vs = {0x01, 0x80, 0, 0},
+            // Framework). Example: a response starting 0x80 0x01 gives codeBytes = {0x01, 0x80, 0, 0},
             // which reads as 0x8001. The two upper bytes are zero, so the value stays in 0x0000 to
             // 0xFFFF and is never negative. Only the first two bytes decide the code. Bytes after
             // them affect only the hex dump.
-            byte[] vs = { data[1], data[0], 0, 0 };
+            byte[] codeBytes = { data[1], data[0], 0, 0 };
             // Case values must be unique, because the compiler rejects duplicates. The order of
             // the cases does not matter, so 0x0531 can sit among the 0xB0xx codes.
-            switch (BitConverter.ToInt32(vs, 0))
+            switch (BitConverter.ToInt32(codeBytes, 0))
             {
                 case 0x8001:
                     str = StringTable.Get(3298);
@@ -408,8 +408,8 @@ namespace ObdModule
             // Same byte swap as in ErrorMsg. data[0] is the high byte and data[1] the low byte, so
             // {0xB0, 0x2A} selects case 0xB02A. A response shorter than two bytes throws here, and
             // the caller falls back to its default text.
-            byte[] vs = { data[1], data[0], 0, 0 };
-            switch (BitConverter.ToInt32(vs, 0))
+            byte[] codeBytes = { data[1], data[0], 0, 0 };
+            switch (BitConverter.ToInt32(codeBytes, 0))
             {
                 case 0x8001:
                     str = StringTable.Get(5770);
