@@ -20,11 +20,11 @@ namespace Tests
         }
 
         [Fact]
-        public void Compare_MergesFileListsByName()
+        public void NameComparer_MergesFileListsByName()
         {
             var local = new List<ListViewEntity> { new ListViewEntity { name = "A_05.1.2_3_4", fData = new byte[] { 1 } } };
             var server = new List<ListViewEntity> { new ListViewEntity { name = "A_05.1.2_3_4" }, new ListViewEntity { name = "B" } };
-            var merged = local.Concat(server).Distinct(new Compare()).ToList();
+            var merged = local.Concat(server).Distinct(new NameComparer()).ToList();
             Assert.Equal(new[] { "A_05.1.2_3_4", "B" }, merged.Select(e => e.name));
             Assert.NotNull(merged[0].fData);
         }

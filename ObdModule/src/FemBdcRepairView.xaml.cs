@@ -441,8 +441,8 @@ namespace ObdModule
                                 fList.Add(entity);
                             }
                             // Local and server entries can carry the same name, so duplicates are
-                            // removed using the Compare rule.
-                            fList = fList.Distinct(new Compare()).ToList();//List去重复
+                            // removed using the NameComparer rule.
+                            fList = fList.Distinct(new NameComparer()).ToList();//List去重复
                             // This local fIndex hides the chunk-counter field of the same name, so
                             // the transfer position is not touched here.
                             int fIndex = fList.FindIndex(p => p.name == svtVersion.Replace("femreset:", ""));

@@ -6,7 +6,7 @@ namespace ObdModule
 	/// <summary>
 	/// Entries with equal name are treated as duplicates by Distinct, Union and similar.
 	/// </summary>
-	internal class Compare : IEqualityComparer<ListViewEntity>
+	internal class NameComparer : IEqualityComparer<ListViewEntity>
 	{
 		public bool Equals(ListViewEntity x, ListViewEntity y)
 		{
