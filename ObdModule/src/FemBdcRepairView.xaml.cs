@@ -111,8 +111,7 @@ namespace ObdModule
             showSVT();
             // The server file list is fetched on its own thread so the dialog stays responsive;
             // its results are applied through the Dispatcher.
-            Thread thread = new Thread(GetFilesList);
-            thread.Start();
+            new Thread(GetFilesList).Start();
             showMsg(langString.selectCorrectFile);
             refreshUI();
         }
@@ -227,7 +226,7 @@ namespace ObdModule
                     {
                         this.Dispatcher.Invoke(new Action(() =>
                         {
-                            updateProgressBar.Value = (double)updateProgressBar.Maximum;
+                            updateProgressBar.Value = updateProgressBar.Maximum;
                         }), new object[] { });
                         showMsg(langString.checkingData);
                         // The file name is split on '_' and '.', and it must have at least four
@@ -301,7 +300,7 @@ namespace ObdModule
                     {
                         // The progress maximum uses whole chunks only, while maxIndex rounds up.
                         // The bar is forced to its maximum once all chunks have been sent.
-                        updateProgressBar.Maximum = (double)(fLength / 980);
+                        updateProgressBar.Maximum = fLength / 980;
                         updateProgressBar.Value = 0;
 
                     }), new object[] { });
@@ -343,13 +342,13 @@ namespace ObdModule
         /// <summary>
         /// 设置是都可用
         /// </summary>
-        /// <param name="b"></param>
-        private void isEnable(bool b)
+        /// <param name="enabled"></param>
+        private void isEnable(bool enabled)
         {
             this.Dispatcher.Invoke(new Action(() =>
             {
-                listView.IsEnabled = b;
-                button.IsEnabled = b;
+                listView.IsEnabled = enabled;
+                button.IsEnabled = enabled;
             }), new object[] { });
         }
         /// <summary>
@@ -424,15 +423,14 @@ namespace ObdModule
         {
             try
             {
-                string mString = "";
-                ZALDANONetWorkManager netManager = new ZALDANONetWorkManager();
-                ZALDANONetWorkManager.UpdateStatus status = netManager.httpPostForApi(filesUrl, "", ref mString);
+                string result = "";
+                ZALDANONetWorkManager.UpdateStatus status = new ZALDANONetWorkManager().httpPostForApi(filesUrl, "", ref result);
                 if (status == ZALDANONetWorkManager.UpdateStatus.SUCCESS)
                 {
                     try
                     {
                         ObdFemRepairFileEntity stateEntity = new ObdFemRepairFileEntity();
-                        stateEntity = (ObdFemRepairFileEntity)DataType.ZALDANOJsonManager.ParseJSON<ObdFemRepairFileEntity>(mString, stateEntity);
+                        stateEntity = DataType.ZALDANOJsonManager.ParseJSON<ObdFemRepairFileEntity>(result, stateEntity);
                         if (stateEntity != null && stateEntity.contentData  != null && stateEntity.contentData.fileEntityList != null)
                         {
                             fileBaseUrl = stateEntity.contentData.baseUrl;
@@ -443,8 +441,8 @@ namespace ObdModule
                                 fList.Add(entity);
                             }
                             // Local and server entries can carry the same name, so duplicates are
-                            // removed using the Compare rule.
-                            fList = fList.Distinct(new Compare()).ToList();//List去重复
+                            // removed using the NameComparer rule.
+                            fList = fList.Distinct(new NameComparer()).ToList();//List去重复
                             // This local fIndex hides the chunk-counter field of the same name, so
                             // the transfer position is not touched here.
                             int fIndex = fList.FindIndex(p => p.name == svtVersion.Replace("femreset:", ""));
@@ -529,7 +527,7 @@ namespace ObdModule
                 int fLength = selectEntity.fData.Length;
                 this.Dispatcher.Invoke(new Action(() =>
                 {
-                    updateProgressBar.Maximum = (double)(fLength / 980);
+                    updateProgressBar.Maximum = fLength / 980;
                     updateProgressBar.Value = 0;
                 }), new object[] { });
                 fIndex = 0;
@@ -564,7 +562,7 @@ namespace ObdModule
             this.Dispatcher.Invoke(new Action(() =>
             {
                 showMsg(langString.acttionFinish);
-                updateProgressBar.Value = (double)updateProgressBar.Maximum;
+                updateProgressBar.Value = updateProgressBar.Maximum;
 
             }), new object[] { });
             // The download is saved under the same path SendFirstData reads from, and the transfer
@@ -572,8 +570,7 @@ namespace ObdModule
             if (FileWriteManager.GreatNewFile(((HTTPDownloadEntity)sender)?.fileData, fileBasePath + "/" + selectEntity.name))
             {
                 Thread.Sleep(500);
-                Thread thread = new Thread(SendFirstData);
-                thread.Start();
+                new Thread(SendFirstData).Start();
             }
         }
         int proNum = 0;

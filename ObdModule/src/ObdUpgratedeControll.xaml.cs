@@ -80,8 +80,7 @@ namespace ObdModule
                 esp32Version = data.Skip(17).Take(6).ToArray();
                 if (isStartUpgrade)
                 {
-                    SendDataThread sdt = new SendDataThread("002-002", getUpgrateInfo);
-                    sdt.Run();
+                    new SendDataThread("002-002", getUpgrateInfo).Run();
                 }
             }
             //发送数据包返回
@@ -202,8 +201,7 @@ namespace ObdModule
 
         private void UserControl_Loaded(object sender, RoutedEventArgs e)
         {
-            Thread readThread = new Thread(getUpgrateInfo);
-            readThread.Start();
+            new Thread(getUpgrateInfo).Start();
             setUI();
         }
         public void setUI()
@@ -232,8 +230,7 @@ namespace ObdModule
                     postDic.Add("appVersion", version);
                     isHaveVersion = true;
                 }
-                ZALDANONetWorkManager netManager = new ZALDANONetWorkManager();
-                ZALDANONetWorkManager.UpdateStatus resultUp = netManager.httpPost(upUrl, ZALDANOJsonManager.SwitchToJSON(postDic), ref result);
+                ZALDANONetWorkManager.UpdateStatus resultUp = new ZALDANONetWorkManager().httpPost(upUrl, ZALDANOJsonManager.SwitchToJSON(postDic), ref result);
                 if (resultUp == ZALDANONetWorkManager.UpdateStatus.SUCCESS)
                 {
                     ObdUpgrateEntity entity = new ObdUpgrateEntity();
@@ -286,20 +283,19 @@ namespace ObdModule
 
 
         //发送数据
-        private void sendData(int addr, int fLengt, byte[] data)
+        private void sendData(int blockIndex, int blockLength, byte[] data)
         {
-            int addrs = curentEntity.startAddress;
-            addrs += addr * fLengt;
+            int address = curentEntity.startAddress;
+            address += blockIndex * blockLength;
             List<byte> sendList = new List<byte>();
             sendList.AddRange(new byte[] { 0x10, 0x0B, 0x00 });
-            sendList.AddRange(DataConversionUtils.strToHexByte(addrs.ToString("X8")));
-            sendList.AddRange(DataConversionUtils.strToHexByte(fLengt.ToString("X8")));
+            sendList.AddRange(DataConversionUtils.strToHexByte(address.ToString("X8")));
+            sendList.AddRange(DataConversionUtils.strToHexByte(blockLength.ToString("X8")));
             sendList.AddRange(data);
             //发送命令
             usbManager.SendObdData(sendList.ToArray());
 
-            SendDataThread sdt = new SendDataThread(addr, probar);
-            sdt.Run();
+            new SendDataThread(blockIndex, probar).Run();
         }
         public void probar(object obj)
         {
@@ -315,7 +311,7 @@ namespace ObdModule
                 this.Dispatcher.BeginInvoke(new Action(() =>
                 {
                     updateProgressBar.Value = value;
-                    operation_tb.Text = langString.writingData + ",进度:" + (updateProgressBar.Value / (double)probarMaximum * 100).ToString("#0.00") + "%";
+                    operation_tb.Text = langString.writingData + ",进度:" + (updateProgressBar.Value / probarMaximum * 100).ToString("#0.00") + "%";
                 }));
             }
         }
@@ -353,20 +349,18 @@ namespace ObdModule
                 showText(langString.fieldError);
                 return;
             }
-            HTTPDownloadEntity tmResult = (HTTPDownloadEntity)sender;
-            ListViewEntity listEntity = new ListViewEntity();
-            listEntity.fData = tmResult.fileData;
-            if (listEntity != null && listEntity.fData != null)
+            HTTPDownloadEntity entity = (HTTPDownloadEntity)sender;
+            if (entity.fileData != null)
             {
-                var fData = listEntity.fData;
-                int fileNum = fData.Length;
-                probarMaximum = fileNum / 512;
+                var fData = entity.fileData;
+                int fileLength = fData.Length;
+                probarMaximum = fileLength / 512;
                 this.Dispatcher.Invoke(() =>
                 {
                     updateProgressBar.Maximum = probarMaximum;
                 });
                 //下载完成
-                if (fileNum % 512 != 0)
+                if (fileLength % 512 != 0)
                 {
                     List<byte> dataList = new List<byte>();
                     dataList.AddRange(fData);

@@ -9,7 +9,7 @@ using System.Windows.Controls;
 namespace ObdModule
 {
     /// <summary>
-    /// Host entry point of the OBD module (its older name is JMDPlugin). Show puts the dongle
+    /// Host entry point of the OBD module. Show puts the dongle
     /// upgrade view into the host's grid and switches the USB link to OBD frames.
     /// </summary>
     public class ZALDANOPlugin : MarshalByRefObject
@@ -48,7 +48,7 @@ namespace ObdModule
         public ZALDANOPlugin()
         {
             LangTypeMoudules langModules = new LangTypeMoudules();
-            langModules = (LangTypeMoudules)langModules.InitLangType<LangTypeMoudules>(langModules);
+            langModules = langModules.InitLangType<LangTypeMoudules>(langModules);
             LangList = ModuleLangInfo.LoadLangList(langModules.modulesInfo?.obdModule);
             PluginInstance = this;
         }
