@@ -3,14 +3,12 @@ namespace DataProcessing
     using System;
     
     using System.Windows;
-    using System.Runtime.CompilerServices;
 
     partial class FileProcessing
     {
         /// <summary>
         /// nLen above pData.Length throws IndexOutOfRangeException.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void ChangeEndian(Byte[] pData, int nLen)
         {
             Byte byTemp = 0;
