@@ -4,7 +4,6 @@ using System.Configuration;
 using System.Globalization;
 using System.IO;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 using System.Text;
 
 namespace DataType
@@ -21,7 +20,6 @@ namespace DataType
          * @Return: object
          * @description : 初始化Json 序列化 方法
          **/
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public object Init<T>(T t, string path)
         {
             // The resource name is the path prefix followed by the language code, so each language
@@ -57,7 +55,6 @@ namespace DataType
             return temp_obj;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public string getLangType()
         {
             // The result is never empty: every path below ends on a code from LiteralPool, with
@@ -173,7 +170,6 @@ namespace DataType
         /// Static copy of getLangType with the same rules, for callers that hold no instance;
         /// change both together.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string getLangue()
         {
             String langType = "";
@@ -272,7 +268,6 @@ namespace DataType
             return langType;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void setLangType(string langType)
         {
             // Writes to the executable's own config file, so the process needs write access to it.
@@ -285,14 +280,12 @@ namespace DataType
             ConfigurationManager.RefreshSection(LiteralPool.Get(498));
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public String getUpdateExeVersion()
         {
             // Null when the Version key is absent.
             return ConfigurationManager.AppSettings["Version"];
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void setUpdateExeVersion(string v)
         {
             Configuration config = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
@@ -302,7 +295,6 @@ namespace DataType
             ConfigurationManager.RefreshSection(LiteralPool.Get(498));
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public Dictionary<string, string> getProperties<T>(T t)
         {
             // Returns an empty map for a null object or a type without public instance properties.
@@ -339,7 +331,6 @@ namespace DataType
             return Attr;
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public Dictionary<string, string> Read(string path)
         {
             // Each line must hold a key and a value separated by a comma; text after a second

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 using DataType.Properties;
 
 namespace DataType
@@ -20,7 +19,6 @@ namespace DataType
         * @return Dictionary
         * @description : 将任意对象中的属性和值放入Dic中
         **/
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public Dictionary<string, object> getPropertiesForObj<T>(T t)
         {
             // Values are stored as objects, not strings, so nested objects keep their type.
@@ -58,7 +56,6 @@ namespace DataType
         * @return T
         * @description : 读取资源中的语言类型模块Json并解析为相应的实体类
         **/
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public T InitLangType<T>(T t)
         {
             T temp_obj = t;
@@ -80,7 +77,6 @@ namespace DataType
         * @return T
         * @description : 将Dic中的值赋给新建实体类的同名属性
         **/
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public T DicTrunToEntity<T>(Dictionary<string, object> dic)
         {
             // T needs a public parameterless constructor, or CreateInstance throws.

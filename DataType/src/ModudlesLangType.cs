@@ -1,4 +1,3 @@
-using System.Runtime.CompilerServices;
 using Newtonsoft.Json;
 
 namespace DataType
@@ -9,22 +8,22 @@ namespace DataType
     public class ModudlesLangType
     {
         [JsonProperty("zh")]
-        public string ChineseText { [MethodImpl(MethodImplOptions.NoInlining)] get; [MethodImpl(MethodImplOptions.NoInlining)] set; }
+        public string ChineseText { get; set; }
         [JsonProperty("en")]
-        public string EnglishText { [MethodImpl(MethodImplOptions.NoInlining)] get; [MethodImpl(MethodImplOptions.NoInlining)] set; }
+        public string EnglishText { get; set; }
         [JsonProperty("ar")]
-        public string ArabicText { [MethodImpl(MethodImplOptions.NoInlining)] get; [MethodImpl(MethodImplOptions.NoInlining)] set; }
+        public string ArabicText { get; set; }
         [JsonProperty("ru")]
-        public string RussianText { [MethodImpl(MethodImplOptions.NoInlining)] get; [MethodImpl(MethodImplOptions.NoInlining)] set; }
+        public string RussianText { get; set; }
         [JsonProperty("tha")]
-        public string ThaiText { [MethodImpl(MethodImplOptions.NoInlining)] get; [MethodImpl(MethodImplOptions.NoInlining)] set; }
+        public string ThaiText { get; set; }
         /// <summary>
         /// With no JsonProperty attribute, this and italy bind to JSON keys named exactly like the
         /// properties.
         /// </summary>
-        public string turkey { [MethodImpl(MethodImplOptions.NoInlining)] get; [MethodImpl(MethodImplOptions.NoInlining)] set; }
-        public string italy { [MethodImpl(MethodImplOptions.NoInlining)] get; [MethodImpl(MethodImplOptions.NoInlining)] set; }
+        public string turkey { get; set; }
+        public string italy { get; set; }
         [JsonProperty("ida")]
-        public string IndonesianText { [MethodImpl(MethodImplOptions.NoInlining)] get; [MethodImpl(MethodImplOptions.NoInlining)] set; }
+        public string IndonesianText { get; set; }
     }
 }
