@@ -90,7 +90,6 @@ namespace DraleRix
 
 		private bool isShowDevType = false;
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void InitControll()
 		{
 			langString = mMetroWindow.langString;
@@ -112,7 +111,6 @@ namespace DraleRix
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void BannerShow()
 		{
 			try
@@ -173,7 +171,6 @@ namespace DraleRix
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void Im_Loaded(object sender, RoutedEventArgs e)
 		{
 			mMetroWindow.Dispatcher.Invoke((Action)delegate
@@ -182,7 +179,6 @@ namespace DraleRix
 			});
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void Gd_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
 		{
 			BannerContent bannerContent = null;
@@ -267,7 +263,6 @@ namespace DraleRix
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void bannerWebHandle(ZALDANOWebBaseWindow.PayTypeResult type)
 		{
 			if (type == ZALDANOWebBaseWindow.PayTypeResult.ERROR)
@@ -276,7 +271,6 @@ namespace DraleRix
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void versionCheckForHandyII(object objData)
 		{
 			if (objData == null)
@@ -316,7 +310,6 @@ namespace DraleRix
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void refreshUI(LangString langString, LangType langType)
 		{
 			this.langString = langString;
@@ -356,7 +349,6 @@ namespace DraleRix
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void addVipIcon(string imgStr, int TAG)
 		{
 			mMetroWindow.Dispatcher.Invoke((Action)delegate
@@ -371,7 +363,6 @@ namespace DraleRix
 			});
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void loadImageForTime()
 		{
 			while (true)
@@ -384,7 +375,6 @@ namespace DraleRix
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void MySerialPort_DataReceived(byte[] data)
 		{
 			if (data == null)
@@ -427,7 +417,6 @@ namespace DraleRix
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void getVersionForHandybaby()
 		{
 			try
@@ -455,7 +444,6 @@ namespace DraleRix
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void getHandyBabyVersionCode()
 		{
 			if (devData.Length == 20 && devData[0] == 231 && devData[1] == 18 && devData[2] == 238)
@@ -464,7 +452,6 @@ namespace DraleRix
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void comparisonDevForServer()
 		{
 			try
@@ -509,7 +496,6 @@ namespace DraleRix
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void MyUSB_DataReceived(byte[] data)
 		{
 			if (!isShowDevType)
@@ -702,7 +688,6 @@ namespace DraleRix
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void showDevTypeThread(object obj)
 		{
 			if (obj == null)
@@ -737,7 +722,6 @@ namespace DraleRix
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void UpdateUI(DevInfo devInfo)
 		{
 			if (devInfo == null)
@@ -839,13 +823,11 @@ namespace DraleRix
 			ShowDevInfo("", "");
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void sendEbabySN()
 		{
 			mMetroWindow.mSerialManage.SendDataEbabyUsb(new byte[2] { 255, 1 }, null);
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void ShowDevInfo(string v, string sn)
 		{
 			try
@@ -882,7 +864,6 @@ namespace DraleRix
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void InitButtonView(ZALDANOPluginData PluginData, dl_Click func, LangType lang)
 		{
 			BTNClick = func;
@@ -909,7 +890,6 @@ namespace DraleRix
 			btnIndex++;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void setButtonTitle(LangType langType)
 		{
 			foreach (HomeButton button in buttonList)
@@ -918,14 +898,12 @@ namespace DraleRix
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private bool HomeBtnFunc(HomeButton sender, ZALDANOPluginData data)
 		{
 			BTNClick(sender, data);
 			return false;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static byte[] CRC16(byte[] data)
 		{
 			int length = data.Length;
@@ -947,7 +925,6 @@ namespace DraleRix
 			return new byte[2];
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void FlipView1st_SelectionChanged(object sender, SelectionChangedEventArgs e)
 		{
 			FlipView flipView = (FlipView)sender;
@@ -975,7 +952,6 @@ namespace DraleRix
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void button_next_Click(object sender, RoutedEventArgs e)
 		{
 			currentIndex++;
@@ -987,7 +963,6 @@ namespace DraleRix
 			mMetroWindow.FlipView1st.SelectedIndex = currentIndex;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void button_up_Click(object sender, RoutedEventArgs e)
 		{
 			currentIndex--;
@@ -998,7 +973,6 @@ namespace DraleRix
 			mMetroWindow.FlipView1st.SelectedIndex = currentIndex;
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void FlipView1st_IsEnabledChanged(object sender, DependencyPropertyChangedEventArgs e)
 		{
 		}
@@ -1053,7 +1027,6 @@ namespace DraleRix
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void dataHandle(DataType.ZALDANOUserEntity entity)
 		{
 			// Activation runs only when the login reply holds a non-empty token.
@@ -1064,7 +1037,6 @@ namespace DraleRix
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void canCellFunc()
 		{
 		}
@@ -1206,17 +1178,14 @@ namespace DraleRix
 			}
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void button_Click(object sender, RoutedEventArgs e)
 		{
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void button_Click_1(object sender, RoutedEventArgs e)
 		{
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void SD_VOICE_ValueChanged(object sender, RoutedPropertyChangedEventArgs<double> e)
 		{
 			// Maps the slider value to a device level as 2.5 x value + 1, truncated: 0 gives 1, 10
@@ -1225,19 +1194,16 @@ namespace DraleRix
 			mMetroWindow.mSerialManage.SendDataUsb(new byte[4] { 255, 5, 1, voice });
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void SD_LIGHT_ValueChanged(object sender, RoutedPropertyChangedEventArgs<double> e)
 		{
 			byte light = (byte)(2.5 * e.NewValue + 1.0);
 			mMetroWindow.mSerialManage.SendDataUsb(new byte[3] { 255, 6, light });
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void BTN_SETTING_Click(object sender, RoutedEventArgs e)
 		{
 		}
 
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void checkUserIntergral()
 		{
 			string token = ZALDANOConfigurationManager.GetSettingString(ZALDANOConfigurationManager.zaldanoToken);
