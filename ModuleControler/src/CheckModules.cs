@@ -1,14 +1,12 @@
 using System;
 using System.Reflection;
 using PriraVik;
-using System.Runtime.CompilerServices;
 using Log;
 
 namespace ModuleControler
 {
     public class CheckModules : MarshalByRefObject
     {       
-		[MethodImpl(MethodImplOptions.NoInlining)]
         public ZALDANOPluginCheckData GARTEVOCheckModules(String path)
         {
             ZALDANOPluginCheckData PluginCheckData = null;
@@ -52,7 +50,6 @@ namespace ModuleControler
 	public class ProxyObject : MarshalByRefObject  
     {  
         Assembly assembly;
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void LoadAssembly(string path)  
         {  
 			try
@@ -65,7 +62,6 @@ namespace ModuleControler
 			}
         }  
   
-		[MethodImpl(MethodImplOptions.NoInlining)]
         public bool Invoke(string fullClassName, string methodName, ref object result)  
         {  
             try

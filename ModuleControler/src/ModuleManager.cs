@@ -1,14 +1,12 @@
 using System;
 using PriraVik;
 using Log;
-using System.Runtime.CompilerServices;
 
 namespace ModuleControler
 {
     public class ModuleManager
     {
         
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public ZALDANOPluginData GetModule<T>(ref T t, ZALDANOPluginCheckData plugin)
         {
             ZALDANOPluginData PluginData = new ZALDANOPluginData();

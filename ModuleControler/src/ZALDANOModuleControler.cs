@@ -3,7 +3,6 @@ using System.IO;
 using System.Reflection;
 using PriraVik;
 using Log;
-using System.Runtime.CompilerServices;
 
 namespace ModuleControler
 {
@@ -15,12 +14,10 @@ namespace ModuleControler
     {
         public delegate void LoadModulesFunc(ZALDANOPluginData plugindata);
         private LoadModulesFunc loadModulesFunc;
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void setModulesFunc(LoadModulesFunc func)
         {
             this.loadModulesFunc = func;
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void SearchModules(String PluginDir, int type)
         {
             // A missing or unreadable folder throws from GetFiles and is only logged, so the
@@ -71,11 +68,9 @@ namespace ModuleControler
                 ZALDANOLog.WriteLog(ex);
             }
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void SetMSGDispatcher(ZALDANOPluginData plugindata, Object mMSGDispatchType)
         {
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void SetMoudle(string FullName)
         {
             // The check runs in a separate domain, so the candidate is not left loaded in this
@@ -104,7 +99,6 @@ namespace ModuleControler
                 }
             }
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void SearchModules(int type)
         {
             try
@@ -120,7 +114,6 @@ namespace ModuleControler
                 ZALDANOLog.WriteLog(ex);
             }
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public bool LoadModules(ref ZALDANOPluginData PluginData)
         {
             try
@@ -148,7 +141,6 @@ namespace ModuleControler
             }
             return false;
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void ShowModule(ZALDANOPluginData PluginData, Object Parent, ShowType show, LangType lang, DevInfo devInfo)
         {
             try
@@ -160,7 +152,6 @@ namespace ModuleControler
                 ZALDANOLog.WriteLog(ex);
             }
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void SetLanguage(ZALDANOPluginData PluginData, LangType lang)
         {
             try
@@ -173,7 +164,6 @@ namespace ModuleControler
                 ZALDANOLog.WriteLog(ex);
             }
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void UpdateDevInfo(ZALDANOPluginData PluginData, DevInfo devInfo)
         {
             try
@@ -185,7 +175,6 @@ namespace ModuleControler
                 ZALDANOLog.WriteLog(ex);
             }
         }
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public void SetMSGDispatcher(ZALDANOPluginData PluginData, MSGDispatchType MSGDispatch)
         {
             try
