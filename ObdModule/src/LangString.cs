@@ -1,4 +1,3 @@
-using System.Runtime.CompilerServices;
 using DataType;
 
 
@@ -202,7 +201,6 @@ namespace ObdModule
         /// and returns what the base call gives back. Callers must use the returned object, because
         /// the instance they called Init on is left as it was.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public LangString Init()
         {
             // The new instance is only the target passed to the base loader, whose result may or
@@ -219,14 +217,10 @@ namespace ObdModule
         /// </summary>
         public string femVin
         {
-            // Marked NoInlining, like every accessor in this class, so the JIT keeps each get and
-            // set as a real method call. New properties added here follow the same pattern.
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _femVin;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _femVin = value;
@@ -234,12 +228,10 @@ namespace ObdModule
         }
         public string femECU
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _femECU;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _femECU = value;
@@ -247,12 +239,10 @@ namespace ObdModule
         }
         public string isnWriteFinish
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _isnWriteFinish;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _isnWriteFinish = value;
@@ -260,12 +250,10 @@ namespace ObdModule
         }
         public string recogniting
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _recogniting;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _recogniting = value;
@@ -273,12 +261,10 @@ namespace ObdModule
         }
         public string inputCorrectIsn
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _inputCorrectIsn;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _inputCorrectIsn = value;
@@ -286,12 +272,10 @@ namespace ObdModule
         }
         public string bwmIsnRW
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _bwmIsnRW;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _bwmIsnRW = value;
@@ -299,12 +283,10 @@ namespace ObdModule
         }
         public string ecuRecogniting
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _ecuRecogniting;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _ecuRecogniting = value;
@@ -312,12 +294,10 @@ namespace ObdModule
         }
         public string readIsn
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _readIsn;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _readIsn = value;
@@ -325,12 +305,10 @@ namespace ObdModule
         }
         public string drawingView
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _drawingView;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _drawingView = value;
@@ -338,12 +316,10 @@ namespace ObdModule
         }
         public string inputIsn
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _inputIsn;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _inputIsn = value;
@@ -351,12 +327,10 @@ namespace ObdModule
         }
         public string writeIsn
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _writeIsn;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _writeIsn = value;
@@ -364,12 +338,10 @@ namespace ObdModule
         }
         public string dataWritefinish
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _dataWritefinish;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _dataWritefinish = value;
@@ -377,12 +349,10 @@ namespace ObdModule
         }
         public string checkingData
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _checkingData;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _checkingData = value;
@@ -390,12 +360,10 @@ namespace ObdModule
         }
         public string checkSuccess
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _checkSuccess;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _checkSuccess = value;
@@ -403,12 +371,10 @@ namespace ObdModule
         }
         public string authoring
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _authoring;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _authoring = value;
@@ -416,12 +382,10 @@ namespace ObdModule
         }
         public string checkError
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _checkError;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _checkError = value;
@@ -429,12 +393,10 @@ namespace ObdModule
         }
         public string femInitFinish
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _femInitFinish;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _femInitFinish = value;
@@ -442,12 +404,10 @@ namespace ObdModule
         }
         public string authorSuccess
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _authorSuccess;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _authorSuccess = value;
@@ -455,12 +415,10 @@ namespace ObdModule
         }
         public string rebootEvnodor32
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _rebootEvnodor32;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _rebootEvnodor32 = value;
@@ -468,12 +426,10 @@ namespace ObdModule
         }
         public string checkAuhorState
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _checkAuhorState;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _checkAuhorState = value;
@@ -481,12 +437,10 @@ namespace ObdModule
         }
         public string checkCalcError
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _checkCalcError;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _checkCalcError = value;
@@ -494,12 +448,10 @@ namespace ObdModule
         }
         public string authorFinish
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _authorFinish;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _authorFinish = value;
@@ -507,12 +459,10 @@ namespace ObdModule
         }
         public string repairFile
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _repairFile;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _repairFile = value;
@@ -520,12 +470,10 @@ namespace ObdModule
         }
         public string connetObd
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _connetObd;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _connetObd = value;
@@ -533,12 +481,10 @@ namespace ObdModule
         }
         public string hint
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _hint;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _hint = value;
@@ -546,12 +492,10 @@ namespace ObdModule
         }
         public string upgradeLastVersion
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _upgradeLastVersion;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _upgradeLastVersion = value;
@@ -559,12 +503,10 @@ namespace ObdModule
         }
         public string loadingData
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _loadingData;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _loadingData = value;
@@ -572,12 +514,10 @@ namespace ObdModule
         }
         public string writingData
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _writingData;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _writingData = value;
@@ -585,12 +525,10 @@ namespace ObdModule
         }
         public string haveApply
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _haveApply;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _haveApply = value;
@@ -598,12 +536,10 @@ namespace ObdModule
         }
         public string evnodor32IdError
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _evnodor32IdError;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _evnodor32IdError = value;
@@ -611,12 +547,10 @@ namespace ObdModule
         }
         public string canAuhor
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _canAuhor;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _canAuhor = value;
@@ -624,12 +558,10 @@ namespace ObdModule
         }
         public string fielPreparation
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _fielPreparation;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _fielPreparation = value;
@@ -641,12 +573,10 @@ namespace ObdModule
         /// </summary>
         public string UnAuthorHint
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _unAuthorHint;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _unAuthorHint = value;
@@ -657,12 +587,10 @@ namespace ObdModule
         /// </summary>
         public string UnknownError
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _unknownError;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _unknownError = value;
@@ -670,12 +598,10 @@ namespace ObdModule
         }
         public string fileDown
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _fileDown;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _fileDown = value;
@@ -683,12 +609,10 @@ namespace ObdModule
         }
         public string dataError
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _dataError;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _dataError = value;
@@ -696,12 +620,10 @@ namespace ObdModule
         }
         public string fieldError
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _fieldError;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _fieldError = value;
@@ -709,12 +631,10 @@ namespace ObdModule
         }
         public string diagramView
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _diagramView;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _diagramView = value;
@@ -722,12 +642,10 @@ namespace ObdModule
         }
         public string checkAuthor
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _checkAuthor;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _checkAuthor = value;
@@ -735,12 +653,10 @@ namespace ObdModule
         }
         public string startAuthor
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _startAuthor;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _startAuthor = value;
@@ -748,12 +664,10 @@ namespace ObdModule
         }
         public string hbOBD
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _hbOBD;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _hbOBD = value;
@@ -764,12 +678,10 @@ namespace ObdModule
 
         public string version
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _version;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _version = value;
@@ -777,12 +689,10 @@ namespace ObdModule
         }
         public string btversion
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _btversion;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _btversion = value;
@@ -790,12 +700,10 @@ namespace ObdModule
         }
         public string obdVoltage
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _obdVoltage;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _obdVoltage = value;
@@ -803,12 +711,10 @@ namespace ObdModule
         }
         public string sn
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _sn;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _sn = value;
@@ -816,12 +722,10 @@ namespace ObdModule
         }
         public string keyStatus
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _keyStatus;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _keyStatus = value;
@@ -829,12 +733,10 @@ namespace ObdModule
         }
         public string svtInfo
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _svtInfo;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _svtInfo = value;
@@ -842,12 +744,10 @@ namespace ObdModule
         }
         public string functionalAction
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _functionalAction;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _functionalAction = value;
@@ -855,12 +755,10 @@ namespace ObdModule
         }
         public string evnodor32
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _evnodor32;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _evnodor32 = value;
@@ -868,12 +766,10 @@ namespace ObdModule
         }
         public string suthorStatus
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _suthorStatus;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _suthorStatus = value;
@@ -881,12 +777,10 @@ namespace ObdModule
         }
         public string modelInfo
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _modelInfo;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _modelInfo = value;
@@ -894,12 +788,10 @@ namespace ObdModule
         }
         public string modelType
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _modelType;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _modelType = value;
@@ -907,12 +799,10 @@ namespace ObdModule
         }
         public string preprocessing
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _preprocessing;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _preprocessing = value;
@@ -920,12 +810,10 @@ namespace ObdModule
         }
         public string keyInfo
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _keyInfo;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _keyInfo = value;
@@ -933,12 +821,10 @@ namespace ObdModule
         }
         public string keyRate
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _keyRate;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _keyRate = value;
@@ -949,12 +835,10 @@ namespace ObdModule
         /// </summary>
         public string Mileage
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _mileage;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _mileage = value;
@@ -962,12 +846,10 @@ namespace ObdModule
         }
         public string actionHistory
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _actionHistory;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _actionHistory = value;
@@ -975,12 +857,10 @@ namespace ObdModule
         }
         public string actionHint
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _actionHint;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _actionHint = value;
@@ -988,12 +868,10 @@ namespace ObdModule
         }
         public string readModelInfo
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _readModelInfo;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _readModelInfo = value;
@@ -1001,12 +879,10 @@ namespace ObdModule
         }
         public string backupData
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _backupData;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _backupData = value;
@@ -1014,12 +890,10 @@ namespace ObdModule
         }
         public string backupEEPROM
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _backupEEPROM;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _backupEEPROM = value;
@@ -1027,12 +901,10 @@ namespace ObdModule
         }
         public string programmeModel
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _programmeModel;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _programmeModel = value;
@@ -1042,12 +914,10 @@ namespace ObdModule
 
         public string reEEPROM
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _reEEPROM;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _reEEPROM = value;
@@ -1055,12 +925,10 @@ namespace ObdModule
         }
         public string reCodeData
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _reCodeData;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _reCodeData = value;
@@ -1068,12 +936,10 @@ namespace ObdModule
         }
         public string keyAdd
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _keyAdd;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _keyAdd = value;
@@ -1081,12 +947,10 @@ namespace ObdModule
         }
         public string keyUsing
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _keyUsing;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _keyUsing = value;
@@ -1094,12 +958,10 @@ namespace ObdModule
         }
         public string keyForbidden
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _keyForbidden;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _keyForbidden = value;
@@ -1107,12 +969,10 @@ namespace ObdModule
         }
         public string keyDelete
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _keyDelete;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _keyDelete = value;
@@ -1120,12 +980,10 @@ namespace ObdModule
         }
         public string femMileageRe
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _femMileageRe;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _femMileageRe = value;
@@ -1133,12 +991,10 @@ namespace ObdModule
         }
         public string femRepair
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _femRepair;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _femRepair = value;
@@ -1146,12 +1002,10 @@ namespace ObdModule
         }
         public string ecuRW
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _ecuRW;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _ecuRW = value;
@@ -1159,12 +1013,10 @@ namespace ObdModule
         }
         public string obdOld
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _obdOld;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _obdOld = value;
@@ -1172,12 +1024,10 @@ namespace ObdModule
         }
         public string initfinish
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _initfinish;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _initfinish = value;
@@ -1185,12 +1035,10 @@ namespace ObdModule
         }
         public string obdInitFinish
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _obdInitFinish;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _obdInitFinish = value;
@@ -1198,12 +1046,10 @@ namespace ObdModule
         }
         public string readEvnodor32Info
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _readEvnodor32Info;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _readEvnodor32Info = value;
@@ -1211,12 +1057,10 @@ namespace ObdModule
         }
         public string evnodor32Connect
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _evnodor32Connect;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _evnodor32Connect = value;
@@ -1224,12 +1068,10 @@ namespace ObdModule
         }
         public string authored
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _authored;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _authored = value;
@@ -1240,12 +1082,10 @@ namespace ObdModule
         /// </summary>
         public string UnAuthor
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _unAuthor;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _unAuthor = value;
@@ -1253,12 +1093,10 @@ namespace ObdModule
         }
         public string acttionFinish
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _acttionFinish;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _acttionFinish = value;
@@ -1266,12 +1104,10 @@ namespace ObdModule
         }
         public string fileSaveError
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _fileSaveError;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _fileSaveError = value;
@@ -1279,12 +1115,10 @@ namespace ObdModule
         }
         public string codeDataWriteFinish
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _codeDataWriteFinish;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _codeDataWriteFinish = value;
@@ -1292,12 +1126,10 @@ namespace ObdModule
         }
         public string readWordKeyFinish
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _readWordKeyFinish;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _readWordKeyFinish = value;
@@ -1305,12 +1137,10 @@ namespace ObdModule
         }
         public string learnKeyFinish
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _learnKeyFinish;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _learnKeyFinish = value;
@@ -1318,12 +1148,10 @@ namespace ObdModule
         }
         public string keyHasDelete
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _keyHasDelete;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _keyHasDelete = value;
@@ -1331,12 +1159,10 @@ namespace ObdModule
         }
         public string forbiddenKeyFinish
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _forbiddenKeyFinish;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _forbiddenKeyFinish = value;
@@ -1344,12 +1170,10 @@ namespace ObdModule
         }
         public string startKeyFinish
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _startKeyFinish;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _startKeyFinish = value;
@@ -1357,12 +1181,10 @@ namespace ObdModule
         }
         public string femProgramme
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _femProgramme;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _femProgramme = value;
@@ -1370,12 +1192,10 @@ namespace ObdModule
         }
         public string femProgrammeFinish
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _femProgrammeFinish;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _femProgrammeFinish = value;
@@ -1383,12 +1203,10 @@ namespace ObdModule
         }
         public string femReMileageFinish
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _femReMileageFinish;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _femReMileageFinish = value;
@@ -1396,12 +1214,10 @@ namespace ObdModule
         }
         public string startKeies
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _startKeies;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _startKeies = value;
@@ -1409,12 +1225,10 @@ namespace ObdModule
         }
         public string waiting
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _waiting;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _waiting = value;
@@ -1422,12 +1236,10 @@ namespace ObdModule
         }
         public string keyForbiddening
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _keyForbiddening;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _keyForbiddening = value;
@@ -1435,12 +1247,10 @@ namespace ObdModule
         }
         public string keyDeleting
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _keyDeleting;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _keyDeleting = value;
@@ -1448,12 +1258,10 @@ namespace ObdModule
         }
         public string obdDisconnet
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _obdDisconnet;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _obdDisconnet = value;
@@ -1461,12 +1269,10 @@ namespace ObdModule
         }
         public string hasUse
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _hasUse;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _hasUse = value;
@@ -1474,12 +1280,10 @@ namespace ObdModule
         }
         public string hasForbidden
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _hasForbidden;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _hasForbidden = value;
@@ -1487,12 +1291,10 @@ namespace ObdModule
         }
         public string femHint1
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _femHint1;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _femHint1 = value;
@@ -1500,12 +1302,10 @@ namespace ObdModule
         }
         public string femHint2
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _femHint2;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _femHint2 = value;
@@ -1513,12 +1313,10 @@ namespace ObdModule
         }
         public string unknown
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _unknown;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _unknown = value;
@@ -1526,12 +1324,10 @@ namespace ObdModule
         }
         public string noRate
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _noRate;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _noRate = value;
@@ -1539,12 +1335,10 @@ namespace ObdModule
         }
         public string unRate
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _unRate;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _unRate = value;
@@ -1552,12 +1346,10 @@ namespace ObdModule
         }
         public string disconnect
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _disconnect;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _disconnect = value;
@@ -1565,12 +1357,10 @@ namespace ObdModule
         }
         public string devDisconnect
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _devDisconnect;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _devDisconnect = value;
@@ -1578,12 +1368,10 @@ namespace ObdModule
         }
         public string startBackupCode
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _startBackupCode;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _startBackupCode = value;
@@ -1591,12 +1379,10 @@ namespace ObdModule
         }
         public string selectFileName
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _selectFileName;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _selectFileName = value;
@@ -1604,12 +1390,10 @@ namespace ObdModule
         }
         public string startReCodeData
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _startReCodeData;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _startReCodeData = value;
@@ -1617,12 +1401,10 @@ namespace ObdModule
         }
         public string cancellReCode
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _cancellReCode;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _cancellReCode = value;
@@ -1630,12 +1412,10 @@ namespace ObdModule
         }
         public string readFileError
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _readFileError;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _readFileError = value;
@@ -1643,12 +1423,10 @@ namespace ObdModule
         }
         public string selectKey
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _selectKey;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _selectKey = value;
@@ -1656,12 +1434,10 @@ namespace ObdModule
         }
         public string keyHint1
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _keyHint1;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _keyHint1 = value;
@@ -1669,12 +1445,10 @@ namespace ObdModule
         }
         public string keyHint2
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _keyHint2;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _keyHint2 = value;
@@ -1682,12 +1456,10 @@ namespace ObdModule
         }
         public string femHint3
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _femHint3;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _femHint3 = value;
@@ -1695,12 +1467,10 @@ namespace ObdModule
         }
         public string cancellProgramme
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _cancellProgramme;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _cancellProgramme = value;
@@ -1708,12 +1478,10 @@ namespace ObdModule
         }
         public string programmeTimeout
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _programmeTimeout;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _programmeTimeout = value;
@@ -1721,12 +1489,10 @@ namespace ObdModule
         }
         public string femHint4
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _femHint4;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _femHint4 = value;
@@ -1734,12 +1500,10 @@ namespace ObdModule
         }
         public string swVersion
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _swVersion;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _swVersion = value;
@@ -1747,12 +1511,10 @@ namespace ObdModule
         }
         public string fileCheckError
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _fileCheckError;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _fileCheckError = value;
@@ -1760,12 +1522,10 @@ namespace ObdModule
         }
         public string mKey
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _mKey;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _mKey = value;
@@ -1773,12 +1533,10 @@ namespace ObdModule
         }
         public string initing
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _initing;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _initing = value;
@@ -1786,12 +1544,10 @@ namespace ObdModule
         }
         public string unfinish
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _unfinish;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _unfinish = value;
@@ -1799,12 +1555,10 @@ namespace ObdModule
         }
         public string isfinish
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _isfinish;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _isfinish = value;
@@ -1812,12 +1566,10 @@ namespace ObdModule
         }
         public string sdataWrite
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _sdataWrite;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _sdataWrite = value;
@@ -1825,12 +1577,10 @@ namespace ObdModule
         }
         public string femHint5
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _femHint5;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _femHint5 = value;
@@ -1838,12 +1588,10 @@ namespace ObdModule
         }
         public string readCodeFinish
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _readCodeFinish;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _readCodeFinish = value;
@@ -1851,12 +1599,10 @@ namespace ObdModule
         }
         public string repairNoClose
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _repairNoClose;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _repairNoClose = value;
@@ -1864,12 +1610,10 @@ namespace ObdModule
         }
         public string repairIsClose
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _repairIsClose;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _repairIsClose = value;
@@ -1877,12 +1621,10 @@ namespace ObdModule
         }
         public string selectCorrectFile
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _selectCorrectFile;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _selectCorrectFile = value;
@@ -1890,12 +1632,10 @@ namespace ObdModule
         }
         public string fileNameError
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _fileNameError;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _fileNameError = value;
@@ -1903,12 +1643,10 @@ namespace ObdModule
         }
         public string repairing
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _repairing;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _repairing = value;
@@ -1916,12 +1654,10 @@ namespace ObdModule
         }
         public string fielError
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _fielError;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _fielError = value;
@@ -1929,12 +1665,10 @@ namespace ObdModule
         }
         public string repairSuccess
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _repairSuccess;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _repairSuccess = value;
@@ -1942,12 +1676,10 @@ namespace ObdModule
         }
         public string repairTimeout
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _repairTimeout;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _repairTimeout = value;
@@ -1955,12 +1687,10 @@ namespace ObdModule
         }
         public string ungetName
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _ungetName;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _ungetName = value;
@@ -1968,12 +1698,10 @@ namespace ObdModule
         }
         public string backupSuccess
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _backupSuccess;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _backupSuccess = value;
@@ -1981,12 +1709,10 @@ namespace ObdModule
         }
         public string backupError
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _backupError;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _backupError = value;
@@ -1994,12 +1720,10 @@ namespace ObdModule
         }
         public string fileDataError
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _fileDataError;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _fileDataError = value;
@@ -2007,12 +1731,10 @@ namespace ObdModule
         }
         public string selectCurentFile
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _selectCurentFile;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _selectCurentFile = value;
@@ -2020,12 +1742,10 @@ namespace ObdModule
         }
         public string fem95128
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _fem95128;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _fem95128 = value;
@@ -2033,12 +1753,10 @@ namespace ObdModule
         }
         public string unknownFile
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _unknownFile;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _unknownFile = value;
@@ -2046,12 +1764,10 @@ namespace ObdModule
         }
         public string fieldLength
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _fieldLength;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _fieldLength = value;
@@ -2059,12 +1775,10 @@ namespace ObdModule
         }
         public string fieldName
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _fieldName;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _fieldName = value;
@@ -2072,12 +1786,10 @@ namespace ObdModule
         }
         public string fieldIsdown
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _fieldIsdown;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _fieldIsdown = value;
@@ -2089,12 +1801,10 @@ namespace ObdModule
         /// </summary>
         public string btn_startup
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _btnStartup;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _btnStartup = value;
@@ -2102,12 +1812,10 @@ namespace ObdModule
         }
         public string bdc95256
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _bdc95256;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _bdc95256 = value;
@@ -2115,12 +1823,10 @@ namespace ObdModule
         }
         public string readOrEEPROM
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _readOrEEPROM;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _readOrEEPROM = value;
@@ -2128,12 +1834,10 @@ namespace ObdModule
         }
         public string writeServerModel
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _writeServerModel;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _writeServerModel = value;
@@ -2141,12 +1845,10 @@ namespace ObdModule
         }
         public string maekServerModel
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _maekServerModel;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _maekServerModel = value;
@@ -2154,12 +1856,10 @@ namespace ObdModule
         }
         public string actionStem
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _actionStem;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _actionStem = value;
@@ -2167,12 +1867,10 @@ namespace ObdModule
         }
         public string reorEEPROM
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _reorEEPROM;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _reorEEPROM = value;
@@ -2180,12 +1878,10 @@ namespace ObdModule
         }
         public string actionStem2
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _actionStem2;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _actionStem2 = value;
@@ -2193,12 +1889,10 @@ namespace ObdModule
         }
         public string reEEPROMing
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _reEEPROMing;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _reEEPROMing = value;
@@ -2206,12 +1900,10 @@ namespace ObdModule
         }
         public string originalCar
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _originalCar;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _originalCar = value;
@@ -2219,12 +1911,10 @@ namespace ObdModule
         }
         public string savePath
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _savePath;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _savePath = value;
@@ -2232,12 +1922,10 @@ namespace ObdModule
         }
         public string rcrerror
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _rcrerror;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _rcrerror = value;
@@ -2245,12 +1933,10 @@ namespace ObdModule
         }
         public string writingServerdata
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _writingServerdata;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _writingServerdata = value;
@@ -2258,12 +1944,10 @@ namespace ObdModule
         }
         public string serverWriteFinish
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _serverWriteFinish;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _serverWriteFinish = value;
@@ -2271,12 +1955,10 @@ namespace ObdModule
         }
         public string recarFinish
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _recarFinish;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _recarFinish = value;
@@ -2284,12 +1966,10 @@ namespace ObdModule
         }
         public string serverWriteError
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _serverWriteError;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _serverWriteError = value;
@@ -2297,12 +1977,10 @@ namespace ObdModule
         }
         public string recarWriteError
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _recarWriteError;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _recarWriteError = value;
@@ -2310,12 +1988,10 @@ namespace ObdModule
         }
         public string checkChip
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _checkChip;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _checkChip = value;
@@ -2323,12 +1999,10 @@ namespace ObdModule
         }
         public string fielLengError
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _fielLengError;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _fielLengError = value;
@@ -2336,12 +2010,10 @@ namespace ObdModule
         }
         public string fileTypeis
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _fileTypeis;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _fileTypeis = value;
@@ -2349,12 +2021,10 @@ namespace ObdModule
         }
         public string isContiniue
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _isContiniue;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _isContiniue = value;
@@ -2362,12 +2032,10 @@ namespace ObdModule
         }
         public string sdWriteFinish
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _sdWriteFinish;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _sdWriteFinish = value;
@@ -2375,12 +2043,10 @@ namespace ObdModule
         }
         public string upgrateFinish
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _upgrateFinish;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _upgrateFinish = value;
@@ -2388,12 +2054,10 @@ namespace ObdModule
         }
         public string ungetVersion
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _ungetVersion;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _ungetVersion = value;
@@ -2401,12 +2065,10 @@ namespace ObdModule
         }
         public string lastNew
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _lastNew;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _lastNew = value;
@@ -2414,12 +2076,10 @@ namespace ObdModule
         }
         public string obdIsClose
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _obdIsClose;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _obdIsClose = value;
@@ -2427,12 +2087,10 @@ namespace ObdModule
         }
         public string curentID
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _curentID;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _curentID = value;
@@ -2440,12 +2098,10 @@ namespace ObdModule
         }
         public string curentKeypwd
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _curentKeypwd;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _curentKeypwd = value;
@@ -2453,12 +2109,10 @@ namespace ObdModule
         }
         public string curentKeyansy
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _curentKeyansy;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _curentKeyansy = value;
@@ -2466,12 +2120,10 @@ namespace ObdModule
         }
         public string learNewKye
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _learNewKye;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _learNewKye = value;
@@ -2479,12 +2131,10 @@ namespace ObdModule
         }
         public string learnHint1
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _learnHint1;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _learnHint1 = value;
@@ -2492,12 +2142,10 @@ namespace ObdModule
         }
         public string learnHint2
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _learnHint2;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _learnHint2 = value;
@@ -2505,12 +2153,10 @@ namespace ObdModule
         }
         public string workType
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _workType;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _workType = value;
@@ -2518,12 +2164,10 @@ namespace ObdModule
         }
         public string inputIsnType
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _inputIsnType;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _inputIsnType = value;
@@ -2531,12 +2175,10 @@ namespace ObdModule
         }
         public string obdReboot
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _obdReboot;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _obdReboot = value;
@@ -2544,12 +2186,10 @@ namespace ObdModule
         }
         public string updateHint
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _updateHint;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _updateHint = value;
@@ -2557,12 +2197,10 @@ namespace ObdModule
         }
         public string carApps
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _carApps;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _carApps = value;
@@ -2570,12 +2208,10 @@ namespace ObdModule
         }
         public string writeDataError
         {
-            [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
                 return _writeDataError;
             }
-            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _writeDataError = value;
@@ -2585,7 +2221,6 @@ namespace ObdModule
         /// Parameterless public constructor that sets no fields, so every text starts as null. Init
         /// relies on it to create the instance it passes to the base loader.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public LangString()
         {
         }

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using BranoVik;
-using System.Runtime.CompilerServices;
 
 namespace ObdModule
 {
@@ -12,7 +11,6 @@ namespace ObdModule
     /// </summary>
     class ObdErrorMessage
     {
-        [MethodImpl(MethodImplOptions.NoInlining)]
         public static string ObdErrorMsg(byte[] data)
         {
             LangString langstring = ZALDANOPlugin.langString;
@@ -71,7 +69,6 @@ namespace ObdModule
         /// Local-language table. Its case set must stay in step with ErrorMsgEn so that every code
         /// has a message in both languages.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static string ErrorMsg(byte[] data)
         {
             string str = "";
@@ -401,7 +398,6 @@ namespace ObdModule
         /// English table. It is also used when no language object exists and for every language
         /// type without the local marker. Keep its case set identical to ErrorMsg.
         /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
         private static string ErrorMsgEn(byte[] data)
         {
             string str = "";
