@@ -207,7 +207,7 @@ namespace CALSATIX
                 {
 
                     NotityInfoEntity entity = new NotityInfoEntity();
-                    entity = (NotityInfoEntity)ZALDANOJsonManager.ParseJSON<NotityInfoEntity>(dataStr, entity);
+                    entity = ZALDANOJsonManager.ParseJSON<NotityInfoEntity>(dataStr, entity);
 
                     this.Dispatcher.Invoke(new Action(() =>
                         {
@@ -342,7 +342,7 @@ namespace CALSATIX
                 case ZALDANONetWorkManager.UpdateStatus.SUCCESS:
                     {
                         DNAEntity entity = new DNAEntity();
-                        entity = (DNAEntity)ZALDANOJsonManager.ParseJSON<DNAEntity>(dataStr, entity);
+                        entity = ZALDANOJsonManager.ParseJSON<DNAEntity>(dataStr, entity);
                         if (entity != null && (int)entity.error_code == 6120 && entity.contentData != null)
                         {
                             showTextView(langString.downloading);

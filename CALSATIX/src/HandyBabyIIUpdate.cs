@@ -200,7 +200,7 @@ namespace CALSATIX
             {
                 isIntoBigView = false;
                 OpenBigDataCMD();
-                CALSATIXPlugin.PluginInstance.SetMSG(PriraVik.MSGType.TaskBarValue, Convert.ToDouble(Convert.ToDouble(curentUpdataNum) / Convert.ToDouble(updateFileList.Count)));
+                CALSATIXPlugin.PluginInstance.SetMSG(PriraVik.MSGType.TaskBarValue, Convert.ToDouble(curentUpdataNum) / Convert.ToDouble(updateFileList.Count));
                 return;
             }
             //写数据成功，并发送下一包数据

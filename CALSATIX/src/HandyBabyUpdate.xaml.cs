@@ -217,7 +217,7 @@ namespace CALSATIX
             langString = langString.Init();
             dic = langString.getProperties<PromptForAction>(langString.promptForAction);
             InitializeComponent();
-            serialManager = (IxleMex.SerialManage) IxleMex.SerialManage.GetSerialManageInstance(MySerialPort_DataReceived);
+            serialManager = IxleMex.SerialManage.GetSerialManageInstance(MySerialPort_DataReceived);
             usbManager = IxleMex.SerialManage.GetSerialManageInstanceUsb(MyUSB_DataReceived);
             serialManager.currentFunctionModule = SerialManage.CurrentFunctionModule.HandyBabyModule;
             CALSATIXPlugin.PluginInstance.SetMSG(MSGType.HBU_REGISTER_ADAPTERINFO, "handBabyII-Img");
@@ -527,7 +527,7 @@ namespace CALSATIX
                     {
                         try
                         {
-                            updateInfo = (DevUpdateInfo)ZALDANOJsonManager.ParseJSON<DevUpdateInfo>(out_info, updateInfo);
+                            updateInfo = ZALDANOJsonManager.ParseJSON<DevUpdateInfo>(out_info, updateInfo);
                             if (updateInfo != null && updateInfo.error_code == 400)
                             {
                                 updateTextbox(operation_tb, getDicString("noPermissionToUpdate"));
@@ -588,7 +588,7 @@ namespace CALSATIX
                 if (status == ZALDANONetWorkManager.UpdateStatus.SUCCESS)
                 {
                     NotityInfoEntity entity = new NotityInfoEntity();
-                    entity = (NotityInfoEntity)ZALDANOJsonManager.ParseJSON<NotityInfoEntity>(out_info, entity);
+                    entity = ZALDANOJsonManager.ParseJSON<NotityInfoEntity>(out_info, entity);
                     this.Dispatcher.Invoke(new Action(delegate()
                     {
                         try
@@ -875,7 +875,7 @@ namespace CALSATIX
                 tempname = "TEST.hex";
                 // The size announced in the header frame excludes the 16 bytes that are sent
                 // separately as the 4-byte and 12-byte commands.
-                Bytenum = System.Convert.ToInt32(content.Length - 16);
+                Bytenum = content.Length - 16;
                 hex_byte = content;
                 hex_byte[257].ToString("X2");
                 hex_byte[256].ToString("X2");
@@ -1094,7 +1094,7 @@ namespace CALSATIX
         private void ReBootDev()
         {
                 updateTextbox(operation_tb, getDicString("devIsReadyToUP"));
-                byte[] resetData = new byte[] { 0xe7, 0x02, (byte)0xfd, (byte)0xff };
+                byte[] resetData = new byte[] { 0xe7, 0x02, 0xfd, 0xff };
                 serialManager.SendDataForXB(resetData);
                 Thread.Sleep(500);
         }
@@ -1103,7 +1103,7 @@ namespace CALSATIX
         {
             Thread.Sleep(2000);
             updateTextbox(operation_tb, getDicString("devIsReadyToUP"));
-            byte[] resetData = new byte[] { 0xe7, 0x02, (byte)0xfd, (byte)0xff };
+            byte[] resetData = new byte[] { 0xe7, 0x02, 0xfd, 0xff };
             serialManager.SendDataForXB(resetData);
             Thread.Sleep(200);
         }
@@ -2332,8 +2332,8 @@ namespace CALSATIX
                                 if (send_begin == true && serialManager.IsOpen() && isStart)
                                 {
                                     tx_data[0] = 0x01;
-                                    tx_data[1] = (byte)0x00;
-                                    tx_data[2] = (byte)0xff;
+                                    tx_data[1] = 0x00;
+                                    tx_data[2] = 0xff;
                                     this.Dispatcher.Invoke(new Action(delegate()
                                     {
                                         starUpdate.IsEnabled = false;
@@ -2341,24 +2341,24 @@ namespace CALSATIX
                                     }));
                                     for (i = 0; i < FN_length; i++)
                                     {
-                                        tx_data[i + 3] = (byte)(Filename[i]);
+                                        tx_data[i + 3] = Filename[i];
 
                                     }
-                                    tx_data[3 + FN_length] = (byte)(0x00);
+                                    tx_data[3 + FN_length] = 0x00;
                                     string str1 = System.Convert.ToString(Bytenum);
 
 
                                     byte_amount = System.Text.Encoding.ASCII.GetBytes(str1);
                                     for (i = 0; i < byte_amount.Length; i++)
                                     {
-                                        tx_data[i + 3 + FN_length + 1] = (byte)(byte_amount[i]);
+                                        tx_data[i + 3 + FN_length + 1] = byte_amount[i];
                                     }
                                     for (i = (uint)(4 + FN_length + byte_amount.Length); i < 131; i++)
                                     {
-                                        tx_data[i] = (byte)(0x00);
+                                        tx_data[i] = 0x00;
                                     }
-                                    tx_data[131] = (byte)(0x75);
-                                    tx_data[132] = (byte)(0x2d);
+                                    tx_data[131] = 0x75;
+                                    tx_data[132] = 0x2d;
 
                                     
                                     serialManager.SendDataForXB(tx_data, 0, 133);
@@ -2483,7 +2483,7 @@ namespace CALSATIX
                                 {
                                     byte[] tmp = new byte[1030];
                                     tmp[k] = stm_byte[(package_num - 1) * 1024 + k];
-                                    tx_data[k + 3] = (byte)tmp[k];
+                                    tx_data[k + 3] = tmp[k];
 
                                 }
                                 tx_data[1027] = 0x01;
@@ -2651,7 +2651,7 @@ namespace CALSATIX
                 data_t[1] = data[131933];
                 data_t[2] = data[131934];
                 data_t[3] = data[131935];
-                fileLength = Convert.ToInt32(data.Length - 16);
+                fileLength = data.Length - 16;
                 Filename = System.Text.Encoding.ASCII.GetBytes("TEST.hex");
                 dataPages = (uint)((data.Length - 16) / 1024);
                 if ((data.Length - 16) % 1024 != 0)
@@ -2789,7 +2789,7 @@ namespace CALSATIX
                     starUpdate.IsEnabled = false;
 
                 }));
-                byte[] resetData = new byte[] { 0xe7, 0x02, (byte)0xee, (byte)0xec };
+                byte[] resetData = new byte[] { 0xe7, 0x02, 0xee, 0xec };
                 for (int i = 0; i < 10; i++)
                 {
                     if (devData != null )
@@ -2963,7 +2963,7 @@ namespace CALSATIX
             if (status == ZALDANONetWorkManager.UpdateStatus.SUCCESS)
             {
                 entity = new NoAppFixEntity();
-                entity = (NoAppFixEntity)ZALDANOJsonManager.ParseJSON<NoAppFixEntity>(out_info, entity);
+                entity = ZALDANOJsonManager.ParseJSON<NoAppFixEntity>(out_info, entity);
                 
                 if(entity!=null&&entity.contentData!=null&& entity.contentData.Count>0){
 

@@ -98,7 +98,7 @@ namespace CALSATIX
 
             try {
                 var status = this.mHandyBabyUpdate.jnm.httpPost(StrConfing.StrConfing.HBUpdatePackageIP + $"ThirdUpgradePackageService/getFileUpgradePackageInfo?languageType={this.mHandyBabyUpdate.langString.getLangType()}", "", ref jsonStr);
-                helperEntity = (DevUpdateInfo)ZALDANOJsonManager.ParseJSON<DevUpdateInfo>(jsonStr, helperEntity);
+                helperEntity = ZALDANOJsonManager.ParseJSON<DevUpdateInfo>(jsonStr, helperEntity);
                 if (status == ZALDANONetWorkManager.UpdateStatus.SUCCESS)
                 {
                     if (helperEntity.status == 1)

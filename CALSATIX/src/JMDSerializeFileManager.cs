@@ -28,7 +28,7 @@ namespace CALSATIX
                 newData.AddRange(new byte[4]);//地址开始位
                 newData.AddRange(new byte[4]);//地址结束位
                 newData.AddRange(new byte[13]);//13个字节占位
-                newData.Add((byte)1);
+                newData.Add(1);
                 newData.AddRange(UsbCommandData.CRC16_calc(xData));
                 newData.AddRange(startAdd);//起始地址
                 newData.AddRange(DataConversionUtils.strToHexByte(data.Length.ToString("X8")));//数据长度

@@ -180,7 +180,7 @@ namespace CALSATIX
                 if (result == ZALDANONetWorkManager.UpdateStatus.SUCCESS)
                 {
                     NotityInfoEntity entity = new NotityInfoEntity();
-                    entity = (NotityInfoEntity)ZALDANOJsonManager.ParseJSON<NotityInfoEntity>(response, entity);
+                    entity = ZALDANOJsonManager.ParseJSON<NotityInfoEntity>(response, entity);
                     Dispatcher.Invoke(new Action(() =>
                     {
                         try

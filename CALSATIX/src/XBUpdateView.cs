@@ -100,7 +100,7 @@ namespace CALSATIX {
                 ZALDANONetWorkManager.UpdateStatus status = nm.httpPostForApi(notifyUrl + @"/" + langString.getLangType(), DataType.ZALDANOJsonManager.SwitchToJSON(dict), ref content);
                 if (status == ZALDANONetWorkManager.UpdateStatus.SUCCESS) {
                     NotityInfoEntity entity = new NotityInfoEntity();
-                    entity = (NotityInfoEntity)ZALDANOJsonManager.ParseJSON<NotityInfoEntity>(content, entity);
+                    entity = ZALDANOJsonManager.ParseJSON<NotityInfoEntity>(content, entity);
                     this.Dispatcher.Invoke(new Action(() => {
                         try {
                             updateMessage_h_tb_.Text = entity.contentData != null ? entity.contentData.PCNotice : "";
@@ -536,14 +536,14 @@ namespace CALSATIX {
                 }
                 updateHintStr("downloadSuccess");
                 hex_byte = dlEntity.fileData;
-                Bytenum = Convert.ToInt32(dlEntity.fileData.Length);
+                Bytenum = dlEntity.fileData.Length;
                 if ((dlEntity.fileLeng != Bytenum) || (fileMD5Str != dlEntity.fileMD5.ToUpper())) {
                     updateHintStr("checkFail");
                     return;
                 }
                 if ((dlEntity.fileData.Length % 8192) != 0) {
                     dataflagfor8k = true;
-                    repairdatanum = 8192 - Convert.ToInt32(dlEntity.fileData.Length % 8192);
+                    repairdatanum = 8192 - dlEntity.fileData.Length % 8192;
                     package_num = (uint)((dlEntity.fileData.Length + repairdatanum) / 256);
                 } else {
                     dataflagfor8k = false;
@@ -582,7 +582,7 @@ namespace CALSATIX {
             try {
                 getNotify();
                 ZALDANONetWorkManager.UpdateStatus status = nm.httpPost(@"/api/obdFirmware/" + langString.getLangType() + @"/latest", "", ref content);
-                helperEntity = (DevUpdateInfo)ZALDANOJsonManager.ParseJSON<DevUpdateInfo>(content, helperEntity);
+                helperEntity = ZALDANOJsonManager.ParseJSON<DevUpdateInfo>(content, helperEntity);
                 if (status == ZALDANONetWorkManager.UpdateStatus.SUCCESS) {
                     if (helperEntity.status == 1) {
                         serverversion = Convert.ToByte(helperEntity.devUpdaNum);
