@@ -762,8 +762,7 @@ namespace CALSATIX
                         UpdateTextbox("SD卡" + langString.dataCheking);
                         byte[] add1 = DEV_Info.Skip(36).Take(4).ToArray();
                         byte[] d11 = DEV_Info.Skip(40).Take(4).ToArray();
-                        byte[] leng1 = null;
-                        leng1 = DEV_Info.Skip(44).Take(2).ToArray();
+                        byte[] leng1 = DEV_Info.Skip(44).Take(2).ToArray();
                         List<byte> inputData1 = new List<byte>();
                         inputData1.AddRange(add1);
                         inputData1.AddRange(d11);
@@ -1109,9 +1108,7 @@ namespace CALSATIX
         /// <param name="str">文本信息</param>
         private void UpdateTextbox(String str)
         {
-            SendDataThread.DelegateFuncWithBytes mSendDataFunc = showTextThread;
-            SendDataThread mSendDataThread = new SendDataThread(str, mSendDataFunc);
-            mSendDataThread.Run();
+            new SendDataThread(str, showTextThread).Run();
         }
 
         private void showTextThread(object data)
@@ -1177,10 +1174,8 @@ namespace CALSATIX
             List<byte> data1 = new List<byte>();
             try
             {
-                byte[] add1 = add;
-                byte[] leng1 = DataConversionUtils.strToHexByte(leng);
-                data1.AddRange(add1);
-                data1.AddRange(leng1);
+                data1.AddRange(add);
+                data1.AddRange(DataConversionUtils.strToHexByte(leng));
             }
             catch (Exception e)
             {
