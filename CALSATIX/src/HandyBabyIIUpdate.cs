@@ -496,20 +496,20 @@ namespace CALSATIX
             isIntercept = false;
             UpdateTextbox(langString.promptForAction?.devIsReadyToUP);
             string result = "";
-            string curentJsonStr = "";
-            string type = "";
+            string langType = "";
+            string theme = "";
             string curentRealVersion = "";
             if (devDataInfo != null)
             {
-                curentJsonStr = devDataInfo[3].ToString("X2");
-                type = DataConversionUtils.byteToHexStr(devDataInfo.Skip(7).Take(4).ToArray());
+                langType = devDataInfo[3].ToString("X2");
+                theme = DataConversionUtils.byteToHexStr(devDataInfo.Skip(7).Take(4).ToArray());
                 curentRealVersion = DataConversionUtils.TurnToDouble(devDataInfo, 36, 4);
             }
             uEntity = new UpdateEntity();
-            uEntity.langType = curentJsonStr;
+            uEntity.langType = langType;
             uEntity.AppV = curentRealVersion;
-            uEntity.theme = type;
-            mVersion = curentRealVersion + "_" + curentJsonStr;
+            uEntity.theme = theme;
+            mVersion = curentRealVersion + "_" + langType;
             uEntity.checkCode = checkCode;
             uEntity.hardVersion = hardVersion;
             uEntity.devid = MyStrings.devSNToken+"_"+ MyStrings.userName;
@@ -760,13 +760,13 @@ namespace CALSATIX
                 {
                     case UpdateType.UpdateType_SD:
                         UpdateTextbox("SD卡" + langString.dataCheking);
-                        byte[] add1 = DEV_Info.Skip(36).Take(4).ToArray();
-                        byte[] d11 = DEV_Info.Skip(40).Take(4).ToArray();
-                        byte[] leng1 = DEV_Info.Skip(44).Take(2).ToArray();
+                        byte[] address = DEV_Info.Skip(36).Take(4).ToArray();
+                        byte[] length = DEV_Info.Skip(40).Take(4).ToArray();
+                        byte[] crc = DEV_Info.Skip(44).Take(2).ToArray();
                         List<byte> inputData1 = new List<byte>();
-                        inputData1.AddRange(add1);
-                        inputData1.AddRange(d11);
-                        inputData1.AddRange(leng1);
+                        inputData1.AddRange(address);
+                        inputData1.AddRange(length);
+                        inputData1.AddRange(crc);
                         serialManager.SendDataUsb(new byte[2] { 0xff, 0x19 }, inputData1.ToArray());
                         break;
                     default:
@@ -977,9 +977,9 @@ namespace CALSATIX
                     selectLint();
                     return;
                 }
-                HTTPDownloadEntity hte = (HTTPDownloadEntity)sender;
-                HB_IIData = hte.fileData.Skip(0).Take(hte.fileData.Length - 48).ToArray();
-                DEV_Info = hte.fileData.Skip(hte.fileData.Length - 48).ToArray();
+                HTTPDownloadEntity download = (HTTPDownloadEntity)sender;
+                HB_IIData = download.fileData.Skip(0).Take(download.fileData.Length - 48).ToArray();
+                DEV_Info = download.fileData.Skip(download.fileData.Length - 48).ToArray();
                 if (HB_IIData == null || HB_IIData.Length == 0 || HB_IIData.Length % 1024 != 0)
                 {
                     CALSATIXPlugin.PluginInstance.SetMSG(MSGType.ShowMessageDialog, langString.downloadFileError);
@@ -988,9 +988,9 @@ namespace CALSATIX
                 }
                 if (DEV_Info != null && DEV_Info.Length == 48)
                 {
-                    byte[] crckk = UsbHid.UsbCommandData.CRC16_calc(DEV_Info.Skip(0).Take(46).ToArray());
-                    if (crckk.Length != 2 || crckk[0] != DEV_Info[46]
-                        || crckk[1] != DEV_Info[47])
+                    byte[] trailerCrc = UsbHid.UsbCommandData.CRC16_calc(DEV_Info.Skip(0).Take(46).ToArray());
+                    if (trailerCrc.Length != 2 || trailerCrc[0] != DEV_Info[46]
+                        || trailerCrc[1] != DEV_Info[47])
                     {
                         CALSATIXPlugin.PluginInstance.SetMSG(MSGType.ShowMessageDialog, langString.downloadFileError);
                         UpdateTextbox(langString.downloadFileError);
