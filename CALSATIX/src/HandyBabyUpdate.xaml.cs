@@ -2073,10 +2073,7 @@ namespace CALSATIX
 
                                     }
                                     tx_data[3 + FN_length] = (byte)(0x00 ^ xor_byte);
-                                    string str1 = System.Convert.ToString(Bytenum);
-
-
-                                    byte_amount = System.Text.Encoding.ASCII.GetBytes(str1);
+                                    byte_amount = System.Text.Encoding.ASCII.GetBytes(System.Convert.ToString(Bytenum));
                                     for (i = 0; i < byte_amount.Length; i++)
                                     {
                                         tx_data[i + 3 + FN_length + 1] = (byte)(byte_amount[i] ^ xor_byte);
@@ -2345,10 +2342,7 @@ namespace CALSATIX
 
                                     }
                                     tx_data[3 + FN_length] = 0x00;
-                                    string str1 = System.Convert.ToString(Bytenum);
-
-
-                                    byte_amount = System.Text.Encoding.ASCII.GetBytes(str1);
+                                    byte_amount = System.Text.Encoding.ASCII.GetBytes(System.Convert.ToString(Bytenum));
                                     for (i = 0; i < byte_amount.Length; i++)
                                     {
                                         tx_data[i + 3 + FN_length + 1] = byte_amount[i];
