@@ -1977,7 +1977,7 @@ namespace CALSATIX
                     tx_data[3] = hex_byte[131935];
                     // The first type byte decides the seed in plus mode. 0xb6 takes the seed from
                     // the file, and anything else gets a random seed starting with 0x7e.
-                    byte zero = tx_data[0];
+                    byte typeByte = tx_data[0];
 
 
                     serialManager.SendDataForXB(tx_data, 0, 4);
@@ -1986,7 +1986,7 @@ namespace CALSATIX
                     //1.spy检测
                     if (plus)
                     {
-                        if (zero == 0xb6) //FC 1M
+                        if (typeByte == 0xb6) //FC 1M
                         {
                             tx_data[0] = hex_byte[131920];
                             tx_data[1] = hex_byte[131921];
@@ -2563,14 +2563,14 @@ namespace CALSATIX
             if (datas == null) {
                 return;
             }
-            int temp_num = 0;
+            int progress = 0;
             try
             {
-                temp_num = int.Parse("" + datas);
+                progress = int.Parse("" + datas);
 
                 this.Dispatcher.Invoke(new Action(delegate
                 {
-                    updateProgressBar.Value = temp_num;
+                    updateProgressBar.Value = progress;
                 }));
 
             }
