@@ -51,12 +51,12 @@ namespace CALSATIX
 
         public static byte[] StartSerializeFile(object fEntity)
         {
-            ListViewEntity eb = (ListViewEntity)fEntity;
-            byte[] currentType = eb.curentFlashType;
-            if (eb.fData == null)
+            ListViewEntity entity = (ListViewEntity)fEntity;
+            byte[] currentType = entity.curentFlashType;
+            if (entity.fData == null)
                 return null;
-            byte[] tempStartArre = new byte[4];
-            tempStartArre = DataConversionUtils.strToHexByte(eb.address);
+            byte[] startAddress = new byte[4];
+            startAddress = DataConversionUtils.strToHexByte(entity.address);
 
 
             int maxLen = 980;
@@ -72,37 +72,37 @@ namespace CALSATIX
             oldLen = maxLen;
             
             List<byte> deviceUpdateIndexArray = new List<byte>();
-            int dLen = eb.fData.Length;
+            int dLen = entity.fData.Length;
             int bCount = dLen % maxLen == 0 ? dLen / maxLen : (dLen / maxLen) + 1;
-            int bCount2 = (int)DataConversionUtils.GetHexadecimalValue(tempStartArre);
+            int address = (int)DataConversionUtils.GetHexadecimalValue(startAddress);
             System.Collections.Generic.List<byte> addbyte = new System.Collections.Generic.List<byte>();
             for (int i = 0; i < bCount; i++)
             {
                 addbyte.Clear();
-                byte[] bct = DataConversionUtils.strToHexByte(bCount2.ToString("X8"));
+                byte[] addressBytes = DataConversionUtils.strToHexByte(address.ToString("X8"));
                 if (i == bCount - 1 && currentType[1] != (byte)CommandType.StartWriteCPLD && currentType[1] != (byte)CommandType.StartWriteFPGA)
                     maxLen = dLen % maxLen == 0 ? oldLen : dLen % maxLen;
                 if (currentType[1] != (byte)CommandType.StartWriteFPGA)
                 {
-                    addbyte.AddRange(bct);
+                    addbyte.AddRange(addressBytes);
                     addbyte.AddRange(DataConversionUtils.strToHexByte(maxLen.ToString("X4")));
                 }
                
-                addbyte.AddRange(eb.fData.Skip(i * oldLen).Take(maxLen).ToArray());
+                addbyte.AddRange(entity.fData.Skip(i * oldLen).Take(maxLen).ToArray());
 
-                byte[] zippedData = UsbCommandData.endData(eb.devSN, (byte)CommandSend.USBCommand, currentType, addbyte.ToArray());
-                deviceUpdateIndexArray.AddRange(zippedData);
+                byte[] packet = UsbCommandData.endData(entity.devSN, (byte)CommandSend.USBCommand, currentType, addbyte.ToArray());
+                deviceUpdateIndexArray.AddRange(packet);
 
                 if (currentType[1] == (byte)CommandType.StartWriteData)
                 {//增长地址
-                    bCount2 += maxLen;
+                    address += maxLen;
                 }
                 else if (currentType[1] == (byte)CommandType.StartWriteCPLD || currentType[1] == (byte)CommandType.StartWriteFPGA)
                 {
-                    bCount2 += 1;//write 512 bytes
+                    address += 1;//write 512 bytes
                 }
             }
-            deviceUpdateIndexArray.AddRange(CheckInfoData(eb.fData, tempStartArre, deviceUpdateIndexArray.ToArray()));
+            deviceUpdateIndexArray.AddRange(CheckInfoData(entity.fData, startAddress, deviceUpdateIndexArray.ToArray()));
 
             return deviceUpdateIndexArray.ToArray();
         }

@@ -43,18 +43,18 @@ namespace CALSATIX
         {
             // A new time-seeded Random per call can repeat its output when called twice in quick
             // succession.
-            Random ro = new Random();
-            byte[] rads = new byte[n];
-            for (int a = 0; a < n; a++)
+            Random random = new Random();
+            byte[] bytes = new byte[n];
+            for (int i = 0; i < n; i++)
             {
-                if (a == 0)
+                if (i == 0)
                 {
-                    rads[a] = 0x7E;
+                    bytes[i] = 0x7E;
                     continue;
                 }
-                rads[a] = (byte)ro.Next(10, 255);
+                bytes[i] = (byte)random.Next(10, 255);
             }
-            return rads;
+            return bytes;
         }
         /// <summary>
         /// 获得首包数据
@@ -65,31 +65,31 @@ namespace CALSATIX
         /// <returns>二进制数据</returns>
         public static byte[] firstPageData(byte xor_byte, byte[] Filename, int Bytenum)
         {
-            byte[] SheetAll = new byte[133];
-            string Bytenums = Convert.ToString(Bytenum);
-            SheetAll[0] = 0x01;
-            SheetAll[1] = (byte)((0x00) ^ xor_byte);
-            SheetAll[2] = (byte)((0xFF) ^ xor_byte);
+            byte[] packet = new byte[133];
+            string sizeText = Convert.ToString(Bytenum);
+            packet[0] = 0x01;
+            packet[1] = (byte)((0x00) ^ xor_byte);
+            packet[2] = (byte)((0xFF) ^ xor_byte);
 
             for (int i = 0; i < Filename.Length; i++)
             {
-                SheetAll[i + 3] = (byte)((Filename[i]) ^ xor_byte);
+                packet[i + 3] = (byte)((Filename[i]) ^ xor_byte);
             }
-            SheetAll[3 + Filename.Length] = (byte)((0x00) ^ xor_byte);
-            byte[] BytesB = Encoding.ASCII.GetBytes(Bytenums);
-            for (int i = 0; i < BytesB.Length; i++)
+            packet[3 + Filename.Length] = (byte)((0x00) ^ xor_byte);
+            byte[] sizeDigits = Encoding.ASCII.GetBytes(sizeText);
+            for (int i = 0; i < sizeDigits.Length; i++)
             {
-                SheetAll[i + 3 + Filename.Length + 1] = (byte)((BytesB[i]) ^ xor_byte);
+                packet[i + 3 + Filename.Length + 1] = (byte)((sizeDigits[i]) ^ xor_byte);
             }
             // Zeros from the end of the size digits up to index 130, then the trailer in the
             // frame's last two bytes, 131 and 132.
-            for (int i = 4 + Filename.Length + BytesB.Length; i < 131; i++)
+            for (int i = 4 + Filename.Length + sizeDigits.Length; i < 131; i++)
             {
-                SheetAll[i] = (byte)((0x00) ^ xor_byte);
+                packet[i] = (byte)((0x00) ^ xor_byte);
             }
-            SheetAll[131] = (byte)((117) ^ xor_byte);
-            SheetAll[132] = (byte)((45) ^ xor_byte);
-            return SheetAll;
+            packet[131] = (byte)((117) ^ xor_byte);
+            packet[132] = (byte)((45) ^ xor_byte);
+            return packet;
         }
 
 
@@ -101,19 +101,19 @@ namespace CALSATIX
         /// </summary>
         public static byte[] getFileDataForPage(uint temp_num, uint package_num, byte xor_byte, byte[] data)
         {
-            byte[] SheetAll = new byte[1029];
-            byte[] SheetTem = new byte[1024];
+            byte[] packet = new byte[1029];
+            byte[] block = new byte[1024];
             for (uint i = 0; i < 1024; i++)
             {
-                SheetTem[i] = data[temp_num * 1024 + i];
-                SheetAll[i + 3] = (byte)(SheetTem[i] ^ xor_byte);
+                block[i] = data[temp_num * 1024 + i];
+                packet[i + 3] = (byte)(block[i] ^ xor_byte);
             }
-            SheetAll[0] = 0x02;
-            SheetAll[1] = (byte)(((byte)(temp_num + 1)) ^ xor_byte);
-            SheetAll[2] = (byte)((Convert.ToByte(255 - (byte)(temp_num + 1))) ^ xor_byte);
-            SheetAll[1027] = (byte)((102) ^ xor_byte);
-            SheetAll[1028] = (byte)((94) ^ xor_byte);             
-            return SheetAll;
+            packet[0] = 0x02;
+            packet[1] = (byte)(((byte)(temp_num + 1)) ^ xor_byte);
+            packet[2] = (byte)((Convert.ToByte(255 - (byte)(temp_num + 1))) ^ xor_byte);
+            packet[1027] = (byte)((102) ^ xor_byte);
+            packet[1028] = (byte)((94) ^ xor_byte);             
+            return packet;
         }
 
         /// <summary>
@@ -123,17 +123,17 @@ namespace CALSATIX
         /// </summary>
         public static byte[] getLastDataPage(uint package_num, byte xor_byte, byte[] stm_byte)
         {
-            byte[] SheetAll = new byte[1029];             
-            SheetAll[0] = 0x02;
-            SheetAll[1] = (byte)((byte)(package_num) ^ xor_byte);
-            SheetAll[2] = (byte)((Convert.ToByte(255 - (byte)package_num)) ^ xor_byte);
+            byte[] packet = new byte[1029];             
+            packet[0] = 0x02;
+            packet[1] = (byte)((byte)(package_num) ^ xor_byte);
+            packet[2] = (byte)((Convert.ToByte(255 - (byte)package_num)) ^ xor_byte);
             for (uint i = 3; i < 1027; i++)
             {
-                SheetAll[i] = (byte)((stm_byte[((int)package_num - 1) * 1024 + (i - 3)]) ^ xor_byte);
+                packet[i] = (byte)((stm_byte[((int)package_num - 1) * 1024 + (i - 3)]) ^ xor_byte);
             }
-            SheetAll[1027] = (byte)((1) ^ xor_byte);
-            SheetAll[1028] = (byte)((91) ^ xor_byte);
-            return SheetAll;
+            packet[1027] = (byte)((1) ^ xor_byte);
+            packet[1028] = (byte)((91) ^ xor_byte);
+            return packet;
         }
 
         /// <summary>
@@ -142,12 +142,12 @@ namespace CALSATIX
         /// <returns></returns>
         public static byte[] getDevCodeCmdData()
         {
-            byte[] Codes = new byte[4];
-            Codes[0] = 0xE7;
-            Codes[1] = 0x02;
-            Codes[2] = 0xEE;
-            Codes[3] = 0xEC;
-            return Codes;
+            byte[] command = new byte[4];
+            command[0] = 0xE7;
+            command[1] = 0x02;
+            command[2] = 0xEE;
+            command[3] = 0xEC;
+            return command;
         }
 
         /// <summary>
