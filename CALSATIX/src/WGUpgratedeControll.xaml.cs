@@ -243,7 +243,7 @@ namespace CALSATIX
                 if (postResStatus == ZALDANONetWorkManager.UpdateStatus.SUCCESS)
                 {
                     BradeVikUpgradeEntity bradeVik = new BradeVikUpgradeEntity();
-                    bradeVik = (BradeVikUpgradeEntity)ZALDANOJsonManager.ParseJSON(res, bradeVik);
+                    bradeVik = ZALDANOJsonManager.ParseJSON(res, bradeVik);
                     if (bradeVik != null && bradeVik.error_code == JMDLogic.ErrorType.UpdateWG610)
                     {
                         if (bradeVik.contentData != null && bradeVik.contentData.url != null)
@@ -361,7 +361,7 @@ namespace CALSATIX
                 if (postResStatus == ZALDANONetWorkManager.UpdateStatus.SUCCESS)
                 {
                     ZALDANOSettingClass<Object> entity = new ZALDANOSettingClass<Object>();
-                    entity = (ZALDANOSettingClass<Object>)ZALDANOJsonManager.ParseJSON(res, entity);
+                    entity = ZALDANOJsonManager.ParseJSON(res, entity);
                     this.Dispatcher.Invoke(new Action(delegate
                     {
                         try
