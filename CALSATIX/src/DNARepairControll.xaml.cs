@@ -151,8 +151,7 @@ namespace CALSATIX
 
         private void starUpdate_Click(object sender, RoutedEventArgs e)
         {
-            DevType curentDevType = usbManager.curentConnectInfo.currentDev;
-            if (curentDevType == DevType.USB)
+            if (usbManager.curentConnectInfo.currentDev == DevType.USB)
             {
                 isToRepair = true;
                 new Thread(new ThreadStart(usbManager.SendGetSNCMDForHBII)).Start();
@@ -380,8 +379,7 @@ namespace CALSATIX
         {
             try
             {
-                DownloadDataCompletedEventArgs downloadDataCompletedEventArgs = (DownloadDataCompletedEventArgs)e;
-                dnaFileData = downloadDataCompletedEventArgs.Result;
+                dnaFileData = e.Result;
                 sendPageNum = 0;
                 ZALDANOLog.WriteLog("新文件：" + DataConversionUtils.byteToHexStrWithBlank(dnaFileData));
                 if (dnaFileData != null)
@@ -442,12 +440,8 @@ namespace CALSATIX
             List<byte> data = new List<byte>();
             try
             {
-                byte[] addBytes = add;
-
-                byte[] lengthbytes = DataConversionUtils.strToHexByte(leng);
-
-                data.AddRange(addBytes);
-                data.AddRange(lengthbytes);
+                data.AddRange(add);
+                data.AddRange(DataConversionUtils.strToHexByte(leng));
             }
             catch (Exception e)
             {

@@ -55,8 +55,7 @@ namespace CALSATIX
             byte[] currentType = entity.curentFlashType;
             if (entity.fData == null)
                 return null;
-            byte[] startAddress = new byte[4];
-            startAddress = DataConversionUtils.strToHexByte(entity.address);
+            byte[] startAddress = DataConversionUtils.strToHexByte(entity.address);
 
 
             int maxLen = 980;

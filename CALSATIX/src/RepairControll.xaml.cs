@@ -93,8 +93,7 @@ namespace CALSATIX
             }
             // Only a USB device starts a repair; any other device type makes the click do
             // nothing, with no message shown.
-            DevType devType = usbManager.curentConnectInfo.currentDev;
-            if (devType == DevType.USB)
+            if (usbManager.curentConnectInfo.currentDev == DevType.USB)
             {
                 // These flags are set before the serial-number request goes out, so the replies
                 // routed through MyUSB_DataReceived find handyII already armed.

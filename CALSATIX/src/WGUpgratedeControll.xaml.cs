@@ -393,8 +393,7 @@ namespace CALSATIX
         {
             try
             {
-                byte[] HB_IIData = null;
-                HB_IIData = e.Result.Take(e.Result.Length - 48).Skip(0).ToArray();
+                byte[] HB_IIData = e.Result.Take(e.Result.Length - 48).Skip(0).ToArray();
                 byte[] DEV_InfoData = e.Result.Skip(e.Result.Length - 48).ToArray();
 
                 if (HB_IIData == null || HB_IIData.Length == 0 || HB_IIData.Length % 1024 != 0)

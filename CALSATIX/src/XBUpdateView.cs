@@ -625,7 +625,7 @@ namespace CALSATIX {
                 entity.devVersion = Rserialdata[3] + "";
                 entity.result = updateResult;
                 string content = "";
-                ZALDANONetWorkManager.UpdateStatus result = nm.httpPostForApi(updateResultUrl, ZALDANOJsonManager.SwitchToJSON(entity), ref content);
+                nm.httpPostForApi(updateResultUrl, ZALDANOJsonManager.SwitchToJSON(entity), ref content);
                 updateResult = 0;
             } catch (Exception e) {
                 ZALDANOLog.WriteLog(e);
@@ -657,8 +657,7 @@ namespace CALSATIX {
         }
 
         private void UserControl_Loaded(object sender, RoutedEventArgs e) {
-            SerialManage.CurentSendDataFunction curFun = SerialManage.CurentSendDataFunction.SendDataFunction_AS;
-            serialManager.mCurentSendDataFunction = curFun;
+            serialManager.mCurentSendDataFunction = SerialManage.CurentSendDataFunction.SendDataFunction_AS;
             actionType = ActionType.SNED_GET_CMD;
             dataflagfor8k = false;
             repairdatanum = 0;
