@@ -48,18 +48,18 @@ namespace CALSATIX
         /// </summary>
         public void dataFromFile()
         {
-            ZALDANONetWork.DownloadEntity demoEntity = new ZALDANONetWork.DownloadEntity();
+            ZALDANONetWork.DownloadEntity dlEntity = new ZALDANONetWork.DownloadEntity();
             helperEntity.fileType = StrConfing.StrConfing.currentUpDateDeviceType; ;//文件升级包类型0: 固件; 1: 芯片; 2:CPLD; 3: FPGA; 4: micro; 5: dsp
             helperEntity.devLangType = StrConfing.StrConfing.ScanQCode.Split('-')[0]; ;//设备语言类型
             helperEntity.binLang = StrConfing.StrConfing.ScanQCode.Split('-')[0]; ;//升级包语言类型
             helperEntity.zsDescribe = "";//升级包特性中文 
             helperEntity.zzbDescribe = "";//升级包特性中文 
-            if (ZALDANONetWorkManager.httpDownload(StrConfing.StrConfing.HBUpdatePackageDownload, ZALDANOJsonManager.SwitchToJSON(helperEntity), ref demoEntity) == ZALDANONetWorkManager.UpdateStatus.SUCCESS)
+            if (ZALDANONetWorkManager.httpDownload(StrConfing.StrConfing.HBUpdatePackageDownload, ZALDANOJsonManager.SwitchToJSON(helperEntity), ref dlEntity) == ZALDANONetWorkManager.UpdateStatus.SUCCESS)
             {
                 try {
-                    if (demoEntity.fileData != null && demoEntity.fileLeng == demoEntity.fileData.Length)
+                    if (dlEntity.fileData != null && dlEntity.fileLeng == dlEntity.fileData.Length)
                     {
-                        temp = DataConversionUtils.strToHexByte(Encoding.ASCII.GetString(demoEntity.fileData));
+                        temp = DataConversionUtils.strToHexByte(Encoding.ASCII.GetString(dlEntity.fileData));
                         this.mHandyBabyUpdate.updateTextbox(this.mHandyBabyUpdate.operation_tb, this.mHandyBabyUpdate.getDicString("系统升级准备..."));
 
                         temp_num[0] = temp[256];

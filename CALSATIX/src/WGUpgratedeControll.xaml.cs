@@ -405,8 +405,8 @@ namespace CALSATIX
                 //CRC校验
                 if (DEV_InfoData != null && DEV_InfoData.Length == 48)
                 {
-                    byte[] Dev = UsbCommandData.CRC16_calc(DEV_InfoData.Take(46).Skip(0).ToArray());
-                    if (Dev.Length != 2 || Dev[0] != DEV_InfoData[46] || Dev[1] != DEV_InfoData[47])
+                    byte[] trailerCrc = UsbCommandData.CRC16_calc(DEV_InfoData.Take(46).Skip(0).ToArray());
+                    if (trailerCrc.Length != 2 || trailerCrc[0] != DEV_InfoData[46] || trailerCrc[1] != DEV_InfoData[47])
                     {
                         CALSATIXPlugin.PluginInstance.SetMSG(MSGType.ShowMessageDialog, langString.downloadFileError);
                         UpdateTextbox(langString.downloadFileError);
@@ -422,8 +422,8 @@ namespace CALSATIX
                 //判断是否加密
                 if (DEV_InfoData[33] == 0x01)
                 {
-                    byte[] data = UsbCommandData.CRC16_calc(HB_IIData);
-                    if (data[0] != DEV_InfoData[34] || data[1] != DEV_InfoData[35])
+                    byte[] crc = UsbCommandData.CRC16_calc(HB_IIData);
+                    if (crc[0] != DEV_InfoData[34] || crc[1] != DEV_InfoData[35])
                     {
                         CALSATIXPlugin.PluginInstance.SetMSG(MSGType.ShowMessageDialog, langString.downloadFileError);
                         UpdateTextbox(langString.downloadFileError);

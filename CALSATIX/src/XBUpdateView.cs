@@ -47,7 +47,7 @@ namespace CALSATIX {
         bool Continue = false;
 
         int recivenum = 0;
-        int errornum = 0;
+        int sendStep = 0;
         Random rad = new Random();
         byte serverversion = 0;
         byte robotversion = 0;
@@ -127,46 +127,46 @@ namespace CALSATIX {
                         tempserialdata[3] = buffer[3];
                         if (tempserialdata[0] == 0xcc && tempserialdata[1] == 0xdd && tempserialdata[2] == 0x02 && tempserialdata[3] == 0x02) {
                             RedataNum = 0;
-                            if (errornum == 1) {
+                            if (sendStep == 1) {
                                 Thread.Sleep(500);
                                 t = new Thread(DoSomethingMethod);
                                 t.Start();
                                 return;
-                            } else if (errornum == 2) {
+                            } else if (sendStep == 2) {
                                 Thread.Sleep(200);
                                 Continue = true;
                                 return;
-                            } else if (errornum == 3) {
+                            } else if (sendStep == 3) {
                                 Thread.Sleep(1000);
                                 Continue = true;
                                 return;
-                            } else if (errornum == 4) {
+                            } else if (sendStep == 4) {
                                 Continue = true;
                                 return;
-                            } else if (errornum == 6) {
+                            } else if (sendStep == 6) {
                                 return;
-                            } else if (errornum == 0) {
+                            } else if (sendStep == 0) {
                                 return;
                             }
                         } else if (tempserialdata[0] == 0xcc && tempserialdata[1] == 0xdd && tempserialdata[2] == 0xf2 && tempserialdata[3] == 0xf2) {
-                            if (errornum == 1 || errornum == 2 || errornum == 3) {
+                            if (sendStep == 1 || sendStep == 2 || sendStep == 3) {
                                 RedataNum++;
                                 serialManager.SendDataForAS(SentData, 0, 260);
                                 Thread.Sleep(120);
                                 if (RedataNum == 15) {
-                                    errornum = 4;
+                                    sendStep = 4;
                                 }
                             }
-                            if (errornum == 4) {
+                            if (sendStep == 4) {
                                 Continue = true;
                                 updatafailflag = true;
                                 AssistantPlugin.PluginInstance.SetMSG(PriraVik.MSGType.ShowMessageDialog, langString.promptForAction?.updateError); //更新固件失败,请重试
                                 updateHintStr("updateError");
                                 updateResult = 3;
                                 new Thread(sendUpdateResult).Start();
-                            } else if (errornum == 6) {
+                            } else if (sendStep == 6) {
                                 return;
-                            } else if (errornum == 0) {
+                            } else if (sendStep == 0) {
                                 return;
                             }
                         }
@@ -181,7 +181,7 @@ namespace CALSATIX {
                         for (int i = 6; i < 14; i++) {
                             serialnumber = serialnumber + Rserialdata[i].ToString();
                         }
-                        if (errornum == 7) {
+                        if (sendStep == 7) {
                             robotversion = Rserialdata[3];
                             Thread.Sleep(200);
                             return;
@@ -215,7 +215,7 @@ namespace CALSATIX {
                         return;
                     }
                 } else if (recivenum >= 1) {
-                    if (errornum == 7) {
+                    if (sendStep == 7) {
                         if (recivenum + buffer.Length > Rserialdata.Length) {
                             recivenum = 0;
                             return;
@@ -239,47 +239,47 @@ namespace CALSATIX {
                         if (tempserialdata[0] == 0xcc && tempserialdata[1] == 0xdd && tempserialdata[2] == 0x02 && tempserialdata[3] == 0x02) {
                             Continue = true;
                             RedataNum = 0;
-                            if (errornum == 1) {
+                            if (sendStep == 1) {
                                 Thread.Sleep(500);
                                 t = new Thread(DoSomethingMethod);
                                 t.Start();
                                 return;
-                            } else if (errornum == 2) {
+                            } else if (sendStep == 2) {
                                 Thread.Sleep(200);
                                 Continue = true;
                                 return;
-                            } else if (errornum == 3) {
+                            } else if (sendStep == 3) {
                                 Thread.Sleep(1000);
                                 Continue = true;
                                 return;
-                            } else if (errornum == 4) {
+                            } else if (sendStep == 4) {
                                 Continue = true;
                                 return;
-                            } else if (errornum == 6) {
+                            } else if (sendStep == 6) {
                                 return;
-                            } else if (errornum == 0) {
+                            } else if (sendStep == 0) {
                                 return;
                             }
                         } else if (tempserialdata[0] == 0xcc && tempserialdata[1] == 0xdd && tempserialdata[2] == 0xf2 && tempserialdata[3] == 0xf2) {
                             Thread.Sleep(500);
-                            if (errornum == 1 || errornum == 2 || errornum == 3) {
+                            if (sendStep == 1 || sendStep == 2 || sendStep == 3) {
                                 RedataNum++;
                                 serialManager.SendDataForAS(SentData, 0, 260);
                                 Thread.Sleep(200);
                                 if (RedataNum == 15) {
-                                    errornum = 4;
+                                    sendStep = 4;
                                 }
                             }
-                            if (errornum == 4) {
+                            if (sendStep == 4) {
                                 Continue = true;
                                 updatafailflag = true;
                                 AssistantPlugin.PluginInstance.SetMSG(PriraVik.MSGType.ShowMessageDialog, langString.promptForAction?.updateError); //更新固件失败,请重试
                                 updateHintStr("updateError");
                                 updateResult = 3;
                                 new Thread(sendUpdateResult).Start();
-                            } else if (errornum == 6) {
+                            } else if (sendStep == 6) {
                                 return;
-                            } else if (errornum == 0) {
+                            } else if (sendStep == 0) {
                                 return;
                             }
                         }
@@ -292,7 +292,7 @@ namespace CALSATIX {
                         for (int i = 6; i < 14; i++) {
                             serialnumber = serialnumber + Rserialdata[i].ToString();
                         }
-                        if (errornum == 7) {
+                        if (sendStep == 7) {
                             robotversion = Rserialdata[3];
                             Thread.Sleep(200);
                             return;
@@ -318,7 +318,7 @@ namespace CALSATIX {
                         for (int i = 6; i < 14; i++) {
                             serialnumber = serialnumber + Rserialdata[i].ToString();
                         }
-                        if (errornum == 7) {
+                        if (sendStep == 7) {
                             robotversion = Rserialdata[3];
                             Thread.Sleep(200);
                             return;
@@ -345,7 +345,7 @@ namespace CALSATIX {
         private void readrobotnum() {
             try {
                 int i = 2;
-                errornum = 7;
+                sendStep = 7;
                 SentData[0] = 0xaa;
                 SentData[1] = (byte)rad.Next(50, 255);
                 SentData[2] = 0x11;
@@ -379,7 +379,7 @@ namespace CALSATIX {
                     SentData[0] = 0xaa;
                     SentData[1] = (byte)rad.Next(50, 255);
                     SentData[2] = 0x02;
-                    errornum = 2;
+                    sendStep = 2;
                     for (i = 3; i < 259; i++) {
                         if (!dataflagfor8k) {
                             SentData[i] = hex_byte[(i - 3) + ((j - 1) * 256)];
@@ -408,7 +408,7 @@ namespace CALSATIX {
                         SentData[0] = 0xaa;
                         SentData[1] = (byte)rad.Next(50, 255);
                         SentData[2] = 0x03;
-                        errornum = 3;
+                        sendStep = 3;
                         for (i = 3; i < 259; i++) {
                             SentData[i] = (byte)rad.Next(0, 255);
                         }
@@ -431,7 +431,7 @@ namespace CALSATIX {
                 SentData[0] = 0xaa;
                 SentData[1] = (byte)rad.Next(20, 255);
                 SentData[2] = 0x04;
-                errornum = 4;
+                sendStep = 4;
                 for (i = 3; i < 259; i++) {
                     SentData[i] = (byte)rad.Next(0, 255);
                 }
@@ -450,7 +450,7 @@ namespace CALSATIX {
                     SentData[1] = (byte)rad.Next(20, 255);
                     SentData[2] = 0xab;
                     SentData[3] = serverversion;
-                    errornum = 6;
+                    sendStep = 6;
                     for (i = 4; i < 259; i++) {
                         SentData[i] = (byte)rad.Next(0, 255);
                     }
@@ -514,7 +514,7 @@ namespace CALSATIX {
             }
             xorcalc();
             serialManager.SendDataForAS(SentData, 0, 260);
-            errornum = 1;
+            sendStep = 1;
             Thread.Sleep(120);
         }
         public void dataFromFile() {
@@ -556,19 +556,19 @@ namespace CALSATIX {
         }
 
         //progressBar
-        private void updateProcessBar(double v, double mavV) {
+        private void updateProcessBar(double value, double maxValue) {
             try {
-                new SendDataThread(v / mavV * 100, ProgressThread).Run();
+                new SendDataThread(value / maxValue * 100, ProgressThread).Run();
             } catch (Exception e) {
                 ZALDANOLog.WriteLog(e);
             }
         }
         private void ProgressThread(object datas) {
             if (datas == null) return;
-            double curverNum = double.Parse(datas + "");
+            double progress = double.Parse(datas + "");
             this.Dispatcher.Invoke(new Action(() => {
-                updateProgressBar_h_lb.Value = curverNum;
-                AssistantPlugin.PluginInstance.SetMSG(PriraVik.MSGType.TaskBarValue, curverNum / 100);
+                updateProgressBar_h_lb.Value = progress;
+                AssistantPlugin.PluginInstance.SetMSG(PriraVik.MSGType.TaskBarValue, progress / 100);
             }));
         }
 
@@ -667,7 +667,7 @@ namespace CALSATIX {
             SentData = new byte[260];
             Continue = false;
             recivenum = 0;
-            errornum = 0;
+            sendStep = 0;
             serverversion = 0;
             robotversion = 0;
             tempserialdata = new byte[4];
