@@ -56,8 +56,8 @@ namespace CALSATIX
             {
                 // If either JSON conversion throws, the error is logged and the dictionaries
                 // parsed so far are kept, which can leave LangList empty.
-                dic = (Dictionary<String, String>)DataType.ZALDANOJsonManager.ParseJSON<Dictionary<String, String>>(DataType.ZALDANOJsonManager.SwitchToJSON(langModules.modulesInfo.dnaRepairMoudlue.titleName), dic);
-                tooltipdic = (Dictionary<String, String>)DataType.ZALDANOJsonManager.ParseJSON<Dictionary<String, String>>(DataType.ZALDANOJsonManager.SwitchToJSON(langModules.modulesInfo.dnaRepairMoudlue.tooltipStr), tooltipdic);
+                dic = DataType.ZALDANOJsonManager.ParseJSON<Dictionary<String, String>>(DataType.ZALDANOJsonManager.SwitchToJSON(langModules.modulesInfo.dnaRepairMoudlue.titleName), dic);
+                tooltipdic = DataType.ZALDANOJsonManager.ParseJSON<Dictionary<String, String>>(DataType.ZALDANOJsonManager.SwitchToJSON(langModules.modulesInfo.dnaRepairMoudlue.tooltipStr), tooltipdic);
             }
             catch (Exception e)
             {

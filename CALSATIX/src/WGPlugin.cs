@@ -46,8 +46,8 @@ namespace CALSATIX
             try
             {
                 // As in DNARepairPlugin, a failure here is logged and can leave LangList empty.
-                dic = (Dictionary<String, String>)DataType.ZALDANOJsonManager.ParseJSON<Dictionary<String, String>>(DataType.ZALDANOJsonManager.SwitchToJSON(langModules.modulesInfo.wgMoudlue.titleName), dic);
-                tooltipdic = (Dictionary<String, String>)DataType.ZALDANOJsonManager.ParseJSON<Dictionary<String, String>>(DataType.ZALDANOJsonManager.SwitchToJSON(langModules.modulesInfo.wgMoudlue.tooltipStr), tooltipdic);
+                dic = DataType.ZALDANOJsonManager.ParseJSON<Dictionary<String, String>>(DataType.ZALDANOJsonManager.SwitchToJSON(langModules.modulesInfo.wgMoudlue.titleName), dic);
+                tooltipdic = DataType.ZALDANOJsonManager.ParseJSON<Dictionary<String, String>>(DataType.ZALDANOJsonManager.SwitchToJSON(langModules.modulesInfo.wgMoudlue.tooltipStr), tooltipdic);
             }
             catch (Exception e)
             {
