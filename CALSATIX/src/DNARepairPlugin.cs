@@ -92,7 +92,7 @@ namespace CALSATIX
         {
             langString = langString.Init();
 
-            ZALDANOPluginCheckData zaldanoData = new ZALDANOPluginCheckData()
+            return new ZALDANOPluginCheckData()
             {
                 Features = Encoding.UTF8.GetBytes(Decode.getCheckStringStr()),
                 NameList = LangList,
@@ -100,8 +100,6 @@ namespace CALSATIX
                 ID = PlugID,
                 Img = LoadImg()
             };
-
-            return zaldanoData;
         }
 
 

@@ -82,7 +82,7 @@ namespace CALSATIX
         {
             langString = langString.Init();
 
-            ZALDANOPluginCheckData zaldanoData = new ZALDANOPluginCheckData()
+            return new ZALDANOPluginCheckData()
             {
                 Features = Encoding.UTF8.GetBytes(Decode.getCheckStringStr()),
                 NameList = LangList,
@@ -90,8 +90,6 @@ namespace CALSATIX
                 ID = PlugID,
                 Img = LoadImg()
             };
-
-            return zaldanoData;
         }
 
         /// <summary>
