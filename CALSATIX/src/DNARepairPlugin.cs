@@ -63,11 +63,11 @@ namespace CALSATIX
             {
                 ZALDANOLog.WriteLog(e);
             }
-            foreach (string tempStr in dic.Keys)
+            foreach (string key in dic.Keys)
             {
                 // Each title key must also exist in the tooltip map, otherwise the indexer throws
                 // out of the constructor.
-                LangList.Add(new LangType(tempStr, dic[tempStr], tooltipdic[tempStr]));
+                LangList.Add(new LangType(key, dic[key], tooltipdic[key]));
             }
 
             #endregion 设置语言类型列表

@@ -715,17 +715,17 @@ namespace CALSATIX
                     operation_tb.Text = langString?.promptForAction?.devIsReadyToUP;
                 }));
 
-                ZALDANONetWork.DownloadEntity cde = new DownloadEntity();
+                ZALDANONetWork.DownloadEntity dlEntity = new DownloadEntity();
                 updateInfo.fileType = "1";
                 updateInfo.devLangType = devLangType;
                 // The language type is appended to filePath in place of the suffix of an earlier
                 // run, so a second run sends the same path.
                 updateInfo.filePath = (updateInfo.filePath ?? "").Split(new string[] { "DOWNLOAD_SUFFIX" }, StringSplitOptions.None)[0] + "DOWNLOAD_SUFFIX" + devLangType;
                 updateInfo.uuid = BranoVik.ZALDANOConfigurationManager.GetSettingString("KEY_MAC");
-                DraleRix.ZALDANONetWorkManager.UpdateStatus status = ZALDANONetWorkManager.httpDownload("https://update.example/download", ZALDANOJsonManager.SwitchToJSON(updateInfo), ref cde);
-                if (cde != null)
+                DraleRix.ZALDANONetWorkManager.UpdateStatus status = ZALDANONetWorkManager.httpDownload("https://update.example/download", ZALDANOJsonManager.SwitchToJSON(updateInfo), ref dlEntity);
+                if (dlEntity != null)
                 {
-                    switch (cde.errorCode)
+                    switch (dlEntity.errorCode)
                     {
                         case 0:
                             break;
@@ -743,7 +743,7 @@ namespace CALSATIX
                         case 110:
                         case 401:
                         case 402:
-                            updateTextbox(operation_tb, getDicString("updateError") + "\n" + cde.errorCode);
+                            updateTextbox(operation_tb, getDicString("updateError") + "\n" + dlEntity.errorCode);
                             this.Dispatcher.Invoke(new Action(delegate()
                             {
                                 starUpdate.IsEnabled = true;
@@ -761,14 +761,14 @@ namespace CALSATIX
                         string md5_normal = "";
                         try
                         {
-                            if (cde!=null&&cde.fileData!=null)
+                            if (dlEntity!=null&&dlEntity.fileData!=null)
                             {
                                 // The MD5 hex digest is upper-cased so it compares equal to the
                                 // server's value in any case. For example, "ab12..." and "AB12..."
                                 // match.
                                 System.Security.Cryptography.MD5CryptoServiceProvider get_md5 = new System.Security.Cryptography.MD5CryptoServiceProvider();
 
-                                md5_normal = DataType.DataConversionUtils.byteToHexStr(get_md5.ComputeHash(cde.fileData)).ToUpper(); 
+                                md5_normal = DataType.DataConversionUtils.byteToHexStr(get_md5.ComputeHash(dlEntity.fileData)).ToUpper(); 
                             }
                             else
                             {
@@ -783,20 +783,20 @@ namespace CALSATIX
                         }
                         catch (Exception ex)
                         {
-                            md5_normal = cde.fileMD5.ToUpper();
+                            md5_normal = dlEntity.fileMD5.ToUpper();
                             updateTextbox(operation_tb, ""+ex);
                         }
 
                         // A file is accepted only when its length and MD5 both match what the
                         // server reported. Otherwise the user sees the file-error prompt and
                         // nothing is sent.
-                        if (cde.fileData != null && cde.fileLeng == cde.fileData.Length && md5_normal == cde.fileMD5.ToUpper())
+                        if (dlEntity.fileData != null && dlEntity.fileLeng == dlEntity.fileData.Length && md5_normal == dlEntity.fileMD5.ToUpper())
                         {
                         this.Dispatcher.Invoke(new Action(delegate()
                                 {
                                     starUpdate.IsEnabled = false;
                                 }));
-                            normalFileData = cde.fileData;
+                            normalFileData = dlEntity.fileData;
                             downloadForceFile(normalFileData);
                         }
                         else

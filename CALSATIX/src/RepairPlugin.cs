@@ -36,15 +36,15 @@ namespace CALSATIX
             LangList = new List<LangType>();
             langString = new LangString();
 
-            LangTypeMoudules currentLangType = new LangTypeMoudules();
-            currentLangType = currentLangType.InitLangType<LangTypeMoudules>(currentLangType);
+            LangTypeMoudules langModules = new LangTypeMoudules();
+            langModules = langModules.InitLangType<LangTypeMoudules>(langModules);
             Dictionary<string, string> name = new Dictionary<string, string>();
             Dictionary<string, string> toolTip = new Dictionary<string, string>();
             // A parse failure is swallowed, leaving name empty so LangList gets no entries.
             try
             {
-                name = ZALDANOJsonManager.ParseJSON<Dictionary<string, string>>(ZALDANOJsonManager.SwitchToJSON(currentLangType.modulesInfo.repairMoudlue.titleName), name);
-                toolTip = ZALDANOJsonManager.ParseJSON<Dictionary<string, string>>(ZALDANOJsonManager.SwitchToJSON(currentLangType.modulesInfo.repairMoudlue.tooltipStr), toolTip);
+                name = ZALDANOJsonManager.ParseJSON<Dictionary<string, string>>(ZALDANOJsonManager.SwitchToJSON(langModules.modulesInfo.repairMoudlue.titleName), name);
+                toolTip = ZALDANOJsonManager.ParseJSON<Dictionary<string, string>>(ZALDANOJsonManager.SwitchToJSON(langModules.modulesInfo.repairMoudlue.tooltipStr), toolTip);
             }
             catch (Exception)
             {
