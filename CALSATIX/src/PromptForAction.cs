@@ -18,10 +18,6 @@ namespace CALSATIX
         public string devNoOpen { get; set; }//未发现可升级的设备，请确认仪器是否为已开机并保持仪器开机状态。
         public string cannotGetDevCode { get; set; }//无法获取仪器SN号，无法进行升级！
         public string devIsReadyToUP { get; set; }//若您已准备好升级，请按【开始升级】按钮
-        /// <summary>
-        /// The existing comment gives the same text as patchUpdating; check which prompt a caller
-        /// means before editing either one.
-        /// </summary>
         public string devCanToUpdate { get; set; }//正在升级补丁。。。
         public string netWorkError { get; set; }//版本检测失败。
         public string netWorkSussces { get; set; }//版本检测完成。
