@@ -1016,9 +1016,6 @@ namespace CALSATIX
             try
             {
 
-                forceFileData = new byte[data.Length];
-
-
                 forceFileData = data.Skip(0).ToArray();
 
                 // Patching applies only when devLangType is not one of these upper-case codes. For

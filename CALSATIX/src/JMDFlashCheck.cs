@@ -35,9 +35,8 @@ namespace CALSATIX
             if (willCheckList.Count == 0)
                 return;
             curentContent = willCheckList[curentIndex];
-            byte[] fInfo = curentContent.upDateEntity.fInfo;
             // serialManager must be assigned before StartCheck is called, or this throws.
-            serialManager.SendDataUsb(new byte[]{ 0xff,0x15,0x00},fileCheckInfo(fInfo));
+            serialManager.SendDataUsb(new byte[]{ 0xff,0x15,0x00},fileCheckInfo(curentContent.upDateEntity.fInfo));
         }
 
         public IxleMex.SerialManage serialManager;
