@@ -239,7 +239,7 @@ namespace CALSATIX
                             updateProgressBar.Value = updateProgressBar.Maximum;
                             isStartUpdate = false;
                             UpdateTextbox(langString?.promptForAction?.updateSucceed);
-                        }), (System.Object[])null);
+                        }), null);
                         Thread thread1 = new Thread(updateSuccese);
                         thread1.Start();
                         CALSATIXPlugin.PluginInstance.SetMSG(PriraVik.MSGType.LockHost, LockHostType.Unlock);
@@ -469,7 +469,7 @@ namespace CALSATIX
                             updateProgressBar.Value = updateProgressBar.Maximum;
                             isStartUpdate = false;
                             UpdateTextbox(langString?.promptForAction?.updateSucceed);
-                        }), (System.Object[])null);
+                        }), null);
                         Thread thread1 = new Thread(updateSuccese);
                         thread1.Start();
                         CALSATIXPlugin.PluginInstance.SetMSG(PriraVik.MSGType.LockHost, LockHostType.Unlock);
