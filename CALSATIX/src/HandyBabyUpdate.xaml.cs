@@ -33,7 +33,7 @@ namespace CALSATIX
     {
         /// <summary>
         /// Set whenever the transfer should stop. Every wait loop and packet loop in
-        /// DoSomethingMethod checks it, so setting it to true ends an update in progress at the
+        /// SendFirmware checks it, so setting it to true ends an update in progress at the
         /// next check.
         /// </summary>
         private bool isUnloaded = false;// 控制页面标记
@@ -83,7 +83,7 @@ namespace CALSATIX
         /// </summary>
         private byte xor_byte = 0;//异析或
         /// <summary>
-        /// Set after the device has sent 0x43 at least four times. DoSomethingMethod waits on it
+        /// Set after the device has sent 0x43 at least four times. SendFirmware waits on it
         /// before sending the 133-byte header frame.
         /// </summary>
         private bool send_begin = false;
@@ -167,7 +167,7 @@ namespace CALSATIX
         private byte[] stm_byte = new byte[1500000];
         /// <summary>
         /// 1 when the firmware text at offset 512 begins with one of the block-file type codes,
-        /// otherwise 0. It decides which send path DoSomethingMethod takes.
+        /// otherwise 0. It decides which send path SendFirmware takes.
         /// </summary>
         private int updata_mode;
 
@@ -1351,8 +1351,8 @@ namespace CALSATIX
                 sentFileConten(normalFileData);
             }
 
-            Thread DoSomethingTh = new Thread(new ThreadStart(DoSomethingMethod));
-            DoSomethingTh.Start();
+            Thread sendTh = new Thread(new ThreadStart(SendFirmware));
+            sendTh.Start();
 
         }
 
@@ -1362,7 +1362,7 @@ namespace CALSATIX
         /// Runs the whole transfer on a worker thread. Every exit path sets isStart, isUnloaded and
         /// the flags to final values, and later threads rely on those values.
         /// </summary>
-        private void DoSomethingMethod()
+        private void SendFirmware()
         {
             try
             {
@@ -1373,7 +1373,7 @@ namespace CALSATIX
                     byte[] data = new byte[256];
                     Thread progressTh = new Thread(new ThreadStart(MProcessThread));
                     progressTh.Start();
-                    Thread progressTh2 = new Thread(new ThreadStart(MProcessThread2));
+                    Thread progressTh2 = new Thread(new ThreadStart(ResetProgressThread));
                     progressTh2.Start();
                     if (open_firmware_flag != 0x6c)
                     {
@@ -2755,7 +2755,7 @@ namespace CALSATIX
                 }
             }));
         }
-        private void MProcessThread2()
+        private void ResetProgressThread()
         {
 
             this.Dispatcher.Invoke(new Action(delegate

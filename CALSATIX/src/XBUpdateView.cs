@@ -129,7 +129,7 @@ namespace CALSATIX {
                             RedataNum = 0;
                             if (sendStep == 1) {
                                 Thread.Sleep(500);
-                                t = new Thread(DoSomethingMethod);
+                                t = new Thread(SendFirmware);
                                 t.Start();
                                 return;
                             } else if (sendStep == 2) {
@@ -241,7 +241,7 @@ namespace CALSATIX {
                             RedataNum = 0;
                             if (sendStep == 1) {
                                 Thread.Sleep(500);
-                                t = new Thread(DoSomethingMethod);
+                                t = new Thread(SendFirmware);
                                 t.Start();
                                 return;
                             } else if (sendStep == 2) {
@@ -360,7 +360,7 @@ namespace CALSATIX {
             }
         }
 
-        private void DoSomethingMethod() {
+        private void SendFirmware() {
             int i = 3;
             int j = 1;
             try {
