@@ -729,7 +729,7 @@ namespace CALSATIX
                     {
                         case 0:
                             break;
-                        case 1112:
+                        case (int)ZALDANOErrorCode.USER_LOGIN_TOKEN_ERROR:
                             login(true);
                             return;
                         case 403:
