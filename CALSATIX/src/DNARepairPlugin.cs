@@ -56,18 +56,18 @@ namespace CALSATIX
             {
                 // If either JSON conversion throws, the error is logged and the dictionaries
                 // parsed so far are kept, which can leave LangList empty.
-                dic = (Dictionary<String, String>)DataType.ZALDANOJsonManager.ParseJSON<Dictionary<String, String>>(DataType.ZALDANOJsonManager.SwitchToJSON(langModules.modulesInfo.dnaRepairMoudlue.titleName), dic);
-                tooltipdic = (Dictionary<String, String>)DataType.ZALDANOJsonManager.ParseJSON<Dictionary<String, String>>(DataType.ZALDANOJsonManager.SwitchToJSON(langModules.modulesInfo.dnaRepairMoudlue.tooltipStr), tooltipdic);
+                dic = DataType.ZALDANOJsonManager.ParseJSON<Dictionary<String, String>>(DataType.ZALDANOJsonManager.SwitchToJSON(langModules.modulesInfo.dnaRepairMoudlue.titleName), dic);
+                tooltipdic = DataType.ZALDANOJsonManager.ParseJSON<Dictionary<String, String>>(DataType.ZALDANOJsonManager.SwitchToJSON(langModules.modulesInfo.dnaRepairMoudlue.tooltipStr), tooltipdic);
             }
             catch (Exception e)
             {
                 ZALDANOLog.WriteLog(e);
             }
-            foreach (string tempStr in dic.Keys)
+            foreach (string key in dic.Keys)
             {
                 // Each title key must also exist in the tooltip map, otherwise the indexer throws
                 // out of the constructor.
-                LangList.Add(new LangType(tempStr, dic[tempStr], tooltipdic[tempStr]));
+                LangList.Add(new LangType(key, dic[key], tooltipdic[key]));
             }
 
             #endregion 设置语言类型列表
@@ -92,7 +92,7 @@ namespace CALSATIX
         {
             langString = langString.Init();
 
-            ZALDANOPluginCheckData zaldanoData = new ZALDANOPluginCheckData()
+            return new ZALDANOPluginCheckData()
             {
                 Features = Encoding.UTF8.GetBytes(Decode.getCheckStringStr()),
                 NameList = LangList,
@@ -100,8 +100,6 @@ namespace CALSATIX
                 ID = PlugID,
                 Img = LoadImg()
             };
-
-            return zaldanoData;
         }
 
 

@@ -33,7 +33,7 @@ namespace CALSATIX
     {
         /// <summary>
         /// Set whenever the transfer should stop. Every wait loop and packet loop in
-        /// DoSomethingMethod checks it, so setting it to true ends an update in progress at the
+        /// SendFirmware checks it, so setting it to true ends an update in progress at the
         /// next check.
         /// </summary>
         private bool isUnloaded = false;// 控制页面标记
@@ -83,7 +83,7 @@ namespace CALSATIX
         /// </summary>
         private byte xor_byte = 0;//异析或
         /// <summary>
-        /// Set after the device has sent 0x43 at least four times. DoSomethingMethod waits on it
+        /// Set after the device has sent 0x43 at least four times. SendFirmware waits on it
         /// before sending the 133-byte header frame.
         /// </summary>
         private bool send_begin = false;
@@ -167,7 +167,7 @@ namespace CALSATIX
         private byte[] stm_byte = new byte[1500000];
         /// <summary>
         /// 1 when the firmware text at offset 512 begins with one of the block-file type codes,
-        /// otherwise 0. It decides which send path DoSomethingMethod takes.
+        /// otherwise 0. It decides which send path SendFirmware takes.
         /// </summary>
         private int updata_mode;
 
@@ -217,7 +217,7 @@ namespace CALSATIX
             langString = langString.Init();
             dic = langString.getProperties<PromptForAction>(langString.promptForAction);
             InitializeComponent();
-            serialManager = (IxleMex.SerialManage) IxleMex.SerialManage.GetSerialManageInstance(MySerialPort_DataReceived);
+            serialManager = IxleMex.SerialManage.GetSerialManageInstance(MySerialPort_DataReceived);
             usbManager = IxleMex.SerialManage.GetSerialManageInstanceUsb(MyUSB_DataReceived);
             serialManager.currentFunctionModule = SerialManage.CurrentFunctionModule.HandyBabyModule;
             CALSATIXPlugin.PluginInstance.SetMSG(MSGType.HBU_REGISTER_ADAPTERINFO, "handBabyII-Img");
@@ -527,7 +527,7 @@ namespace CALSATIX
                     {
                         try
                         {
-                            updateInfo = (DevUpdateInfo)ZALDANOJsonManager.ParseJSON<DevUpdateInfo>(out_info, updateInfo);
+                            updateInfo = ZALDANOJsonManager.ParseJSON<DevUpdateInfo>(out_info, updateInfo);
                             if (updateInfo != null && updateInfo.error_code == 400)
                             {
                                 updateTextbox(operation_tb, getDicString("noPermissionToUpdate"));
@@ -588,7 +588,7 @@ namespace CALSATIX
                 if (status == ZALDANONetWorkManager.UpdateStatus.SUCCESS)
                 {
                     NotityInfoEntity entity = new NotityInfoEntity();
-                    entity = (NotityInfoEntity)ZALDANOJsonManager.ParseJSON<NotityInfoEntity>(out_info, entity);
+                    entity = ZALDANOJsonManager.ParseJSON<NotityInfoEntity>(out_info, entity);
                     this.Dispatcher.Invoke(new Action(delegate()
                     {
                         try
@@ -715,21 +715,21 @@ namespace CALSATIX
                     operation_tb.Text = langString?.promptForAction?.devIsReadyToUP;
                 }));
 
-                ZALDANONetWork.DownloadEntity cde = new DownloadEntity();
+                ZALDANONetWork.DownloadEntity dlEntity = new DownloadEntity();
                 updateInfo.fileType = "1";
                 updateInfo.devLangType = devLangType;
                 // The language type is appended to filePath in place of the suffix of an earlier
                 // run, so a second run sends the same path.
                 updateInfo.filePath = (updateInfo.filePath ?? "").Split(new string[] { "DOWNLOAD_SUFFIX" }, StringSplitOptions.None)[0] + "DOWNLOAD_SUFFIX" + devLangType;
                 updateInfo.uuid = BranoVik.ZALDANOConfigurationManager.GetSettingString("KEY_MAC");
-                DraleRix.ZALDANONetWorkManager.UpdateStatus status = ZALDANONetWorkManager.httpDownload("https://update.example/download", ZALDANOJsonManager.SwitchToJSON(updateInfo), ref cde);
-                if (cde != null)
+                DraleRix.ZALDANONetWorkManager.UpdateStatus status = ZALDANONetWorkManager.httpDownload("https://update.example/download", ZALDANOJsonManager.SwitchToJSON(updateInfo), ref dlEntity);
+                if (dlEntity != null)
                 {
-                    switch (cde.errorCode)
+                    switch (dlEntity.errorCode)
                     {
                         case 0:
                             break;
-                        case 1112:
+                        case (int)ZALDANOErrorCode.USER_LOGIN_TOKEN_ERROR:
                             login(true);
                             return;
                         case 403:
@@ -743,7 +743,7 @@ namespace CALSATIX
                         case 110:
                         case 401:
                         case 402:
-                            updateTextbox(operation_tb, getDicString("updateError") + "\n" + cde.errorCode);
+                            updateTextbox(operation_tb, getDicString("updateError") + "\n" + dlEntity.errorCode);
                             this.Dispatcher.Invoke(new Action(delegate()
                             {
                                 starUpdate.IsEnabled = true;
@@ -761,14 +761,14 @@ namespace CALSATIX
                         string md5_normal = "";
                         try
                         {
-                            if (cde!=null&&cde.fileData!=null)
+                            if (dlEntity!=null&&dlEntity.fileData!=null)
                             {
                                 // The MD5 hex digest is upper-cased so it compares equal to the
                                 // server's value in any case. For example, "ab12..." and "AB12..."
                                 // match.
                                 System.Security.Cryptography.MD5CryptoServiceProvider get_md5 = new System.Security.Cryptography.MD5CryptoServiceProvider();
 
-                                md5_normal = DataType.DataConversionUtils.byteToHexStr(get_md5.ComputeHash(cde.fileData)).ToUpper(); 
+                                md5_normal = DataType.DataConversionUtils.byteToHexStr(get_md5.ComputeHash(dlEntity.fileData)).ToUpper(); 
                             }
                             else
                             {
@@ -783,20 +783,20 @@ namespace CALSATIX
                         }
                         catch (Exception ex)
                         {
-                            md5_normal = cde.fileMD5.ToUpper();
+                            md5_normal = dlEntity.fileMD5.ToUpper();
                             updateTextbox(operation_tb, ""+ex);
                         }
 
                         // A file is accepted only when its length and MD5 both match what the
                         // server reported. Otherwise the user sees the file-error prompt and
                         // nothing is sent.
-                        if (cde.fileData != null && cde.fileLeng == cde.fileData.Length && md5_normal == cde.fileMD5.ToUpper())
+                        if (dlEntity.fileData != null && dlEntity.fileLeng == dlEntity.fileData.Length && md5_normal == dlEntity.fileMD5.ToUpper())
                         {
                         this.Dispatcher.Invoke(new Action(delegate()
                                 {
                                     starUpdate.IsEnabled = false;
                                 }));
-                            normalFileData = cde.fileData;
+                            normalFileData = dlEntity.fileData;
                             downloadForceFile(normalFileData);
                         }
                         else
@@ -875,7 +875,7 @@ namespace CALSATIX
                 tempname = "TEST.hex";
                 // The size announced in the header frame excludes the 16 bytes that are sent
                 // separately as the 4-byte and 12-byte commands.
-                Bytenum = System.Convert.ToInt32(content.Length - 16);
+                Bytenum = content.Length - 16;
                 hex_byte = content;
                 hex_byte[257].ToString("X2");
                 hex_byte[256].ToString("X2");
@@ -1016,9 +1016,6 @@ namespace CALSATIX
             try
             {
 
-                forceFileData = new byte[data.Length];
-
-
                 forceFileData = data.Skip(0).ToArray();
 
                 // Patching applies only when devLangType is not one of these upper-case codes. For
@@ -1094,7 +1091,7 @@ namespace CALSATIX
         private void ReBootDev()
         {
                 updateTextbox(operation_tb, getDicString("devIsReadyToUP"));
-                byte[] resetData = new byte[] { 0xe7, 0x02, (byte)0xfd, (byte)0xff };
+                byte[] resetData = new byte[] { 0xe7, 0x02, 0xfd, 0xff };
                 serialManager.SendDataForXB(resetData);
                 Thread.Sleep(500);
         }
@@ -1103,7 +1100,7 @@ namespace CALSATIX
         {
             Thread.Sleep(2000);
             updateTextbox(operation_tb, getDicString("devIsReadyToUP"));
-            byte[] resetData = new byte[] { 0xe7, 0x02, (byte)0xfd, (byte)0xff };
+            byte[] resetData = new byte[] { 0xe7, 0x02, 0xfd, 0xff };
             serialManager.SendDataForXB(resetData);
             Thread.Sleep(200);
         }
@@ -1354,8 +1351,8 @@ namespace CALSATIX
                 sentFileConten(normalFileData);
             }
 
-            Thread DoSomethingTh = new Thread(new ThreadStart(DoSomethingMethod));
-            DoSomethingTh.Start();
+            Thread sendTh = new Thread(new ThreadStart(SendFirmware));
+            sendTh.Start();
 
         }
 
@@ -1365,7 +1362,7 @@ namespace CALSATIX
         /// Runs the whole transfer on a worker thread. Every exit path sets isStart, isUnloaded and
         /// the flags to final values, and later threads rely on those values.
         /// </summary>
-        private void DoSomethingMethod()
+        private void SendFirmware()
         {
             try
             {
@@ -1376,7 +1373,7 @@ namespace CALSATIX
                     byte[] data = new byte[256];
                     Thread progressTh = new Thread(new ThreadStart(MProcessThread));
                     progressTh.Start();
-                    Thread progressTh2 = new Thread(new ThreadStart(MProcessThread2));
+                    Thread progressTh2 = new Thread(new ThreadStart(ResetProgressThread));
                     progressTh2.Start();
                     if (open_firmware_flag != 0x6c)
                     {
@@ -1977,7 +1974,7 @@ namespace CALSATIX
                     tx_data[3] = hex_byte[131935];
                     // The first type byte decides the seed in plus mode. 0xb6 takes the seed from
                     // the file, and anything else gets a random seed starting with 0x7e.
-                    byte zero = tx_data[0];
+                    byte typeByte = tx_data[0];
 
 
                     serialManager.SendDataForXB(tx_data, 0, 4);
@@ -1986,7 +1983,7 @@ namespace CALSATIX
                     //1.spy检测
                     if (plus)
                     {
-                        if (zero == 0xb6) //FC 1M
+                        if (typeByte == 0xb6) //FC 1M
                         {
                             tx_data[0] = hex_byte[131920];
                             tx_data[1] = hex_byte[131921];
@@ -2073,10 +2070,7 @@ namespace CALSATIX
 
                                     }
                                     tx_data[3 + FN_length] = (byte)(0x00 ^ xor_byte);
-                                    string str1 = System.Convert.ToString(Bytenum);
-
-
-                                    byte_amount = System.Text.Encoding.ASCII.GetBytes(str1);
+                                    byte_amount = System.Text.Encoding.ASCII.GetBytes(System.Convert.ToString(Bytenum));
                                     for (i = 0; i < byte_amount.Length; i++)
                                     {
                                         tx_data[i + 3 + FN_length + 1] = (byte)(byte_amount[i] ^ xor_byte);
@@ -2332,8 +2326,8 @@ namespace CALSATIX
                                 if (send_begin == true && serialManager.IsOpen() && isStart)
                                 {
                                     tx_data[0] = 0x01;
-                                    tx_data[1] = (byte)0x00;
-                                    tx_data[2] = (byte)0xff;
+                                    tx_data[1] = 0x00;
+                                    tx_data[2] = 0xff;
                                     this.Dispatcher.Invoke(new Action(delegate()
                                     {
                                         starUpdate.IsEnabled = false;
@@ -2341,24 +2335,21 @@ namespace CALSATIX
                                     }));
                                     for (i = 0; i < FN_length; i++)
                                     {
-                                        tx_data[i + 3] = (byte)(Filename[i]);
+                                        tx_data[i + 3] = Filename[i];
 
                                     }
-                                    tx_data[3 + FN_length] = (byte)(0x00);
-                                    string str1 = System.Convert.ToString(Bytenum);
-
-
-                                    byte_amount = System.Text.Encoding.ASCII.GetBytes(str1);
+                                    tx_data[3 + FN_length] = 0x00;
+                                    byte_amount = System.Text.Encoding.ASCII.GetBytes(System.Convert.ToString(Bytenum));
                                     for (i = 0; i < byte_amount.Length; i++)
                                     {
-                                        tx_data[i + 3 + FN_length + 1] = (byte)(byte_amount[i]);
+                                        tx_data[i + 3 + FN_length + 1] = byte_amount[i];
                                     }
                                     for (i = (uint)(4 + FN_length + byte_amount.Length); i < 131; i++)
                                     {
-                                        tx_data[i] = (byte)(0x00);
+                                        tx_data[i] = 0x00;
                                     }
-                                    tx_data[131] = (byte)(0x75);
-                                    tx_data[132] = (byte)(0x2d);
+                                    tx_data[131] = 0x75;
+                                    tx_data[132] = 0x2d;
 
                                     
                                     serialManager.SendDataForXB(tx_data, 0, 133);
@@ -2483,7 +2474,7 @@ namespace CALSATIX
                                 {
                                     byte[] tmp = new byte[1030];
                                     tmp[k] = stm_byte[(package_num - 1) * 1024 + k];
-                                    tx_data[k + 3] = (byte)tmp[k];
+                                    tx_data[k + 3] = tmp[k];
 
                                 }
                                 tx_data[1027] = 0x01;
@@ -2569,14 +2560,14 @@ namespace CALSATIX
             if (datas == null) {
                 return;
             }
-            int temp_num = 0;
+            int progress = 0;
             try
             {
-                temp_num = int.Parse("" + datas);
+                progress = int.Parse("" + datas);
 
                 this.Dispatcher.Invoke(new Action(delegate
                 {
-                    updateProgressBar.Value = temp_num;
+                    updateProgressBar.Value = progress;
                 }));
 
             }
@@ -2651,7 +2642,7 @@ namespace CALSATIX
                 data_t[1] = data[131933];
                 data_t[2] = data[131934];
                 data_t[3] = data[131935];
-                fileLength = Convert.ToInt32(data.Length - 16);
+                fileLength = data.Length - 16;
                 Filename = System.Text.Encoding.ASCII.GetBytes("TEST.hex");
                 dataPages = (uint)((data.Length - 16) / 1024);
                 if ((data.Length - 16) % 1024 != 0)
@@ -2764,7 +2755,7 @@ namespace CALSATIX
                 }
             }));
         }
-        private void MProcessThread2()
+        private void ResetProgressThread()
         {
 
             this.Dispatcher.Invoke(new Action(delegate
@@ -2789,7 +2780,7 @@ namespace CALSATIX
                     starUpdate.IsEnabled = false;
 
                 }));
-                byte[] resetData = new byte[] { 0xe7, 0x02, (byte)0xee, (byte)0xec };
+                byte[] resetData = new byte[] { 0xe7, 0x02, 0xee, 0xec };
                 for (int i = 0; i < 10; i++)
                 {
                     if (devData != null )
@@ -2963,7 +2954,7 @@ namespace CALSATIX
             if (status == ZALDANONetWorkManager.UpdateStatus.SUCCESS)
             {
                 entity = new NoAppFixEntity();
-                entity = (NoAppFixEntity)ZALDANOJsonManager.ParseJSON<NoAppFixEntity>(out_info, entity);
+                entity = ZALDANOJsonManager.ParseJSON<NoAppFixEntity>(out_info, entity);
                 
                 if(entity!=null&&entity.contentData!=null&& entity.contentData.Count>0){
 

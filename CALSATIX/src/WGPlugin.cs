@@ -46,18 +46,18 @@ namespace CALSATIX
             try
             {
                 // As in DNARepairPlugin, a failure here is logged and can leave LangList empty.
-                dic = (Dictionary<String, String>)DataType.ZALDANOJsonManager.ParseJSON<Dictionary<String, String>>(DataType.ZALDANOJsonManager.SwitchToJSON(langModules.modulesInfo.wgMoudlue.titleName), dic);
-                tooltipdic = (Dictionary<String, String>)DataType.ZALDANOJsonManager.ParseJSON<Dictionary<String, String>>(DataType.ZALDANOJsonManager.SwitchToJSON(langModules.modulesInfo.wgMoudlue.tooltipStr), tooltipdic);
+                dic = DataType.ZALDANOJsonManager.ParseJSON<Dictionary<String, String>>(DataType.ZALDANOJsonManager.SwitchToJSON(langModules.modulesInfo.wgMoudlue.titleName), dic);
+                tooltipdic = DataType.ZALDANOJsonManager.ParseJSON<Dictionary<String, String>>(DataType.ZALDANOJsonManager.SwitchToJSON(langModules.modulesInfo.wgMoudlue.tooltipStr), tooltipdic);
             }
             catch (Exception e)
             {
                 ZALDANOLog.WriteLog(e);
             }
-            foreach (string tempStr in dic.Keys)
+            foreach (string key in dic.Keys)
             {
                 // Each title key must also exist in the tooltip map, otherwise the indexer throws
                 // out of the constructor.
-                LangList.Add(new LangType(tempStr, dic[tempStr], tooltipdic[tempStr]));
+                LangList.Add(new LangType(key, dic[key], tooltipdic[key]));
             }
 
             #endregion 设置语言类型列表
@@ -82,7 +82,7 @@ namespace CALSATIX
         {
             langString = langString.Init();
 
-            ZALDANOPluginCheckData zaldanoData = new ZALDANOPluginCheckData()
+            return new ZALDANOPluginCheckData()
             {
                 Features = Encoding.UTF8.GetBytes(Decode.getCheckStringStr()),
                 NameList = LangList,
@@ -90,8 +90,6 @@ namespace CALSATIX
                 ID = PlugID,
                 Img = LoadImg()
             };
-
-            return zaldanoData;
         }
 
         /// <summary>

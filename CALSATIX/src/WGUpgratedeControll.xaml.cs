@@ -243,7 +243,7 @@ namespace CALSATIX
                 if (postResStatus == ZALDANONetWorkManager.UpdateStatus.SUCCESS)
                 {
                     BradeVikUpgradeEntity bradeVik = new BradeVikUpgradeEntity();
-                    bradeVik = (BradeVikUpgradeEntity)ZALDANOJsonManager.ParseJSON(res, bradeVik);
+                    bradeVik = ZALDANOJsonManager.ParseJSON(res, bradeVik);
                     if (bradeVik != null && bradeVik.error_code == JMDLogic.ErrorType.UpdateWG610)
                     {
                         if (bradeVik.contentData != null && bradeVik.contentData.url != null)
@@ -361,7 +361,7 @@ namespace CALSATIX
                 if (postResStatus == ZALDANONetWorkManager.UpdateStatus.SUCCESS)
                 {
                     ZALDANOSettingClass<Object> entity = new ZALDANOSettingClass<Object>();
-                    entity = (ZALDANOSettingClass<Object>)ZALDANOJsonManager.ParseJSON(res, entity);
+                    entity = ZALDANOJsonManager.ParseJSON(res, entity);
                     this.Dispatcher.Invoke(new Action(delegate
                     {
                         try
@@ -393,8 +393,7 @@ namespace CALSATIX
         {
             try
             {
-                byte[] HB_IIData = null;
-                HB_IIData = e.Result.Take(e.Result.Length - 48).Skip(0).ToArray();
+                byte[] HB_IIData = e.Result.Take(e.Result.Length - 48).Skip(0).ToArray();
                 byte[] DEV_InfoData = e.Result.Skip(e.Result.Length - 48).ToArray();
 
                 if (HB_IIData == null || HB_IIData.Length == 0 || HB_IIData.Length % 1024 != 0)
@@ -406,8 +405,8 @@ namespace CALSATIX
                 //CRC校验
                 if (DEV_InfoData != null && DEV_InfoData.Length == 48)
                 {
-                    byte[] Dev = UsbCommandData.CRC16_calc(DEV_InfoData.Take(46).Skip(0).ToArray());
-                    if (Dev.Length != 2 || Dev[0] != DEV_InfoData[46] || Dev[1] != DEV_InfoData[47])
+                    byte[] trailerCrc = UsbCommandData.CRC16_calc(DEV_InfoData.Take(46).Skip(0).ToArray());
+                    if (trailerCrc.Length != 2 || trailerCrc[0] != DEV_InfoData[46] || trailerCrc[1] != DEV_InfoData[47])
                     {
                         CALSATIXPlugin.PluginInstance.SetMSG(MSGType.ShowMessageDialog, langString.downloadFileError);
                         UpdateTextbox(langString.downloadFileError);
@@ -423,8 +422,8 @@ namespace CALSATIX
                 //判断是否加密
                 if (DEV_InfoData[33] == 0x01)
                 {
-                    byte[] data = UsbCommandData.CRC16_calc(HB_IIData);
-                    if (data[0] != DEV_InfoData[34] || data[1] != DEV_InfoData[35])
+                    byte[] crc = UsbCommandData.CRC16_calc(HB_IIData);
+                    if (crc[0] != DEV_InfoData[34] || crc[1] != DEV_InfoData[35])
                     {
                         CALSATIXPlugin.PluginInstance.SetMSG(MSGType.ShowMessageDialog, langString.downloadFileError);
                         UpdateTextbox(langString.downloadFileError);
