@@ -251,15 +251,15 @@ namespace DraleRix
 							});
 						}
 					}
-					catch (Exception e2)
+					catch (Exception ex)
 					{
-						Log.ZALDANOLog.WriteLog(e2);
+						Log.ZALDANOLog.WriteLog(ex);
 					}
 				}
 			}
-			catch (Exception e3)
+			catch (Exception ex)
 			{
-				Log.ZALDANOLog.WriteLog(e3);
+				Log.ZALDANOLog.WriteLog(ex);
 			}
 		}
 
@@ -828,15 +828,15 @@ namespace DraleRix
 			mMetroWindow.mSerialManage.SendDataEbabyUsb(new byte[2] { 255, 1 }, null);
 		}
 
-		private void ShowDevInfo(string v, string sn)
+		private void ShowDevInfo(string version, string sn)
 		{
 			try
 			{
 				mMetroWindow.Dispatcher.Invoke((Action)delegate
 				{
-					mMetroWindow.LB_CURN_VERSION.Content = v;
+					mMetroWindow.LB_CURN_VERSION.Content = version;
 					mMetroWindow.LB_DEV_SN.Text = "No:" + sn;
-					mMetroWindow.LB_DEV_INFO.Content = v;
+					mMetroWindow.LB_DEV_INFO.Content = version;
 				});
 				try
 				{
@@ -844,7 +844,7 @@ namespace DraleRix
 					{
 						PublicDevInfo.mDevInfo.devCode = sn;
 						PublicDevInfo.mDevInfo.devLang = "";
-						PublicDevInfo.mDevInfo.devVsersion = v;
+						PublicDevInfo.mDevInfo.devVsersion = version;
 					}
 					else
 					{

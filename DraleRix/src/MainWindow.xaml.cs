@@ -351,10 +351,10 @@ namespace DraleRix
                             {
 
 
-                                String str = DataConversionUtils.byteToHexStr(UsbCommandData.CRC16_calc(byteList.ToArray()));
-                                if (!ZALDANOConfigurationManager.GetSettingString(ZALDANOConfigurationManager.zaldanoAdCRC).Equals(str))
+                                String crc = DataConversionUtils.byteToHexStr(UsbCommandData.CRC16_calc(byteList.ToArray()));
+                                if (!ZALDANOConfigurationManager.GetSettingString(ZALDANOConfigurationManager.zaldanoAdCRC).Equals(crc))
                                 {
-                                    ZALDANOConfigurationManager.UpdateSettingString(ZALDANOConfigurationManager.zaldanoAdCRC, str);
+                                    ZALDANOConfigurationManager.UpdateSettingString(ZALDANOConfigurationManager.zaldanoAdCRC, crc);
                                     ZALDANOConfigurationManager.UpdateSettingString(ZALDANOConfigurationManager.zaldanoAdShowSetting, "1");
                                 }
 
@@ -1746,9 +1746,9 @@ namespace DraleRix
                     }
                 }
             }
-            catch (Exception ex1)
+            catch (Exception ex)
             {
-                ZALDANOLog.WriteLog(ex1);
+                ZALDANOLog.WriteLog(ex);
                 // If loading fails, the first language is used. If RegionLangList is empty, this
                 // index throws.
                 CB_Lang.SelectedIndex = 0;
