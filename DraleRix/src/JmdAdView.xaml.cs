@@ -103,8 +103,7 @@ namespace DraleRix
             
             for (int i = 0; i < bannerList.Count; i++)
             {
-               byte[] bVer= DataConversionUtils.strToHexByte(bannerList[i].version);
-               versionBytes.AddRange(bVer);
+               versionBytes.AddRange(DataConversionUtils.strToHexByte(bannerList[i].version));
                 // Invoke is synchronous, so the lambda reads bannerList[i] while i still holds
                 // this pass's value.
                 this.Dispatcher.Invoke(new Action(() =>

@@ -192,8 +192,7 @@ namespace DraleRix
                 // Plugin loading and port discovery run on worker threads so that the window can
                 // paint meanwhile. Both marshal back through the Dispatcher for any control they
                 // touch.
-                Thread thread = new Thread(InitPlugin);
-                thread.Start();
+                new Thread(InitPlugin).Start();
             }
             catch (Exception ex)
             {
@@ -202,8 +201,7 @@ namespace DraleRix
 
             try
             {
-                Thread thread2 = new Thread(doGetPortName);
-                thread2.Start();
+                new Thread(doGetPortName).Start();
             }
             catch (Exception ex)
             {
