@@ -82,7 +82,7 @@ namespace IxleMex
 		{
 			// Collects one entry per WMI object found; an empty array means the query ran but
 			// matched nothing.
-			List<string> strs = new List<string>();
+			List<string> values = new List<string>();
 			try
 			{
 				using (ManagementObjectSearcher searcher = new ManagementObjectSearcher("root\\CIMV2", "SELECT " + propKey + " FROM " + hardType))
@@ -94,10 +94,10 @@ namespace IxleMex
 						// real entries.
 						if (mo?[propKey] != null)
 						{
-							strs.Add(mo[propKey].ToString());
+							values.Add(mo[propKey].ToString());
 						}
 					}
-					return strs.ToArray();
+					return values.ToArray();
 				}
 			}
 			catch(Exception ex)

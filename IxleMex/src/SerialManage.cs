@@ -253,7 +253,7 @@ namespace IxleMex
         }
 
 
-        private int GetHBSNCodeNumber = 0;//避免死循环
+        private int getSNAttempts = 0;//避免死循环
 
 
         private void DeviceDataReceived(byte[] buf)
@@ -359,14 +359,14 @@ namespace IxleMex
         {
             while (HBII_SN_DATA == null)
             {
-                GetHBSNCodeNumber++;
+                getSNAttempts++;
                 SendDataUsb(HBIICommentCollecting.GetSN,null);
                 Thread.Sleep(500);
                 // The counter is reset only on this exit; if HBII_SN_DATA is already set on entry
                 // the loop never runs and the counter is left as is.
-                if (HBII_SN_DATA != null || GetHBSNCodeNumber >= 8)
+                if (HBII_SN_DATA != null || getSNAttempts >= 8)
                 {
-                    GetHBSNCodeNumber = 0;
+                    getSNAttempts = 0;
                     return;
                 }
 
