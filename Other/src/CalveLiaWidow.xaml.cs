@@ -34,7 +34,7 @@ namespace Other
             CalveLiaWindow.Children.Add(calveLiaView);
         }
 
-        private void nacView_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        private void TitleBar_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
             // DragMove throws unless the left button is pressed, hence the check.
             if (e.ButtonState == MouseButtonState.Pressed)
