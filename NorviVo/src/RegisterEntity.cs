@@ -109,42 +109,42 @@ namespace NorviVo
 
         public event PropertyChangedEventHandler PropertyChanged;
 
-        public static bool UserAccountV(string str, out string oStr)
+        public static bool UserAccountV(string account, out string error)
         {
-            if (str == null || str.Length <= 5)
+            if (account == null || account.Length <= 5)
             {
-                oStr = "Account number length must be greater than 5 digits";
+                error = "Account number length must be greater than 5 digits";
                 return false;
             }
 
             // Length is checked first, so "abc12" (5 chars) fails and "abc123" passes. A leading
             // digit, as in "1abcdef", gets this message before the character check runs.
-            if (!System.Text.RegularExpressions.Regex.IsMatch(str.Substring(0, 1), "^[A-Za-z]+$"))
+            if (!System.Text.RegularExpressions.Regex.IsMatch(account.Substring(0, 1), "^[A-Za-z]+$"))
             {
-                oStr = "Required with the letter as the beginning!";
+                error = "Required with the letter as the beginning!";
                 return false;
             }
 
-            if (!System.Text.RegularExpressions.Regex.IsMatch(str, "^[A-Za-z0-9]+$"))
+            if (!System.Text.RegularExpressions.Regex.IsMatch(account, "^[A-Za-z0-9]+$"))
             {
-                oStr = "Account cannot contain special characters, must be letters or Numbers";
+                error = "Account cannot contain special characters, must be letters or Numbers";
                 return false;
             }
 
-            oStr = "";
+            error = "";
             return true;
         }
 
-        public static bool EmailV(string str, out string oStr)
+        public static bool EmailV(string address, out string error)
         {
             System.Text.RegularExpressions.Regex reg = new System.Text.RegularExpressions.Regex(@"^\w+([-+.]\w+)*@\w+([-.]\w+)*\.\w+([-.]\w+)*$");
-            if (!reg.IsMatch(str))
+            if (!reg.IsMatch(address))
             {
-                oStr = "Please enter the correct email address";
+                error = "Please enter the correct email address";
                 return false;
             }
 
-            oStr = "";
+            error = "";
             return true;
         }
     }
