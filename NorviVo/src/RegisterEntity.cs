@@ -137,8 +137,7 @@ namespace NorviVo
 
         public static bool EmailV(string address, out string error)
         {
-            System.Text.RegularExpressions.Regex reg = new System.Text.RegularExpressions.Regex(@"^\w+([-+.]\w+)*@\w+([-.]\w+)*\.\w+([-.]\w+)*$");
-            if (!reg.IsMatch(address))
+            if (!new System.Text.RegularExpressions.Regex(@"^\w+([-+.]\w+)*@\w+([-.]\w+)*\.\w+([-.]\w+)*$").IsMatch(address))
             {
                 error = "Please enter the correct email address";
                 return false;
