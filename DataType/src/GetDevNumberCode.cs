@@ -19,13 +19,13 @@ namespace DataType
             try
             {
                 string result = "";//00000029-00000000-3983aa71
-                var devcodeTemp = devCode.Skip(3).Take(12).ToArray();
-                byte[] reversedCode = new byte[devcodeTemp.Length];
+                var codeBytes = devCode.Skip(3).Take(12).ToArray();
+                byte[] reversedCode = new byte[codeBytes.Length];
                 // The reversal treats the bytes as little-endian, so after it the highest byte
                 // comes first in the hex string.
-                for (int i = (devcodeTemp.Length - 1), j = 0; j < devcodeTemp.Length; i--, j++)
+                for (int i = (codeBytes.Length - 1), j = 0; j < codeBytes.Length; i--, j++)
                 {
-                    reversedCode[j] = devcodeTemp[i];
+                    reversedCode[j] = codeBytes[i];
                 }
                 result = byteToHexStr(reversedCode);
                 // With 12 bytes the hex string is 24 characters long, so positions 16, 8 and 0
@@ -54,11 +54,11 @@ namespace DataType
         {
             string result = "";//00000029-00000000-3983aa71
            
-            var devcodeTemp = devCode;
-            byte[] reversedCode = new byte[devcodeTemp.Length];
-            for (int i = (devcodeTemp.Length - 1), j = 0; j < devcodeTemp.Length; i--, j++)
+            var codeBytes = devCode;
+            byte[] reversedCode = new byte[codeBytes.Length];
+            for (int i = (codeBytes.Length - 1), j = 0; j < codeBytes.Length; i--, j++)
             {
-                reversedCode[j] = devcodeTemp[i];
+                reversedCode[j] = codeBytes[i];
             }
             result = byteToHexStr(reversedCode);
             var nounceValueData = result.Substring(16, 8);
@@ -75,11 +75,11 @@ namespace DataType
         public static string checkCode(List<byte> devCode)
         {
             string result = "";//00000029-00000000-3983aa71
-            var devcodeTemp = devCode.Skip(3).Take(12).ToArray();
-            byte[] reversedCode = new byte[devcodeTemp.Length];
-            for (int i=(devcodeTemp.Length-1),j=0;j< devcodeTemp.Length;i--,j++)
+            var codeBytes = devCode.Skip(3).Take(12).ToArray();
+            byte[] reversedCode = new byte[codeBytes.Length];
+            for (int i=(codeBytes.Length-1),j=0;j< codeBytes.Length;i--,j++)
             {
-                reversedCode[j] = devcodeTemp[i];
+                reversedCode[j] = codeBytes[i];
             }
             result = byteToHexStr(reversedCode);
             var nounceValueData = result.Substring(16, 8);
@@ -161,11 +161,11 @@ namespace DataType
         public static string GetOBDCode(byte[] devCode)
         {
             string result = "";//00000029-00000000-3983aa71
-            var devcodeTemp = devCode.Skip(6).Take(8).ToArray();
-            byte[] reversedCode = new byte[devcodeTemp.Length];
-            for (int i = (devcodeTemp.Length - 1), j = 0; j < devcodeTemp.Length; i--, j++)
+            var codeBytes = devCode.Skip(6).Take(8).ToArray();
+            byte[] reversedCode = new byte[codeBytes.Length];
+            for (int i = (codeBytes.Length - 1), j = 0; j < codeBytes.Length; i--, j++)
             {
-                reversedCode[j] = devcodeTemp[i];
+                reversedCode[j] = codeBytes[i];
             }
             result = byteToHexStr(reversedCode);
             var nounceValueData = result.Substring(8, 8);
