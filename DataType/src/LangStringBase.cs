@@ -25,7 +25,7 @@ namespace DataType
             // The resource name is the path prefix followed by the language code, so each language
             // needs its own resource named this way.
             string langType = path + getLangType();
-            T temp_obj = t;
+            T result = t;
             try
             {
                 string json_str = Properties.Resources.ResourceManager.GetObject(langType) as string;
@@ -35,10 +35,10 @@ namespace DataType
                     // with the default code used everywhere else in this class.
                     json_str = Properties.Resources.ResourceManager.GetObject(path + LiteralPool.Get(380)) as string;
                 }
-                temp_obj = ZALDANOJsonManager.ParseJSON<T>(json_str, t);
+                result = ZALDANOJsonManager.ParseJSON<T>(json_str, t);
                 // A null parse result returns the caller's object unchanged, so t doubles as the
                 // default value.
-                if (temp_obj == null)
+                if (result == null)
                 {
                     return t;
                 }
@@ -48,11 +48,11 @@ namespace DataType
                 // Any exception in the first attempt retries with the default-language resource;
                 // this second parse is not guarded, so a failure here reaches the caller.
                 string js_str = Properties.Resources.ResourceManager.GetObject(path + LiteralPool.Get(380)) as string;
-                temp_obj = ZALDANOJsonManager.ParseJSON<T>(js_str, t);
+                result = ZALDANOJsonManager.ParseJSON<T>(js_str, t);
             }
 
             // Holds the parsed object, or whatever the fallback parse produced.
-            return temp_obj;
+            return result;
         }
 
         public string getLangType()
@@ -286,11 +286,11 @@ namespace DataType
             return ConfigurationManager.AppSettings["Version"];
         }
 
-        public void setUpdateExeVersion(string v)
+        public void setUpdateExeVersion(string version)
         {
             Configuration config = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
             // Like setLangType, this needs the Version key to exist already in the file.
-            config.AppSettings.Settings["Version"].Value = v;
+            config.AppSettings.Settings["Version"].Value = version;
             config.Save();
             ConfigurationManager.RefreshSection(LiteralPool.Get(498));
         }
@@ -343,10 +343,10 @@ namespace DataType
 
                 while ((sLine = objReader.ReadLine()) != null)
                 {
-                    String[] strArray = sLine.Split(',');
+                    String[] parts = sLine.Split(',');
                     // A line without a comma throws IndexOutOfRangeException and a repeated key
                     // throws ArgumentException; on either the reader is closed all the same.
-                    dic.Add(strArray[0], strArray[1]);
+                    dic.Add(parts[0], parts[1]);
                 }
                 objReader.Close();
                 return dic;

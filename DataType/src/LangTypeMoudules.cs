@@ -58,18 +58,18 @@ namespace DataType
         **/
         public T InitLangType<T>(T t)
         {
-            T temp_obj = t;
+            T result = t;
             try
             {
                 // Reads the embedded langTypeModules resource; there is no per-language variant
                 // here.
                 string json_str = Resources.langTypeModules;
-                temp_obj = ZALDANOJsonManager.ParseJSON<T>(json_str, t);
+                result = ZALDANOJsonManager.ParseJSON<T>(json_str, t);
             }
             catch (Exception)
             {
             }
-            return temp_obj;
+            return result;
         }
 
         /**
