@@ -47,8 +47,7 @@ namespace DataType
             {
                 // Any exception in the first attempt retries with the default-language resource;
                 // this second parse is not guarded, so a failure here reaches the caller.
-                string js_str = Properties.Resources.ResourceManager.GetObject(path + LiteralPool.Get(380)) as string;
-                result = ZALDANOJsonManager.ParseJSON<T>(js_str, t);
+                result = ZALDANOJsonManager.ParseJSON<T>(Properties.Resources.ResourceManager.GetObject(path + LiteralPool.Get(380)) as string, t);
             }
 
             // Holds the parsed object, or whatever the fallback parse produced.

@@ -63,8 +63,7 @@ namespace DataType
             {
                 // Reads the embedded langTypeModules resource; there is no per-language variant
                 // here.
-                string json_str = Resources.langTypeModules;
-                result = ZALDANOJsonManager.ParseJSON<T>(json_str, t);
+                result = ZALDANOJsonManager.ParseJSON<T>(Resources.langTypeModules, t);
             }
             catch (Exception)
             {
