@@ -729,7 +729,7 @@ namespace CALSATIX
                     {
                         case 0:
                             break;
-                        case (int)ZALDANOErrorCode.USER_LOGIN_TOKEN_ERROR:
+                        case 1112:
                             login(true);
                             return;
                         case 403:
