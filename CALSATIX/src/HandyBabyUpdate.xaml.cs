@@ -126,16 +126,16 @@ namespace CALSATIX
         /// cannot be copied into stm_byte.
         /// </summary>
         private byte[] buf_num = new byte[1500000];
-        private byte[] temp_num = new byte[2];
+        private byte[] blockType = new byte[2];
         private bool b1_ok;
         private bool b2_ok;
         private bool b3_ok;
         private bool b4_ok;
         private bool b5_ok;
-        private byte[] num = new byte[4];
+        private byte[] blockStartCmd = new byte[4];
         private uint block_num;
         private int last_num;
-        private string str_data;
+        private string blockFileText;
         /// <summary>
         /// Counts 0x43 bytes received since the last 0x91/0x92 start reply. Four are needed before
         /// the header frame may go out.
@@ -155,7 +155,7 @@ namespace CALSATIX
 
         private byte[] byte_amount = new byte[20];
         private byte flag_t = 0;
-        private byte[] temp = new byte[1500000];
+        private byte[] blockData = new byte[1500000];
         private byte[] rx_data = new byte[255];
         private byte open_firmware_flag = 0;
         private byte open_serial_flag = 0;
@@ -922,31 +922,31 @@ namespace CALSATIX
                 }
                 else if (updata_mode == 1)
                 {
-                    str_data = "";
-                    str_data = System.IO.File.ReadAllText(tempname, System.Text.Encoding.Default);
-                    temp = strToHexByte_2(str_data);
+                    blockFileText = "";
+                    blockFileText = System.IO.File.ReadAllText(tempname, System.Text.Encoding.Default);
+                    blockData = strToHexByte_2(blockFileText);
                     // The first byte of the decoded data becomes the type byte of the 4-byte start
                     // command. The array is then shifted left by one, and its final byte is left
                     // duplicated and not counted.
-                    temp_num[0] = temp[256];
-                    for (int i = 0; i < temp.Length - 1; i++)
+                    blockType[0] = blockData[256];
+                    for (int i = 0; i < blockData.Length - 1; i++)
                     {
-                        temp[i] = temp[i + 1];
+                        blockData[i] = blockData[i + 1];
                     }
                     // Counts 256-byte blocks over Length - 1 bytes, rounding up. For example, 1001
                     // decoded bytes give 1000 bytes: 3 full blocks plus 1 partial, so block_num is
                     // 4 and last_num is 232.
-                    block_num = (uint)((temp.Length - 1) / 256);
-                    if ((temp.Length - 1) % 256 != 0)
+                    block_num = (uint)((blockData.Length - 1) / 256);
+                    if ((blockData.Length - 1) % 256 != 0)
                     {
                         block_num++;
                     }
-                    last_num = (temp.Length - 1) % 256;
-                    // The block count is sent big-endian in num[1..3], which limits it to 24 bits.
-                    // num[0] is filled with the type byte just before sending.
-                    num[1] = (byte)((block_num & 0xFF0000) >> 16);
-                    num[2] = (byte)((block_num & 0xFF00) >> 8);
-                    num[3] = (byte)((block_num & 0xFF));
+                    last_num = (blockData.Length - 1) % 256;
+                    // The block count is sent big-endian in blockStartCmd[1..3], which limits it to 24
+                    // bits. blockStartCmd[0] is filled with the type byte just before sending.
+                    blockStartCmd[1] = (byte)((block_num & 0xFF0000) >> 16);
+                    blockStartCmd[2] = (byte)((block_num & 0xFF00) >> 8);
+                    blockStartCmd[3] = (byte)((block_num & 0xFF));
                     open_firmware_flag = 0x6c;
                 }
                 else
@@ -1384,9 +1384,9 @@ namespace CALSATIX
                     // Otherwise this whole block path is skipped.
                     if (open_serial_flag == 0x1c)
                     {
-                        num[0] = temp_num[0];
+                        blockStartCmd[0] = blockType[0];
 
-                        serialManager.SendDataForXB(num, 0, 4);
+                        serialManager.SendDataForXB(blockStartCmd, 0, 4);
                         System.Threading.Thread.Sleep(2000);
                         // This waits with no sleep and no timeout until one of the b1..b5 replies
                         // arrives or the page stops the transfer.
@@ -1428,14 +1428,14 @@ namespace CALSATIX
                         // zero-padded to 256 and sent as well.
                         if (b1_ok)
                         {
-                            if ((temp.Length - 1) % 256 == 0)
+                            if ((blockData.Length - 1) % 256 == 0)
                             {
                                 for (int i = 0; i < block_num; i++)
                                 {
                                     for (uint j = 0; j < 256; j++)
                                     {
 
-                                        data[j] = temp[i * 256 + j];
+                                        data[j] = blockData[i * 256 + j];
                                         tx_data[j] = data[j];
                                     }
 
@@ -1482,7 +1482,7 @@ namespace CALSATIX
                                     for (uint j = 0; j < 256; j++)
                                     {
 
-                                        data[j] = temp[i * 256 + j];
+                                        data[j] = blockData[i * 256 + j];
                                         tx_data[j] = data[j];
                                     }
 
@@ -1493,7 +1493,7 @@ namespace CALSATIX
                                 }
                                 for (int i = 0; i < last_num; i++)
                                 {
-                                    data[i] = temp[(block_num - 1) * 256 + i];
+                                    data[i] = blockData[(block_num - 1) * 256 + i];
                                     tx_data[i] = data[i];
                                 }
                                 for (int i = 0; i < 256 - last_num; i++)
@@ -1538,14 +1538,14 @@ namespace CALSATIX
                         else if (b2_ok)
                         {
 
-                            if ((temp.Length - 1) % 256 == 0)
+                            if ((blockData.Length - 1) % 256 == 0)
                             {
                                 for (int i = 0; i < block_num; i++)
                                 {
                                     for (uint j = 0; j < 256; j++)
                                     {
 
-                                        data[j] = temp[i * 256 + j];
+                                        data[j] = blockData[i * 256 + j];
                                         tx_data[j] = data[j];
                                     }
 
@@ -1588,7 +1588,7 @@ namespace CALSATIX
                                     for (uint j = 0; j < 256; j++)
                                     {
 
-                                        data[j] = temp[i * 256 + j];
+                                        data[j] = blockData[i * 256 + j];
                                         tx_data[j] = data[j];
                                     }
 
@@ -1599,7 +1599,7 @@ namespace CALSATIX
                                 }
                                 for (int i = 0; i < last_num; i++)
                                 {
-                                    data[i] = temp[(block_num - 1) * 256 + i];
+                                    data[i] = blockData[(block_num - 1) * 256 + i];
                                     tx_data[i] = data[i];
                                 }
                                 for (int i = 0; i < 256 - last_num; i++)
@@ -1639,14 +1639,14 @@ namespace CALSATIX
                         else if (b3_ok)
                         {
 
-                            if ((temp.Length - 1) % 256 == 0)
+                            if ((blockData.Length - 1) % 256 == 0)
                             {
                                 for (int i = 0; i < block_num; i++)
                                 {
                                     for (uint j = 0; j < 256; j++)
                                     {
 
-                                        data[j] = temp[i * 256 + j];
+                                        data[j] = blockData[i * 256 + j];
                                         tx_data[j] = data[j];
                                     }
 
@@ -1684,7 +1684,7 @@ namespace CALSATIX
                                     for (uint j = 0; j < 256; j++)
                                     {
 
-                                        data[j] = temp[i * 256 + j];
+                                        data[j] = blockData[i * 256 + j];
                                         tx_data[j] = data[j];
                                     }
 
@@ -1695,7 +1695,7 @@ namespace CALSATIX
                                 }
                                 for (int i = 0; i < last_num; i++)
                                 {
-                                    data[i] = temp[(block_num - 1) * 256 + i];
+                                    data[i] = blockData[(block_num - 1) * 256 + i];
                                     tx_data[i] = data[i];
                                 }
                                 for (int i = 0; i < 256 - last_num; i++)
@@ -1735,14 +1735,14 @@ namespace CALSATIX
                         else if (b4_ok)
                         {
 
-                            if ((temp.Length - 1) % 256 == 0)
+                            if ((blockData.Length - 1) % 256 == 0)
                             {
                                 for (int i = 0; i < block_num; i++)
                                 {
                                     for (uint j = 0; j < 256; j++)
                                     {
 
-                                        data[j] = temp[i * 256 + j];
+                                        data[j] = blockData[i * 256 + j];
                                         tx_data[j] = data[j];
                                     }
 
@@ -1786,7 +1786,7 @@ namespace CALSATIX
                                     for (uint j = 0; j < 256; j++)
                                     {
 
-                                        data[j] = temp[i * 256 + j];
+                                        data[j] = blockData[i * 256 + j];
                                         tx_data[j] = data[j];
                                     }
 
@@ -1797,7 +1797,7 @@ namespace CALSATIX
                                 }
                                 for (int i = 0; i < last_num; i++)
                                 {
-                                    data[i] = temp[(block_num - 1) * 256 + i];
+                                    data[i] = blockData[(block_num - 1) * 256 + i];
                                     tx_data[i] = data[i];
                                 }
                                 for (int i = 0; i < 256 - last_num; i++)
@@ -1842,14 +1842,14 @@ namespace CALSATIX
                         else if (b5_ok)
                         {
 
-                            if ((temp.Length - 1) % 256 == 0)
+                            if ((blockData.Length - 1) % 256 == 0)
                             {
                                 for (int i = 0; i < block_num; i++)
                                 {
                                     for (uint j = 0; j < 256; j++)
                                     {
 
-                                        data[j] = temp[i * 256 + j];
+                                        data[j] = blockData[i * 256 + j];
                                         tx_data[j] = data[j];
                                     }
 
@@ -1893,7 +1893,7 @@ namespace CALSATIX
                                     for (uint j = 0; j < 256; j++)
                                     {
 
-                                        data[j] = temp[i * 256 + j];
+                                        data[j] = blockData[i * 256 + j];
                                         tx_data[j] = data[j];
                                     }
 
@@ -1904,7 +1904,7 @@ namespace CALSATIX
                                 }
                                 for (int i = 0; i < last_num; i++)
                                 {
-                                    data[i] = temp[(block_num - 1) * 256 + i];
+                                    data[i] = blockData[(block_num - 1) * 256 + i];
                                     tx_data[i] = data[i];
                                 }
                                 for (int i = 0; i < 256 - last_num; i++)
