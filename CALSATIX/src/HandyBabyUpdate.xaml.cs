@@ -1209,16 +1209,16 @@ namespace CALSATIX
                                 send_begin = true;
                             }
 
-                            foreach (byte temp in buffer)
+                            foreach (byte rxByte in buffer)
                             {
-                                if (temp == 0x22)
+                                if (rxByte == 0x22)
                                 {
                                     send_data = false;
                                     send_begin = false;
                                     isForceFileUpdate = true;
                                     UseForceFileUpdate();
                                 }
-                                if (temp == 0x06) { 
+                                if (rxByte == 0x06) { 
                                 
                                     send_data = true;
                                 }
@@ -1228,9 +1228,9 @@ namespace CALSATIX
 
                         case 0x06:
                             send_data = true;
-                            foreach (byte temp in buffer)
+                            foreach (byte rxByte in buffer)
                             {
-                                if (temp == 0x43)
+                                if (rxByte == 0x43)
                                 {
                                     dataFor43++;
 
@@ -1240,7 +1240,7 @@ namespace CALSATIX
                                     }
                                 }
 
-                                if (temp == 0x22)
+                                if (rxByte == 0x22)
                                 {
                                     send_data = false;
                                     send_begin = false;
@@ -1250,9 +1250,9 @@ namespace CALSATIX
                             }
                             break;
                         case 0x18:
-                            foreach (byte temp in buffer)
+                            foreach (byte rxByte in buffer)
                             {
-                                if (temp == 0x22)
+                                if (rxByte == 0x22)
                                 {
                                     send_data = false;
                                     send_begin = false;
@@ -1289,9 +1289,9 @@ namespace CALSATIX
                             send_data = true;
                         }
 
-                        foreach (byte temp in buffer)
+                        foreach (byte rxByte in buffer)
                         {
-                            if (temp == 0x22)
+                            if (rxByte == 0x22)
                             {
                                 send_data = false;
                                 send_begin = false;
@@ -1301,9 +1301,9 @@ namespace CALSATIX
                             }
                         }
 
-                        foreach (byte temp in buffer)
+                        foreach (byte rxByte in buffer)
                         {
-                            if (temp == 0x43)
+                            if (rxByte == 0x43)
                             {
                                 dataFor43++;
                                 if (dataFor43 >= 4)
@@ -1314,9 +1314,9 @@ namespace CALSATIX
                             }
                         }
 
-                        foreach (byte temp in buffer)
+                        foreach (byte rxByte in buffer)
                         {
-                            if (temp == 0x06)
+                            if (rxByte == 0x06)
                             {
                                 send_data = true;
                                 return;
