@@ -2151,11 +2151,11 @@ namespace CALSATIX
                                 }
                                 if (send_data)
                                 {
-                                    byte[] tmp = new byte[1024];
+                                    byte[] payload = new byte[1024];
                                     for (i = 0; i < 1024; i++)
                                     {
-                                        tmp[i] = stm_byte[k * 1024 + i];
-                                        tx_data[i + 3] = (byte)(tmp[i] ^ xor_byte);
+                                        payload[i] = stm_byte[k * 1024 + i];
+                                        tx_data[i + 3] = (byte)(payload[i] ^ xor_byte);
                                     }
                                     tx_data[0] = 0x02;
                                     tx_data[1] = (byte)((k + 1) ^ xor_byte);
@@ -2220,9 +2220,9 @@ namespace CALSATIX
                                 tx_data[2] = (byte)((byte)(0xff - (byte)package_num) ^ xor_byte);
                                 for (k = 0; k < 1029; k++)
                                 {
-                                    byte[] tmp = new byte[1030];
-                                    tmp[k] = stm_byte[(package_num - 1) * 1024 + k];
-                                    tx_data[k + 3] = (byte)(tmp[k] ^ xor_byte);
+                                    byte[] payload = new byte[1030];
+                                    payload[k] = stm_byte[(package_num - 1) * 1024 + k];
+                                    tx_data[k + 3] = (byte)(payload[k] ^ xor_byte);
 
                                 }
                                 tx_data[1027] = (byte)(0x01 ^ xor_byte);
@@ -2413,11 +2413,11 @@ namespace CALSATIX
                                 }
                                 if (send_data)
                                 {
-                                    byte[] tmp = new byte[1024];
+                                    byte[] payload = new byte[1024];
                                     for (i = 0; i < 1024; i++)
                                     {
-                                        tmp[i] = stm_byte[k * 1024 + i];
-                                        tx_data[i + 3] = tmp[i];
+                                        payload[i] = stm_byte[k * 1024 + i];
+                                        tx_data[i + 3] = payload[i];
                                     }
                                     tx_data[0] = 0x02;
                                     tx_data[1] = (byte)(k + 1);
@@ -2472,9 +2472,9 @@ namespace CALSATIX
                                 tx_data[1028] = 0x5e;
                                 for (k = 0; k < 1029; k++)
                                 {
-                                    byte[] tmp = new byte[1030];
-                                    tmp[k] = stm_byte[(package_num - 1) * 1024 + k];
-                                    tx_data[k + 3] = tmp[k];
+                                    byte[] payload = new byte[1030];
+                                    payload[k] = stm_byte[(package_num - 1) * 1024 + k];
+                                    tx_data[k + 3] = payload[k];
 
                                 }
                                 tx_data[1027] = 0x01;
