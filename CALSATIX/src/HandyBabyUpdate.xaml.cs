@@ -1440,8 +1440,8 @@ namespace CALSATIX
                                     }
 
                                     serialManager.SendDataForXB(tx_data, 0, 256);
-                                    Thread thrTest = new Thread(new ThreadStart(MProcessThread));
-                                    thrTest.Start();
+                                    Thread progressStepTh = new Thread(new ThreadStart(MProcessThread));
+                                    progressStepTh.Start();
 
                                     Thread.Sleep(100);
                                 }
@@ -1487,8 +1487,8 @@ namespace CALSATIX
                                     }
 
                                     serialManager.SendDataForXB(tx_data, 0, 256);
-                                    Thread thrTest = new Thread(new ThreadStart(MProcessThread));
-                                    thrTest.Start();
+                                    Thread progressStepTh = new Thread(new ThreadStart(MProcessThread));
+                                    progressStepTh.Start();
                                     Thread.Sleep(100);
                                 }
                                 for (int i = 0; i < last_num; i++)
@@ -1500,8 +1500,8 @@ namespace CALSATIX
                                 {
                                     tx_data[last_num + i] = 0;
                                 }
-                                Thread thrTest2 = new Thread(new ThreadStart(MProcessThread));
-                                thrTest2.Start();
+                                Thread lastProgressStepTh = new Thread(new ThreadStart(MProcessThread));
+                                lastProgressStepTh.Start();
                                 serialManager.SendDataForXB(tx_data, 0, 256);
                                 Thread.Sleep(100);
                                 sendDataCompelet = true;
@@ -1550,8 +1550,8 @@ namespace CALSATIX
                                     }
 
                                     serialManager.SendDataForXB(tx_data, 0, 256);
-                                    Thread thrTest = new Thread(new ThreadStart(MProcessThread));
-                                    thrTest.Start();
+                                    Thread progressStepTh = new Thread(new ThreadStart(MProcessThread));
+                                    progressStepTh.Start();
                                     Thread.Sleep(100);
                                 }
                                 sendDataCompelet = true;
@@ -1593,8 +1593,8 @@ namespace CALSATIX
                                     }
 
                                     serialManager.SendDataForXB(tx_data, 0, 256);
-                                    Thread thrTest = new Thread(new ThreadStart(MProcessThread));
-                                    thrTest.Start();
+                                    Thread progressStepTh = new Thread(new ThreadStart(MProcessThread));
+                                    progressStepTh.Start();
                                     Thread.Sleep(100);
                                 }
                                 for (int i = 0; i < last_num; i++)
@@ -1606,8 +1606,8 @@ namespace CALSATIX
                                 {
                                     tx_data[last_num + i] = 0;
                                 }
-                                Thread thrTest2 = new Thread(new ThreadStart(MProcessThread));
-                                thrTest2.Start();
+                                Thread lastProgressStepTh = new Thread(new ThreadStart(MProcessThread));
+                                lastProgressStepTh.Start();
                                 serialManager.SendDataForXB(tx_data, 0, 256);
                                 Thread.Sleep(100);
                                 isStart = false;
@@ -1651,8 +1651,8 @@ namespace CALSATIX
                                     }
 
                                     serialManager.SendDataForXB(tx_data, 0, 256);
-                                    Thread thrTest = new Thread(new ThreadStart(MProcessThread));
-                                    thrTest.Start();
+                                    Thread progressStepTh = new Thread(new ThreadStart(MProcessThread));
+                                    progressStepTh.Start();
                                     Thread.Sleep(100);
                                 }
                                 isStart = false;
@@ -1689,8 +1689,8 @@ namespace CALSATIX
                                     }
 
                                     serialManager.SendDataForXB(tx_data, 0, 256);
-                                    Thread thrTest = new Thread(new ThreadStart(MProcessThread));
-                                    thrTest.Start();
+                                    Thread progressStepTh = new Thread(new ThreadStart(MProcessThread));
+                                    progressStepTh.Start();
                                     Thread.Sleep(100);
                                 }
                                 for (int i = 0; i < last_num; i++)
@@ -1702,8 +1702,8 @@ namespace CALSATIX
                                 {
                                     tx_data[last_num + i] = 0;
                                 }
-                                Thread thrTest2 = new Thread(new ThreadStart(MProcessThread));
-                                thrTest2.Start();
+                                Thread lastProgressStepTh = new Thread(new ThreadStart(MProcessThread));
+                                lastProgressStepTh.Start();
                                 serialManager.SendDataForXB(tx_data, 0, 256);
                                 Thread.Sleep(100);
                                 sendDataCompelet = true;
@@ -1747,8 +1747,8 @@ namespace CALSATIX
                                     }
 
                                     serialManager.SendDataForXB(tx_data, 0, 256);
-                                    Thread thrTest = new Thread(new ThreadStart(MProcessThread));
-                                    thrTest.Start();
+                                    Thread progressStepTh = new Thread(new ThreadStart(MProcessThread));
+                                    progressStepTh.Start();
                                     Thread.Sleep(100);
                                 }
                                 sendDataCompelet = true;
@@ -1791,8 +1791,8 @@ namespace CALSATIX
                                     }
 
                                     serialManager.SendDataForXB(tx_data, 0, 256);
-                                    Thread thrTest = new Thread(new ThreadStart(MProcessThread));
-                                    thrTest.Start();
+                                    Thread progressStepTh = new Thread(new ThreadStart(MProcessThread));
+                                    progressStepTh.Start();
                                     Thread.Sleep(100);
                                 }
                                 for (int i = 0; i < last_num; i++)
@@ -1804,8 +1804,8 @@ namespace CALSATIX
                                 {
                                     tx_data[last_num + i] = 0;
                                 }
-                                Thread thrTest2 = new Thread(new ThreadStart(MProcessThread));
-                                thrTest2.Start();
+                                Thread lastProgressStepTh = new Thread(new ThreadStart(MProcessThread));
+                                lastProgressStepTh.Start();
                                 serialManager.SendDataForXB(tx_data, 0, 256);
                                 Thread.Sleep(100);
                                 sendDataCompelet = true;
@@ -1854,8 +1854,8 @@ namespace CALSATIX
                                     }
 
                                     serialManager.SendDataForXB(tx_data, 0, 256);
-                                    Thread thrTest = new Thread(new ThreadStart(MProcessThread));
-                                    thrTest.Start();
+                                    Thread progressStepTh = new Thread(new ThreadStart(MProcessThread));
+                                    progressStepTh.Start();
                                     Thread.Sleep(100);
                                 }
                                 sendDataCompelet = true;
@@ -1898,8 +1898,8 @@ namespace CALSATIX
                                     }
 
                                     serialManager.SendDataForXB(tx_data, 0, 256);
-                                    Thread thrTest = new Thread(new ThreadStart(MProcessThread));
-                                    thrTest.Start();
+                                    Thread progressStepTh = new Thread(new ThreadStart(MProcessThread));
+                                    progressStepTh.Start();
                                     Thread.Sleep(100);
                                 }
                                 for (int i = 0; i < last_num; i++)
