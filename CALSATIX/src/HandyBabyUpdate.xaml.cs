@@ -2637,11 +2637,11 @@ namespace CALSATIX
                 {
                     return;
                 }
-                byte[] data_t = new byte[4];
-                data_t[0] = data[131932];
-                data_t[1] = data[131933];
-                data_t[2] = data[131934];
-                data_t[3] = data[131935];
+                byte[] typeCmd = new byte[4];
+                typeCmd[0] = data[131932];
+                typeCmd[1] = data[131933];
+                typeCmd[2] = data[131934];
+                typeCmd[3] = data[131935];
                 fileLength = data.Length - 16;
                 Filename = System.Text.Encoding.ASCII.GetBytes("TEST.hex");
                 dataPages = (uint)((data.Length - 16) / 1024);
@@ -2649,34 +2649,34 @@ namespace CALSATIX
                 {
                     dataPages++;
                 }
-                serialManager.SendDataForXB(data_t, 0, 4);
+                serialManager.SendDataForXB(typeCmd, 0, 4);
                 Thread.Sleep(500);
-                byte[] t_data = new byte[12];
-                if (data_t[0] == 0xb6)
+                byte[] seed = new byte[12];
+                if (typeCmd[0] == 0xb6)
                 {
-                    for (int i = 131920; i < 131920 + t_data.Length; i++)
+                    for (int i = 131920; i < 131920 + seed.Length; i++)
                     {
-                        t_data[i - 131920] = data[i];
+                        seed[i - 131920] = data[i];
                     }
                 }
                 else
                 {
-                    t_data = SerialPortDataCmdUtil.getRadData(12);
+                    seed = SerialPortDataCmdUtil.getRadData(12);
                 }
 
                 // reBootDevData picks the mask: a computed mask for 0x92, or 0 with the seed taken
                 // from the file for 0x91.
                 if (reBootDevData == 0x92)//plus
                 {
-                    xor_byte = SerialPortDataCmdUtil.getXorData(t_data);
+                    xor_byte = SerialPortDataCmdUtil.getXorData(seed);
 
                 }
                 else if (reBootDevData == 0x91)//full
                 {
                     xor_byte = 0;
-                    for (int i = 131920; i < 131920 + t_data.Length; i++)
+                    for (int i = 131920; i < 131920 + seed.Length; i++)
                     {
-                        t_data[i - 131920] = data[i];
+                        seed[i - 131920] = data[i];
                     }
                 }
 
@@ -2692,7 +2692,7 @@ namespace CALSATIX
                 {
                     endData[i - 16] = data[i];
                 }
-                serialManager.SendDataForXB(t_data, 0, 12);
+                serialManager.SendDataForXB(seed, 0, 12);
                 Thread.Sleep(1500);
             }
             else
