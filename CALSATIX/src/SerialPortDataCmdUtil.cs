@@ -95,22 +95,22 @@ namespace CALSATIX
 
 
         /// <summary>
-        /// Builds one 1029-byte data packet from the 1024-byte slice at temp_num * 1024; data must
-        /// reach that slice's end. The block number sent is temp_num + 1, truncated to a byte, so
+        /// Builds one 1029-byte data packet from the 1024-byte slice at pageIndex * 1024; data must
+        /// reach that slice's end. The block number sent is pageIndex + 1, truncated to a byte, so
         /// block 256 wraps to 0.
         /// </summary>
-        public static byte[] getFileDataForPage(uint temp_num, uint package_num, byte xor_byte, byte[] data)
+        public static byte[] getFileDataForPage(uint pageIndex, uint package_num, byte xor_byte, byte[] data)
         {
             byte[] packet = new byte[1029];
             byte[] block = new byte[1024];
             for (uint i = 0; i < 1024; i++)
             {
-                block[i] = data[temp_num * 1024 + i];
+                block[i] = data[pageIndex * 1024 + i];
                 packet[i + 3] = (byte)(block[i] ^ xor_byte);
             }
             packet[0] = 0x02;
-            packet[1] = (byte)(((byte)(temp_num + 1)) ^ xor_byte);
-            packet[2] = (byte)((Convert.ToByte(255 - (byte)(temp_num + 1))) ^ xor_byte);
+            packet[1] = (byte)(((byte)(pageIndex + 1)) ^ xor_byte);
+            packet[2] = (byte)((Convert.ToByte(255 - (byte)(pageIndex + 1))) ^ xor_byte);
             packet[1027] = (byte)((102) ^ xor_byte);
             packet[1028] = (byte)((94) ^ xor_byte);             
             return packet;
@@ -156,35 +156,35 @@ namespace CALSATIX
         /// </summary>
         public static void SendVersion(SerialManage serial, UpdateType type, byte[] version)
         {
-            byte[] tmpData = null;
+            byte[] prefix = null;
             switch (type)
             {
                 case UpdateType.UpdateType_ui:
-                    tmpData = new byte[2] { 0xff, 0x16 };
+                    prefix = new byte[2] { 0xff, 0x16 };
                     break;
                 case UpdateType.UpdateType_fpga:
-                    tmpData = new byte[3] { 0xff, 0x17, 0x00 };
+                    prefix = new byte[3] { 0xff, 0x17, 0x00 };
                     break;
                 case UpdateType.UpdateType_fpga46:
-                    tmpData = new byte[3] { 0xff, 0x17, 0x01 };
+                    prefix = new byte[3] { 0xff, 0x17, 0x01 };
                     break;
                 case UpdateType.UpdateType_fpga4d:
-                    tmpData = new byte[3] { 0xff, 0x17, 0x03 };
+                    prefix = new byte[3] { 0xff, 0x17, 0x03 };
                     break;
                 case UpdateType.UpdateType_fpga48:
-                    tmpData = new byte[3] { 0xff, 0x17, 0x02 };
+                    prefix = new byte[3] { 0xff, 0x17, 0x02 };
                     break;
                 case UpdateType.UpdateType_SD:
-                    tmpData = new byte[2] { 0xff, 0x20};
+                    prefix = new byte[2] { 0xff, 0x20};
                     break;
                 case UpdateType.UpdateType_stm32app:
                     return;
                 default:
                     break;
             }
-            if (tmpData != null)
+            if (prefix != null)
             {
-                serial.SendDataUsb(tmpData, version);
+                serial.SendDataUsb(prefix, version);
             }
 
         }
