@@ -126,16 +126,16 @@ namespace CALSATIX
         /// cannot be copied into stm_byte.
         /// </summary>
         private byte[] buf_num = new byte[1500000];
-        private byte[] temp_num = new byte[2];
+        private byte[] blockType = new byte[2];
         private bool b1_ok;
         private bool b2_ok;
         private bool b3_ok;
         private bool b4_ok;
         private bool b5_ok;
-        private byte[] num = new byte[4];
+        private byte[] blockStartCmd = new byte[4];
         private uint block_num;
         private int last_num;
-        private string str_data;
+        private string blockFileText;
         /// <summary>
         /// Counts 0x43 bytes received since the last 0x91/0x92 start reply. Four are needed before
         /// the header frame may go out.
@@ -155,7 +155,7 @@ namespace CALSATIX
 
         private byte[] byte_amount = new byte[20];
         private byte flag_t = 0;
-        private byte[] temp = new byte[1500000];
+        private byte[] blockData = new byte[1500000];
         private byte[] rx_data = new byte[255];
         private byte open_firmware_flag = 0;
         private byte open_serial_flag = 0;
@@ -729,7 +729,7 @@ namespace CALSATIX
                     {
                         case 0:
                             break;
-                        case (int)ZALDANOErrorCode.USER_LOGIN_TOKEN_ERROR:
+                        case 1112:
                             login(true);
                             return;
                         case 403:
@@ -922,31 +922,31 @@ namespace CALSATIX
                 }
                 else if (updata_mode == 1)
                 {
-                    str_data = "";
-                    str_data = System.IO.File.ReadAllText(tempname, System.Text.Encoding.Default);
-                    temp = strToHexByte_2(str_data);
+                    blockFileText = "";
+                    blockFileText = System.IO.File.ReadAllText(tempname, System.Text.Encoding.Default);
+                    blockData = strToHexByte_2(blockFileText);
                     // The first byte of the decoded data becomes the type byte of the 4-byte start
                     // command. The array is then shifted left by one, and its final byte is left
                     // duplicated and not counted.
-                    temp_num[0] = temp[256];
-                    for (int i = 0; i < temp.Length - 1; i++)
+                    blockType[0] = blockData[256];
+                    for (int i = 0; i < blockData.Length - 1; i++)
                     {
-                        temp[i] = temp[i + 1];
+                        blockData[i] = blockData[i + 1];
                     }
                     // Counts 256-byte blocks over Length - 1 bytes, rounding up. For example, 1001
                     // decoded bytes give 1000 bytes: 3 full blocks plus 1 partial, so block_num is
                     // 4 and last_num is 232.
-                    block_num = (uint)((temp.Length - 1) / 256);
-                    if ((temp.Length - 1) % 256 != 0)
+                    block_num = (uint)((blockData.Length - 1) / 256);
+                    if ((blockData.Length - 1) % 256 != 0)
                     {
                         block_num++;
                     }
-                    last_num = (temp.Length - 1) % 256;
-                    // The block count is sent big-endian in num[1..3], which limits it to 24 bits.
-                    // num[0] is filled with the type byte just before sending.
-                    num[1] = (byte)((block_num & 0xFF0000) >> 16);
-                    num[2] = (byte)((block_num & 0xFF00) >> 8);
-                    num[3] = (byte)((block_num & 0xFF));
+                    last_num = (blockData.Length - 1) % 256;
+                    // The block count is sent big-endian in blockStartCmd[1..3], which limits it to 24
+                    // bits. blockStartCmd[0] is filled with the type byte just before sending.
+                    blockStartCmd[1] = (byte)((block_num & 0xFF0000) >> 16);
+                    blockStartCmd[2] = (byte)((block_num & 0xFF00) >> 8);
+                    blockStartCmd[3] = (byte)((block_num & 0xFF));
                     open_firmware_flag = 0x6c;
                 }
                 else
@@ -1209,16 +1209,16 @@ namespace CALSATIX
                                 send_begin = true;
                             }
 
-                            foreach (byte temp in buffer)
+                            foreach (byte rxByte in buffer)
                             {
-                                if (temp == 0x22)
+                                if (rxByte == 0x22)
                                 {
                                     send_data = false;
                                     send_begin = false;
                                     isForceFileUpdate = true;
                                     UseForceFileUpdate();
                                 }
-                                if (temp == 0x06) { 
+                                if (rxByte == 0x06) { 
                                 
                                     send_data = true;
                                 }
@@ -1228,9 +1228,9 @@ namespace CALSATIX
 
                         case 0x06:
                             send_data = true;
-                            foreach (byte temp in buffer)
+                            foreach (byte rxByte in buffer)
                             {
-                                if (temp == 0x43)
+                                if (rxByte == 0x43)
                                 {
                                     dataFor43++;
 
@@ -1240,7 +1240,7 @@ namespace CALSATIX
                                     }
                                 }
 
-                                if (temp == 0x22)
+                                if (rxByte == 0x22)
                                 {
                                     send_data = false;
                                     send_begin = false;
@@ -1250,9 +1250,9 @@ namespace CALSATIX
                             }
                             break;
                         case 0x18:
-                            foreach (byte temp in buffer)
+                            foreach (byte rxByte in buffer)
                             {
-                                if (temp == 0x22)
+                                if (rxByte == 0x22)
                                 {
                                     send_data = false;
                                     send_begin = false;
@@ -1289,9 +1289,9 @@ namespace CALSATIX
                             send_data = true;
                         }
 
-                        foreach (byte temp in buffer)
+                        foreach (byte rxByte in buffer)
                         {
-                            if (temp == 0x22)
+                            if (rxByte == 0x22)
                             {
                                 send_data = false;
                                 send_begin = false;
@@ -1301,9 +1301,9 @@ namespace CALSATIX
                             }
                         }
 
-                        foreach (byte temp in buffer)
+                        foreach (byte rxByte in buffer)
                         {
-                            if (temp == 0x43)
+                            if (rxByte == 0x43)
                             {
                                 dataFor43++;
                                 if (dataFor43 >= 4)
@@ -1314,9 +1314,9 @@ namespace CALSATIX
                             }
                         }
 
-                        foreach (byte temp in buffer)
+                        foreach (byte rxByte in buffer)
                         {
-                            if (temp == 0x06)
+                            if (rxByte == 0x06)
                             {
                                 send_data = true;
                                 return;
@@ -1384,9 +1384,9 @@ namespace CALSATIX
                     // Otherwise this whole block path is skipped.
                     if (open_serial_flag == 0x1c)
                     {
-                        num[0] = temp_num[0];
+                        blockStartCmd[0] = blockType[0];
 
-                        serialManager.SendDataForXB(num, 0, 4);
+                        serialManager.SendDataForXB(blockStartCmd, 0, 4);
                         System.Threading.Thread.Sleep(2000);
                         // This waits with no sleep and no timeout until one of the b1..b5 replies
                         // arrives or the page stops the transfer.
@@ -1428,20 +1428,20 @@ namespace CALSATIX
                         // zero-padded to 256 and sent as well.
                         if (b1_ok)
                         {
-                            if ((temp.Length - 1) % 256 == 0)
+                            if ((blockData.Length - 1) % 256 == 0)
                             {
                                 for (int i = 0; i < block_num; i++)
                                 {
                                     for (uint j = 0; j < 256; j++)
                                     {
 
-                                        data[j] = temp[i * 256 + j];
+                                        data[j] = blockData[i * 256 + j];
                                         tx_data[j] = data[j];
                                     }
 
                                     serialManager.SendDataForXB(tx_data, 0, 256);
-                                    Thread thrTest = new Thread(new ThreadStart(MProcessThread));
-                                    thrTest.Start();
+                                    Thread progressStepTh = new Thread(new ThreadStart(MProcessThread));
+                                    progressStepTh.Start();
 
                                     Thread.Sleep(100);
                                 }
@@ -1482,26 +1482,26 @@ namespace CALSATIX
                                     for (uint j = 0; j < 256; j++)
                                     {
 
-                                        data[j] = temp[i * 256 + j];
+                                        data[j] = blockData[i * 256 + j];
                                         tx_data[j] = data[j];
                                     }
 
                                     serialManager.SendDataForXB(tx_data, 0, 256);
-                                    Thread thrTest = new Thread(new ThreadStart(MProcessThread));
-                                    thrTest.Start();
+                                    Thread progressStepTh = new Thread(new ThreadStart(MProcessThread));
+                                    progressStepTh.Start();
                                     Thread.Sleep(100);
                                 }
                                 for (int i = 0; i < last_num; i++)
                                 {
-                                    data[i] = temp[(block_num - 1) * 256 + i];
+                                    data[i] = blockData[(block_num - 1) * 256 + i];
                                     tx_data[i] = data[i];
                                 }
                                 for (int i = 0; i < 256 - last_num; i++)
                                 {
                                     tx_data[last_num + i] = 0;
                                 }
-                                Thread thrTest2 = new Thread(new ThreadStart(MProcessThread));
-                                thrTest2.Start();
+                                Thread lastProgressStepTh = new Thread(new ThreadStart(MProcessThread));
+                                lastProgressStepTh.Start();
                                 serialManager.SendDataForXB(tx_data, 0, 256);
                                 Thread.Sleep(100);
                                 sendDataCompelet = true;
@@ -1538,20 +1538,20 @@ namespace CALSATIX
                         else if (b2_ok)
                         {
 
-                            if ((temp.Length - 1) % 256 == 0)
+                            if ((blockData.Length - 1) % 256 == 0)
                             {
                                 for (int i = 0; i < block_num; i++)
                                 {
                                     for (uint j = 0; j < 256; j++)
                                     {
 
-                                        data[j] = temp[i * 256 + j];
+                                        data[j] = blockData[i * 256 + j];
                                         tx_data[j] = data[j];
                                     }
 
                                     serialManager.SendDataForXB(tx_data, 0, 256);
-                                    Thread thrTest = new Thread(new ThreadStart(MProcessThread));
-                                    thrTest.Start();
+                                    Thread progressStepTh = new Thread(new ThreadStart(MProcessThread));
+                                    progressStepTh.Start();
                                     Thread.Sleep(100);
                                 }
                                 sendDataCompelet = true;
@@ -1588,26 +1588,26 @@ namespace CALSATIX
                                     for (uint j = 0; j < 256; j++)
                                     {
 
-                                        data[j] = temp[i * 256 + j];
+                                        data[j] = blockData[i * 256 + j];
                                         tx_data[j] = data[j];
                                     }
 
                                     serialManager.SendDataForXB(tx_data, 0, 256);
-                                    Thread thrTest = new Thread(new ThreadStart(MProcessThread));
-                                    thrTest.Start();
+                                    Thread progressStepTh = new Thread(new ThreadStart(MProcessThread));
+                                    progressStepTh.Start();
                                     Thread.Sleep(100);
                                 }
                                 for (int i = 0; i < last_num; i++)
                                 {
-                                    data[i] = temp[(block_num - 1) * 256 + i];
+                                    data[i] = blockData[(block_num - 1) * 256 + i];
                                     tx_data[i] = data[i];
                                 }
                                 for (int i = 0; i < 256 - last_num; i++)
                                 {
                                     tx_data[last_num + i] = 0;
                                 }
-                                Thread thrTest2 = new Thread(new ThreadStart(MProcessThread));
-                                thrTest2.Start();
+                                Thread lastProgressStepTh = new Thread(new ThreadStart(MProcessThread));
+                                lastProgressStepTh.Start();
                                 serialManager.SendDataForXB(tx_data, 0, 256);
                                 Thread.Sleep(100);
                                 isStart = false;
@@ -1639,20 +1639,20 @@ namespace CALSATIX
                         else if (b3_ok)
                         {
 
-                            if ((temp.Length - 1) % 256 == 0)
+                            if ((blockData.Length - 1) % 256 == 0)
                             {
                                 for (int i = 0; i < block_num; i++)
                                 {
                                     for (uint j = 0; j < 256; j++)
                                     {
 
-                                        data[j] = temp[i * 256 + j];
+                                        data[j] = blockData[i * 256 + j];
                                         tx_data[j] = data[j];
                                     }
 
                                     serialManager.SendDataForXB(tx_data, 0, 256);
-                                    Thread thrTest = new Thread(new ThreadStart(MProcessThread));
-                                    thrTest.Start();
+                                    Thread progressStepTh = new Thread(new ThreadStart(MProcessThread));
+                                    progressStepTh.Start();
                                     Thread.Sleep(100);
                                 }
                                 isStart = false;
@@ -1684,26 +1684,26 @@ namespace CALSATIX
                                     for (uint j = 0; j < 256; j++)
                                     {
 
-                                        data[j] = temp[i * 256 + j];
+                                        data[j] = blockData[i * 256 + j];
                                         tx_data[j] = data[j];
                                     }
 
                                     serialManager.SendDataForXB(tx_data, 0, 256);
-                                    Thread thrTest = new Thread(new ThreadStart(MProcessThread));
-                                    thrTest.Start();
+                                    Thread progressStepTh = new Thread(new ThreadStart(MProcessThread));
+                                    progressStepTh.Start();
                                     Thread.Sleep(100);
                                 }
                                 for (int i = 0; i < last_num; i++)
                                 {
-                                    data[i] = temp[(block_num - 1) * 256 + i];
+                                    data[i] = blockData[(block_num - 1) * 256 + i];
                                     tx_data[i] = data[i];
                                 }
                                 for (int i = 0; i < 256 - last_num; i++)
                                 {
                                     tx_data[last_num + i] = 0;
                                 }
-                                Thread thrTest2 = new Thread(new ThreadStart(MProcessThread));
-                                thrTest2.Start();
+                                Thread lastProgressStepTh = new Thread(new ThreadStart(MProcessThread));
+                                lastProgressStepTh.Start();
                                 serialManager.SendDataForXB(tx_data, 0, 256);
                                 Thread.Sleep(100);
                                 sendDataCompelet = true;
@@ -1735,20 +1735,20 @@ namespace CALSATIX
                         else if (b4_ok)
                         {
 
-                            if ((temp.Length - 1) % 256 == 0)
+                            if ((blockData.Length - 1) % 256 == 0)
                             {
                                 for (int i = 0; i < block_num; i++)
                                 {
                                     for (uint j = 0; j < 256; j++)
                                     {
 
-                                        data[j] = temp[i * 256 + j];
+                                        data[j] = blockData[i * 256 + j];
                                         tx_data[j] = data[j];
                                     }
 
                                     serialManager.SendDataForXB(tx_data, 0, 256);
-                                    Thread thrTest = new Thread(new ThreadStart(MProcessThread));
-                                    thrTest.Start();
+                                    Thread progressStepTh = new Thread(new ThreadStart(MProcessThread));
+                                    progressStepTh.Start();
                                     Thread.Sleep(100);
                                 }
                                 sendDataCompelet = true;
@@ -1786,26 +1786,26 @@ namespace CALSATIX
                                     for (uint j = 0; j < 256; j++)
                                     {
 
-                                        data[j] = temp[i * 256 + j];
+                                        data[j] = blockData[i * 256 + j];
                                         tx_data[j] = data[j];
                                     }
 
                                     serialManager.SendDataForXB(tx_data, 0, 256);
-                                    Thread thrTest = new Thread(new ThreadStart(MProcessThread));
-                                    thrTest.Start();
+                                    Thread progressStepTh = new Thread(new ThreadStart(MProcessThread));
+                                    progressStepTh.Start();
                                     Thread.Sleep(100);
                                 }
                                 for (int i = 0; i < last_num; i++)
                                 {
-                                    data[i] = temp[(block_num - 1) * 256 + i];
+                                    data[i] = blockData[(block_num - 1) * 256 + i];
                                     tx_data[i] = data[i];
                                 }
                                 for (int i = 0; i < 256 - last_num; i++)
                                 {
                                     tx_data[last_num + i] = 0;
                                 }
-                                Thread thrTest2 = new Thread(new ThreadStart(MProcessThread));
-                                thrTest2.Start();
+                                Thread lastProgressStepTh = new Thread(new ThreadStart(MProcessThread));
+                                lastProgressStepTh.Start();
                                 serialManager.SendDataForXB(tx_data, 0, 256);
                                 Thread.Sleep(100);
                                 sendDataCompelet = true;
@@ -1842,20 +1842,20 @@ namespace CALSATIX
                         else if (b5_ok)
                         {
 
-                            if ((temp.Length - 1) % 256 == 0)
+                            if ((blockData.Length - 1) % 256 == 0)
                             {
                                 for (int i = 0; i < block_num; i++)
                                 {
                                     for (uint j = 0; j < 256; j++)
                                     {
 
-                                        data[j] = temp[i * 256 + j];
+                                        data[j] = blockData[i * 256 + j];
                                         tx_data[j] = data[j];
                                     }
 
                                     serialManager.SendDataForXB(tx_data, 0, 256);
-                                    Thread thrTest = new Thread(new ThreadStart(MProcessThread));
-                                    thrTest.Start();
+                                    Thread progressStepTh = new Thread(new ThreadStart(MProcessThread));
+                                    progressStepTh.Start();
                                     Thread.Sleep(100);
                                 }
                                 sendDataCompelet = true;
@@ -1893,18 +1893,18 @@ namespace CALSATIX
                                     for (uint j = 0; j < 256; j++)
                                     {
 
-                                        data[j] = temp[i * 256 + j];
+                                        data[j] = blockData[i * 256 + j];
                                         tx_data[j] = data[j];
                                     }
 
                                     serialManager.SendDataForXB(tx_data, 0, 256);
-                                    Thread thrTest = new Thread(new ThreadStart(MProcessThread));
-                                    thrTest.Start();
+                                    Thread progressStepTh = new Thread(new ThreadStart(MProcessThread));
+                                    progressStepTh.Start();
                                     Thread.Sleep(100);
                                 }
                                 for (int i = 0; i < last_num; i++)
                                 {
-                                    data[i] = temp[(block_num - 1) * 256 + i];
+                                    data[i] = blockData[(block_num - 1) * 256 + i];
                                     tx_data[i] = data[i];
                                 }
                                 for (int i = 0; i < 256 - last_num; i++)
@@ -2151,11 +2151,11 @@ namespace CALSATIX
                                 }
                                 if (send_data)
                                 {
-                                    byte[] tmp = new byte[1024];
+                                    byte[] payload = new byte[1024];
                                     for (i = 0; i < 1024; i++)
                                     {
-                                        tmp[i] = stm_byte[k * 1024 + i];
-                                        tx_data[i + 3] = (byte)(tmp[i] ^ xor_byte);
+                                        payload[i] = stm_byte[k * 1024 + i];
+                                        tx_data[i + 3] = (byte)(payload[i] ^ xor_byte);
                                     }
                                     tx_data[0] = 0x02;
                                     tx_data[1] = (byte)((k + 1) ^ xor_byte);
@@ -2220,9 +2220,9 @@ namespace CALSATIX
                                 tx_data[2] = (byte)((byte)(0xff - (byte)package_num) ^ xor_byte);
                                 for (k = 0; k < 1029; k++)
                                 {
-                                    byte[] tmp = new byte[1030];
-                                    tmp[k] = stm_byte[(package_num - 1) * 1024 + k];
-                                    tx_data[k + 3] = (byte)(tmp[k] ^ xor_byte);
+                                    byte[] payload = new byte[1030];
+                                    payload[k] = stm_byte[(package_num - 1) * 1024 + k];
+                                    tx_data[k + 3] = (byte)(payload[k] ^ xor_byte);
 
                                 }
                                 tx_data[1027] = (byte)(0x01 ^ xor_byte);
@@ -2413,11 +2413,11 @@ namespace CALSATIX
                                 }
                                 if (send_data)
                                 {
-                                    byte[] tmp = new byte[1024];
+                                    byte[] payload = new byte[1024];
                                     for (i = 0; i < 1024; i++)
                                     {
-                                        tmp[i] = stm_byte[k * 1024 + i];
-                                        tx_data[i + 3] = tmp[i];
+                                        payload[i] = stm_byte[k * 1024 + i];
+                                        tx_data[i + 3] = payload[i];
                                     }
                                     tx_data[0] = 0x02;
                                     tx_data[1] = (byte)(k + 1);
@@ -2472,9 +2472,9 @@ namespace CALSATIX
                                 tx_data[1028] = 0x5e;
                                 for (k = 0; k < 1029; k++)
                                 {
-                                    byte[] tmp = new byte[1030];
-                                    tmp[k] = stm_byte[(package_num - 1) * 1024 + k];
-                                    tx_data[k + 3] = tmp[k];
+                                    byte[] payload = new byte[1030];
+                                    payload[k] = stm_byte[(package_num - 1) * 1024 + k];
+                                    tx_data[k + 3] = payload[k];
 
                                 }
                                 tx_data[1027] = 0x01;
@@ -2637,11 +2637,11 @@ namespace CALSATIX
                 {
                     return;
                 }
-                byte[] data_t = new byte[4];
-                data_t[0] = data[131932];
-                data_t[1] = data[131933];
-                data_t[2] = data[131934];
-                data_t[3] = data[131935];
+                byte[] typeCmd = new byte[4];
+                typeCmd[0] = data[131932];
+                typeCmd[1] = data[131933];
+                typeCmd[2] = data[131934];
+                typeCmd[3] = data[131935];
                 fileLength = data.Length - 16;
                 Filename = System.Text.Encoding.ASCII.GetBytes("TEST.hex");
                 dataPages = (uint)((data.Length - 16) / 1024);
@@ -2649,34 +2649,34 @@ namespace CALSATIX
                 {
                     dataPages++;
                 }
-                serialManager.SendDataForXB(data_t, 0, 4);
+                serialManager.SendDataForXB(typeCmd, 0, 4);
                 Thread.Sleep(500);
-                byte[] t_data = new byte[12];
-                if (data_t[0] == 0xb6)
+                byte[] seed = new byte[12];
+                if (typeCmd[0] == 0xb6)
                 {
-                    for (int i = 131920; i < 131920 + t_data.Length; i++)
+                    for (int i = 131920; i < 131920 + seed.Length; i++)
                     {
-                        t_data[i - 131920] = data[i];
+                        seed[i - 131920] = data[i];
                     }
                 }
                 else
                 {
-                    t_data = SerialPortDataCmdUtil.getRadData(12);
+                    seed = SerialPortDataCmdUtil.getRadData(12);
                 }
 
                 // reBootDevData picks the mask: a computed mask for 0x92, or 0 with the seed taken
                 // from the file for 0x91.
                 if (reBootDevData == 0x92)//plus
                 {
-                    xor_byte = SerialPortDataCmdUtil.getXorData(t_data);
+                    xor_byte = SerialPortDataCmdUtil.getXorData(seed);
 
                 }
                 else if (reBootDevData == 0x91)//full
                 {
                     xor_byte = 0;
-                    for (int i = 131920; i < 131920 + t_data.Length; i++)
+                    for (int i = 131920; i < 131920 + seed.Length; i++)
                     {
-                        t_data[i - 131920] = data[i];
+                        seed[i - 131920] = data[i];
                     }
                 }
 
@@ -2692,7 +2692,7 @@ namespace CALSATIX
                 {
                     endData[i - 16] = data[i];
                 }
-                serialManager.SendDataForXB(t_data, 0, 12);
+                serialManager.SendDataForXB(seed, 0, 12);
                 Thread.Sleep(1500);
             }
             else
