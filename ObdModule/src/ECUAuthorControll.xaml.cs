@@ -98,12 +98,12 @@ namespace ObdModule
                     {
                         showText(langString.dataWritefinish);
                         Dispatcher.Invoke(new Action(delegate { updateProgressBar.Value = probarMaximum; }));
-                        List<byte> array = new List<byte>();
-                        array.AddRange(new byte[] { 0x10, 0x0d, 0x00 });
-                        array.AddRange(fAddr);
-                        array.AddRange(DataType.DataConversionUtils.strToHexByte(fileData.Length.ToString("X8")));
-                        array.AddRange(fCrc);
-                        serialManager.SendObdData(array.ToArray());
+                        List<byte> sendList = new List<byte>();
+                        sendList.AddRange(new byte[] { 0x10, 0x0d, 0x00 });
+                        sendList.AddRange(fAddr);
+                        sendList.AddRange(DataType.DataConversionUtils.strToHexByte(fileData.Length.ToString("X8")));
+                        sendList.AddRange(fCrc);
+                        serialManager.SendObdData(sendList.ToArray());
                         showText(langString.checkingData);
                     }
                 }
@@ -544,13 +544,13 @@ namespace ObdModule
                 return;
             }
             HTTPDownloadEntity entity = (HTTPDownloadEntity)sender;
-            string saveurl = Path.Combine(fileBasePath, mRepairFileEntityList[downIndex].fileName);
-            if (!isUnderBasePath(saveurl))
+            string savePath = Path.Combine(fileBasePath, mRepairFileEntityList[downIndex].fileName);
+            if (!isUnderBasePath(savePath))
             {
                 showText(langString.fieldError);
                 return;
             }
-            if (FileWriteManager.GreatNewFile(entity?.fileData, saveurl))
+            if (FileWriteManager.GreatNewFile(entity?.fileData, savePath))
             {
                 downIndex++;
                 if (downIndex >= mRepairFileEntityList.Count)
