@@ -407,10 +407,10 @@ namespace ObdModule
                 return;
             }
             int value = (int)obj;
-            num++;
-            if (num > 15)
+            probarCount++;
+            if (probarCount > 15)
             {
-                num = 0;
+                probarCount = 0;
                 Dispatcher.BeginInvoke(new Action(delegate { updateProgressBar.Value = value; operation_tb.Text = langString.writingData + ">>>" + (updateProgressBar.Value / probarMaximum * 100).ToString("F2") + "%"; }));
             }
         }
@@ -643,7 +643,7 @@ namespace ObdModule
         }
 
 
-        int num = 0;
+        int probarCount = 0;
         private void DownloadChange(object sender, EventArgs e)
         {
             if (sender != null)

@@ -44,7 +44,7 @@ namespace ObdModule
         bool isReBoot = false;
         byte[] esp32Version;
         string stm32Sv = "";
-        int num, proNum = 0;
+        int probarCount, proNum = 0;
 
         public ObdUpgratedeControll()
         {
@@ -304,10 +304,10 @@ namespace ObdModule
                 return;
             }
             int value = (int)obj;
-            num++;
-            if (num > 15)
+            probarCount++;
+            if (probarCount > 15)
             {
-                num = 0;
+                probarCount = 0;
                 this.Dispatcher.BeginInvoke(new Action(() =>
                 {
                     updateProgressBar.Value = value;
