@@ -199,9 +199,9 @@ namespace ObdModule
             if (obj == null) return;
             try
             {
-                string content = (string)obj;
+                string chipVersion = (string)obj;
                 Dictionary<string, string> requestDic = new Dictionary<string, string>();
-                requestDic.Add("version", content);
+                requestDic.Add("version", chipVersion);
                 string result = "";
                 ZALDANONetWorkManager.UpdateStatus status = new ZALDANONetWorkManager().httpPostForApi(apiUrl, ZALDANOJsonManager.SwitchToJSON(requestDic), ref result);
                 if (status == ZALDANONetWorkManager.UpdateStatus.SUCCESS)
@@ -215,7 +215,7 @@ namespace ObdModule
                             if (upgradeEntity.contentData != null)
                             {
                                 sVersion = upgradeEntity.contentData.version;
-                                if (content.Equals("60.01.14"))
+                                if (chipVersion.Equals("60.01.14"))
                                 {
                                     return;
                                 }
