@@ -270,12 +270,12 @@ namespace ObdModule
                 {
                     try
                     {
-                        ZALDANOSettingClass<Object> updateEntity = new ZALDANOSettingClass<object>();
-                        updateEntity = ZALDANOJsonManager.ParseJSON(result, updateEntity);
-                        if (updateEntity != null && updateEntity.error_code == 501)
+                        ZALDANOSettingClass<Object> notifyEntity = new ZALDANOSettingClass<object>();
+                        notifyEntity = ZALDANOJsonManager.ParseJSON(result, notifyEntity);
+                        if (notifyEntity != null && notifyEntity.error_code == 501)
                         {
                             HintClass hintEntity = new HintClass();
-                            hintEntity = ZALDANOJsonManager.ParseJSON(ZALDANOJsonManager.SwitchToJSON(updateEntity.contentData), hintEntity);
+                            hintEntity = ZALDANOJsonManager.ParseJSON(ZALDANOJsonManager.SwitchToJSON(notifyEntity.contentData), hintEntity);
                             Dispatcher.Invoke(new Action(delegate { updateMessage_tb.Text = hintEntity.hint1; }));
                         }
                     }
