@@ -98,12 +98,12 @@ namespace ObdModule
                     {
                         showText(langString.dataWritefinish);
                         Dispatcher.Invoke(new Action(delegate { updateProgressBar.Value = probarMaximum; }));
-                        List<byte> array = new List<byte>();
-                        array.AddRange(new byte[] { 0x10, 0x0d, 0x00 });
-                        array.AddRange(fAddr);
-                        array.AddRange(DataType.DataConversionUtils.strToHexByte(fileData.Length.ToString("X8")));
-                        array.AddRange(fCrc);
-                        serialManager.SendObdData(array.ToArray());
+                        List<byte> sendList = new List<byte>();
+                        sendList.AddRange(new byte[] { 0x10, 0x0d, 0x00 });
+                        sendList.AddRange(fAddr);
+                        sendList.AddRange(DataType.DataConversionUtils.strToHexByte(fileData.Length.ToString("X8")));
+                        sendList.AddRange(fCrc);
+                        serialManager.SendObdData(sendList.ToArray());
                         showText(langString.checkingData);
                     }
                 }
@@ -270,12 +270,12 @@ namespace ObdModule
                 {
                     try
                     {
-                        ZALDANOSettingClass<Object> updateEntity = new ZALDANOSettingClass<object>();
-                        updateEntity = ZALDANOJsonManager.ParseJSON(result, updateEntity);
-                        if (updateEntity != null && updateEntity.error_code == 501)
+                        ZALDANOSettingClass<Object> notifyEntity = new ZALDANOSettingClass<object>();
+                        notifyEntity = ZALDANOJsonManager.ParseJSON(result, notifyEntity);
+                        if (notifyEntity != null && notifyEntity.error_code == 501)
                         {
                             HintClass hintEntity = new HintClass();
-                            hintEntity = ZALDANOJsonManager.ParseJSON(ZALDANOJsonManager.SwitchToJSON(updateEntity.contentData), hintEntity);
+                            hintEntity = ZALDANOJsonManager.ParseJSON(ZALDANOJsonManager.SwitchToJSON(notifyEntity.contentData), hintEntity);
                             Dispatcher.Invoke(new Action(delegate { updateMessage_tb.Text = hintEntity.hint1; }));
                         }
                     }
@@ -407,10 +407,10 @@ namespace ObdModule
                 return;
             }
             int value = (int)obj;
-            num++;
-            if (num > 15)
+            probarCount++;
+            if (probarCount > 15)
             {
-                num = 0;
+                probarCount = 0;
                 Dispatcher.BeginInvoke(new Action(delegate { updateProgressBar.Value = value; operation_tb.Text = langString.writingData + ">>>" + (updateProgressBar.Value / probarMaximum * 100).ToString("F2") + "%"; }));
             }
         }
@@ -544,13 +544,13 @@ namespace ObdModule
                 return;
             }
             HTTPDownloadEntity entity = (HTTPDownloadEntity)sender;
-            string saveurl = Path.Combine(fileBasePath, mRepairFileEntityList[downIndex].fileName);
-            if (!isUnderBasePath(saveurl))
+            string savePath = Path.Combine(fileBasePath, mRepairFileEntityList[downIndex].fileName);
+            if (!isUnderBasePath(savePath))
             {
                 showText(langString.fieldError);
                 return;
             }
-            if (FileWriteManager.GreatNewFile(entity?.fileData, saveurl))
+            if (FileWriteManager.GreatNewFile(entity?.fileData, savePath))
             {
                 downIndex++;
                 if (downIndex >= mRepairFileEntityList.Count)
@@ -643,7 +643,7 @@ namespace ObdModule
         }
 
 
-        int num = 0;
+        int probarCount = 0;
         private void DownloadChange(object sender, EventArgs e)
         {
             if (sender != null)
