@@ -197,12 +197,12 @@ namespace ObdModule
                 if (data[17] == 0x00 && data[18] == 0x00)
                 {
                     curentAction = actionStep.actionStep_WriteActivityFlag;
-                    List<byte> sendList = new List<byte>();
-                    sendList.AddRange(new byte[] { 0x50, 0x03, 0x00, 0x05 });
-                    sendList.AddRange(new byte[] { 0x00, 0x00, 0x60, 0x1c });
-                    sendList.AddRange(new byte[] { 0x00, 0x00, 0x00, 0x04 });
-                    sendList.AddRange(new byte[] { 0x01, 0xff, 0xff, 0xff, });
-                    serialManager.SendObdData(sendList.ToArray());
+                    List<byte> licence = new List<byte>();
+                    licence.AddRange(new byte[] { 0x50, 0x03, 0x00, 0x05 });
+                    licence.AddRange(new byte[] { 0x00, 0x00, 0x60, 0x1c });
+                    licence.AddRange(new byte[] { 0x00, 0x00, 0x00, 0x04 });
+                    licence.AddRange(new byte[] { 0x01, 0xff, 0xff, 0xff, });
+                    serialManager.SendObdData(licence.ToArray());
                 }
                 else
                 {
@@ -428,18 +428,18 @@ namespace ObdModule
         /// <summary>
         /// 授权请求获取数据
         /// </summary>
-        void authorCheck(object obj)
+        void authorCheck(object objd)
         {
-            if (obj == null) return;
-            ObdEvnodor32AuthorEntity requestEntity = (ObdEvnodor32AuthorEntity)obj;
+            if (objd == null) return;
+            ObdEvnodor32AuthorEntity en = (ObdEvnodor32AuthorEntity)objd;
             try
             {
                 string result = "";
-                ZALDANONetWorkManager.UpdateStatus getNetResult = new ZALDANONetWorkManager().httpPostForApi(authorUrl, ZALDANOJsonManager.SwitchToJSON(requestEntity), ref result);
+                ZALDANONetWorkManager.UpdateStatus getNetResult = new ZALDANONetWorkManager().httpPostForApi(authorUrl, ZALDANOJsonManager.SwitchToJSON(en), ref result);
                 if (getNetResult == ZALDANONetWorkManager.UpdateStatus.SUCCESS)
                 {
                     ObdEvnodor32AuthorEntity obdEntity = new ObdEvnodor32AuthorEntity();
-                    obdEntity = ZALDANOJsonManager.ParseJSON(result, obdEntity);
+                    obdEntity = (ObdEvnodor32AuthorEntity)ZALDANOJsonManager.ParseJSON(result, obdEntity);
                     if (obdEntity != null && obdEntity.error_code == 800)//已申请
                     {
                         MessageDialogManager.Instance.ShowDialogSingle(langString.haveApply);
@@ -458,12 +458,12 @@ namespace ObdModule
                         {
                             licence = DataConversionUtils.strToHexByte(obdEntity.contentData.licence);
                             updateFileList.Clear();
-                            CALSATIX.UpdateEntity filesEntity = new CALSATIX.UpdateEntity();
-                            filesEntity = ZALDANOJsonManager.ParseJSON(obdEntity.contentData.upDataFiles, filesEntity);
-                            foreach (var item in filesEntity.contentData.contentData)
+                            CALSATIX.UpdateEntity aa = new CALSATIX.UpdateEntity();
+                            aa = (CALSATIX.UpdateEntity)ZALDANOJsonManager.ParseJSON(obdEntity.contentData.upDataFiles, aa);
+                            foreach (var item in aa.contentData.contentData)
                             {
                                 int index = 0;
-                                foreach (var fileEntity in item.fileUrls)
+                                foreach (var b in item.fileUrls)
                                 {
                                     CALSATIX.UpdateContent content = new CALSATIX.UpdateContent();
                                     content.version = item.version;
@@ -471,7 +471,7 @@ namespace ObdModule
                                     content.type = item.type;
                                     content.sort = item.sort;
                                     index++;
-                                    content.upDateEntity = fileEntity;
+                                    content.upDateEntity = b;
                                     if (index == item.fileUrls.Count)
                                     {
                                         content.isWriteVersion = true;
@@ -557,12 +557,12 @@ namespace ObdModule
                 {
                     showText(langString.authoring);
                     curentAction = actionStep.actionStep_WriteLicence;
-                    List<byte> sendList = new List<byte>();
-                    sendList.AddRange(new byte[] { 0x50, 0x03, 0x00, 0x05 });
-                    sendList.AddRange(new byte[] { 0x00, 0x00, 0x60, 0x0C });
-                    sendList.AddRange(new byte[] { 0x00, 0x00, 0x00, 0x10 });
-                    sendList.AddRange(licence);
-                    serialManager.SendObdData(sendList.ToArray());
+                    List<byte> licence = new List<byte>();
+                    licence.AddRange(new byte[] { 0x50, 0x03, 0x00, 0x05 });
+                    licence.AddRange(new byte[] { 0x00, 0x00, 0x60, 0x0C });
+                    licence.AddRange(new byte[] { 0x00, 0x00, 0x00, 0x10 });
+                    licence.AddRange(this.licence);
+                    serialManager.SendObdData(licence.ToArray());
                     return;
                 }
                 if (mRepairFileEntityList[downIndex] != null)
