@@ -171,12 +171,12 @@ namespace NorviVo {
 		private void loadAreaCode() {
 			try {
 				areaCodelist.Clear();
-				string str = DataTypeClass.getCountryAere();
-				string[] strArray = str.Split(new string[] { "\n" }, StringSplitOptions.None);
-				foreach(string s in strArray) {
-					areaCodelist.Add(s);
+				string areaData = DataTypeClass.getCountryAere();
+				string[] areas = areaData.Split(new string[] { "\n" }, StringSplitOptions.None);
+				foreach(string area in areas) {
+					areaCodelist.Add(area);
 					try {
-						string[] currentArea = s.Split(',');//${id},${国家英文}，${国家简写},${国家中文}，${拨号区号}
+						string[] currentArea = area.Split(',');//${id},${国家英文}，${国家简写},${国家中文}，${拨号区号}
 						string showStr = currentArea[1] + "/" + currentArea[2] + "/" + currentArea[4];
 						this.Dispatcher.Invoke((Action)(() => {
 							this.CB_areaCode.Items.Add(showStr);
