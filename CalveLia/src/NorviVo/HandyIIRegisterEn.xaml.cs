@@ -82,10 +82,10 @@ namespace NorviVo
 			else
 			{
 				string error = "";
-				bool b = RegisterEntity.UserAccountV(TB_EMAIL.Text, out error);
+				bool valid = RegisterEntity.UserAccountV(TB_EMAIL.Text, out error);
 				LB_error.Content = error;
 				button.IsEnabled = true;
-				if (!b)
+				if (!valid)
 					return;
 			}
 
@@ -132,10 +132,10 @@ namespace NorviVo
 			try
 			{
 				string error = "";
-				bool b = RegisterEntity.EmailV(TB_contactEmail.Text, out error);
+				bool valid = RegisterEntity.EmailV(TB_contactEmail.Text, out error);
 				LB_error.Content = error;
 				button.IsEnabled = true;
-				if (!b)
+				if (!valid)
 					return;
 			}
 			catch
@@ -330,8 +330,8 @@ namespace NorviVo
 
 			string resultMsg = "";
 
-			ZALDANONetWorkManager.UpdateStatus us = ZALDANONetWorkManager.httpPostForApp(getCodeUrl, DataType.ZALDANOJsonManager.SwitchToJSON(dic), ref resultMsg);
-			switch (us)
+			ZALDANONetWorkManager.UpdateStatus status = ZALDANONetWorkManager.httpPostForApp(getCodeUrl, DataType.ZALDANOJsonManager.SwitchToJSON(dic), ref resultMsg);
+			switch (status)
 			{
 				case ZALDANONetWorkManager.UpdateStatus.SUCCESS:
 					RegisterEntity registerEntity = new RegisterEntity();
@@ -402,8 +402,8 @@ namespace NorviVo
 
 
 			string resultMsg = "";
-			ZALDANONetWorkManager.UpdateStatus us = ZALDANONetWorkManager.httpPostForApp(RegisterUrl, DataType.ZALDANOJsonManager.SwitchToJSON(dic), ref resultMsg);
-			switch (us)
+			ZALDANONetWorkManager.UpdateStatus status = ZALDANONetWorkManager.httpPostForApp(RegisterUrl, DataType.ZALDANOJsonManager.SwitchToJSON(dic), ref resultMsg);
+			switch (status)
 			{
 				case ZALDANONetWorkManager.UpdateStatus.SUCCESS:
 					RegisterEntity register = new RegisterEntity();
