@@ -559,9 +559,9 @@ namespace NorviVo
 			new System.Threading.Thread(GetCode).Start();
 		}
 
-		private void isEmailView(bool b)
+		private void isEmailView(bool showEmail)
 		{
-			if (b)
+			if (showEmail)
 			{
 				loginType = 1;
 				GD_EMAIL.Visibility = Visibility.Visible;

@@ -408,8 +408,8 @@ namespace NorviVo {
 			Close();
 		}
 
-		void isEmailView(bool b) {
-			if(b) {
+		void isEmailView(bool showEmail) {
+			if(showEmail) {
 				loginType = 1;
 				GD_EMAIL.Visibility = Visibility.Visible;
 				GD_MOBILE.Visibility = Visibility.Hidden;
