@@ -21,7 +21,7 @@ namespace CalveLia
             InitializeComponent();
         }
 
-        private void UserControl_Loaded(object sender, RoutedEventArgs e)
+        private void Window_Loaded(object sender, RoutedEventArgs e)
         {
             // Builds two side buttons tagged 0 and 1; the list keeps them in the order they are
             // shown in the panel.
@@ -37,7 +37,7 @@ namespace CalveLia
             }
         }
 
-        private void UserControl_Unloaded(object sender, RoutedEventArgs e)
+        private void Window_Unloaded(object sender, RoutedEventArgs e)
         {
 
         }
