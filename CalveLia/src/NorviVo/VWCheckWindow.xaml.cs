@@ -114,7 +114,7 @@ namespace NorviVo
                     areaCodelist.Add(item);
                     try
                     {
-                        var s = item.Split(new char[] { ',' });
+                        var areaFields = item.Split(new char[] { ',' });
                     }
                     catch (Exception)
                     {
