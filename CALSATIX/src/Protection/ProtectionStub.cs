@@ -1,4 +1,6 @@
-using System;using System.Runtime.CompilerServices;using System.Reflection;
+using System;
+using System.Runtime.CompilerServices;
+using System.Reflection;
 using System.Reflection.Emit;
 using System.Runtime;
 namespace Protection
