@@ -33,15 +33,15 @@ namespace CALSATIX
             // Every host call compares its id with this value and ignores calls meant for other
             // plug-ins.
             PlugID = "uuid:75364082-â€‹315c-â€‹11ec-â€‹9621-â€‹2d78aed8f9b5";
-            LangTypeMoudules langType = new LangTypeMoudules();
-            langType = langType.InitLangType(langType); 
+            LangTypeMoudules langModules = new LangTypeMoudules();
+            langModules = langModules.InitLangType(langModules); 
             Dictionary<string, string> Lang = new Dictionary<string, string>();
             Dictionary<string, string> tooltipStr = new Dictionary<string, string>();
             // If parsing fails the dictionaries stay empty, so no names are added to LangList.
             try
             {
-                Lang = ZALDANOJsonManager.ParseJSON<Dictionary<string, string>>(ZALDANOJsonManager.SwitchToJSON(langType.modulesInfo.jmdAssistantModule.titleName), Lang);             
-                tooltipStr = ZALDANOJsonManager.ParseJSON<Dictionary<string, string>>(ZALDANOJsonManager.SwitchToJSON(langType.modulesInfo.jmdAssistantModule.tooltipStr), tooltipStr);
+                Lang = ZALDANOJsonManager.ParseJSON<Dictionary<string, string>>(ZALDANOJsonManager.SwitchToJSON(langModules.modulesInfo.jmdAssistantModule.titleName), Lang);             
+                tooltipStr = ZALDANOJsonManager.ParseJSON<Dictionary<string, string>>(ZALDANOJsonManager.SwitchToJSON(langModules.modulesInfo.jmdAssistantModule.tooltipStr), tooltipStr);
             }
             catch (Exception)
             {
