@@ -259,8 +259,7 @@ namespace CALSATIX
             //打开/关闭大数据传输
             if(data.Length>3 && data[1] == 0xff && data[2] == 0x17)
             {
-                byte choice = data[3];
-                switch(choice)
+                switch(data[3])
                 {
                     case 0x00:
                         if(isOpenSDSeepd)
@@ -323,8 +322,7 @@ namespace CALSATIX
 
             if (data.Length > 3 && data[1] == 0xff && data[2] == 0x16)
             {
-                byte reservation = data[3];
-                switch (reservation)
+                switch (data[3])
                 {
                     case 0x00:
                         UpdateTextbox("环形器"+langString.bootError1);
@@ -345,8 +343,7 @@ namespace CALSATIX
             if (data.Length > 3 && data[1] == 0xff && data[2] == 0x15)
             {
                 isChecking = false;
-                byte state = data[3];
-                switch (state)
+                switch (data[3])
                 {
                     case 0x00:
                         checkErrorNum++;
@@ -400,8 +397,7 @@ namespace CALSATIX
             if (data.Length > 3 && data[1] == 0xff && data[2] == 0x19)
             {
                 isChecking = false;
-                byte state = data[3];
-                switch (state)
+                switch (data[3])
                 {
                     // 大数据校验失败
                     case 0x00:
@@ -755,8 +751,7 @@ namespace CALSATIX
                     return;
                 }
                 isChecking = true;
-                UpdateType type = curentUpdateEntity.type;
-                switch (type)
+                switch (curentUpdateEntity.type)
                 {
                     case UpdateType.UpdateType_SD:
                         UpdateTextbox("SD卡" + langString.dataCheking);
@@ -869,8 +864,7 @@ namespace CALSATIX
             {
                 try
                 {
-                    Uri url1 = new Uri(url);
-                    url = standbyURL + url1.AbsolutePath;
+                    url = standbyURL + new Uri(url).AbsolutePath;
                     ZALDANONetWorkManager.DownFileData(url, new EventHandler(DownloadChange), new EventHandler(DownCompeleted), new EventHandler(DownloadEx), ref request, ref response);
                 }
                 catch (Exception)
