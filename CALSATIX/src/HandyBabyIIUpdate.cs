@@ -96,9 +96,9 @@ namespace CALSATIX
                    else if (data.Length > 66)
                    {
 
-                       byte[] b = new byte[40];
-                       for (int i = 0; i < 4; i++) { b[36 + i] = (data[35 + i]); }
-                        devDataInfo = b;
+                       byte[] versionInfo = new byte[40];
+                       for (int i = 0; i < 4; i++) { versionInfo[36 + i] = (data[35 + i]); }
+                        devDataInfo = versionInfo;
                    }
                 }
                 catch (Exception e)
@@ -941,12 +941,12 @@ namespace CALSATIX
 
         private void showDownError()
         {
-            string s = isSelectStandbyUrl ? langString.line2 : langString.line1;
-            if (s == null)
+            string lineName = isSelectStandbyUrl ? langString.line2 : langString.line1;
+            if (lineName == null)
             {
-                s = "";
+                lineName = "";
             }
-            UpdateTextbox(langString.errorForDownload + s + langString.networkError + curentUpdataNum);
+            UpdateTextbox(langString.errorForDownload + lineName + langString.networkError + curentUpdataNum);
             this.Dispatcher.Invoke(new Action(() =>
             {
                 if (starUpdate != null)
@@ -1165,11 +1165,11 @@ namespace CALSATIX
         public void clearData(byte[] add, string leng)
         {
             UpdateTextbox(langString.obliteratedData);
-            List<byte> data1 = new List<byte>();
+            List<byte> data = new List<byte>();
             try
             {
-                data1.AddRange(add);
-                data1.AddRange(DataConversionUtils.strToHexByte(leng));
+                data.AddRange(add);
+                data.AddRange(DataConversionUtils.strToHexByte(leng));
             }
             catch (Exception e)
             {
@@ -1177,11 +1177,11 @@ namespace CALSATIX
             }
             if (curentUpdateEntity?.type == UpdateType.UpdateType_WG)
             {
-                serialManager.SendDataUsb(new byte[3] { 0x07, 0x04, 0x00 }, data1.ToArray());
+                serialManager.SendDataUsb(new byte[3] { 0x07, 0x04, 0x00 }, data.ToArray());
             }
             else
             {
-                serialManager.SendDataUsb(new byte[3] { 0xff, 0x23, 0x00 }, data1.ToArray());
+                serialManager.SendDataUsb(new byte[3] { 0xff, 0x23, 0x00 }, data.ToArray());
             }
         }
 
