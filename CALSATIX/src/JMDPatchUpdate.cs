@@ -14,14 +14,14 @@ namespace CALSATIX
         private string tempname;//文件名 
         uint block_num;//块的数量
         int last_num;//最后剩余的数量
-        byte[] num = new byte[4];
+        byte[] header = new byte[4];
         byte open_firmware_flag = 0;//应答是否
         public SerialManage serialManager;
         bool b1_ok = false, b2_ok = false, b3_ok = false, b4_ok = false, b5_ok = false;//每一块的接收情况
         byte[] tx_data = new byte[1034];
         bool data_finish = false;//这一块是否读取完成
         byte flag_t = 0;//接收到的数据包FF置零
-        byte[] temp = new byte[1500000];//读取出来的数据字符串数组
+        byte[] patchData = new byte[1500000];//读取出来的数据字符串数组
         public bool isUnload = false;
 
         public void updatePatch(byte[] data)
@@ -44,7 +44,7 @@ namespace CALSATIX
             }
         }
         /// <summary>
-        /// 从服务器下载升级包并保存在temp数组中
+        /// 从服务器下载升级包并保存在patchData数组中
         /// </summary>
         public void dataFromFile()
         {
@@ -59,24 +59,24 @@ namespace CALSATIX
                 try {
                     if (dlEntity.fileData != null && dlEntity.fileLeng == dlEntity.fileData.Length)
                     {
-                        temp = DataConversionUtils.strToHexByte(Encoding.ASCII.GetString(dlEntity.fileData));
+                        patchData = DataConversionUtils.strToHexByte(Encoding.ASCII.GetString(dlEntity.fileData));
                         this.mHandyBabyUpdate.updateTextbox(this.mHandyBabyUpdate.operation_tb, this.mHandyBabyUpdate.getDicString("系统升级准备..."));
 
-                        temp_num[0] = temp[256];
-                        for (int i = 0; i < temp.Length - 1; i++)
+                        temp_num[0] = patchData[256];
+                        for (int i = 0; i < patchData.Length - 1; i++)
                         {
-                            temp[i] = temp[i + 1];
+                            patchData[i] = patchData[i + 1];
                         }
 
-                        block_num = (uint)(temp.Length - 1) / 256;
-                        if (!(((temp.Length - 1) % 256) == 0))
+                        block_num = (uint)(patchData.Length - 1) / 256;
+                        if (!(((patchData.Length - 1) % 256) == 0))
                             block_num++;
 
-                        last_num = (temp.Length - 1) % 256;//最后一块剩余的字节数
+                        last_num = (patchData.Length - 1) % 256;//最后一块剩余的字节数
 
-                        num[1] = (byte)((block_num & 0x00ff0000) >> 16);//块数占三个字节
-                        num[2] = (byte)((block_num & 0x0000ff00) >> 8);
-                        num[3] = (byte)( block_num & 0x000000ff);
+                        header[1] = (byte)((block_num & 0x00ff0000) >> 16);//块数占三个字节
+                        header[2] = (byte)((block_num & 0x0000ff00) >> 8);
+                        header[3] = (byte)( block_num & 0x000000ff);
 
                         open_firmware_flag = 0x6c;
 
@@ -192,8 +192,8 @@ namespace CALSATIX
             Thread.Sleep(80);
             
             
-            num[0] = temp_num[0];
-            serialManager.SendDataForXB(num,0, 4);
+            header[0] = temp_num[0];
+            serialManager.SendDataForXB(header,0, 4);
             do
             {
                 Thread.Sleep(100);
@@ -208,7 +208,7 @@ namespace CALSATIX
             this.mHandyBabyUpdate.updateTextbox(this.mHandyBabyUpdate.operation_tb,this.mHandyBabyUpdate.getDicString("系统升级准备..."));
             if (b1_ok == true)
             {
-                if ((temp.Length - 1) % 256 == 0)
+                if ((patchData.Length - 1) % 256 == 0)
                 {
 
                     proBar(block_num);
@@ -224,7 +224,7 @@ namespace CALSATIX
                             {
                                 return;
                             }
-                            buf_temp[i] = temp[m * 256 + i];//将升级包中256字节一块的数据送到buf_temp数组中
+                            buf_temp[i] = patchData[m * 256 + i];//将升级包中256字节一块的数据送到buf_temp数组中
                             tx_data[i] = buf_temp[i];     
                         }
                         serialManager.SendDataForXB(tx_data,0, 256);
@@ -261,7 +261,7 @@ namespace CALSATIX
                             {
                                 return;
                             }
-                            buf_temp[i] = temp[j * 256 + i];//将256字节一块的数据送到buf_temp数组中
+                            buf_temp[i] = patchData[j * 256 + i];//将256字节一块的数据送到buf_temp数组中
                             tx_data[i] = buf_temp[i];
                         }
                         serialManager.SendDataForXB(tx_data,0, 256);//由串口发送数据
@@ -274,7 +274,7 @@ namespace CALSATIX
                         {
                             return;
                         }
-                        buf_temp[i] = temp[((block_num - 1) * 256) + i];//剩下的数据发送到buf_temp的数组
+                        buf_temp[i] = patchData[((block_num - 1) * 256) + i];//剩下的数据发送到buf_temp的数组
                         tx_data[i] = buf_temp[i];
                     }
                     for (int i = 0; i < (256 - last_num); i++)
@@ -306,7 +306,7 @@ namespace CALSATIX
             }
             else if (b2_ok == true)
             {
-                if ((temp.Length - 1) % 256 == 0)
+                if ((patchData.Length - 1) % 256 == 0)
                 {
                     proBar(block_num);
                     for (int m = 0; m < block_num; m++)
@@ -321,7 +321,7 @@ namespace CALSATIX
                             {
                                 return;
                             }
-                            buf_temp[i] = temp[m * 256 + i];
+                            buf_temp[i] = patchData[m * 256 + i];
                             tx_data[i] = buf_temp[i];
                         }
                         serialManager.SendDataForXB(tx_data, 0, 256);
@@ -355,7 +355,7 @@ namespace CALSATIX
                             {
                                 return;
                             }
-                            buf_temp[i] = temp[j * 256 + i];
+                            buf_temp[i] = patchData[j * 256 + i];
                             tx_data[i] = buf_temp[i];
                         }
                         serialManager.SendDataForXB(tx_data, 0, 256);
@@ -368,7 +368,7 @@ namespace CALSATIX
                         {
                             return;
                         }
-                        buf_temp[i] = temp[((block_num - 1) * 256) + i];
+                        buf_temp[i] = patchData[((block_num - 1) * 256) + i];
                         tx_data[i] = buf_temp[i];
                     }
                     for (int i = 0; i < (256 - last_num); i++)
@@ -399,7 +399,7 @@ namespace CALSATIX
             }
             else if (b3_ok == true)
             {
-                if ((temp.Length - 1) % 256 == 0)
+                if ((patchData.Length - 1) % 256 == 0)
                 {
                     proBar(block_num);
                     for (int m = 0; m < block_num; m++)
@@ -414,7 +414,7 @@ namespace CALSATIX
                             {
                                 return;
                             }
-                            buf_temp[i] = temp[m * 256 + i];
+                            buf_temp[i] = patchData[m * 256 + i];
                             tx_data[i] = buf_temp[i];
                         }
                         serialManager.SendDataForXB(tx_data,0, 256);
@@ -448,7 +448,7 @@ namespace CALSATIX
                             {
                                 return;
                             }
-                            buf_temp[i] = temp[j * 256 + i];
+                            buf_temp[i] = patchData[j * 256 + i];
                             tx_data[i] = buf_temp[i];
                         }
                         serialManager.SendDataForXB(tx_data,0, 256);
@@ -461,7 +461,7 @@ namespace CALSATIX
                         {
                             return;
                         }
-                        buf_temp[i] = temp[((block_num - 1) * 256) + i];
+                        buf_temp[i] = patchData[((block_num - 1) * 256) + i];
                         tx_data[i] = buf_temp[i];
                     }
                     for (int i = 0; i < (256 - last_num); i++)
@@ -492,7 +492,7 @@ namespace CALSATIX
             }
             else if (b4_ok == true)
             {
-                if ((temp.Length - 1) % 256 == 0)
+                if ((patchData.Length - 1) % 256 == 0)
                 {
                     proBar(block_num);
                     for (int m = 0; m < block_num; m++)
@@ -507,7 +507,7 @@ namespace CALSATIX
                             {
                                 return;
                             }
-                            buf_temp[i] = temp[m * 256 + i];
+                            buf_temp[i] = patchData[m * 256 + i];
                             tx_data[i] = buf_temp[i];
                         }
                         serialManager.SendDataForXB(tx_data,0, 256);
@@ -541,7 +541,7 @@ namespace CALSATIX
                             {
                                 return;
                             }
-                            buf_temp[i] = temp[j * 256 + i];
+                            buf_temp[i] = patchData[j * 256 + i];
                             tx_data[i] = buf_temp[i];
                         }
                         serialManager.SendDataForXB(tx_data,0, 256);
@@ -554,7 +554,7 @@ namespace CALSATIX
                         {
                             return;
                         }
-                        buf_temp[i] = temp[((block_num - 1) * 256) + i];
+                        buf_temp[i] = patchData[((block_num - 1) * 256) + i];
                         tx_data[i] = buf_temp[i];
                     }
                     for (int i = 0; i < (256 - last_num); i++)
@@ -585,7 +585,7 @@ namespace CALSATIX
             }
             else if (b5_ok == true)
             {
-                if ((temp.Length - 1) % 256 == 0)
+                if ((patchData.Length - 1) % 256 == 0)
                 {
                     proBar(block_num);
                     for (int m = 0; m < block_num; m++)
@@ -600,7 +600,7 @@ namespace CALSATIX
                             {
                                 return;
                             }
-                            buf_temp[i] = temp[m * 256 + i];
+                            buf_temp[i] = patchData[m * 256 + i];
                             tx_data[i] = buf_temp[i];
                         }
                         serialManager.SendDataForXB(tx_data,0, 256);
@@ -634,7 +634,7 @@ namespace CALSATIX
                             {
                                 return;
                             }
-                            buf_temp[i] = temp[j * 256 + i];
+                            buf_temp[i] = patchData[j * 256 + i];
                             tx_data[i] = buf_temp[i];
                         }
                         serialManager.SendDataForXB(tx_data, 0, 256);
@@ -647,7 +647,7 @@ namespace CALSATIX
                         {
                             return;
                         }
-                        buf_temp[i] = temp[((block_num - 1) * 256) + i];
+                        buf_temp[i] = patchData[((block_num - 1) * 256) + i];
                         tx_data[i] = buf_temp[i];
                     }
                     for (int i = 0; i < (256 - last_num); i++)
