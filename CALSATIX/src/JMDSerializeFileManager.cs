@@ -89,8 +89,7 @@ namespace CALSATIX
                
                 addbyte.AddRange(entity.fData.Skip(i * oldLen).Take(maxLen).ToArray());
 
-                byte[] packet = UsbCommandData.endData(entity.devSN, (byte)CommandSend.USBCommand, currentType, addbyte.ToArray());
-                deviceUpdateIndexArray.AddRange(packet);
+                deviceUpdateIndexArray.AddRange(UsbCommandData.endData(entity.devSN, (byte)CommandSend.USBCommand, currentType, addbyte.ToArray()));
 
                 if (currentType[1] == (byte)CommandType.StartWriteData)
                 {//增长地址
