@@ -125,8 +125,7 @@ namespace CALSATIX
                 //否则直接读取设备信息并开始访问服务器
                 else
                 {
-                    Thread t1 = new Thread(GetDevVersionForServer);
-                    t1.Start();
+                    new Thread(GetDevVersionForServer).Start();
                 }
                 return;
             }
@@ -135,8 +134,7 @@ namespace CALSATIX
             {
                 isGetHardwareVersion = false;
                 hardVersion = DataConversionUtils.TurnToDouble(data.Skip(3).Take(4).ToArray(), 0, 4);
-                Thread t1 = new Thread(GetDevVersionForServer);
-                t1.Start();
+                new Thread(GetDevVersionForServer).Start();
                 return;
             }
             //进入IAP模式
@@ -144,8 +142,7 @@ namespace CALSATIX
             {
                 if (curentUpdateEntity.type == UpdateType.UpdateType_WG&&!isWgFinish)
                 {
-                    Thread thread = new Thread(OpenDian);
-                    thread.Start();
+                    new Thread(OpenDian).Start();
                     return;
                 }
                 if (updateFileList.Count > 0)
@@ -225,8 +222,7 @@ namespace CALSATIX
                 ReWriteNumber = 0;
                 if (HB_IIData != null)
                     serialManager.SendDataUsbForUpdate(HB_IIData.Skip(sendPageNum * 1024).Take(1024).ToArray());
-                Thread thread = new Thread(ProgressBarThread);
-                thread.Start();
+                new Thread(ProgressBarThread).Start();
                 if (sendPageNum * 1024 == HB_IIData.Length)
                 {
                     curentUpdateEntity = updateFileList[curentUpdataNum - 1];
@@ -240,8 +236,7 @@ namespace CALSATIX
                             isStartUpdate = false;
                             UpdateTextbox(langString?.promptForAction?.updateSucceed);
                         }), null);
-                        Thread thread1 = new Thread(updateSuccese);
-                        thread1.Start();
+                        new Thread(updateSuccese).Start();
                         CALSATIXPlugin.PluginInstance.SetMSG(PriraVik.MSGType.LockHost, LockHostType.Unlock);
 
                     }
@@ -447,8 +442,7 @@ namespace CALSATIX
             {
                 serialManager.SendDataUsbForUpdate(HB_IIData.Skip(sendPageNum * 1024).Take(1024).ToArray());
             }
-            Thread thread = new Thread(ProgressBarThread);
-            thread.Start();
+            new Thread(ProgressBarThread).Start();
             if (sendPageNum * 1024 == HB_IIData.Length)
             {
                 if (curentUpdataNum - 1 >= 0 && curentUpdataNum - 1 < updateFileList.Count)
@@ -466,8 +460,7 @@ namespace CALSATIX
                             isStartUpdate = false;
                             UpdateTextbox(langString?.promptForAction?.updateSucceed);
                         }), null);
-                        Thread thread1 = new Thread(updateSuccese);
-                        thread1.Start();
+                        new Thread(updateSuccese).Start();
                         CALSATIXPlugin.PluginInstance.SetMSG(PriraVik.MSGType.LockHost, LockHostType.Unlock);
                         CheckFileForHBII();
                     }
@@ -661,8 +654,7 @@ namespace CALSATIX
                 if (curentUpdateEntity?.type == UpdateType.UpdateType_SD)
                 {
                     sendPageNum++;
-                    Thread thread = new Thread(ProgressBarThread);
-                    thread.Start();
+                    new Thread(ProgressBarThread).Start();
                     ReWriteNumber = 0;
                     serialManager.SendDataUsbForUpdate(HB_IIData.Skip(sendPageNum * 1024).Take(1024).ToArray());
                 }
@@ -1133,8 +1125,7 @@ namespace CALSATIX
                 if (uEntity.contentData.isReboot)
                 {
                     serialManager.SendDataUsb(HBIICommentCollecting.Reboot, null);
-                    Thread thread = new Thread(updateSuccese);
-                    thread.Start();
+                    new Thread(updateSuccese).Start();
                 }
             }
             catch (Exception e)

@@ -35,8 +35,7 @@ namespace CALSATIX
             }
             try
             {
-                Thread myThread = new Thread(new ThreadStart(getUpdateInfo));
-                myThread.Start();
+                new Thread(new ThreadStart(getUpdateInfo)).Start();
             }
             catch (Exception ex)
             {
@@ -145,8 +144,7 @@ namespace CALSATIX
                 case 0x92:  //作系统升级应答
                     try
                     {
-                        Thread myThread1 = new Thread(new ThreadStart(startUpdate));
-                        myThread1.Start();
+                        new Thread(new ThreadStart(startUpdate)).Start();
                     }
                     catch (Exception ex)
                     {
@@ -156,8 +154,7 @@ namespace CALSATIX
                 case 0x91://第一次申请升级程序的响应
                     try
                     {
-                        Thread myThread1 = new Thread(new ThreadStart(startUpdate));
-                        myThread1.Start();
+                        new Thread(new ThreadStart(startUpdate)).Start();
                     }
                     catch (Exception ex)
                     {
