@@ -96,9 +96,9 @@ namespace CALSATIX
                    else if (data.Length > 66)
                    {
 
-                       byte[] b = new byte[40];
-                       for (int i = 0; i < 4; i++) { b[36 + i] = (data[35 + i]); }
-                        devDataInfo = b;
+                       byte[] versionInfo = new byte[40];
+                       for (int i = 0; i < 4; i++) { versionInfo[36 + i] = (data[35 + i]); }
+                        devDataInfo = versionInfo;
                    }
                 }
                 catch (Exception e)
@@ -125,8 +125,7 @@ namespace CALSATIX
                 //否则直接读取设备信息并开始访问服务器
                 else
                 {
-                    Thread t1 = new Thread(GetDevVersionForServer);
-                    t1.Start();
+                    new Thread(GetDevVersionForServer).Start();
                 }
                 return;
             }
@@ -135,8 +134,7 @@ namespace CALSATIX
             {
                 isGetHardwareVersion = false;
                 hardVersion = DataConversionUtils.TurnToDouble(data.Skip(3).Take(4).ToArray(), 0, 4);
-                Thread t1 = new Thread(GetDevVersionForServer);
-                t1.Start();
+                new Thread(GetDevVersionForServer).Start();
                 return;
             }
             //进入IAP模式
@@ -144,8 +142,7 @@ namespace CALSATIX
             {
                 if (curentUpdateEntity.type == UpdateType.UpdateType_WG&&!isWgFinish)
                 {
-                    Thread thread = new Thread(OpenDian);
-                    thread.Start();
+                    new Thread(OpenDian).Start();
                     return;
                 }
                 if (updateFileList.Count > 0)
@@ -225,8 +222,7 @@ namespace CALSATIX
                 ReWriteNumber = 0;
                 if (HB_IIData != null)
                     serialManager.SendDataUsbForUpdate(HB_IIData.Skip(sendPageNum * 1024).Take(1024).ToArray());
-                Thread thread = new Thread(ProgressBarThread);
-                thread.Start();
+                new Thread(ProgressBarThread).Start();
                 if (sendPageNum * 1024 == HB_IIData.Length)
                 {
                     curentUpdateEntity = updateFileList[curentUpdataNum - 1];
@@ -240,8 +236,7 @@ namespace CALSATIX
                             isStartUpdate = false;
                             UpdateTextbox(langString?.promptForAction?.updateSucceed);
                         }), null);
-                        Thread thread1 = new Thread(updateSuccese);
-                        thread1.Start();
+                        new Thread(updateSuccese).Start();
                         CALSATIXPlugin.PluginInstance.SetMSG(PriraVik.MSGType.LockHost, LockHostType.Unlock);
 
                     }
@@ -259,8 +254,7 @@ namespace CALSATIX
             //打开/关闭大数据传输
             if(data.Length>3 && data[1] == 0xff && data[2] == 0x17)
             {
-                byte choice = data[3];
-                switch(choice)
+                switch(data[3])
                 {
                     case 0x00:
                         if(isOpenSDSeepd)
@@ -323,8 +317,7 @@ namespace CALSATIX
 
             if (data.Length > 3 && data[1] == 0xff && data[2] == 0x16)
             {
-                byte reservation = data[3];
-                switch (reservation)
+                switch (data[3])
                 {
                     case 0x00:
                         UpdateTextbox("环形器"+langString.bootError1);
@@ -345,8 +338,7 @@ namespace CALSATIX
             if (data.Length > 3 && data[1] == 0xff && data[2] == 0x15)
             {
                 isChecking = false;
-                byte state = data[3];
-                switch (state)
+                switch (data[3])
                 {
                     case 0x00:
                         checkErrorNum++;
@@ -400,8 +392,7 @@ namespace CALSATIX
             if (data.Length > 3 && data[1] == 0xff && data[2] == 0x19)
             {
                 isChecking = false;
-                byte state = data[3];
-                switch (state)
+                switch (data[3])
                 {
                     // 大数据校验失败
                     case 0x00:
@@ -451,8 +442,7 @@ namespace CALSATIX
             {
                 serialManager.SendDataUsbForUpdate(HB_IIData.Skip(sendPageNum * 1024).Take(1024).ToArray());
             }
-            Thread thread = new Thread(ProgressBarThread);
-            thread.Start();
+            new Thread(ProgressBarThread).Start();
             if (sendPageNum * 1024 == HB_IIData.Length)
             {
                 if (curentUpdataNum - 1 >= 0 && curentUpdataNum - 1 < updateFileList.Count)
@@ -470,8 +460,7 @@ namespace CALSATIX
                             isStartUpdate = false;
                             UpdateTextbox(langString?.promptForAction?.updateSucceed);
                         }), null);
-                        Thread thread1 = new Thread(updateSuccese);
-                        thread1.Start();
+                        new Thread(updateSuccese).Start();
                         CALSATIXPlugin.PluginInstance.SetMSG(PriraVik.MSGType.LockHost, LockHostType.Unlock);
                         CheckFileForHBII();
                     }
@@ -665,8 +654,7 @@ namespace CALSATIX
                 if (curentUpdateEntity?.type == UpdateType.UpdateType_SD)
                 {
                     sendPageNum++;
-                    Thread thread = new Thread(ProgressBarThread);
-                    thread.Start();
+                    new Thread(ProgressBarThread).Start();
                     ReWriteNumber = 0;
                     serialManager.SendDataUsbForUpdate(HB_IIData.Skip(sendPageNum * 1024).Take(1024).ToArray());
                 }
@@ -755,8 +743,7 @@ namespace CALSATIX
                     return;
                 }
                 isChecking = true;
-                UpdateType type = curentUpdateEntity.type;
-                switch (type)
+                switch (curentUpdateEntity.type)
                 {
                     case UpdateType.UpdateType_SD:
                         UpdateTextbox("SD卡" + langString.dataCheking);
@@ -869,8 +856,7 @@ namespace CALSATIX
             {
                 try
                 {
-                    Uri url1 = new Uri(url);
-                    url = standbyURL + url1.AbsolutePath;
+                    url = standbyURL + new Uri(url).AbsolutePath;
                     ZALDANONetWorkManager.DownFileData(url, new EventHandler(DownloadChange), new EventHandler(DownCompeleted), new EventHandler(DownloadEx), ref request, ref response);
                 }
                 catch (Exception)
@@ -947,12 +933,12 @@ namespace CALSATIX
 
         private void showDownError()
         {
-            string s = isSelectStandbyUrl ? langString.line2 : langString.line1;
-            if (s == null)
+            string lineName = isSelectStandbyUrl ? langString.line2 : langString.line1;
+            if (lineName == null)
             {
-                s = "";
+                lineName = "";
             }
-            UpdateTextbox(langString.errorForDownload + s + langString.networkError + curentUpdataNum);
+            UpdateTextbox(langString.errorForDownload + lineName + langString.networkError + curentUpdataNum);
             this.Dispatcher.Invoke(new Action(() =>
             {
                 if (starUpdate != null)
@@ -1139,8 +1125,7 @@ namespace CALSATIX
                 if (uEntity.contentData.isReboot)
                 {
                     serialManager.SendDataUsb(HBIICommentCollecting.Reboot, null);
-                    Thread thread = new Thread(updateSuccese);
-                    thread.Start();
+                    new Thread(updateSuccese).Start();
                 }
             }
             catch (Exception e)
@@ -1171,11 +1156,11 @@ namespace CALSATIX
         public void clearData(byte[] add, string leng)
         {
             UpdateTextbox(langString.obliteratedData);
-            List<byte> data1 = new List<byte>();
+            List<byte> data = new List<byte>();
             try
             {
-                data1.AddRange(add);
-                data1.AddRange(DataConversionUtils.strToHexByte(leng));
+                data.AddRange(add);
+                data.AddRange(DataConversionUtils.strToHexByte(leng));
             }
             catch (Exception e)
             {
@@ -1183,11 +1168,11 @@ namespace CALSATIX
             }
             if (curentUpdateEntity?.type == UpdateType.UpdateType_WG)
             {
-                serialManager.SendDataUsb(new byte[3] { 0x07, 0x04, 0x00 }, data1.ToArray());
+                serialManager.SendDataUsb(new byte[3] { 0x07, 0x04, 0x00 }, data.ToArray());
             }
             else
             {
-                serialManager.SendDataUsb(new byte[3] { 0xff, 0x23, 0x00 }, data1.ToArray());
+                serialManager.SendDataUsb(new byte[3] { 0xff, 0x23, 0x00 }, data.ToArray());
             }
         }
 
