@@ -341,7 +341,7 @@ namespace CALSATIX
                 case ZALDANONetWorkManager.UpdateStatus.SUCCESS:
                     {
                         DNAEntity entity = new DNAEntity();
-                        entity = ZALDANOJsonManager.ParseJSON<DNAEntity>(dataStr, entity);
+                        entity = (DNAEntity)ZALDANOJsonManager.ParseJSON<DNAEntity>(dataStr, entity);
                         if (entity != null && (int)entity.error_code == 6120 && entity.contentData != null)
                         {
                             showTextView(langString.downloading);
