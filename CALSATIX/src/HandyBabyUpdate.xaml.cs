@@ -245,8 +245,7 @@ namespace CALSATIX
         {
             serialManager.mCurentSendDataFunction = SerialManage.CurentSendDataFunction.SendDataFunction_XB;
 
-            Thread th = new Thread(new ThreadStart(getUpdateInfo));
-            th.Start();
+            new Thread(new ThreadStart(getUpdateInfo)).Start();
             ShowUI();
 
             // HandyBabyIIUpdate shares this page's serial manager, network manager and controls.
@@ -417,8 +416,7 @@ namespace CALSATIX
             langString = langString.Init();
             dic = langString.getProperties<PromptForAction>(langString.promptForAction);
             ShowUI();
-            Thread th = new Thread(new ThreadStart(getUpdateInfo));
-            th.Start();
+            new Thread(new ThreadStart(getUpdateInfo)).Start();
         }
         /**
          * 设备状态改变调用的方法
@@ -644,8 +642,7 @@ namespace CALSATIX
                     handyII.isStartRepairModel = true;
                     isUnloaded = false;
                     handyII.isGetSNCode = false;
-                    Thread handyIITh = new Thread(new ThreadStart(serialManager.SendGetSNCMDForHBII));
-                    handyIITh.Start();
+                    new Thread(new ThreadStart(serialManager.SendGetSNCMDForHBII)).Start();
                     line1_Button.Visibility = Visibility.Visible;
                     line2_Button.Visibility = Visibility.Visible;
                     break;
@@ -675,8 +672,7 @@ namespace CALSATIX
                         }
                         if (devLangType != null && devLangType != "" && devLangType.Length > 0)
                         {
-                            Thread downloadTh = new Thread(new ThreadStart(downloadFile));
-                            downloadTh.Start();
+                            new Thread(new ThreadStart(downloadFile)).Start();
                         }
                         else {
                             this.Dispatcher.Invoke(new Action(delegate
@@ -687,8 +683,7 @@ namespace CALSATIX
                     }
                     else
                     {
-                        Thread th = new Thread(new ThreadStart(getVersionForHandybaby));
-                        th.Start();
+                        new Thread(new ThreadStart(getVersionForHandybaby)).Start();
                     }
                     break;
                 case DevType.OBD:
@@ -1075,8 +1070,7 @@ namespace CALSATIX
                 }
                 else
                 {
-                    Thread reBootTh = new Thread(new ThreadStart(ReBootDev));
-                    reBootTh.Start();
+                    new Thread(new ThreadStart(ReBootDev)).Start();
                 }
             }
 
@@ -1127,15 +1121,13 @@ namespace CALSATIX
                             
                             langTypeCode = "fc" + buffer[0].ToString("X2");
                             devLangType = lCodeEntity.L91;
-                    Thread downloadTh = new Thread(new ThreadStart(downloadFile));
-                    downloadTh.Start();
+                    new Thread(new ThreadStart(downloadFile)).Start();
                 }
                 else if (buffer.Length == 1 && buffer[0] == 0x92 && !isGetlangCode && lCodeEntity != null)
                 {
                     langTypeCode = "fc" + buffer[0].ToString("X2");
                     devLangType = lCodeEntity.L92;
-                    Thread downloadTh = new Thread(new ThreadStart(downloadFile));
-                    downloadTh.Start();
+                    new Thread(new ThreadStart(downloadFile)).Start();
                 }
             }
             // Every buffer is kept for the version query, including the single-byte replies
@@ -1179,8 +1171,7 @@ namespace CALSATIX
                             dataFor43 = 0;
                             send_begin = false;
                             isRestart = true;
-                            Thread progressTh = new Thread(new ThreadStart(SetControlsProp));
-                            progressTh.Start();
+                            new Thread(new ThreadStart(SetControlsProp)).Start();
                             plus = true;
                             break;
 
@@ -1190,8 +1181,7 @@ namespace CALSATIX
                             updateWait = 0;
                             send_begin = false;
                             dataFor43 = 0;
-                            Thread progressTh2 = new Thread(new ThreadStart(SetControlsProp));
-                            progressTh2.Start();
+                            new Thread(new ThreadStart(SetControlsProp)).Start();
                             plus = false;
                             break;
 
@@ -1351,8 +1341,7 @@ namespace CALSATIX
                 sentFileConten(normalFileData);
             }
 
-            Thread sendTh = new Thread(new ThreadStart(SendFirmware));
-            sendTh.Start();
+            new Thread(new ThreadStart(SendFirmware)).Start();
 
         }
 
@@ -1371,10 +1360,8 @@ namespace CALSATIX
                 if (updata_mode == 1)
                 {
                     byte[] data = new byte[256];
-                    Thread progressTh = new Thread(new ThreadStart(MProcessThread));
-                    progressTh.Start();
-                    Thread progressTh2 = new Thread(new ThreadStart(ResetProgressThread));
-                    progressTh2.Start();
+                    new Thread(new ThreadStart(MProcessThread)).Start();
+                    new Thread(new ThreadStart(ResetProgressThread)).Start();
                     if (open_firmware_flag != 0x6c)
                     {
                         System.Windows.MessageBox.Show(langString.promptForAction?.canNotConnetFile);
@@ -1440,8 +1427,7 @@ namespace CALSATIX
                                     }
 
                                     serialManager.SendDataForXB(tx_data, 0, 256);
-                                    Thread progressStepTh = new Thread(new ThreadStart(MProcessThread));
-                                    progressStepTh.Start();
+                                    new Thread(new ThreadStart(MProcessThread)).Start();
 
                                     Thread.Sleep(100);
                                 }
@@ -1487,8 +1473,7 @@ namespace CALSATIX
                                     }
 
                                     serialManager.SendDataForXB(tx_data, 0, 256);
-                                    Thread progressStepTh = new Thread(new ThreadStart(MProcessThread));
-                                    progressStepTh.Start();
+                                    new Thread(new ThreadStart(MProcessThread)).Start();
                                     Thread.Sleep(100);
                                 }
                                 for (int i = 0; i < last_num; i++)
@@ -1500,8 +1485,7 @@ namespace CALSATIX
                                 {
                                     tx_data[last_num + i] = 0;
                                 }
-                                Thread lastProgressStepTh = new Thread(new ThreadStart(MProcessThread));
-                                lastProgressStepTh.Start();
+                                new Thread(new ThreadStart(MProcessThread)).Start();
                                 serialManager.SendDataForXB(tx_data, 0, 256);
                                 Thread.Sleep(100);
                                 sendDataCompelet = true;
@@ -1550,8 +1534,7 @@ namespace CALSATIX
                                     }
 
                                     serialManager.SendDataForXB(tx_data, 0, 256);
-                                    Thread progressStepTh = new Thread(new ThreadStart(MProcessThread));
-                                    progressStepTh.Start();
+                                    new Thread(new ThreadStart(MProcessThread)).Start();
                                     Thread.Sleep(100);
                                 }
                                 sendDataCompelet = true;
@@ -1593,8 +1576,7 @@ namespace CALSATIX
                                     }
 
                                     serialManager.SendDataForXB(tx_data, 0, 256);
-                                    Thread progressStepTh = new Thread(new ThreadStart(MProcessThread));
-                                    progressStepTh.Start();
+                                    new Thread(new ThreadStart(MProcessThread)).Start();
                                     Thread.Sleep(100);
                                 }
                                 for (int i = 0; i < last_num; i++)
@@ -1606,8 +1588,7 @@ namespace CALSATIX
                                 {
                                     tx_data[last_num + i] = 0;
                                 }
-                                Thread lastProgressStepTh = new Thread(new ThreadStart(MProcessThread));
-                                lastProgressStepTh.Start();
+                                new Thread(new ThreadStart(MProcessThread)).Start();
                                 serialManager.SendDataForXB(tx_data, 0, 256);
                                 Thread.Sleep(100);
                                 isStart = false;
@@ -1651,8 +1632,7 @@ namespace CALSATIX
                                     }
 
                                     serialManager.SendDataForXB(tx_data, 0, 256);
-                                    Thread progressStepTh = new Thread(new ThreadStart(MProcessThread));
-                                    progressStepTh.Start();
+                                    new Thread(new ThreadStart(MProcessThread)).Start();
                                     Thread.Sleep(100);
                                 }
                                 isStart = false;
@@ -1689,8 +1669,7 @@ namespace CALSATIX
                                     }
 
                                     serialManager.SendDataForXB(tx_data, 0, 256);
-                                    Thread progressStepTh = new Thread(new ThreadStart(MProcessThread));
-                                    progressStepTh.Start();
+                                    new Thread(new ThreadStart(MProcessThread)).Start();
                                     Thread.Sleep(100);
                                 }
                                 for (int i = 0; i < last_num; i++)
@@ -1702,8 +1681,7 @@ namespace CALSATIX
                                 {
                                     tx_data[last_num + i] = 0;
                                 }
-                                Thread lastProgressStepTh = new Thread(new ThreadStart(MProcessThread));
-                                lastProgressStepTh.Start();
+                                new Thread(new ThreadStart(MProcessThread)).Start();
                                 serialManager.SendDataForXB(tx_data, 0, 256);
                                 Thread.Sleep(100);
                                 sendDataCompelet = true;
@@ -1747,8 +1725,7 @@ namespace CALSATIX
                                     }
 
                                     serialManager.SendDataForXB(tx_data, 0, 256);
-                                    Thread progressStepTh = new Thread(new ThreadStart(MProcessThread));
-                                    progressStepTh.Start();
+                                    new Thread(new ThreadStart(MProcessThread)).Start();
                                     Thread.Sleep(100);
                                 }
                                 sendDataCompelet = true;
@@ -1791,8 +1768,7 @@ namespace CALSATIX
                                     }
 
                                     serialManager.SendDataForXB(tx_data, 0, 256);
-                                    Thread progressStepTh = new Thread(new ThreadStart(MProcessThread));
-                                    progressStepTh.Start();
+                                    new Thread(new ThreadStart(MProcessThread)).Start();
                                     Thread.Sleep(100);
                                 }
                                 for (int i = 0; i < last_num; i++)
@@ -1804,8 +1780,7 @@ namespace CALSATIX
                                 {
                                     tx_data[last_num + i] = 0;
                                 }
-                                Thread lastProgressStepTh = new Thread(new ThreadStart(MProcessThread));
-                                lastProgressStepTh.Start();
+                                new Thread(new ThreadStart(MProcessThread)).Start();
                                 serialManager.SendDataForXB(tx_data, 0, 256);
                                 Thread.Sleep(100);
                                 sendDataCompelet = true;
@@ -1854,8 +1829,7 @@ namespace CALSATIX
                                     }
 
                                     serialManager.SendDataForXB(tx_data, 0, 256);
-                                    Thread progressStepTh = new Thread(new ThreadStart(MProcessThread));
-                                    progressStepTh.Start();
+                                    new Thread(new ThreadStart(MProcessThread)).Start();
                                     Thread.Sleep(100);
                                 }
                                 sendDataCompelet = true;
@@ -1898,8 +1872,7 @@ namespace CALSATIX
                                     }
 
                                     serialManager.SendDataForXB(tx_data, 0, 256);
-                                    Thread progressStepTh = new Thread(new ThreadStart(MProcessThread));
-                                    progressStepTh.Start();
+                                    new Thread(new ThreadStart(MProcessThread)).Start();
                                     Thread.Sleep(100);
                                 }
                                 for (int i = 0; i < last_num; i++)
@@ -2259,8 +2232,7 @@ namespace CALSATIX
                                 sendDataCompelet = true;
                                 Thread.Sleep(3000);
 
-                                Thread successTh = new Thread(new ThreadStart(updateSuccese));
-                                successTh.Start();
+                                new Thread(new ThreadStart(updateSuccese)).Start();
                                 updateCompelet();
                                 return;
                             }
@@ -2508,8 +2480,7 @@ namespace CALSATIX
 
                                 sendDataCompelet = true;
                                 Thread.Sleep(3000);
-                                Thread successTh = new Thread(new ThreadStart(updateSuccese));
-                                successTh.Start();
+                                new Thread(new ThreadStart(updateSuccese)).Start();
 
                                 updateCompelet();
                                 return;
@@ -2595,11 +2566,9 @@ namespace CALSATIX
                         return;
                     }
                     // The start result (99) is reported before the download begins.
-                    Thread resultThread = new Thread(new ThreadStart(StartUpdateResult));
-                    resultThread.Start();
+                    new Thread(new ThreadStart(StartUpdateResult)).Start();
                     isPatch = false;
-                    Thread downloadTh = new Thread(new ThreadStart(downloadFile));
-                    downloadTh.Start();
+                    new Thread(new ThreadStart(downloadFile)).Start();
 
 
                 }
@@ -2812,8 +2781,7 @@ namespace CALSATIX
                         this.operation_tb.Text = langString.promptForAction?.getHBCode;
                     }));
 
-                    Thread th = new Thread(new ThreadStart(getHandyBabyVersionCode));
-                    th.Start();
+                    new Thread(new ThreadStart(getHandyBabyVersionCode)).Start();
                     lock (mData) mData.Clear();
                 }
 
@@ -2878,8 +2846,7 @@ namespace CALSATIX
                 send_data = false;
                 isUnloaded = true;//防止用户重试
                 //停止线程通讯
-                Thread outTime = new Thread(new ThreadStart(outTimeUnload));
-                outTime.Start();
+                new Thread(new ThreadStart(outTimeUnload)).Start();
                 
             }
         }
