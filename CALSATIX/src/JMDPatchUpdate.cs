@@ -10,11 +10,11 @@ namespace CALSATIX
 {
     class JMDPatchUpdate
     {
-        byte[] temp_num = new byte[2];//两字节存放当前块的序号
+        byte[] blockType = new byte[2];// type byte of the 4-byte start command
         private string tempname;//文件名 
         uint block_num;//块的数量
         int last_num;//最后剩余的数量
-        byte[] header = new byte[4];
+        byte[] blockStartCmd = new byte[4];
         byte open_firmware_flag = 0;//应答是否
         public SerialManage serialManager;
         bool b1_ok = false, b2_ok = false, b3_ok = false, b4_ok = false, b5_ok = false;//每一块的接收情况
@@ -61,7 +61,7 @@ namespace CALSATIX
                         patchData = DataConversionUtils.strToHexByte(Encoding.ASCII.GetString(dlEntity.fileData));
                         this.mHandyBabyUpdate.updateTextbox(this.mHandyBabyUpdate.operation_tb, this.mHandyBabyUpdate.getDicString("系统升级准备..."));
 
-                        temp_num[0] = patchData[256];
+                        blockType[0] = patchData[256];
                         for (int i = 0; i < patchData.Length - 1; i++)
                         {
                             patchData[i] = patchData[i + 1];
@@ -73,9 +73,9 @@ namespace CALSATIX
 
                         last_num = (patchData.Length - 1) % 256;//最后一块剩余的字节数
 
-                        header[1] = (byte)((block_num & 0x00ff0000) >> 16);//块数占三个字节
-                        header[2] = (byte)((block_num & 0x0000ff00) >> 8);
-                        header[3] = (byte)( block_num & 0x000000ff);
+                        blockStartCmd[1] = (byte)((block_num & 0x00ff0000) >> 16);//块数占三个字节
+                        blockStartCmd[2] = (byte)((block_num & 0x0000ff00) >> 8);
+                        blockStartCmd[3] = (byte)( block_num & 0x000000ff);
 
                         open_firmware_flag = 0x6c;
 
@@ -189,8 +189,8 @@ namespace CALSATIX
             Thread.Sleep(80);
             
             
-            header[0] = temp_num[0];
-            serialManager.SendDataForXB(header,0, 4);
+            blockStartCmd[0] = blockType[0];
+            serialManager.SendDataForXB(blockStartCmd,0, 4);
             do
             {
                 Thread.Sleep(100);
